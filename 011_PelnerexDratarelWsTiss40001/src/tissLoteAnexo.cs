@@ -1,0 +1,29 @@
+namespace Pelnerex.Dratarel.WsTiss40001 {
+    using System.Web.Services;
+    using System.Web.Services.Protocols;
+    using System.Xml.Serialization;
+    using System.ComponentModel;
+    using Pelnerex.Dratarel.WsUtil;
+    using Fenbetec.Dominio.Extensoes;
+    using System.Xml;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="tissLoteAnexo_Binding", Namespace="http://www.ans.gov.br/tiss/ws/tipos/tissloteanexo/v40001")]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.ct_procedimentoAutorizado))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.SignatureType))]
+    [WebService(Namespace="http://www.ans.gov.br/tiss/ws/tipos/tissloteanexo/v40001")]
+    public class tissLoteAnexo : System.Web.Services.WebService {
+
+        [WebMethod()]
+        [return: System.Xml.Serialization.XmlElementAttribute("protocoloRecebimentoAnexoWS", Namespace="http://www.ans.gov.br/padroes/tiss/schemas")]
+        [SoapDocumentMethodAttribute("", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
+        public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.protocoloRecebimentoAnexoWS tissLoteAnexo_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.loteAnexoWS loteAnexoWS) {
+            var retorno = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.protocoloRecebimentoAnexoWS>(
+                loteAnexoWS.ToXmlString(),
+                "ENVIO_ANEXO"
+            );
+            return retorno;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Pelnerex.LorlaTec.Api.Controllers.IAS;
+using Fenbetec.Api.Auth;
+using Fenbetec.Dominio.Servicos;
+using Fenbetec.Util.Cryptographia;
+using Newtonsoft.Json.Linq;
+using System.Net.Http;
+
+namespace Pelnerex.LorlaTec.Api.Tests.Controllers.IAS
+{
+    public class MinhaInformacaoControllerTest
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace Pelnerex.LorlaTec.Dominio.Dto.FaceRecognition.Aws
+{
+    /// <summary>
+    /// Value is the flag, and Confidence is the score reported with it. FaceDetail.IsSmiling reads
+    /// only Value.
+    /// </summary>
+    public class Smile
+    {
+        public bool Value { get; set; }
+        public double Confidence { get; set; }
+    }
+}

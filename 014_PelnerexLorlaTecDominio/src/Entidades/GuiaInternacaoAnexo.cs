@@ -1,0 +1,30 @@
+using Fenbetec.Dominio.Agregacoes;
+using Fenbetec.Dominio.Entidades;
+using Fenbetec.Dominio.Validacoes;
+
+namespace Pelnerex.LorlaTec.Dominio.Entidades
+{
+    /// <summary>
+    /// File attached to a hospitalisation form; content and parent are kept out of OData output.
+    /// </summary>
+    public class GuiaInternacaoAnexo : EntidadeBase, IAggregateRoot
+    {
+        public GuiaInternacaoAnexo()
+        {
+        }
+
+        [Obrigatorio, NaoSerializarOData]
+        public GuiaInternacao GuiaInternacao { get; set; }
+
+        [Obrigatorio, TamanhoString(100), ExibirAuditoria]
+        public string NomeArquivo { get; set; }
+
+        /// <summary>
+        /// The whole file is held in memory as bytes.
+        /// </summary>
+        [Obrigatorio, NaoSerializarOData]
+        public byte[] Arquivo { get; set; }
+
+    }
+
+}

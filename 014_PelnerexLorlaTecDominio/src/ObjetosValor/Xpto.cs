@@ -1,0 +1,13 @@
+namespace Pelnerex.LorlaTec.Dominio.ObjetosValor
+{
+    /// <summary>
+    /// Internal empty class with only a parameterless constructor.
+    /// </summary>
+    class Xpto
+    {
+        public Xpto()
+        {
+
+        }
+    }
+}

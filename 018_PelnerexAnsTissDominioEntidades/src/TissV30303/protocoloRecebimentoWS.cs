@@ -1,0 +1,64 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.ans.gov.br/padroes/tiss/schemas")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://www.ans.gov.br/padroes/tiss/schemas", IsNullable=false)]
+    public partial class protocoloRecebimentoWS {
+        
+        private cabecalhoTransacao cabecalhoField;
+        
+        private ct_recebimentoLote recebimentoLoteField;
+        
+        private string hashField;
+        
+        private Signature signatureField;
+        
+        public void GetDados(out ct_motivoGlosa mensagemErro, out ct_protocoloRecebimento protocoloRecebimento)
+        {
+            mensagemErro = this.recebimentoLote.Item as ct_motivoGlosa;            
+            protocoloRecebimento = this.recebimentoLote.Item as ct_protocoloRecebimento;            
+        }
+
+        public cabecalhoTransacao cabecalho {
+            get {
+                return this.cabecalhoField;
+            }
+            set {
+                this.cabecalhoField = value;
+            }
+        }
+        
+        public ct_recebimentoLote recebimentoLote {
+            get {
+                return this.recebimentoLoteField;
+            }
+            set {
+                this.recebimentoLoteField = value;
+            }
+        }
+        
+        public string hash {
+            get {
+                return this.hashField;
+            }
+            set {
+                this.hashField = value;
+            }
+        }
+        
+        public Signature Signature {
+            get {
+                return this.signatureField;
+            }
+            set {
+                this.signatureField = value;
+            }
+        }
+    }
+}

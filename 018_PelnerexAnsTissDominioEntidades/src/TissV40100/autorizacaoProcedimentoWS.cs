@@ -1,0 +1,71 @@
+namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
+{
+    /// <remarks />
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true,
+        Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas",
+        IsNullable = false)]
+    public class autorizacaoProcedimentoWS
+    {
+        private cabecalhoTransacao cabecalhoField;
+
+        private ct_situacaoAutorizacao autorizacaoProcedimentoField;
+
+        private string hashField;
+
+        private Signature signatureField;
+
+        /// <summary>
+        /// Método obtem dados 
+        /// </summary>
+        public void GetDados(out ct_motivoGlosa mensagemErro, out ctm_autorizacaoServico autorizacaoServico)
+        {
+            mensagemErro          = autorizacaoProcedimento.Item as ct_motivoGlosa;
+            autorizacaoServico = autorizacaoProcedimento.Item as ctm_autorizacaoServico;
+        }
+
+        public void GetDadosInternacao(out ct_motivoGlosa mensagemErro, out ctm_autorizacaoInternacao autorizacaoInternacao)
+        {
+            mensagemErro          = autorizacaoProcedimento.Item as ct_motivoGlosa;
+            autorizacaoInternacao = autorizacaoProcedimento.Item as ctm_autorizacaoInternacao;
+        }
+
+        public void GetDadosProrrogacao(out ct_motivoGlosa mensagemErro, out ctm_autorizacaoProrrogacao autorizacaoProrrogacao)
+        {
+            mensagemErro        = autorizacaoProcedimento.Item as ct_motivoGlosa;
+            autorizacaoProrrogacao = autorizacaoProcedimento.Item as ctm_autorizacaoProrrogacao;
+        }
+
+        /// <remarks />
+        public cabecalhoTransacao cabecalho
+        {
+            get { return cabecalhoField; }
+            set { cabecalhoField = value; }
+        }
+
+        /// <remarks />
+        public ct_situacaoAutorizacao autorizacaoProcedimento
+        {
+            get { return autorizacaoProcedimentoField; }
+            set { autorizacaoProcedimentoField = value; }
+        }
+
+        /// <remarks />
+        public string hash
+        {
+            get { return hashField; }
+            set { hashField = value; }
+        }
+
+        /// <remarks />
+        public Signature Signature
+        {
+            get { return signatureField; }
+            set { signatureField = value; }
+        }
+    }
+}

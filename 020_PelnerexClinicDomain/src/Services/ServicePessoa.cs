@@ -1,0 +1,25 @@
+using Pelnerex.Clinic.Domain.Model.Entities;
+using Pelnerex.Clinic.Domain.Validation;
+using Pelnerex.SharedKernel.Domain.Model.Providers;
+using Pelnerex.SharedKernel.Domain.Model.Settings;
+using Pelnerex.SharedKernel.Domain.Repositories;
+using Pelnerex.SharedKernel.Domain.Services;
+
+namespace Pelnerex.Clinic.Domain.Services
+{
+    /// <summary>
+    /// CRUD service for people; the validator gets this service so it can query it.
+    /// </summary>
+    public class ServicePessoa : ServiceCrud<Pessoa>
+    {
+        public ServicePessoa(
+            IHelperRepository helperRepository,
+            ValidatorPessoa validator,
+            AppSettings appSettings,
+            ITokenProvider tokenProvider
+            ) : base(helperRepository, validator, appSettings, tokenProvider)
+        {
+            validator.Service = this;
+        }
+    }
+}

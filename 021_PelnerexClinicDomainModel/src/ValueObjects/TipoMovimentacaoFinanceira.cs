@@ -1,0 +1,19 @@
+using System.ComponentModel;
+using System.Runtime.Serialization;
+
+namespace Pelnerex.Clinic.Domain.Model.ValueObjects
+{
+    /// <summary>
+    /// Pagar is 0, so a default value reads as Pagar, not as unset.
+    /// </summary>
+    public enum TipoMovimentacaoFinanceira
+    {
+        [Description("Pagar")]
+        [EnumMember(Value = "entities.tipoMovimentacaoFinanceira.pagar")]
+        Pagar = 0,
+
+        [Description("Receber")]
+        [EnumMember(Value = "entities.tipoMovimentacaoFinanceira.receber")]
+        Receber = 1,
+    }
+}

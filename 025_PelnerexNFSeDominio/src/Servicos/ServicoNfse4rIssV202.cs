@@ -1,0 +1,121 @@
+using System;
+using System.Security.Cryptography.X509Certificates;
+using System.Web;
+using System.Xml.Linq;
+using Pelnerex.NFSe.Dominio.Entidades._4rIss.NFSe4rIssV2;
+using Pelnerex.WebService.Dominio.ObjetosValor;
+using Pelnerex.WebService.Dominio.Servicos;
+using Fenbetec.Dominio.Extensoes;
+
+namespace Pelnerex.NFSe.Dominio.Servicos
+{
+    /// <summary>
+    /// Client for the 4rIss provider. Each call round-trips the input through its typed message
+    /// class and wraps the result in a SOAP envelope.
+    /// </summary>
+    public class ServicoNFSe4rIssV202 : ServicoSoap
+    {
+        private static readonly XNamespace Soapenv = "http://schemas.xmlsoap.org/soap/envelope/";
+
+        private readonly ServicoCertificado _servicoCertificado;
+        private readonly ServicoAssinaturaDigital _servicoAssinaturaDigital;
+
+        public ServicoNFSe4rIssV202()
+        {
+            _servicoCertificado = new ServicoCertificado();
+            _servicoAssinaturaDigital = new ServicoAssinaturaDigital();
+        }
+
+        public bool RecepcionarLoteRpsSincrono(string uri, string xmlDados)
+        {
+            // The input is put in the ABRASF nfse namespace before deserializing. If the input
+            // does not deserialize, the call returns false with the serializer's message and
+            // nothing is sent.
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            EnviarLoteRpsSincronoEnvio tmp;
+            try
+            {
+                tmp = xmlDados.XmlToObject<EnviarLoteRpsSincronoEnvio>();
+            }
+            catch (Exception e)
+            {
+                Mensagens.Add("Erro na serialização do xml: " + e.Message);
+                return false;
+            }
+
+            // This holds the re-serialized XML with no signature added.
+            var xmlAssinado = tmp.ToXmlString();
+
+            var xml = GerarEnvelope("RecepcionarLoteRpsSincrono.Execute", xmlAssinado);
+
+            // Each operation pairs a body element with a matching action, e.g.
+            // RecepcionarLoteRpsSincrono.Execute with
+            // Abrasf2action/ARECEPCIONARLOTERPSSINCRONO.Execute.
+            return SoapRequest(uri, xml, soapAction: "Abrasf2action/ARECEPCIONARLOTERPSSINCRONO.Execute");
+        }
+
+        public bool CancelarNFSe(string uri, string xmlDados)
+        {
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            CancelarNfseEnvio tmp;
+            try
+            {
+                tmp = xmlDados.XmlToObject<CancelarNfseEnvio>();
+            }
+            catch (Exception e)
+            {
+                Mensagens.Add("Erro na serialização do xml: " + e.Message);
+                return false;
+            }
+
+            var xmlAssinado = tmp.ToXmlString();
+
+            var xml = GerarEnvelope("CancelarNfse.Execute", xmlAssinado);
+
+            return SoapRequest(uri, xml, soapAction: "Abrasf2action/ACANCELARNFSE.Execute");
+        }
+
+        public bool ConsultarNfsePorRps(string uri, string xmlDados)
+        {
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            ConsultarNfseRpsEnvio tmp;
+            try
+            {
+                tmp = xmlDados.XmlToObject<ConsultarNfseRpsEnvio>();
+            }
+            catch (Exception e)
+            {
+                Mensagens.Add("Erro na serialização do xml: " + e.Message);
+                return false;
+            }
+
+            var xmlAssinado = tmp.ToXmlString();
+
+            var xml = GerarEnvelope("ConsultarNfsePorRps.Execute", xmlAssinado);
+
+            return SoapRequest(uri, xml, soapAction: "Abrasf2action/ACONSULTARNFSEPORRPS.Execute");
+        }
+
+        /// <summary>
+        /// Builds soapenv:Envelope/Body/abr:{metodo}/abr:Entrada. Entities in xmlDados are decoded
+        /// first, and the result is then added as text. LINQ to XML escapes that text, so Entrada
+        /// carries the message as an escaped string, with &lt;Rps&gt; written as
+        /// &amp;lt;Rps&amp;gt;.
+        /// </summary>
+        public static XDocument GerarEnvelope(string metodo, string xmlDados)
+        {
+            var xml = HttpUtility.HtmlDecode(xmlDados);
+
+            XNamespace abr = "Abrasf2";
+            XDocument result = new XDocument(
+                new XElement(Soapenv + "Envelope",
+                    new XAttribute(XNamespace.Xmlns + "soapenv", Soapenv),
+                    new XAttribute(XNamespace.Xmlns + "abr", abr),
+                    new XElement(Soapenv + "Header"),
+                    new XElement(Soapenv + "Body",
+                        new XElement(abr + metodo,
+                            new XElement(abr + "Entrada", xml)))));
+            return result;
+        }
+    }
+}

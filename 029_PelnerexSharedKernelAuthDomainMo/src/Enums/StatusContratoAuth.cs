@@ -1,0 +1,21 @@
+using System.ComponentModel;
+
+namespace Pelnerex.SharedKernel.Auth.Domain.Model.Enums;
+
+public enum StatusContratoAuth
+{
+    /// <summary>
+    /// Description values are translation keys, not display text.
+    /// </summary>
+    [Description("entities.statusContratoAuth.cancelado")]
+    Cancelado = 0,
+
+    /// <summary>
+    /// Values are spaced apart, so stored numbers must stay as they are.
+    /// </summary>
+    [Description("entities.statusContratoAuth.experiencia")]
+    Experiencia = 5,
+
+    [Description("entities.statusContratoAuth.ativo")]
+    Ativo = 10
+}

@@ -1,0 +1,16 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV6000
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://ptu.daldaren.coop.br/schemas/V60_00")]
+    public partial class ct_respostaRequisicaoContagemBeneficiariosNumeroBeneficiariosAtivos {
+        
+        /// <remarks/>
+        public ct_respostaRequisicaoContagemBeneficiariosNumeroBeneficiariosAtivosCustoOperacional custoOperacional { get; set; }
+        
+        /// <remarks/>
+        public ct_respostaRequisicaoContagemBeneficiariosNumeroBeneficiariosAtivosPrePagamento prePagamento { get; set; }
+    }
+}

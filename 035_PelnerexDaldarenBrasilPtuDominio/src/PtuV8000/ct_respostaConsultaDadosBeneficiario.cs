@@ -1,0 +1,291 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV8000 {
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V80_00")]
+    public partial class ct_respostaConsultaDadosBeneficiario {
+        private st_simNao identificaSolicitacaoConfirmadaField;
+        private st_cdMensErroEspec codigoMensagemErroField;
+        private bool codigoMensagemErroFieldSpecified;
+        private string numeroTransacaoPrestadoraField;
+        private string numeroTransacaoOrigemBeneficiarioField;
+        private string numeroVersaoPTUField;
+        private ct_respostaConsultaDadosBeneficiarioBlocoNomes[] blocoNomesField;
+        
+        public st_simNao identificaSolicitacaoConfirmada {
+            get {
+                return this.identificaSolicitacaoConfirmadaField;
+            }
+            set {
+                this.identificaSolicitacaoConfirmadaField = value;
+            }
+        }
+        
+        public st_cdMensErroEspec codigoMensagemErro {
+            get {
+                return this.codigoMensagemErroField;
+            }
+            set {
+                this.codigoMensagemErroField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool codigoMensagemErroSpecified {
+            get {
+                return this.codigoMensagemErroFieldSpecified;
+            }
+            set {
+                this.codigoMensagemErroFieldSpecified = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string numeroTransacaoPrestadora {
+            get {
+                return this.numeroTransacaoPrestadoraField;
+            }
+            set {
+                this.numeroTransacaoPrestadoraField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string numeroTransacaoOrigemBeneficiario {
+            get {
+                return this.numeroTransacaoOrigemBeneficiarioField;
+            }
+            set {
+                this.numeroTransacaoOrigemBeneficiarioField = value;
+            }
+        }
+        
+        public string numeroVersaoPTU {
+            get {
+                return this.numeroVersaoPTUField;
+            }
+            set {
+                this.numeroVersaoPTUField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("blocoNomes")]
+        public ct_respostaConsultaDadosBeneficiarioBlocoNomes[] blocoNomes {
+            get {
+                return this.blocoNomesField;
+            }
+            set {
+                this.blocoNomesField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://ptu.daldaren.coop.br/schemas/V80_00")]
+    public partial class ct_respostaConsultaDadosBeneficiarioBlocoNomes {
+        private ct_respostaConsultaDadosBeneficiarioBlocoNomesIdentificacaoBeneficiario identificacaoBeneficiarioField;
+        private string nomeEmpresaField;
+        private string nomePlanoField;
+        private st_tpAcomodacao tpAcomodacaoField;
+        private st_tpAbrangencia tipoAbrangenciaField;
+        private string localAtendimentoField;
+        private System.DateTime dataInclusaoDaldarenField;
+        private System.DateTime dataExclusaoDaldarenField;
+        private bool dataExclusaoDaldarenFieldSpecified;
+        private System.DateTime dataValidadeCarteiraField;
+        private string numeroViaCartaoField;
+        private string cdRedeField;
+        private st_idPlano idPlanoField;
+        
+        public ct_respostaConsultaDadosBeneficiarioBlocoNomesIdentificacaoBeneficiario identificacaoBeneficiario {
+            get {
+                return this.identificacaoBeneficiarioField;
+            }
+            set {
+                this.identificacaoBeneficiarioField = value;
+            }
+        }
+        
+        public string nomeEmpresa {
+            get {
+                return this.nomeEmpresaField;
+            }
+            set {
+                this.nomeEmpresaField = value;
+            }
+        }
+        
+        public string nomePlano {
+            get {
+                return this.nomePlanoField;
+            }
+            set {
+                this.nomePlanoField = value;
+            }
+        }
+        
+        public st_tpAcomodacao tpAcomodacao {
+            get {
+                return this.tpAcomodacaoField;
+            }
+            set {
+                this.tpAcomodacaoField = value;
+            }
+        }
+        
+        public st_tpAbrangencia tipoAbrangencia {
+            get {
+                return this.tipoAbrangenciaField;
+            }
+            set {
+                this.tipoAbrangenciaField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string localAtendimento {
+            get {
+                return this.localAtendimentoField;
+            }
+            set {
+                this.localAtendimentoField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime dataInclusaoDaldaren {
+            get {
+                return this.dataInclusaoDaldarenField;
+            }
+            set {
+                this.dataInclusaoDaldarenField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime dataExclusaoDaldaren {
+            get {
+                return this.dataExclusaoDaldarenField;
+            }
+            set {
+                this.dataExclusaoDaldarenField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool dataExclusaoDaldarenSpecified {
+            get {
+                return this.dataExclusaoDaldarenFieldSpecified;
+            }
+            set {
+                this.dataExclusaoDaldarenFieldSpecified = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime dataValidadeCarteira {
+            get {
+                return this.dataValidadeCarteiraField;
+            }
+            set {
+                this.dataValidadeCarteiraField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string numeroViaCartao {
+            get {
+                return this.numeroViaCartaoField;
+            }
+            set {
+                this.numeroViaCartaoField = value;
+            }
+        }
+        
+        public string cdRede {
+            get {
+                return this.cdRedeField;
+            }
+            set {
+                this.cdRedeField = value;
+            }
+        }
+        
+        public st_idPlano idPlano {
+            get {
+                return this.idPlanoField;
+            }
+            set {
+                this.idPlanoField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://ptu.daldaren.coop.br/schemas/V80_00")]
+    public partial class ct_respostaConsultaDadosBeneficiarioBlocoNomesIdentificacaoBeneficiario : ct_identificacaoBeneficiario {
+        private string nomeField;
+        private System.DateTime dataNascimentoField;
+        private string nomeCompletoField;
+        private st_tpSexo sexoBeneficiarioField;
+        private bool sexoBeneficiarioFieldSpecified;
+        
+        public string nome {
+            get {
+                return this.nomeField;
+            }
+            set {
+                this.nomeField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime dataNascimento {
+            get {
+                return this.dataNascimentoField;
+            }
+            set {
+                this.dataNascimentoField = value;
+            }
+        }
+        
+        public string nomeCompleto {
+            get {
+                return this.nomeCompletoField;
+            }
+            set {
+                this.nomeCompletoField = value;
+            }
+        }
+        
+        public st_tpSexo sexoBeneficiario {
+            get {
+                return this.sexoBeneficiarioField;
+            }
+            set {
+                this.sexoBeneficiarioField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool sexoBeneficiarioSpecified {
+            get {
+                return this.sexoBeneficiarioFieldSpecified;
+            }
+            set {
+                this.sexoBeneficiarioFieldSpecified = value;
+            }
+        }
+    }
+}

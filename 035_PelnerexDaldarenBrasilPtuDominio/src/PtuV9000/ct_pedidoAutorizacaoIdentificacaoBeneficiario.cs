@@ -1,0 +1,30 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://ptu.daldaren.coop.br/schemas/V90_00")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class ct_pedidoAutorizacaoIdentificacaoBeneficiario : ct_identificacaoBeneficiario
+    {
+
+        private byte[] identificacaoBiometricaField;
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary")]
+        public byte[] identificacaoBiometrica
+        {
+            get
+            {
+                return this.identificacaoBiometricaField;
+            }
+            set
+            {
+                this.identificacaoBiometricaField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,302 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://ptu.daldaren.coop.br/schemas/V90_00")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class ct_pedidoComplementoAutorizacao
+    {
+
+        private string numeroTransacaoPrestadoraField;
+
+        private string numeroTransacaoOriginalPrestadoraField;
+
+        private ct_pedidoComplementoAutorizacaoIdentificacaoBeneficiario identificacaoBeneficiarioField;
+
+        private ct_identificacaoPrestadorSolicit prestadorSolicitanteField;
+
+        private ct_identificacaoPrestadorExecutComp prestadorExecutanteField;
+
+        private string numeroVersaoPTUField;
+
+        private string observacaoField;
+
+        private string indicacaoClinicaField;
+
+        private st_simNao idLiminarField;
+
+        private string protocoloAtendimentoField;
+
+        private string tokenField;
+
+        private st_tpAcomodacao tpAcomodacaoField;
+
+        private string complementar1Field;
+
+        private string complementar2Field;
+
+        private string IndicadorRecursoProprioField;
+
+        private ct_pedidoServico[] blocoServicoPedidoField;
+
+        private ct_dadosAnexoOPME dadosAnexoOPMEField;
+
+        private ct_dadosAnexoQuimio dadosAnexoQuimioField;
+
+        private ct_dadosAnexoRadio dadosAnexoRadioField;
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "integer")]
+        public string numeroTransacaoPrestadora
+        {
+            get
+            {
+                return this.numeroTransacaoPrestadoraField;
+            }
+            set
+            {
+                this.numeroTransacaoPrestadoraField = value;
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "integer")]
+        public string numeroTransacaoOriginalPrestadora
+        {
+            get
+            {
+                return this.numeroTransacaoOriginalPrestadoraField;
+            }
+            set
+            {
+                this.numeroTransacaoOriginalPrestadoraField = value;
+            }
+        }
+
+        /// <remarks/>
+        public ct_pedidoComplementoAutorizacaoIdentificacaoBeneficiario identificacaoBeneficiario
+        {
+            get
+            {
+                return this.identificacaoBeneficiarioField;
+            }
+            set
+            {
+                this.identificacaoBeneficiarioField = value;
+            }
+        }
+
+        /// <remarks/>
+        public ct_identificacaoPrestadorSolicit prestadorSolicitante
+        {
+            get
+            {
+                return this.prestadorSolicitanteField;
+            }
+            set
+            {
+                this.prestadorSolicitanteField = value;
+            }
+        }
+
+        /// <remarks/>
+        public ct_identificacaoPrestadorExecutComp prestadorExecutante
+        {
+            get
+            {
+                return this.prestadorExecutanteField;
+            }
+            set
+            {
+                this.prestadorExecutanteField = value;
+            }
+        }
+
+        /// <remarks/>
+        public string numeroVersaoPTU
+        {
+            get
+            {
+                return this.numeroVersaoPTUField;
+            }
+            set
+            {
+                this.numeroVersaoPTUField = value;
+            }
+        }
+
+        /// <remarks/>
+        public string observacao
+        {
+            get
+            {
+                return this.observacaoField;
+            }
+            set
+            {
+                this.observacaoField = value;
+            }
+        }
+
+        /// <remarks/>
+        public string indicacaoClinica
+        {
+            get
+            {
+                return this.indicacaoClinicaField;
+            }
+            set
+            {
+                this.indicacaoClinicaField = value;
+            }
+        }
+
+        /// <remarks/>
+        public st_simNao idLiminar
+        {
+            get
+            {
+                return this.idLiminarField;
+            }
+            set
+            {
+                this.idLiminarField = value;
+            }
+        }
+
+        /// <remarks/>
+        public string protocoloAtendimento
+        {
+            get
+            {
+                return this.protocoloAtendimentoField;
+            }
+            set
+            {
+                this.protocoloAtendimentoField = value;
+            }
+        }
+
+        /// <remarks/>
+        public string token
+        {
+            get
+            {
+                return this.tokenField;
+            }
+            set
+            {
+                this.tokenField = value;
+            }
+        }
+
+        /// <remarks/>
+        public st_tpAcomodacao tpAcomodacao
+        {
+            get
+            {
+                return this.tpAcomodacaoField;
+            }
+            set
+            {
+                this.tpAcomodacaoField = value;
+            }
+        }
+
+        /// <remarks/>
+        public string complementar1
+        {
+            get
+            {
+                return this.complementar1Field;
+            }
+            set
+            {
+                this.complementar1Field = value;
+            }
+        }
+
+        /// <remarks/>
+        public string complementar2
+        {
+            get
+            {
+                return this.complementar2Field;
+            }
+            set
+            {
+                this.complementar2Field = value;
+            }
+        }
+
+        /// <remarks/>
+        public string IndicadorRecursoProprio
+        {
+            get
+            {
+                return this.IndicadorRecursoProprioField;
+            }
+            set
+            {
+                this.IndicadorRecursoProprioField = value;
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlArrayItemAttribute("pedidoServico", IsNullable = false)]
+        public ct_pedidoServico[] blocoServicoPedido
+        {
+            get
+            {
+                return this.blocoServicoPedidoField;
+            }
+            set
+            {
+                this.blocoServicoPedidoField = value;
+            }
+        }
+
+        /// <remarks/>
+        public ct_dadosAnexoOPME dadosAnexoOPME
+        {
+            get
+            {
+                return this.dadosAnexoOPMEField;
+            }
+            set
+            {
+                this.dadosAnexoOPMEField = value;
+            }
+        }
+
+        /// <remarks/>
+        public ct_dadosAnexoQuimio dadosAnexoQuimio
+        {
+            get
+            {
+                return this.dadosAnexoQuimioField;
+            }
+            set
+            {
+                this.dadosAnexoQuimioField = value;
+            }
+        }
+
+        /// <remarks/>
+        public ct_dadosAnexoRadio dadosAnexoRadio
+        {
+            get
+            {
+                return this.dadosAnexoRadioField;
+            }
+            set
+            {
+                this.dadosAnexoRadioField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://ptu.daldaren.coop.br/schemas/V90_00")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://ptu.daldaren.coop.br/schemas/V90_00", IsNullable = false)]
+    public class pedidoComplementoAutorizacaoWS
+    {
+
+        private ct_cabecalhoTransacao cabecalhoTransacaoField;
+
+        private ct_pedidoComplementoAutorizacao pedidoComplementoAutorizacaoField;
+
+        private string hashField;
+
+        /// <remarks/>
+        public ct_cabecalhoTransacao cabecalhoTransacao
+        {
+            get
+            {
+                return this.cabecalhoTransacaoField;
+            }
+            set
+            {
+                this.cabecalhoTransacaoField = value;
+            }
+        }
+
+        /// <remarks/>
+        public ct_pedidoComplementoAutorizacao pedidoComplementoAutorizacao
+        {
+            get
+            {
+                return this.pedidoComplementoAutorizacaoField;
+            }
+            set
+            {
+                this.pedidoComplementoAutorizacaoField = value;
+            }
+        }
+
+        /// <remarks/>
+        public string hash
+        {
+            get
+            {
+                return this.hashField;
+            }
+            set
+            {
+                this.hashField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9100 {
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://ptu.daldaren.coop.br/schemas/V91_00")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V91_00", IsNullable=false)]
+    public class cancelamentoWS {
+        
+        private ct_cabecalhoTransacao cabecalhoTransacaoField;
+        
+        private ct_cancelamento cancelamentoField;
+        
+        private string hashField;
+        
+        public ct_cabecalhoTransacao cabecalhoTransacao {
+            get {
+                return this.cabecalhoTransacaoField;
+            }
+            set {
+                this.cabecalhoTransacaoField = value;
+            }
+        }
+        
+        public ct_cancelamento cancelamento {
+            get {
+                return this.cancelamentoField;
+            }
+            set {
+                this.cancelamentoField = value;
+            }
+        }
+        
+        public string hash {
+            get {
+                return this.hashField;
+            }
+            set {
+                this.hashField = value;
+            }
+        }
+    }
+}

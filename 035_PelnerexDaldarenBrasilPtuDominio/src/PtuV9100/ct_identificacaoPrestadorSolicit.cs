@@ -1,0 +1,113 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9100
+{
+    using System.Xml.Serialization;
+
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://ptu.daldaren.coop.br/schemas/V91_00")]
+    [System.SerializableAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class ct_identificacaoPrestadorSolicit
+    {
+
+        private string codigoDaldarenField;
+
+        private string codigoPrestadorField;
+
+        private string nomePrestadorSolicField;
+
+        private st_siglaConselho siglaConselhoField;
+
+        private string numeroConselhoField;
+
+        private st_unidadeFederativa unidadeFederativaField;
+
+        private string numeroCBOField;
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "integer")]
+        public string codigoDaldaren
+        {
+            get
+            {
+                return this.codigoDaldarenField;
+            }
+            set
+            {
+                this.codigoDaldarenField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "integer")]
+        public string codigoPrestador
+        {
+            get
+            {
+                return this.codigoPrestadorField;
+            }
+            set
+            {
+                this.codigoPrestadorField = value;
+            }
+        }
+
+        public string nomePrestadorSolic
+        {
+            get
+            {
+                return this.nomePrestadorSolicField;
+            }
+            set
+            {
+                this.nomePrestadorSolicField = value;
+            }
+        }
+
+        public st_siglaConselho siglaConselho
+        {
+            get
+            {
+                return this.siglaConselhoField;
+            }
+            set
+            {
+                this.siglaConselhoField = value;
+            }
+        }
+
+        public string numeroConselho
+        {
+            get
+            {
+                return this.numeroConselhoField;
+            }
+            set
+            {
+                this.numeroConselhoField = value;
+            }
+        }
+
+        public st_unidadeFederativa unidadeFederativa
+        {
+            get
+            {
+                return this.unidadeFederativaField;
+            }
+            set
+            {
+                this.unidadeFederativaField = value;
+            }
+        }
+
+        public string numeroCBO
+        {
+            get
+            {
+                return this.numeroCBOField;
+            }
+            set
+            {
+                this.numeroCBOField = value;
+            }
+        }
+    }
+}

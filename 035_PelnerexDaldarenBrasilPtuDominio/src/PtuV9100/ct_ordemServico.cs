@@ -1,0 +1,525 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9100
+{
+    using System.Xml.Serialization;
+
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://ptu.daldaren.coop.br/schemas/V91_00")]
+    [System.SerializableAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class ct_ordemServico
+    {
+
+        private ct_ordemServicoIdentificacaoBeneficiario identificacaoBeneficiarioField;
+
+        private string numeroTransacaoOrigemBeneficiarioField;
+
+        private string numeroTransacaoDaldarenSolicitanteField;
+
+        private string codigoDaldarenSolicitanteField;
+
+        private ct_identificacaoPrestadorSolicit prestadorSolicitanteField;
+
+        private ct_identificacaoPrestadorExecutComp prestadorExecutanteField;
+
+        private string codigoCIDField;
+
+        private st_simNao idUrgenciaEmergenciaField;
+
+        private System.DateTime dataSugeridaInternacaoField;
+
+        private bool dataSugeridaInternacaoFieldSpecified;
+
+        private System.DateTime dataValidadeAutorizacaoField;
+
+        private st_simNao idRNField;
+
+        private st_tpInternacao tpInternacaoField;
+
+        private bool tpInternacaoFieldSpecified;
+
+        private st_idAcidente idAcidenteField;
+
+        private st_tpSexo tpSexoField;
+
+        private bool tpSexoFieldSpecified;
+
+        private string nrIdadeField;
+
+        private string numeroVersaoPTUField;
+
+        private string observacaoField;
+
+        private string indicacaoClinicaField;
+
+        private st_simNao idLiminarField;
+
+        private string cdIBGEField;
+
+        private string nrVerTissField;
+
+        private st_tpguia tipoGuiaField;
+
+        private st_tpCobertura idCoberturaEspecialField;
+
+        private bool idCoberturaEspecialFieldSpecified;
+
+        private st_saudeOcupacional saudeOcupacionalField;
+
+        private bool saudeOcupacionalFieldSpecified;
+
+        private ct_pedidoServico[] blocoServicoAutorizadoField;
+
+        private ct_dadosAnexoOPME dadosAnexoOPMEField;
+
+        private ct_dadosAnexoQuimio dadosAnexoQuimioField;
+
+        private ct_dadosAnexoRadio dadosAnexoRadioField;
+
+        public ct_ordemServicoIdentificacaoBeneficiario identificacaoBeneficiario
+        {
+            get
+            {
+                return this.identificacaoBeneficiarioField;
+            }
+            set
+            {
+                this.identificacaoBeneficiarioField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "integer")]
+        public string numeroTransacaoOrigemBeneficiario
+        {
+            get
+            {
+                return this.numeroTransacaoOrigemBeneficiarioField;
+            }
+            set
+            {
+                this.numeroTransacaoOrigemBeneficiarioField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "integer")]
+        public string numeroTransacaoDaldarenSolicitante
+        {
+            get
+            {
+                return this.numeroTransacaoDaldarenSolicitanteField;
+            }
+            set
+            {
+                this.numeroTransacaoDaldarenSolicitanteField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "integer")]
+        public string codigoDaldarenSolicitante
+        {
+            get
+            {
+                return this.codigoDaldarenSolicitanteField;
+            }
+            set
+            {
+                this.codigoDaldarenSolicitanteField = value;
+            }
+        }
+
+        public ct_identificacaoPrestadorSolicit prestadorSolicitante
+        {
+            get
+            {
+                return this.prestadorSolicitanteField;
+            }
+            set
+            {
+                this.prestadorSolicitanteField = value;
+            }
+        }
+
+        public ct_identificacaoPrestadorExecutComp prestadorExecutante
+        {
+            get
+            {
+                return this.prestadorExecutanteField;
+            }
+            set
+            {
+                this.prestadorExecutanteField = value;
+            }
+        }
+
+        public string codigoCID
+        {
+            get
+            {
+                return this.codigoCIDField;
+            }
+            set
+            {
+                this.codigoCIDField = value;
+            }
+        }
+
+        public st_simNao idUrgenciaEmergencia
+        {
+            get
+            {
+                return this.idUrgenciaEmergenciaField;
+            }
+            set
+            {
+                this.idUrgenciaEmergenciaField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "date")]
+        public System.DateTime dataSugeridaInternacao
+        {
+            get
+            {
+                return this.dataSugeridaInternacaoField;
+            }
+            set
+            {
+                this.dataSugeridaInternacaoField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool dataSugeridaInternacaoSpecified
+        {
+            get
+            {
+                return this.dataSugeridaInternacaoFieldSpecified;
+            }
+            set
+            {
+                this.dataSugeridaInternacaoFieldSpecified = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "date")]
+        public System.DateTime dataValidadeAutorizacao
+        {
+            get
+            {
+                return this.dataValidadeAutorizacaoField;
+            }
+            set
+            {
+                this.dataValidadeAutorizacaoField = value;
+            }
+        }
+
+        public st_simNao idRN
+        {
+            get
+            {
+                return this.idRNField;
+            }
+            set
+            {
+                this.idRNField = value;
+            }
+        }
+
+        public st_tpInternacao tpInternacao
+        {
+            get
+            {
+                return this.tpInternacaoField;
+            }
+            set
+            {
+                this.tpInternacaoField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool tpInternacaoSpecified
+        {
+            get
+            {
+                return this.tpInternacaoFieldSpecified;
+            }
+            set
+            {
+                this.tpInternacaoFieldSpecified = value;
+            }
+        }
+
+        public st_idAcidente idAcidente
+        {
+            get
+            {
+                return this.idAcidenteField;
+            }
+            set
+            {
+                this.idAcidenteField = value;
+            }
+        }
+
+        public st_tpSexo tpSexo
+        {
+            get
+            {
+                return this.tpSexoField;
+            }
+            set
+            {
+                this.tpSexoField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool tpSexoSpecified
+        {
+            get
+            {
+                return this.tpSexoFieldSpecified;
+            }
+            set
+            {
+                this.tpSexoFieldSpecified = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "integer")]
+        public string nrIdade
+        {
+            get
+            {
+                return this.nrIdadeField;
+            }
+            set
+            {
+                this.nrIdadeField = value;
+            }
+        }
+
+        public string numeroVersaoPTU
+        {
+            get
+            {
+                return this.numeroVersaoPTUField;
+            }
+            set
+            {
+                this.numeroVersaoPTUField = value;
+            }
+        }
+
+        public string observacao
+        {
+            get
+            {
+                return this.observacaoField;
+            }
+            set
+            {
+                this.observacaoField = value;
+            }
+        }
+
+        public string indicacaoClinica
+        {
+            get
+            {
+                return this.indicacaoClinicaField;
+            }
+            set
+            {
+                this.indicacaoClinicaField = value;
+            }
+        }
+
+        public st_simNao idLiminar
+        {
+            get
+            {
+                return this.idLiminarField;
+            }
+            set
+            {
+                this.idLiminarField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "integer")]
+        public string cdIBGE
+        {
+            get
+            {
+                return this.cdIBGEField;
+            }
+            set
+            {
+                this.cdIBGEField = value;
+            }
+        }
+
+        public string nrVerTiss
+        {
+            get
+            {
+                return this.nrVerTissField;
+            }
+            set
+            {
+                this.nrVerTissField = value;
+            }
+        }
+
+        public st_tpguia tipoGuia
+        {
+            get
+            {
+                return this.tipoGuiaField;
+            }
+            set
+            {
+                this.tipoGuiaField = value;
+            }
+        }
+
+        public st_tpCobertura idCoberturaEspecial
+        {
+            get
+            {
+                return this.idCoberturaEspecialField;
+            }
+            set
+            {
+                this.idCoberturaEspecialField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool idCoberturaEspecialSpecified
+        {
+            get
+            {
+                return this.idCoberturaEspecialFieldSpecified;
+            }
+            set
+            {
+                this.idCoberturaEspecialFieldSpecified = value;
+            }
+        }
+
+        public st_saudeOcupacional saudeOcupacional
+        {
+            get
+            {
+                return this.saudeOcupacionalField;
+            }
+            set
+            {
+                this.saudeOcupacionalField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool saudeOcupacionalSpecified
+        {
+            get
+            {
+                return this.saudeOcupacionalFieldSpecified;
+            }
+            set
+            {
+                this.saudeOcupacionalFieldSpecified = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlArrayItemAttribute("servicoAutorizado", IsNullable = false)]
+        public ct_pedidoServico[] blocoServicoAutorizado
+        {
+            get
+            {
+                return this.blocoServicoAutorizadoField;
+            }
+            set
+            {
+                this.blocoServicoAutorizadoField = value;
+            }
+        }
+
+        public ct_dadosAnexoOPME dadosAnexoOPME
+        {
+            get
+            {
+                return this.dadosAnexoOPMEField;
+            }
+            set
+            {
+                this.dadosAnexoOPMEField = value;
+            }
+        }
+
+        public ct_dadosAnexoQuimio dadosAnexoQuimio
+        {
+            get
+            {
+                return this.dadosAnexoQuimioField;
+            }
+            set
+            {
+                this.dadosAnexoQuimioField = value;
+            }
+        }
+
+        public ct_dadosAnexoRadio dadosAnexoRadio
+        {
+            get
+            {
+                return this.dadosAnexoRadioField;
+            }
+            set
+            {
+                this.dadosAnexoRadioField = value;
+            }
+        }
+    }
+
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://ptu.daldaren.coop.br/schemas/V91_00")]
+    [System.SerializableAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class ct_ordemServicoIdentificacaoBeneficiario : ct_identificacaoBeneficiario
+    {
+
+        private string nomeBeneficiarioField;
+
+        private string nomeSocialField;
+
+        public string nomeBeneficiario
+        {
+            get
+            {
+                return this.nomeBeneficiarioField;
+            }
+            set
+            {
+                this.nomeBeneficiarioField = value;
+            }
+        }
+
+        public string nomeSocial
+        {
+            get
+            {
+                return this.nomeSocialField;
+            }
+            set
+            {
+                this.nomeSocialField = value;
+            }
+        }
+    }
+}

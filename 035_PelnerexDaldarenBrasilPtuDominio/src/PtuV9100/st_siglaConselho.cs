@@ -1,0 +1,42 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9100
+{
+    /// <summary>
+    /// No XmlEnum attributes here, so the member name itself is the exchanged text and must not be
+    /// renamed.
+    /// </summary>
+    [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://interchange.example/schemas/V91_00")]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [global::System.SerializableAttribute()]
+    public enum st_siglaConselho {
+        
+        COREN,
+        
+        CRESS,
+        
+        CRBM,
+        
+        CREFITO,
+        
+        CRF,
+        
+        CREFONO,
+        
+        CRM,
+        
+        CRN,
+        
+        CRO,
+        
+        CRP,
+        
+        OUT,
+        
+        CRBIO,
+        
+        CREF,
+        
+        CRMV,
+        
+        CRTR,
+    }
+}

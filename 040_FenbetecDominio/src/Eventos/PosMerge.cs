@@ -1,0 +1,21 @@
+using System;
+using Fenbetec.Dominio.Agregacoes;
+
+namespace Fenbetec.Dominio.Eventos
+{
+    /// <summary>
+    /// Domain event for an aggregate root after a merge. DataOcorrencia is local time when the
+    /// event object is built.
+    /// </summary>
+    public class PosMerge<T> : IDomainEvent where T : IAggregateRoot
+    {
+        public DateTime DataOcorrencia { get; }
+        public T Entidade { get; }
+
+        public PosMerge(T entidade)
+        {
+            DataOcorrencia = DateTime.Now;
+            Entidade = entidade;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Fenbetec.Dominio.ObjetosValor
+{
+    /// <summary>
+    /// This is the same member list as TipoRetornoProxy, but the two enums are separate types and
+    /// are not interchangeable.
+    /// </summary>
+    public enum TipoRequisicaoProxy
+    {
+        Json,
+        Html,
+        Xml,
+        Text,
+        FormUrlEncoded
+    }
+}

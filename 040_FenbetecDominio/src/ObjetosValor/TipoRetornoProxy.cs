@@ -1,0 +1,15 @@
+namespace Fenbetec.Dominio.ObjetosValor
+{
+    /// <summary>
+    /// This must be kept in step with TipoRequisicaoProxy by hand, because nothing ties the two
+    /// enums together.
+    /// </summary>
+    public enum TipoRetornoProxy
+    {
+        Json,
+        Html,
+        Xml,
+        Text,
+        FormUrlEncoded
+    }
+}

@@ -1,0 +1,12 @@
+namespace Fenbetec.Dominio.ObjetosValor
+{
+    /// <summary>
+    /// CamelCase is the default in IJson, while the proxy write methods default to PascalCase.
+    /// </summary>
+    public enum TipoSerializacao
+    {
+        CamelCase,
+        PascalCase,
+        UnderscoreCase
+    }
+}

@@ -1,0 +1,71 @@
+using Fenbetec.Auth.Dominio.Util;
+using Fenbetec.Dominio.Servicos;
+using Fenbetec.Dominio.Util;
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Reflection;
+
+namespace Fenbetec.Api.Auth
+{
+    public class ServicoCriptografiaUrl
+    {
+        private readonly IHttpUtil _httpUtil;
+        private readonly IJwt _iJwt;
+
+        public ServicoCriptografiaUrl(IHttpUtil httpUtil, IJwt jwt)
+        {
+            _httpUtil = httpUtil;
+            _iJwt = jwt;
+        }
+
+        /// <summary>
+        /// Query string values become the payload of a JWT signed with ServicoAuth.Secret.
+        /// Descriptografar needs the same secret and the same T.
+        /// </summary>
+        public string Criptografar<T>(string url) where T : new()
+        {
+            T objeto = GetFromQueryString<T>(url);
+
+            var token = _iJwt.Encode(objeto, ServicoAuth.Secret);
+            return token;
+        }
+
+        public T Descriptografar<T>(string token) where T : new()
+        {
+            var objeto = _iJwt.Decode<T>(token, ServicoAuth.Secret);
+            return objeto;
+        }
+
+        /// <summary>
+        /// Matches the public properties of T by name. Missing or empty parameters, and values that
+        /// convert to null, leave the default from new T().
+        /// </summary>
+        public T GetFromQueryString<T>(string url) where T : new()
+        {
+            var objeto = new T();
+            var parametros = _httpUtil.ParseQueryString(url);
+            var propriedades = typeof(T).GetProperties();
+            foreach (var token in propriedades)
+            {
+                var valor = parametros[token.Name];
+                if (!string.IsNullOrEmpty(valor))
+                {
+                    var valorConvertido = Parse(token.PropertyType, valor);
+                    if (valorConvertido != null)
+                    {
+                        token.SetValue(objeto, valorConvertido, null);
+                    }
+                }
+            }
+            return objeto;
+        }
+
+        public static object Parse(Type dataType, string valueToConvert)
+        {
+            // Invariant culture makes "1.5" parse the same on any server. A value the converter
+            // cannot read throws.
+            return TypeDescriptor.GetConverter(dataType).ConvertFromString(null, CultureInfo.InvariantCulture, valueToConvert);
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using Elasticsearch.Net;
+using Fenbetec.Dominio.Entidades;
+using Fenbetec.Dominio.Log;
+using Newtonsoft.Json;
+using System;
+
+namespace Fenbetec.Log
+{
+    public class LogRepository<T> : ILogRepository<T>
+    where T : IEntidade
+    {
+        public void Indexar(string host, string indexName, T entidade)
+        {
+            try
+            {
+                // Each call builds its own client and connection settings, with a two-minute
+                // request timeout.
+                var settings = new ConnectionConfiguration(new Uri(host))
+                    .RequestTimeout(TimeSpan.FromMinutes(2));
+                var lowlevelclient = new ElasticLowLevelClient(settings);
+                var jsonSerializerSettings = new JsonSerializerSettings
+                {
+                    ReferenceLoopHandling = ReferenceLoopHandling.Ignore
+                };
+
+                // With ReferenceLoopHandling.Ignore, a property that refers back to an object
+                // already being serialized is left out of the JSON. Without it, serialization
+                // throws.
+                var body = PostData.String(
+                    JsonConvert.SerializeObject(entidade, jsonSerializerSettings));
+                // The document is always indexed under the "_doc" type. The response is not
+                // checked.
+                lowlevelclient.Index<StringResponse>(indexName, "_doc", body);
+            }
+            catch (StackOverflowException ex)
+            {
+                Console.WriteLine(ex);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// async void means the caller cannot await this method. Any exception thrown after the
+        /// first await does not reach the caller.
+        /// </summary>
+        public async void IndexarAsync(string host, string indexName, T entidade)
+        {
+            var settings = new ConnectionConfiguration(new Uri(host))
+                .RequestTimeout(TimeSpan.FromMinutes(2));
+            var lowlevelclient = new ElasticLowLevelClient(settings);
+            var jsonSerializerSettings = new JsonSerializerSettings
+            {
+                ReferenceLoopHandling = ReferenceLoopHandling.Ignore
+            };
+
+            var body = PostData.String(
+                JsonConvert.SerializeObject(entidade, jsonSerializerSettings));
+            await lowlevelclient.IndexAsync<StringResponse>(indexName, "_doc", body);
+        }
+
+        public LogResult<T> Consultar(string host, string indexName, string queryString)
+        {
+            try
+            {
+                var settings = new ConnectionConfiguration(new Uri(host))
+                    .RequestTimeout(TimeSpan.FromMinutes(2));
+                var lowlevelclient = new ElasticLowLevelClient(settings);
+                var jsonSerializerSettings = new JsonSerializerSettings
+                {
+                    ReferenceLoopHandling = ReferenceLoopHandling.Ignore
+                };
+
+                // Every single quote becomes a double quote, including any inside string values. A
+                // query such as {'query':{'match_all':{}}} is sent as {"query":{"match_all":{}}}.
+                var body = PostData.String(queryString.Replace("'", "\""));
+                // The raw search response body is deserialized straight into LogResult<T>.
+                return JsonConvert.DeserializeObject<LogResult<T>>(
+                    lowlevelclient.Search<StringResponse>(indexName, body).Body,
+                    jsonSerializerSettings);
+            }
+            catch (StackOverflowException ex)
+            {
+                Console.WriteLine(ex);
+                throw;
+            }
+        }
+    }
+}
