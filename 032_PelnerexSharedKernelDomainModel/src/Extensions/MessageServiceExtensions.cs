@@ -31,6 +31,11 @@ namespace Pelnerex.SharedKernel.Domain.Model.Extensions
             list.Add(new MessageDto(msg, StatusMessage.Error));
         }
 
+        public static void AddError(this List<MessageService> list, string msg)
+        {
+            list.Add(new MessageService(msg, StatusMessage.Error));
+        }
+
         /// <summary>
         /// Each ValidatorError becomes one Error message holding only its ErrorMessage; a null
         /// erros list throws on enumeration.

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace Pelnerex.SharedKernel.Domain.Model.Extensions
@@ -57,6 +59,37 @@ namespace Pelnerex.SharedKernel.Domain.Model.Extensions
             }
 
             return !type.IsEnum ? "object" : "string";
+        }
+
+        public static bool IsIDictionary(this Type type) => typeof(IDictionary).IsAssignableFrom(type);
+
+        /// <summary>
+        /// The JS type name of a (non-nullable) type: "string", "number", "boolean", "date" or
+        /// "object"; for an enum, its members as { value, text }; null for a struct without one.
+        /// </summary>
+        public static object GetJsEquivalent(this Type type)
+        {
+            if (type.IsEnum)
+            {
+                return Enum.GetValues(type).Cast<Enum>().Distinct()
+                    .Select(x => new Dictionary<string, object> { { "value", Convert.ToInt32(x) }, { "text", x.GetDescription() } })
+                    .ToList();
+            }
+
+            if (type == typeof(string) || type == typeof(char) || type == typeof(Guid))
+                return "string";
+
+            if (type == typeof(byte) || type == typeof(short) || type == typeof(int) || type == typeof(long)
+                || type == typeof(decimal) || type == typeof(double) || type == typeof(float))
+                return "number";
+
+            if (type == typeof(bool))
+                return "boolean";
+
+            if (type == typeof(DateTime) || type == typeof(DateTimeOffset))
+                return "date";
+
+            return type.IsClass || type.IsInterface ? "object" : null;
         }
     }
 }

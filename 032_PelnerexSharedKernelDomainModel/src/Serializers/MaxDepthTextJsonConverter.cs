@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using Pelnerex.SharedKernel.Domain.Model.Extensions;
 
 namespace Pelnerex.SharedKernel.Domain.Model.Serializers
 {

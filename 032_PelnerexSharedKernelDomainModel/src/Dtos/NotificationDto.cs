@@ -1,0 +1,6 @@
+namespace Pelnerex.SharedKernel.Domain.Model.Dtos
+{
+    public class NotificationDto
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Pelnerex.SharedKernel.Domain.Model.Entities
+{
+    public interface IEntity
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Pelnerex.SharedKernel.Domain.Model.Enums
+{
+    public enum ProxyType
+    {
+        Domain = 0
+    }
+}
