@@ -11,6 +11,5 @@ namespace Pelnerex.SharedKernel.Domain.Model.Dtos
         public string User { get; set; }
         public string Password { get; set; }
         public string DomainAssembly { get; set; }
-        public bool Transactional { get; set; } = true;
     }
 }
