@@ -58,6 +58,9 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
                 case DateTime dateValue:
                     writer.WriteStringValue(dateValue);
                     return;
+                case Guid guidValue:
+                    writer.WriteStringValue(guidValue);
+                    return;
                 case long longValue:
                     writer.WriteNumberValue(longValue);
                     return;
@@ -108,7 +111,11 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
                         writer.WriteStartArray();
                         foreach (var val in list)
                         {
-                            HandleValueObject(writer, val, options);
+                            // Strings, numbers and nulls have no properties: they go out as plain values.
+                            if (val == null || val is string || val.GetType().IsValueType)
+                                HandleValueArray(writer, val, options);
+                            else
+                                HandleValueObject(writer, val, options);
                         }
                         writer.WriteEndArray();
                         return;
