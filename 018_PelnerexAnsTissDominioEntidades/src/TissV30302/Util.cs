@@ -1,4 +1,3 @@
-using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30302.Interfaces;
 using Fenbetec.Dominio.Extensoes;
 using System;
 using System.Xml.Serialization;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30302;
-using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30302.Interfaces;
 using Fenbetec.Dominio.Extensoes;
 
 namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30302

@@ -20,24 +20,6 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
         private System.DateTime horaRegistroTransacaoField;
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlIgnore]
-        [System.Xml.Serialization.XmlElementAttribute(DataType="time")]
-        public System.DateTime horaRegistroTransacao {
-            get {
-                return this.horaRegistroTransacaoField;
-            }
-            set {
-                this.horaRegistroTransacaoField = value;
-            }
-        }
-
-        [System.Xml.Serialization.XmlElement(DataType="string", ElementName="horaRegistroTransacao")]
-        public string horaRegistroTransacaoString {
-            get { return horaRegistroTransacaoField.ToString("HH:mm:sszzz"); }
-            set { horaRegistroTransacaoField = System.DateTime.Parse(value); }
-        }
-
-        /// <remarks/>
         public dm_tipoTransacao tipoTransacao {
             get {
                 return this.tipoTransacaoField;
@@ -66,6 +48,24 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
             set {
                 this.dataRegistroTransacaoField = value;
             }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnore]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="time")]
+        public System.DateTime horaRegistroTransacao {
+            get {
+                return this.horaRegistroTransacaoField;
+            }
+            set {
+                this.horaRegistroTransacaoField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElement(DataType="string", ElementName="horaRegistroTransacao")]
+        public string horaRegistroTransacaoString {
+            get { return horaRegistroTransacaoField.ToString("HH:mm:sszzz"); }
+            set { horaRegistroTransacaoField = System.DateTime.Parse(value); }
         }
     }
 }

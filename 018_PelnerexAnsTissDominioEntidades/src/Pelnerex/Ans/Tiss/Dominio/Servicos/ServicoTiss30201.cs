@@ -81,7 +81,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                     // An envelope of any other transaction type is rejected here, before its body
                     // is cast to the batch shape.
                     if (mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao !=
-                        TipoTransacao.ENVIOLOTEGUIAS)
+                        dm_tipoTransacao.ENVIO_LOTE_GUIAS)
                     {
                         Mensagens.Add(
                             $"O Xml deve ser da transação ENVIO_LOTE_GUIAS e não: {mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao}");

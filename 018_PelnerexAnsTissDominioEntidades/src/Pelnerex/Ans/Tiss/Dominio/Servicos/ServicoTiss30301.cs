@@ -46,7 +46,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                 {
                     var mensagemTiss = xml.XmlToObject<mensagemTISS>();
 
-                    if (mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao != t_transacao.ENVIO_LOTE_GUIAS)
+                    if (mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao != dm_tipoTransacao.ENVIO_LOTE_GUIAS)
                     {
                         Mensagens.Add($"O Xml deve ser da transação ENVIO_LOTE_GUIAS e não: {mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao}");
                         return false;
@@ -69,7 +69,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                     loteGuiasWs = new loteGuiasWS()
                     {
                         cabecalho = mensagemTiss.cabecalho,
-                        Signature = (global::Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30301.Signature)mensagemTiss.Signature,
+                        Signature = CopiaAssinatura(mensagemTiss.Signature),
                         loteGuias = ct_guiaLote,
                         hash = mensagemTiss.epilogo.hash
                     };
@@ -312,6 +312,21 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// O envelope traz a assinatura como ds:SignatureType; o loteGuiasWS espera a subclasse Signature.
+        /// </summary>
+        private static Signature CopiaAssinatura(SignatureType assinatura)
+        {
+            return assinatura == null ? null : new Signature
+            {
+                SignedInfo = assinatura.SignedInfo,
+                SignatureValue = assinatura.SignatureValue,
+                KeyInfo = assinatura.KeyInfo,
+                Object = assinatura.Object,
+                Id = assinatura.Id
+            };
         }
     }
 }

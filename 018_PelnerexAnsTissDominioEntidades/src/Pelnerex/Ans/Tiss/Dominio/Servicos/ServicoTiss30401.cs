@@ -48,7 +48,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                     // provider-to-payer body and epilogue are unpacked and rebuilt as the service
                     // request.
                     var mensagemTiss = xml.XmlToObject<mensagemTISS>();
-                    if (mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao != tipoTransacao.ENVIO_LOTE_GUIAS)
+                    if (mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao != dm_tipoTransacao.ENVIO_LOTE_GUIAS)
                     {
                         Mensagens.Add(
                             $"O Xml deve ser da transação ENVIO_LOTE_GUIAS e não: {mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao}");
@@ -69,12 +69,10 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                         return false;
                     }
 
-                    // The signature is cast through object because the envelope and the service
-                    // request use different Signature types.
                     loteGuiasWS = new loteGuiasWS
                     {
                         cabecalho = mensagemTiss.cabecalho,
-                        Signature = (Signature)(object)mensagemTiss.Signature,
+                        Signature = CopiaAssinatura(mensagemTiss.Signature),
                         loteGuias = guiaLote,
                         hash = mensagemTiss.epilogo.hash
                     };
@@ -320,6 +318,21 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// O envelope traz a assinatura como ds:SignatureType; o loteGuiasWS espera a subclasse Signature.
+        /// </summary>
+        private static Signature CopiaAssinatura(SignatureType assinatura)
+        {
+            return assinatura == null ? null : new Signature
+            {
+                SignedInfo = assinatura.SignedInfo,
+                SignatureValue = assinatura.SignatureValue,
+                KeyInfo = assinatura.KeyInfo,
+                Object = assinatura.Object,
+                Id = assinatura.Id
+            };
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
 
                     // Same flow as the 4.1.0 service, with the 3.5.0 schema types.
                     if (mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao !=
-                        t_identificacaoTransacaoTipoTransacao.ENVIO_LOTE_GUIAS)
+                        dm_tipoTransacao.ENVIO_LOTE_GUIAS)
                     {
                         Mensagens.Add(string.Format("O Xml deve ser da transação ENVIO_LOTE_GUIAS e não: {0}",
                             mensagemTiss.cabecalho.identificacaoTransacao.tipoTransacao));
@@ -67,7 +67,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                     loteGuiasWs = new loteGuiasWS
                     {
                         cabecalho = mensagemTiss.cabecalho,
-                        Signature = mensagemTiss.Signature,
+                        Signature = CopiaAssinatura(mensagemTiss.Signature),
                         loteGuias = guiaLote,
                         hash = mensagemTiss.epilogo.hash
                     };
@@ -307,6 +307,21 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// O envelope traz a assinatura como ds:SignatureType; o loteGuiasWS espera a subclasse Signature.
+        /// </summary>
+        private static Signature CopiaAssinatura(SignatureType assinatura)
+        {
+            return assinatura == null ? null : new Signature
+            {
+                SignedInfo = assinatura.SignedInfo,
+                SignatureValue = assinatura.SignatureValue,
+                KeyInfo = assinatura.KeyInfo,
+                Object = assinatura.Object,
+                Id = assinatura.Id
+            };
         }
     }
 }
