@@ -426,33 +426,6 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001
 
         private System.DateTime horaRegistroTransacaoField;
 
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "time")]
-        public System.DateTime horaRegistroTransacao
-        {
-            get
-            {
-                return this.horaRegistroTransacaoField;
-            }
-            set
-            {
-                this.horaRegistroTransacaoField = value;
-            }
-        }
-
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "string", ElementName = "horaRegistroTransacao")]
-        public string horaRegistroTransacaoString
-        {
-            get
-            {
-                return this.horaRegistroTransacaoField.ToString("HH:mm:sszzz");
-            }
-            set
-            {
-                this.horaRegistroTransacaoField = System.DateTime.Parse(value);
-            }
-        }
-
         public dm_tipoTransacao tipoTransacao
         {
             get
@@ -487,6 +460,33 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001
             set
             {
                 this.dataRegistroTransacaoField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "time")]
+        public System.DateTime horaRegistroTransacao
+        {
+            get
+            {
+                return this.horaRegistroTransacaoField;
+            }
+            set
+            {
+                this.horaRegistroTransacaoField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "string", ElementName = "horaRegistroTransacao")]
+        public string horaRegistroTransacaoString
+        {
+            get
+            {
+                return this.horaRegistroTransacaoField.ToString("HH:mm:sszzz");
+            }
+            set
+            {
+                this.horaRegistroTransacaoField = System.DateTime.Parse(value);
             }
         }
     }
