@@ -34,6 +34,23 @@ namespace Fenbetec.Dominio.Entidades
         /// The hash comes only from Id. Changing Id while the entity sits in a hash set or
         /// dictionary loses it there. A null reference-type Id throws here.
         /// </summary>
+        /// <summary>
+        /// Equal when both have the same runtime type and the same Id. Unsaved entities (default Id)
+        /// are equal only to themselves.
+        /// </summary>
+        public virtual bool Equals(Entidade<TId> other)
+        {
+            if (ReferenceEquals(this, other))
+            {
+                return true;
+            }
+            if (ReferenceEquals(other, null) || other.GetType() != GetType() || EqualityComparer<TId>.Default.Equals(Id, default(TId)))
+            {
+                return false;
+            }
+            return EqualityComparer<TId>.Default.Equals(Id, other.Id);
+        }
+
         public override int GetHashCode()
         {
             return Id.GetHashCode();

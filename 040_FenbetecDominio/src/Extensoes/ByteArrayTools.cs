@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.IO.Compression;
 using System.Text;
 
 namespace Fenbetec.Dominio.Extensoes
@@ -23,7 +25,7 @@ namespace Fenbetec.Dominio.Extensoes
         /// <summary>
         /// A null string returns null, because the exception is caught.
         /// </summary>
-        public static byte[] StringToByteArray(string conteudo)
+        public static byte[] StringToByteArray(this string conteudo)
         {
             try
             {
@@ -32,6 +34,22 @@ namespace Fenbetec.Dominio.Extensoes
             catch (Exception)
             {
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// A zip archive holding one entry, named entryName, with the given content.
+        /// </summary>
+        public static byte[] CreateZip(this string entryName, byte[] conteudo)
+        {
+            using (var memoria = new MemoryStream())
+            {
+                using (var zip = new ZipArchive(memoria, ZipArchiveMode.Create))
+                using (var entrada = zip.CreateEntry(entryName).Open())
+                {
+                    entrada.Write(conteudo, 0, conteudo.Length);
+                }
+                return memoria.ToArray();
             }
         }
     }

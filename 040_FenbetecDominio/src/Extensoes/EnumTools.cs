@@ -84,7 +84,7 @@ namespace Fenbetec.Dominio.Extensoes
             return dna == null ? enumValue.ToString() : dna.Description;
         }
 
-        public static int RetornaValue(object enumValue)
+        public static int RetornaValue(this object enumValue)
         {
             // Unboxing works only for int or int-based enums; any other type throws
             // InvalidCastException.

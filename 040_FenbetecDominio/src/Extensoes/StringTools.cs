@@ -300,5 +300,44 @@ namespace Fenbetec.Dominio.Extensoes
             var regex = new Regex("[\\d]");
             return regex.Replace(texto, "");
         }
+
+        /// <summary>
+        /// CPF with valid mod-11 check digits; the mask is ignored, repeated digits are refused.
+        /// </summary>
+        public static bool ValidaCpf(this string source)
+        {
+            return ValidaDocumento(source, 11, new[] { 10, 9, 8, 7, 6, 5, 4, 3, 2 });
+        }
+
+        /// <summary>
+        /// CNPJ with valid mod-11 check digits; the mask is ignored, repeated digits are refused.
+        /// </summary>
+        public static bool ValidaCnpj(this string source)
+        {
+            return ValidaDocumento(source, 14, new[] { 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 });
+        }
+
+        /// <summary>
+        /// Each check digit is the mod-11 rest of the digits before it times the weights (one more
+        /// weight, at the front, for the second digit): a rest under 2 gives 0, else 11 - rest.
+        /// </summary>
+        private static bool ValidaDocumento(string source, int tamanho, int[] pesos)
+        {
+            var digitos = source.RemoveMascara();
+            if (digitos == null || digitos.Length != tamanho || digitos.TodosCaracteresIguais())
+                return false;
+
+            for (int d = 0; d < 2; d++)
+            {
+                var pesosDigito = d == 0 ? pesos : new[] { pesos[0] + 1 }.Concat(pesos).ToArray();
+                int soma = 0;
+                for (int i = 0; i < pesosDigito.Length; i++)
+                    soma += (digitos[i] - '0') * pesosDigito[i];
+                int resto = soma % 11;
+                if (digitos[pesosDigito.Length] - '0' != (resto < 2 ? 0 : 11 - resto))
+                    return false;
+            }
+            return true;
+        }
     }
 }

@@ -11,5 +11,7 @@ namespace Fenbetec.Dominio.Mailing
         void Send(ServidorSmtp smtpEmail, string subject, string body, IList<string> to,
             IList<AnexoEmail> files = null, IList<string> cc = null, IList<string> bcc = null, string imagemCorpo = null,
             string remetente = null, bool confirmacaoLeitura = false, bool isBodyHtml = false);
+
+        void SendMailKit(ServidorSmtp smtpEmail, string subject, string body, IList<string> to);
     }
 }

@@ -24,5 +24,29 @@ namespace Fenbetec.Dominio.NFSe
         [Description("Processado com Sucesso")]
         [EnumMember(Value = "main.statusLote.processadoComSucesso")]
         ProcessadoComSucesso = 4,
+
+        [Description("Enviado")]
+        [EnumMember(Value = "main.statusLote.enviado")]
+        Enviado = 5,
+
+        [Description("Convertido")]
+        [EnumMember(Value = "main.statusLote.convertido")]
+        Convertido = 6,
+
+        [Description("Erro")]
+        [EnumMember(Value = "main.statusLote.erro")]
+        Erro = 7,
+
+        [Description("Rejeitado")]
+        [EnumMember(Value = "main.statusLote.rejeitado")]
+        Rejeitado = 8,
+
+        [Description("Dados Incorretos")]
+        [EnumMember(Value = "main.statusLote.dadosIncorretos")]
+        DadosIncorretos = 9,
+
+        [Description("Nota Cancelada")]
+        [EnumMember(Value = "main.statusLote.notaCancelada")]
+        NotaCancelada = 10,
     }
 }

@@ -1,10 +1,19 @@
+using System.Runtime.Serialization;
+
 namespace Fenbetec.Dominio.ObjetosValor
 {
+    /// <summary>
+    /// Supported languages. PtBr is 0, so it is the default value. EnumMember holds the menu
+    /// translation key.
+    /// </summary>
     public enum Linguagem
     {
-        PtBr,
-        EnUs,
-        EsAl
+        [EnumMember(Value = "menu.linguagem.ptbr")]
+        PtBr = 0,
+        [EnumMember(Value = "menu.linguagem.enus")]
+        EnUs = 1,
+        [EnumMember(Value = "menu.linguagem.esal")]
+        EsAl = 2
     }
 
     public static class LinguagemHelper

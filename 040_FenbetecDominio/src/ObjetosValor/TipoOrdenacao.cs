@@ -6,6 +6,7 @@ namespace Fenbetec.Dominio.ObjetosValor
     public enum TipoOrdenacao
     {
         Ascendente,
-        Descendente
+        Descendente,
+        Decrescente = Descendente
     }
 }

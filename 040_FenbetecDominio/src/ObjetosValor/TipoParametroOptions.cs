@@ -6,6 +6,8 @@ namespace Fenbetec.Dominio.ObjetosValor
     public enum TipoParametroOptions
     {
         PermiteExtensao,
-        NaoPermiteExtensao
+        NaoPermiteExtensao,
+        Unico,
+        MultipleUniqueFieldValue
     }
 }

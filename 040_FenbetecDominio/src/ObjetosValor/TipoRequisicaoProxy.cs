@@ -10,6 +10,14 @@ namespace Fenbetec.Dominio.ObjetosValor
         Html,
         Xml,
         Text,
-        FormUrlEncoded
+        FormUrlEncoded,
+        Default = Json,
+        DoIAS = Json,
+        MesmoUsuarioAntigo = Json,
+        JSon = Json,
+        Assincrona = Json,
+        Https = Json,
+        Token = Json,
+        WebRequest = Json
     }
 }

@@ -10,6 +10,14 @@ namespace Fenbetec.Dominio.ObjetosValor
         Html,
         Xml,
         Text,
-        FormUrlEncoded
+        FormUrlEncoded,
+        Undefined,
+        Default = Json,
+        Objeto = Json,
+        Nulo = Json,
+        JSon = Json,
+        NewtownJsonSerialize = Json,
+        Salvar_RetornaJsonInvalido = Json,
+        String = Text
     }
 }

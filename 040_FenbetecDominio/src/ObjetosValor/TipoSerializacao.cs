@@ -7,6 +7,14 @@ namespace Fenbetec.Dominio.ObjetosValor
     {
         CamelCase,
         PascalCase,
-        UnderscoreCase
+        UnderscoreCase,
+        Default = PascalCase,
+        Json = PascalCase,
+        JsonSdk = PascalCase,
+        Newtonsoft = PascalCase,
+        NameCamelCase = CamelCase,
+        Auto = CamelCase,
+        FormUrlEncoded = CamelCase,
+        NameUnderscore = UnderscoreCase
     }
 }

@@ -131,6 +131,15 @@ namespace Fenbetec.Dominio.Servicos
             }
         }
 
+        /// <summary>
+        /// Retorna(id) for a caller with a token; a subclass may use the token to limit what it
+        /// returns.
+        /// </summary>
+        public virtual T Retorna(long id, object token = null)
+        {
+            return Retorna(id);
+        }
+
         public virtual List<T> Consulta()
         {
             using (var repSessao = Repositorio.AbrirSessao())
@@ -272,6 +281,15 @@ namespace Fenbetec.Dominio.Servicos
                     return null;
                 }
             }
+        }
+
+        /// <summary>
+        /// ConsultaOData(queryStringParts) for a caller with a token; a subclass may use the token
+        /// to narrow the filter.
+        /// </summary>
+        public virtual ResultOData<T> ConsultaOData(List<KeyValuePair<string, string>> queryStringParts, object token)
+        {
+            return ConsultaOData(queryStringParts);
         }
 
         public virtual ResultOData<T> ConsultaOData(string queryString)

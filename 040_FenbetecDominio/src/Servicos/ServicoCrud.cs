@@ -793,7 +793,7 @@ namespace Fenbetec.Dominio.Servicos
                 // On inclusion the "original" is a fresh T, so its defaults would show up as old
                 // values; they are blanked so every set field reads as new. Booleans keep their
                 // default as the old value, so a false flag equals it and is left out of the log.
-                if (tipo == TipoLog.Inclusao && j.PropertyType.GetJsEquivalent() != "bool")
+                if (tipo == TipoLog.Inclusao && !Equals(j.PropertyType.GetJsEquivalent(), "boolean"))
                     valorOriginal = null;
 
                 // Plain string comparison of the ToString forms: unchanged values, and properties

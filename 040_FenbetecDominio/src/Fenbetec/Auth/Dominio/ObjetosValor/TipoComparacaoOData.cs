@@ -24,6 +24,10 @@ namespace Fenbetec.Auth.Dominio.ObjetosValor
 
         Diferente = 8,
 
-        Any = 9
+        Any = 9,
+
+        Substring = 10,
+
+        ExisteNoArray = Any
     }
 }

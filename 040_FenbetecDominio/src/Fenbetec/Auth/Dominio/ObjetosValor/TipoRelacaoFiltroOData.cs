@@ -7,6 +7,10 @@ namespace Fenbetec.Auth.Dominio.ObjetosValor
     {
         And = 0,
 
-        Or = 1
+        Or = 1,
+
+        E = And,
+
+        Ou = Or
     }
 }

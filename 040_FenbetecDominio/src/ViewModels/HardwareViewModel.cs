@@ -1,0 +1,9 @@
+namespace Fenbetec.Dominio.ViewModels
+{
+    /// <summary>
+    /// Hardware figures shown on the dashboard.
+    /// </summary>
+    public class HardwareViewModel
+    {
+    }
+}
