@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using Xunit;
+using Ent = Pelnerex.Ans.Tiss.Dominio.Entidades;
+using V30500Model = Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500;
+
+namespace Pelnerex.Ans.Tiss.Tests
+{
+    public class EsquemaTissTests
+    {
+        private static readonly Dictionary<string, Func<object>> Mensagens = new Dictionary<string, Func<object>>
+        {
+            { "Dominio.Entidades.TissV30201", () => Ent.TissV30201.Util.GetSolicitacaoStatusProtocolo("Clinica", "4455", "123456", "P-1") },
+            { "Dominio.Entidades.TissV30301", () => Ent.TissV30301.Util.GetSolicitacaoStatusProtocolo("Clinica", "4455", "123456", "P-1") },
+            { "Dominio.Entidades.TissV30302", () => Ent.TissV30302.Util.GetSolicitacaoStatusProtocolo("Clinica", "4455", "123456", "P-1") },
+            { "Dominio.Entidades.TissV30303", () => Ent.TissV30303.Util.GetSolicitacaoStatusProtocolo("Clinica", "4455", "123456", "P-1") },
+            { "Dominio.Entidades.TissV30401", () => Ent.TissV30401.Util.GetSolicitacaoStatusProtocolo("Clinica", "4455", "123456", "P-1") },
+            { "Dominio.Entidades.TissV30500", () => Ent.TissV30500.Util.GetSolicitacaoStatusProtocolo("Clinica", "4455", "123456", "P-1") },
+            { "Dominio.Entidades.TissV40001", () => Ent.TissV40001.Util.GetSolicitacaoStatusProtocolo("4455", "123456", "P-1") },
+            { "Dominio.Entidades.TissV40100", () => Ent.TissV40100.Util.GetSolicitacaoStatusProtocolo("4455", "123456", "P-1") },
+            { "Domain.Model.Entities.V30500", () => V30500Model.Util.GetSolicitacaoStatusProtocolo("Clinica", "4455", "123456", "P-1") },
+        };
+
+        public static IEnumerable<object[]> Versoes => Mensagens.Keys.Select(v => new object[] { v });
+
+        [Theory]
+        [MemberData(nameof(Versoes))]
+        public void Toda_mensagem_raiz_da_versao_tem_XmlSerializer(string versao)
+        {
+            var assembly = versao.StartsWith("Dominio") ? typeof(Ent.TissV40100.Util).Assembly : typeof(V30500Model.Util).Assembly;
+            var raizes = assembly.GetTypes()
+                .Where(t => t.Namespace == "Pelnerex.Ans.Tiss." + versao && (t.Name.EndsWith("WS") || t.Name == "mensagemTISS"))
+                .ToList();
+
+            Assert.Contains(raizes, t => t.Name == "mensagemTISS");
+            Assert.All(raizes, t => Assert.NotNull(new XmlSerializer(t)));
+        }
+
+        [Theory]
+        [MemberData(nameof(Versoes))]
+        public void Mensagem_do_Util_serializa_e_le_de_volta_com_os_mesmos_valores(string versao)
+        {
+            var mensagem = Mensagens[versao]();
+            var xml = Serializa(mensagem);
+            var lida = new XmlSerializer(mensagem.GetType()).Deserialize(new StringReader(xml));
+
+            Assert.Equal(xml, Serializa(lida));
+            Assert.Contains(">P-1<", xml);
+            // The schema orders the header's date before its time.
+            Assert.True(xml.IndexOf("dataRegistroTransacao>", StringComparison.Ordinal) < xml.IndexOf("horaRegistroTransacao>", StringComparison.Ordinal), versao);
+        }
+
+        [Fact]
+        public void GetDados_da_resposta_de_autorizacao_3_05_00_lida_de_volta_da_a_autorizacao_de_servico()
+        {
+            var resposta = new Ent.TissV30500.autorizacaoProcedimentoWS
+            {
+                autorizacaoProcedimento = new Ent.TissV30500.ct_situacaoAutorizacao
+                {
+                    Item = new Ent.TissV30500.ctm_autorizacaoServico { observacao = "autorizado" }
+                }
+            };
+            var lida = (Ent.TissV30500.autorizacaoProcedimentoWS)new XmlSerializer(resposta.GetType()).Deserialize(new StringReader(Serializa(resposta)));
+
+            lida.GetDados(out var glosa, out var autorizacao);
+
+            Assert.Null(glosa);
+            Assert.Equal("autorizado", autorizacao.observacao);
+        }
+
+        private static string Serializa(object mensagem)
+        {
+            var escrita = new StringWriter();
+            new XmlSerializer(mensagem.GetType()).Serialize(escrita, mensagem);
+            return escrita.ToString();
+        }
+    }
+}
