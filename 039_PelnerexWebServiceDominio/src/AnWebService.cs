@@ -3,7 +3,7 @@ using System.Web.Services;
 
 namespace Pelnerex.WebService.Dominio
 {
-    public class AnWebService : WebService
+    public class AnWebService : System.Web.Services.WebService
     {
         /// <summary>
         /// Instancia um Web Service SOAP que utilizam o protocolos SSL 3.0, TLS 1.0, TLS 1.1 e TLS 1.2
