@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Boleto
 {
-    [XmlRoot(ElementName = "RespostaBoleto", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "RespostaBoleto", Namespace = "http://operadora.example/integracao/schemas")]
     public class RespostaBoleto
     {
         public Cabecalho Cabecalho { get; set; }

@@ -5,7 +5,7 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Boleto
     /// <summary>
     /// Request root for issuing a payment slip for one bill.
     /// </summary>
-    [XmlRoot(ElementName = "SolicitacaoBoleto", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "SolicitacaoBoleto", Namespace = "http://operadora.example/integracao/schemas")]
     public class SolicitacaoBoleto
     {
         public Cabecalho Cabecalho { get; set; }

@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Financeiro
 {
-    [XmlRoot(ElementName = "RespostaFinanceiro", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "RespostaFinanceiro", Namespace = "http://operadora.example/integracao/schemas")]
     public class RespostaFinanceiro
     {
         public Cabecalho Cabecalho { get; set; }

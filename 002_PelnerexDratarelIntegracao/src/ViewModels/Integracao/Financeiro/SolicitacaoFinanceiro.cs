@@ -6,7 +6,7 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Financeiro
     /// Request root for open bills; carries the card, the operator code or the contractor CNPJ to
     /// identify the payer.
     /// </summary>
-    [XmlRoot(ElementName = "SolicitacaoFinanceiro", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "SolicitacaoFinanceiro", Namespace = "http://operadora.example/integracao/schemas")]
     public class SolicitacaoFinanceiro
     {
         public Cabecalho Cabecalho { get; set; }

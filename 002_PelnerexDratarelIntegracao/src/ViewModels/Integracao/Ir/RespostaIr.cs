@@ -7,7 +7,7 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Ir
     /// Root of the income tax statement reply; the element name and namespace must match the
     /// service schema exactly or deserialization finds no root.
     /// </summary>
-    [XmlRoot(ElementName = "RespostaIR", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "RespostaIR", Namespace = "http://operadora.example/integracao/schemas")]
     public class RespostaIR
     {
         public Cabecalho Cabecalho;

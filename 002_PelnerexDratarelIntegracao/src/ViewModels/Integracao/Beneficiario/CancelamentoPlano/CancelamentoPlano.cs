@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.CancelamentoPlano
 {
-    [XmlRoot(ElementName = "SolicitacaoCancelamentoPlano", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "SolicitacaoCancelamentoPlano", Namespace = "http://operadora.example/integracao/schemas")]
     public class SolicitacaoCancelamentoPlano
     {
         public Cabecalho Cabecalho { get; set; }
@@ -13,7 +13,7 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.Cancel
         public CancelamentoPlano CancelamentoPlano { get; set; }
     }
 
-    [XmlRoot(ElementName = "RespostaCancelamentoPlano", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "RespostaCancelamentoPlano", Namespace = "http://operadora.example/integracao/schemas")]
     public class RespostaCancelamentoPlano
     {
         public Cabecalho Cabecalho { get; set; }

@@ -5,7 +5,7 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.Pesqui
     /// <summary>
     /// Search request; FiltroPesquisa carries card, CPF or name, matching TipoPesquisaBeneficiario.
     /// </summary>
-    [XmlRoot(ElementName = "SolicitacaoPesquisaBeneficiario", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "SolicitacaoPesquisaBeneficiario", Namespace = "http://operadora.example/integracao/schemas")]
     public class SolicitacaoPesquisaBeneficiario
     {
         public Cabecalho Cabecalho { get; set; }
@@ -19,7 +19,7 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.Pesqui
         public string Nome { get; set; }
     }
 
-    [XmlRoot(ElementName = "RespostaPesquisaBeneficiario", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "RespostaPesquisaBeneficiario", Namespace = "http://operadora.example/integracao/schemas")]
     public class RespostaPesquisaBeneficiario
     {
         public Cabecalho Cabecalho { get; set; }

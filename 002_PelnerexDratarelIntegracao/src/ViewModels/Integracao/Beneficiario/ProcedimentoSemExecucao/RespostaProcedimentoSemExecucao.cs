@@ -7,14 +7,14 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.Proced
     /// <summary>
     /// Root names differ from the class names; the service calls these Guias.
     /// </summary>
-    [XmlRoot(ElementName = "SolicitacaoGuias", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "SolicitacaoGuias", Namespace = "http://operadora.example/integracao/schemas")]
     public class SolicitacaoProcedimentoSemExecucao
     {
         public Cabecalho Cabecalho { get; set; }
         public string NumeroCartao { get; set; }
     }
 
-    [XmlRoot(ElementName = "RespostaGuias", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "RespostaGuias", Namespace = "http://operadora.example/integracao/schemas")]
     public class RespostaProcedimentoSemExecucao
     {
         [XmlElement(ElementName = "Cabecalho")]

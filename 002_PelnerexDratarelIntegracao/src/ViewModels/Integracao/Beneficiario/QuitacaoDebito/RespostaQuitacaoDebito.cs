@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.QuitacaoDebito
 {
-    [XmlRoot(ElementName = "SolicitacaoQuitacao", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "SolicitacaoQuitacao", Namespace = "http://operadora.example/integracao/schemas")]
     public class SolicitacaoQuitacaoDebito
     {
         public Cabecalho Cabecalho { get; set; }
@@ -17,7 +17,7 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.Quitac
     /// Unlike other replies, error and payload are separate members; either may be null, so check
     /// Erro first.
     /// </summary>
-    [XmlRoot(ElementName = "RespostaQuitacao", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "RespostaQuitacao", Namespace = "http://operadora.example/integracao/schemas")]
     public class RespostaQuitacaoDebito
     {
         public Cabecalho Cabecalho { get; set; }

@@ -7,14 +7,22 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.Utiliz
     /// Usage statement request; root name differs from the class name, so keep the XmlRoot in sync
     /// with the schema.
     /// </summary>
-    [XmlRoot(ElementName = "SolicitacaoUtilizacao", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    [XmlRoot(ElementName = "SolicitacaoUtilizacao", Namespace = "http://operadora.example/integracao/schemas")]
     public class SolicitacaoUtilizacaoBeneficiario
     {
         public Cabecalho Cabecalho { get; set; }
         public DadosBeneficiario DadosBeneficiario { get; set; }
     }
 
-    [XmlRoot(ElementName = "RespostaUtilizacao", Namespace = "http://mimezo.com.br/integracao/schemas")]
+    public class DadosBeneficiario
+    {
+        public string Ano { get; set; }
+        public string NumeroCartao { get; set; }
+        public string SomenteDadosCadastrais { get; set; }
+        public string SomenteGuiasValoradas { get; set; }
+    }
+
+    [XmlRoot(ElementName = "RespostaUtilizacao", Namespace = "http://operadora.example/integracao/schemas")]
     public class RespostaUtilizacaoBeneficiario
     {
         public Cabecalho Cabecalho { get; set; }

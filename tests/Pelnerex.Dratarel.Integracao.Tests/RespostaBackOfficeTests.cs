@@ -1,0 +1,24 @@
+using Fenbetec.Dominio.Extensoes;
+using Pelnerex.Dratarel.Integracao.ViewModels.Integracao;
+using Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Ir;
+using Xunit;
+
+namespace Pelnerex.Dratarel.Integracao.Tests
+{
+    public class RespostaBackOfficeTests
+    {
+        [Fact]
+        public void RespostaIrDoBackOfficeComErro_ReescritaComo003_LeOErro()
+        {
+            var dados = "<RespostaIR><Cabecalho><NomeSistema>APS</NomeSistema></Cabecalho>"
+                      + "<Erro><Codigo>1020</Codigo><Descricao>Contrato inexistente</Descricao></Erro></RespostaIR>";
+
+            var resposta = dados.SetNamespaces("http://operadora.example/integracao/schemas", true).XmlToObject<RespostaIR>();
+
+            Assert.Equal("APS", resposta.Cabecalho.NomeSistema);
+            var erro = Assert.IsType<Erro>(resposta.Item);
+            Assert.Contains("1020", erro.DescricaoCompleta());
+            Assert.Contains("Contrato inexistente", erro.DescricaoCompleta());
+        }
+    }
+}
