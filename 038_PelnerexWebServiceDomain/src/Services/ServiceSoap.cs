@@ -1,5 +1,5 @@
-using Pelnerex.SharedKernel.Domain.Dtos;
-using Pelnerex.SharedKernel.Domain.Extensions;
+using Pelnerex.SharedKernel.Domain.Model.Dtos;
+using Pelnerex.SharedKernel.Domain.Model.Extensions;
 using Pelnerex.WebService.Domain.Extensions;
 using Pelnerex.WebService.Domain.ValueObjects;
 
