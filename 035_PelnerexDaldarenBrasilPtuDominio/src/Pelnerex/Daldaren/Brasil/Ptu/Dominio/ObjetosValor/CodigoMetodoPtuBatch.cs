@@ -1,0 +1,7 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.ObjetosValor
+{
+    public enum CodigoMetodoPtuBatch
+    {
+        setLoteInadimplencia
+    }
+}

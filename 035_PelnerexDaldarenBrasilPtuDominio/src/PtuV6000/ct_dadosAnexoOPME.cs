@@ -1,0 +1,58 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV6000
+{
+    using System.Xml.Serialization;
+    using System.Diagnostics;
+    using System;
+
+    [System.SerializableAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.4161.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V60_00")]
+    public partial class ct_dadosAnexoOPME {
+
+        private string dsOPMEField;
+
+        private string justificativaTecnicaField;
+
+        private string dsMatSolicField;
+
+        private ct_identificacaoProfissionalSolic profissionalSolicitanteOPMEField;
+
+        public string dsOPME {
+            get {
+                return this.dsOPMEField;
+            }
+            set {
+                this.dsOPMEField = value;
+            }
+        }
+
+        public string justificativaTecnica {
+            get {
+                return this.justificativaTecnicaField;
+            }
+            set {
+                this.justificativaTecnicaField = value;
+            }
+        }
+
+        public string dsMatSolic {
+            get {
+                return this.dsMatSolicField;
+            }
+            set {
+                this.dsMatSolicField = value;
+            }
+        }
+
+        public ct_identificacaoProfissionalSolic ProfissionalSolicitanteOPME {
+            get {
+                return this.profissionalSolicitanteOPMEField;
+            }
+            set {
+                this.profissionalSolicitanteOPMEField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV6000
+{
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// Node classification; codes 6 and 7 are absent and fail on read.
+    /// </summary>
+    [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V60_00")]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [global::System.SerializableAttribute()]
+    public enum st_clNodulo {
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("1")]
+        Item1,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("2")]
+        Item2,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("3")]
+        Item3,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("4")]
+        Item4,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("5")]
+        Item5,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("8")]
+        Item8,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("9")]
+        Item9,
+    }
+}

@@ -1,0 +1,56 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV7000
+{
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://ptu.daldaren.coop.br/schemas/V70_00")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://ptu.daldaren.coop.br/schemas/V70_00", IsNullable = false)]
+    public partial class consultaDadosPrestadorWS
+    {
+
+        private ct_cabecalhoTransacao cabecalhoTransacaoField;
+
+        private ct_consultaDadosPrestador consultaDadosPrestadorField;
+
+        private string hashField;
+
+        public ct_cabecalhoTransacao cabecalhoTransacao
+        {
+            get
+            {
+                return this.cabecalhoTransacaoField;
+            }
+            set
+            {
+                this.cabecalhoTransacaoField = value;
+            }
+        }
+
+        public ct_consultaDadosPrestador consultaDadosPrestador
+        {
+            get
+            {
+                return this.consultaDadosPrestadorField;
+            }
+            set
+            {
+                this.consultaDadosPrestadorField = value;
+            }
+        }
+
+        public string hash
+        {
+            get
+            {
+                return this.hashField;
+            }
+                set
+            {
+                this.hashField = value;
+            }
+        }
+    }    
+}

@@ -1,0 +1,19 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV7000
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V70_00")]
+    public partial class ct_respostaRequisicaoContagemBeneficiarios {
+
+        /// <remarks/>
+        public st_stRetorno statusResposta { get; set; }
+
+        /// <remarks/>
+        public ct_respostaRequisicaoContagemBeneficiariosNumeroBeneficiariosAtivos numeroBeneficiariosAtivos { get; set; }
+
+        /// <remarks/>
+        public st_versaoPTU numeroVersaoPTU { get; set; }
+    }
+}

@@ -1,0 +1,56 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV7000
+{
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://ptu.daldaren.coop.br/schemas/V70_00")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://ptu.daldaren.coop.br/schemas/V70_00", IsNullable = false)]
+    public partial class respostaConsultaDadosBeneficiarioWS
+    {
+
+        private ct_cabecalhoTransacao cabecalhoTransacaoField;
+
+        private ct_respostaConsultaDadosBeneficiario respostaConsultaDadosBeneficiarioField;
+
+        private string hashField;
+
+        public ct_cabecalhoTransacao cabecalhoTransacao
+        {
+            get
+            {
+                return this.cabecalhoTransacaoField;
+            }
+            set
+            {
+                this.cabecalhoTransacaoField = value;
+            }
+        }
+
+        public ct_respostaConsultaDadosBeneficiario respostaConsultaDadosBeneficiario
+        {
+            get
+            {
+                return this.respostaConsultaDadosBeneficiarioField;
+            }
+            set
+            {
+                this.respostaConsultaDadosBeneficiarioField = value;
+            }
+        }
+
+        public string hash
+        {
+            get
+            {
+                return this.hashField;
+            }
+            set
+            {
+                this.hashField = value;
+            }
+        }
+    }    
+}

@@ -1,0 +1,19 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV8000
+{
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// Only codes 1 and 3; "2" in a document fails to deserialize.
+    /// </summary>
+    [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V80_00")]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [global::System.SerializableAttribute()]
+    public enum st_tpSexo {
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("1")]
+        Item1,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("3")]
+        Item3,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V90_00")]
+    public partial class ct_beneficiariosPessoaFisica {
+
+        /// <remarks/>
+        public ct_gruposBeneficiarios situacao { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V90_00")]
+    public partial class ct_comunicacaoDecursoPrazo {
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string numeroTransacaoPrestadora { get; set; }
+
+        /// <remarks/>
+        public st_versaoPTU numeroVersaoPTU { get; set; }
+    }
+}

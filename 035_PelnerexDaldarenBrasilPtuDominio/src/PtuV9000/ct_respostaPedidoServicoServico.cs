@@ -1,0 +1,12 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://ptu.daldaren.coop.br/schemas/V90_00")]
+    public partial class ct_respostaPedidoServicoServico : ct_servico {
+        /// <remarks/>
+        public string descricaoServico { get; set; }
+    }
+}

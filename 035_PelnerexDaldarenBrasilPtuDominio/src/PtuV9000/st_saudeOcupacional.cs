@@ -1,0 +1,31 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000
+{
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// Codes 1 to 6; the integer of each member is one less than its code.
+    /// </summary>
+    [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V90_00")]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [global::System.SerializableAttribute()]
+    public enum st_saudeOcupacional {
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("1")]
+        Item1,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("2")]
+        Item2,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("3")]
+        Item3,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("4")]
+        Item4,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("5")]
+        Item5,
+
+        [global::System.Xml.Serialization.XmlEnumAttribute("6")]
+        Item6,
+    }
+}

@@ -1,0 +1,19 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000
+{
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// Member names are the wire values, so renaming S, N or X changes the XML.
+    /// </summary>
+    [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V90_00")]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [global::System.SerializableAttribute()]
+    public enum st_simNao {
+
+        S,
+
+        N,
+
+        X,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9100
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://ptu.daldaren.coop.br/schemas/V91_00")]
+    public partial class ct_blocoServicoRespostaStatusRespostaPedidoServico : ct_respostaPedidoServico {
+
+        /// <remarks/>
+        public st_idResposta identificacaoResposta { get; set; }
+    }
+}

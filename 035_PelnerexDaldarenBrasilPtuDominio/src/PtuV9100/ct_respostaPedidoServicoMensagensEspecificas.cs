@@ -1,0 +1,15 @@
+namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9100
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://ptu.daldaren.coop.br/schemas/V91_00")]
+    public partial class ct_respostaPedidoServicoMensagensEspecificas {
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("mensagem")]
+        public st_cdMensEspec[] mensagem { get; set; }
+        /// <remarks/>
+        public string descricaoMensagemEspec { get; set; }
+    }
+}
