@@ -3,7 +3,7 @@ namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV6000
     using System.Xml.Serialization;
 
     /// <summary>
-    /// Bound to the V92_00 namespace; member names are written as-is, so renaming one changes the
+    /// Bound to the V60_00 namespace; member names are written as-is, so renaming one changes the
     /// fault text exchanged.
     /// </summary>
     [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V60_00")]

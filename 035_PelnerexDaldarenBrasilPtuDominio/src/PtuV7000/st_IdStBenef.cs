@@ -3,7 +3,7 @@ namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV7000
     using System.Xml.Serialization;
 
     /// <summary>
-    /// V92_00 namespace, two codes; an unset field is written as "1".
+    /// V70_00 namespace, two codes; an unset field is written as "1".
     /// </summary>
     [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V70_00")]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]

@@ -3,7 +3,7 @@ namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV7000
     using System.Xml.Serialization;
 
     /// <summary>
-    /// Codes for st_cdMensEspec, bound to the V91_00 namespace; XmlSerializer writes each member as
+    /// Codes for st_cdMensEspec, bound to the V70_00 namespace; XmlSerializer writes each member as
     /// the string in its XmlEnum attribute, not as its name or number.
     /// </summary>
     [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V70_00")]

@@ -3,7 +3,7 @@ namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV8000
     using System.Xml.Serialization;
 
     /// <summary>
-    /// V92_00 namespace codes 1 to 3; an unset field is written as "1".
+    /// V80_00 namespace codes 1 to 3; an unset field is written as "1".
     /// </summary>
     [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ptu.daldaren.coop.br/schemas/V80_00")]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
