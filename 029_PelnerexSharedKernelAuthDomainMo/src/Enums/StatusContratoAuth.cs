@@ -17,5 +17,17 @@ public enum StatusContratoAuth
     Experiencia = 5,
 
     [Description("entities.statusContratoAuth.ativo")]
-    Ativo = 10
+    Ativo = 10,
+
+    [Description("entities.statusContratoAuth.encerrado")]
+    Encerrado = 15,
+
+    [Description("entities.statusContratoAuth.suspenso")]
+    Suspenso = 20,
+
+    [Description("entities.statusContratoAuth.inativo")]
+    Inativo = 25,
+
+    [Description("entities.statusContratoAuth.modificadoPelaAdministracao")]
+    ModificadoPelaAdministracao = 30
 }

@@ -10,5 +10,7 @@ public enum TipoApp
     [Description("entities.tipoApp.auth")] Auth = 1,
     [Description("entities.tipoApp.finance")] Finance = 2,
     [Description("entities.tipoApp.externalTools")] ExternalTools = 3,
+    [Description("entities.tipoApp.clientSideApp")] ClientSideApp = 4,
+    [Description("entities.tipoApp.linha")] Linha = 5,
     [Description("entities.tipoApp.outro")] Outro = 999
 }

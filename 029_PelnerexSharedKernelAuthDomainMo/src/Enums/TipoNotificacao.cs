@@ -10,5 +10,7 @@ public enum TipoNotificacao
     /// <summary>
     /// EmailSms is 3, equal to Email | Sms, though the enum is not marked Flags.
     /// </summary>
-    [Description("entities.tipoNotificacao.emailSms")] EmailSms = 3
+    [Description("entities.tipoNotificacao.emailSms")] EmailSms = 3,
+    [Description("entities.tipoNotificacao.whatsApp")] WhatsApp = 4,
+    [Description("entities.tipoNotificacao.whatsAppEEmail")] WhatsAppEEmail = 5
 }

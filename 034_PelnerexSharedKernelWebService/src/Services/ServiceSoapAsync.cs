@@ -74,7 +74,7 @@ namespace Pelnerex.SharedKernel.WebService.Services
 				// Opening the request stream and getting the response are synchronous calls; only
 				// the write and read are awaited.
 				var stream = webRequest.GetRequestStream();
-				await using (stream)
+				using (stream)
 				{
 					RequestEnvelope = xmlDoc.OuterXml;
 					var data = encoding.GetBytes(RequestEnvelope);
@@ -106,7 +106,7 @@ namespace Pelnerex.SharedKernel.WebService.Services
 				{
 					var stream = response.GetResponseStream();
 					// GetResponseStream may be null; the reader below is built from it unchecked.
-					await using (stream)
+					using (stream)
 					{
 						using var rd = new StreamReader(stream, encoding);
 						var result = await rd.ReadToEndAsync();
