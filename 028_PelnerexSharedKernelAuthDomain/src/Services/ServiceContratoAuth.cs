@@ -80,17 +80,17 @@ public class ServiceContratoAuth : ServiceCrud<ContratoAuth>
 
         if (entity.EstaIncluindoPlano(entityOld))
         {
-            _serviceContratoHistoricoAuth.NovoContrato(entity);
+            await _serviceContratoHistoricoAuth.NovoContrato(entity);
         }
         else if (entity.EstaAlterandoPlano(entityOld))
         {
             // A plan change is recorded against the old contract, dated at the last plan change or
             // else at the last edit.
-            _serviceContratoHistoricoAuth.AlterandoContrato(entityOld, entity.DataUltimaAlteracaoPlano ?? entity.DataAlteracao);
+            await _serviceContratoHistoricoAuth.AlterandoContrato(entityOld, entity.DataUltimaAlteracaoPlano ?? entity.DataAlteracao);
         }
         else if (entity.EstaEncerrandoContrato(entityOld))
         {
-            _serviceContratoHistoricoAuth.EncerrandoContrato(entity);
+            await _serviceContratoHistoricoAuth.EncerrandoContrato(entity);
         }
     }
 
@@ -315,7 +315,7 @@ public class ServiceContratoAuth : ServiceCrud<ContratoAuth>
                     // Looks for the software history row that starts and ends inside the current
                     // month, up to the given end of day.
                     var historico = await repoHist.Get(x => x.ContratoAuth.Id == contrato.Id &&
-                                                            x.TipoHistoricoContrato == TipoHistoricoContratoAuth.Software &&
+                                                            x.TipoHistoricoContrato == TipoHistoricoContrato.Software &&
                                                             x.Periodo.Inicio >= dateEndOfDay.StartOfMonth() && x.Periodo.Fim <= dateEndOfDay);
 
                     if (historico is not null)
@@ -336,7 +336,7 @@ public class ServiceContratoAuth : ServiceCrud<ContratoAuth>
 
                         // Per-user plans multiply the daily rate by days covered and by billed
                         // users; other plans charge only days times the daily rate.
-                        historico.Valor = (contrato.PlanoAuth.TipoPlano == TipoPlano.PlanoPorUsuario) ? valorDia * historico.Dias * historico.Quantidade : valorDia * historico.Dias;
+                        historico.Valor = (contrato.PlanoAuth.TipoPlano == TipoPlano.Usuario) ? valorDia * historico.Dias * historico.Quantidade : valorDia * historico.Dias;
                         // Month-end charges are stored as negative values in the history.
                         historico.Valor *= -1;
 

@@ -279,7 +279,9 @@ public class ServiceRegister(IHelperRepository helperRepository
         Email email = new(TipoTemplate.NovoContrato
             , $"{usuarioPerfilAuth.PerfilAuth.ContratoAuth.AppAuth.Nome}: Contrato Ativo"
             , emailSuporte
-            , metadata: tagsEmail);
+            , usuarioPerfilAuth.PerfilAuth.ContratoAuth.AppAuth.Smtp.UserName
+            , tagsEmail
+            , "Registrar");
         _proxyEmail.Send(tokenString, _appSettings, TextJsonHelper.ToString(email));
     }
 

@@ -36,7 +36,7 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Validation
 
             if (planofoiUtilizado && temMudancaFaixa)
             {
-                result.AddError("validation.planoAuth.faixas.utilizado", propriedade: nameof(PlanoAuth.Faixas));
+                result.AddError("validation.planoAuth.faixas.utilizado", property: nameof(PlanoAuth.Faixas));
             }
 
             ValidarFaixas(result, entity);
@@ -45,7 +45,7 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Validation
             {
                 if (await PlanoEstaEmUso(entity.Id))
                 {
-                    result.AddError("validation.planoAuth.desativacao.emUso", propriedade: nameof(PlanoAuth.DataDesativacao));
+                    result.AddError("validation.planoAuth.desativacao.emUso", property: nameof(PlanoAuth.DataDesativacao));
                 }
             }
         }
@@ -105,7 +105,7 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Validation
 
             if (!entity.Faixas.Any())
             {
-                result.AddError("validation.obrigatorio", propriedade: nameof(PlanoAuth.Faixas));
+                result.AddError("validation.obrigatorio", property: nameof(PlanoAuth.Faixas));
             }
             else
             {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
-namespace Pelnerex.Clinic.Domain.Model.Dto
+namespace Pelnerex.SharedKernel.Domain.Model.Dtos
 {
-    public class UserData
+    public class FacebookPixelUserData
     {
         public string Em { get; set; }
         public string Ph { get; set; }
@@ -25,7 +25,7 @@ namespace Pelnerex.Clinic.Domain.Model.Dto
         public int event_time { get; set; }
         public string action_source { get; set; }
 
-        public UserData user_data { get; set; }
+        public FacebookPixelUserData user_data { get; set; }
     }
 
     public class FacebookPixelRequest
