@@ -1,4 +1,5 @@
 using Pelnerex.ExternalTools.Domain.Model.Entities;
+using Pelnerex.ExternalTools.Domain.Model.Enums;
 using Pelnerex.SharedKernel.Domain.Model.Enums;
 using Pelnerex.SharedKernel.Domain.Model.Settings;
 using System;

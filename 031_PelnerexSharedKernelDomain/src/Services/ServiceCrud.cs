@@ -198,8 +198,9 @@ namespace Pelnerex.SharedKernel.Domain.Services
 
             //Serializa a entidade
             var options = TextJsonHelper.GetOptionsDefault();
-            // System.Text.Json throws when nesting exceeds MaxDepth, so an entity graph deeper
-            // than 4 levels fails the log and rolls back the whole write.
+            // The default options write through 032's depth-limited writer, which leaves out what
+            // lies deeper than MaxDepth, so a deep graph or one with back-references is cut at 4
+            // levels instead of failing the log.
             options.MaxDepth = 4;
 
             // Without a token login the entry is attributed to "System".
