@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -20,10 +21,28 @@ namespace Pelnerex.SharedKernel.Domain.Tests
 
         private static X509Certificate2 NewCertificate()
         {
+#if NETFRAMEWORK
+            // Mono has no CertificateRequest: openssl makes the self-signed certificate and its PFX.
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            foreach (var args in new[]
+            {
+                "req -x509 -newkey rsa:2048 -nodes -keyout k.pem -out c.pem -subj /CN=Teste -days 2",
+                "pkcs12 -export -inkey k.pem -in c.pem -out c.pfx -passout pass:x -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1"
+            })
+            {
+                var openssl = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("openssl", args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardError = true });
+                openssl.StandardError.ReadToEnd();
+                openssl.WaitForExit();
+            }
+            var pfx = File.ReadAllBytes(Path.Combine(dir, "c.pfx"));
+            Directory.Delete(dir, true);
+#else
             using var rsa = RSA.Create(2048);
             var request = new CertificateRequest("CN=Teste", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
             using var cert = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
-            return new X509Certificate2(cert.Export(X509ContentType.Pfx, "x"), "x", X509KeyStorageFlags.Exportable);
+            var pfx = cert.Export(X509ContentType.Pfx, "x");
+#endif
+            return new X509Certificate2(pfx, "x", X509KeyStorageFlags.Exportable);
         }
 
         [Fact]
@@ -75,6 +94,7 @@ namespace Pelnerex.SharedKernel.Domain.Tests
                 var bytes = Encoding.UTF8.GetBytes(reply);
                 context.Response.StatusCode = status;
                 context.Response.ContentType = "text/xml; charset=utf-8";
+                context.Response.ContentLength64 = bytes.Length;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
                 listener.Stop();
@@ -90,7 +110,7 @@ namespace Pelnerex.SharedKernel.Domain.Tests
                 "<consultaResponse xmlns=\"urn:teste\"><retorno><codigo>100</codigo></retorno></consultaResponse></soap:Body></soap:Envelope>");
             var service = new ServiceSoap();
 
-            Assert.True(service.SoapRequest(url, null, "<consulta xmlns=\"urn:teste\"><numero>7</numero></consulta>", ContentType.TextXml, soapAction: "urn:teste/consulta"));
+            Assert.True(service.SoapRequest(url, null, "<consulta xmlns=\"urn:teste\"><numero>7</numero></consulta>", ContentType.TextXml, soapAction: "urn:teste/consulta"), string.Join(";", service.Messages.Select(m => m.Message)));
 
             var (body, action) = await request;
             Assert.Equal("urn:teste/consulta", action);
