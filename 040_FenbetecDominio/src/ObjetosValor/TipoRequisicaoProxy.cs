@@ -1,8 +1,8 @@
 namespace Fenbetec.Dominio.ObjetosValor
 {
     /// <summary>
-    /// This is the same member list as TipoRetornoProxy, but the two enums are separate types and
-    /// are not interchangeable.
+    /// The first five members are those of TipoRetornoProxy, but the two enums are separate types
+    /// and are not interchangeable. The names after them are other names callers use for Json.
     /// </summary>
     public enum TipoRequisicaoProxy
     {

@@ -1,8 +1,9 @@
 namespace Fenbetec.Dominio.ObjetosValor
 {
     /// <summary>
-    /// This must be kept in step with TipoRequisicaoProxy by hand, because nothing ties the two
-    /// enums together.
+    /// The first five members must be kept in step with TipoRequisicaoProxy by hand, because
+    /// nothing ties the two enums together. The names after Undefined are other names callers use
+    /// for Json and Text.
     /// </summary>
     public enum TipoRetornoProxy
     {
