@@ -95,8 +95,8 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                             new ct_guiaCancelamentoReciboDadosGuia()
                             {
                                 numeroGuiaPrestador = retorno.NumeroGuiaPrestador,
-                                statusCancelamento=dm_statusCancelamento.Item0,
-                                tipoGuia = dm_tipoGuia.Item0
+                                statusCancelamento=dm_statusCancelamento.Item1,
+                                tipoGuia = dm_tipoGuia.Item1
                             }
                         },
                         registroANS = cancelaGuiaWS.cabecalho.destino.Item.ToString()

@@ -11,7 +11,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
     using Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500;
     using Pelnerex.Ans.Tiss.WebService.Integration.Entities;
     using Pelnerex.Ans.Tiss.WebService.Helpers;
-    using Pelnerex.Ans.Tiss.WebService.Extensions;
+    using Fenbetec.Dominio.Extensoes;
 
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
@@ -79,12 +79,12 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                 {
                     if (!Enum.TryParse("Item" + retorno.CodigoGlosa, out dm_tipoGlosa codigoGlosa))
                     {
-                        codigoGlosa = dm_tipoGlosa.Item615;
+                        codigoGlosa = dm_tipoGlosa.Item;
                     }
                     glosa = new ct_motivoGlosa()
                     {
                         codigoGlosa = codigoGlosa,
-                        descricaoGlosa = retorno.CodigoGlosa + " " + retorno.DescricaoGlosa?.RemoverCaracteresEspeciais()
+                        descricaoGlosa = retorno.CodigoGlosa + " " + retorno.DescricaoGlosa?.RemoverAcentos()
                     };
                 }
                 else

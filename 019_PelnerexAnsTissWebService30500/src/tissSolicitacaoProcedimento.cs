@@ -11,7 +11,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
     using Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500;
     using Pelnerex.Ans.Tiss.WebService.Integration.Entities;
     using Pelnerex.Ans.Tiss.WebService.Helpers;
-    using Pelnerex.Ans.Tiss.WebService.Extensions;
+    using Fenbetec.Dominio.Extensoes;
 
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
@@ -77,7 +77,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
 
             if (retorno.Status == "1" || !string.IsNullOrWhiteSpace(retorno.CodigoGlosa))
             {
-                statusSolicitacao=dm_statusSolicitacao.Item2;
+                statusSolicitacao=dm_statusSolicitacao.Item3;
                 autorizacaoDados = new ct_autorizacaoDados
                 {
                     numeroGuiaPrestador = null,
@@ -89,20 +89,20 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
 
                 if (!Enum.TryParse("Item" + retorno.CodigoGlosa, out dm_tipoGlosa codigoGlosa))
                 {
-                    codigoGlosa = dm_tipoGlosa.Item615;
+                    codigoGlosa = dm_tipoGlosa.Item;
                 }
                 glosas = new[]
                 {
                     new ct_motivoGlosa()
                     {
                         codigoGlosa=codigoGlosa,
-                        descricaoGlosa=retorno.CodigoGlosa + " " + retorno.DescricaoGlosa.RemoverCaracteresEspeciais()
+                        descricaoGlosa=retorno.CodigoGlosa + " " + retorno.DescricaoGlosa.RemoverAcentos()
                     }
                 };
             }
             else
             {
-                statusSolicitacao=dm_statusSolicitacao.Item0;
+                statusSolicitacao=dm_statusSolicitacao.Item1;
                 autorizacaoDados = new ct_autorizacaoDados()
                 {
                     numeroGuiaPrestador = retorno.NumeroGuiaPrestador,
@@ -142,7 +142,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                     Item = new ctm_autorizacaoServico()
                     {
                         dadosAutorizacao = autorizacaoDados,
-                        tipoEtapaAutorizacao = dm_etapasAutorizacao.Item0,
+                        tipoEtapaAutorizacao = dm_etapasAutorizacao.Item1,
                         dadosBeneficiario = spsadtSolicitacaoGuia?.dadosBeneficiario,
                         statusSolicitacao = statusSolicitacao,
                         servicosAutorizados = new[]
