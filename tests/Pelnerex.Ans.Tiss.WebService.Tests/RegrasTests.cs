@@ -1,0 +1,76 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500;
+using Pelnerex.Ans.Tiss.WebService._30500;
+using Xunit;
+
+namespace Pelnerex.Ans.Tiss.WebService.Tests
+{
+    // ReqTxt and RetTxt of the in-process tests: folders of their own, set in the test assembly's config file.
+    public sealed class PastasTiss : IDisposable
+    {
+        public readonly string Pasta = Path.Combine(Path.GetTempPath(), "tiss30500-" + Guid.NewGuid().ToString("N"));
+
+        public PastasTiss()
+        {
+            Directory.CreateDirectory(Path.Combine(Pasta, "ReqTxt"));
+            Directory.CreateDirectory(Path.Combine(Pasta, "RetTxt"));
+            var config = ConfigurationManager.OpenMappedExeConfiguration(
+                new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile }, ConfigurationUserLevel.None);
+            foreach (var (chave, valor) in new[] { ("ReqTxt", Path.Combine(Pasta, "ReqTxt")), ("RetTxt", Path.Combine(Pasta, "RetTxt")), ("CsvSeparator", ";") })
+            {
+                config.AppSettings.Settings.Remove(chave);
+                config.AppSettings.Settings.Add(chave, valor);
+            }
+            config.Save();
+            ConfigurationManager.RefreshSection("appSettings");
+        }
+
+        public void Dispose() => Directory.Delete(Pasta, true);
+    }
+
+    // The service classes in-process; each test writes the reply file itself.
+    public class RegrasTests : IClassFixture<PastasTiss>
+    {
+        private readonly string pasta;
+
+        public RegrasTests(PastasTiss pastas) => pasta = pastas.Pasta;
+
+        private string Responder(string arquivo, string linha)
+        {
+            var retorno = Path.Combine(pasta, "RetTxt", arquivo);
+            File.WriteAllText(retorno, linha);
+            return retorno;
+        }
+
+        [Theory]
+        [InlineData("201", "1;1001;CARTEIRA INVÁLIDA;;555;", dm_tipoGlosa.Item1001, "1001 CARTEIRA INVALIDA")]
+        [InlineData("202", "0;9999;GLOSA DA OPERADORA;;555;", dm_tipoGlosa.Item, "9999 GLOSA DA OPERADORA")]
+        public void Lote_glosado_da_o_motivo_de_glosa(string sequencial, string linha, dm_tipoGlosa codigo, string descricao)
+        {
+            var arquivo = $"ENVIO_LOTE_GUIAS-123-{sequencial}.txt";
+            var retorno = Responder(arquivo, linha);
+
+            var glosa = Assert.IsType<ct_motivoGlosa>(new tissLoteGuias().tissLoteGuias_Operation(Pedidos.Lote(sequencial)).recebimentoLote.Item);
+            Assert.Equal(codigo, glosa.codigoGlosa);
+            Assert.Equal(descricao, glosa.descricaoGlosa);
+            Assert.False(File.Exists(retorno));
+            Assert.Equal("CONSULTA;123;555;;0012345;22;10101012;1", File.ReadAllText(Path.Combine(pasta, "ReqTxt", arquivo)));
+        }
+
+        [Fact]
+        public void Solicitacao_glosada_da_status_negado_com_motivos_de_negativa()
+        {
+            var retorno = Responder("SOLICITACAO_PROCEDIMENTOS-123-203.txt", "1;1801;PROCEDIMENTO INVALIDO;;555;");
+
+            var autorizacao = (ctm_autorizacaoServico)new tissSolicitacaoProcedimento()
+                .tissSolicitacaoProcedimento_Operation(Pedidos.SolicitacaoSpSadt("203")).autorizacaoProcedimento.Item;
+            Assert.Equal(dm_statusSolicitacao.Item3, autorizacao.statusSolicitacao);
+            Assert.Equal(dm_tipoGlosa.Item1801, autorizacao.servicosAutorizados.Single().motivosNegativa.Single().codigoGlosa);
+            Assert.Null(autorizacao.dadosAutorizacao.senha);
+            Assert.False(File.Exists(retorno));
+        }
+    }
+}
