@@ -1,8 +1,8 @@
 namespace Fenbetec.Dominio.ObjetosValor
 {
     /// <summary>
-    /// This is the same member list as TipoRetornoProxy, but the two enums are separate types and
-    /// are not interchangeable.
+    /// The first five members are those of TipoRetornoProxy, but the two enums are separate types
+    /// and are not interchangeable. The names after them are other names callers use for Json.
     /// </summary>
     public enum TipoRequisicaoProxy
     {
@@ -10,6 +10,14 @@ namespace Fenbetec.Dominio.ObjetosValor
         Html,
         Xml,
         Text,
-        FormUrlEncoded
+        FormUrlEncoded,
+        Default = Json,
+        DoIAS = Json,
+        MesmoUsuarioAntigo = Json,
+        JSon = Json,
+        Assincrona = Json,
+        Https = Json,
+        Token = Json,
+        WebRequest = Json
     }
 }
