@@ -8,24 +8,15 @@ using Xunit;
 
 namespace Pelnerex.Ans.Tiss.WebService.Tests
 {
-    // ReqTxt and RetTxt of the in-process tests: folders of their own, set in the test assembly's config file.
+    // ReqTxt and RetTxt of the in-process tests: the folders the test project's App.config names.
     public sealed class PastasTiss : IDisposable
     {
-        public readonly string Pasta = Path.Combine(Path.GetTempPath(), "tiss30500-" + Guid.NewGuid().ToString("N"));
+        public readonly string Pasta = Path.GetFullPath("tiss30500");
 
         public PastasTiss()
         {
-            Directory.CreateDirectory(Path.Combine(Pasta, "ReqTxt"));
-            Directory.CreateDirectory(Path.Combine(Pasta, "RetTxt"));
-            var config = ConfigurationManager.OpenMappedExeConfiguration(
-                new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile }, ConfigurationUserLevel.None);
-            foreach (var (chave, valor) in new[] { ("ReqTxt", Path.Combine(Pasta, "ReqTxt")), ("RetTxt", Path.Combine(Pasta, "RetTxt")), ("CsvSeparator", ";") })
-            {
-                config.AppSettings.Settings.Remove(chave);
-                config.AppSettings.Settings.Add(chave, valor);
-            }
-            config.Save();
-            ConfigurationManager.RefreshSection("appSettings");
+            Directory.CreateDirectory(Path.GetFullPath(ConfigurationManager.AppSettings["ReqTxt"]));
+            Directory.CreateDirectory(Path.GetFullPath(ConfigurationManager.AppSettings["RetTxt"]));
         }
 
         public void Dispose() => Directory.Delete(Pasta, true);
