@@ -129,9 +129,8 @@ namespace Fenbetec.Ioc
         public static string GetPath()
         {
             var uri = new Uri(Assembly.GetExecutingAssembly().CodeBase);
-            // Lower-cases the path and strips the file name, so "C:\App\Bin\Fenbetec.Ioc.dll"
-            // becomes "c:\app\bin".
-            return uri.LocalPath.ToLower().Replace("\\fenbetec.ioc.dll", "");
+            // The folder of this library, e.g. "C:\App\Bin\Fenbetec.Ioc.dll" gives "C:\App\Bin".
+            return System.IO.Path.GetDirectoryName(uri.LocalPath);
         }
     }
 }

@@ -28,9 +28,9 @@ namespace Fenbetec.Log
                 // throws.
                 var body = PostData.String(
                     JsonConvert.SerializeObject(entidade, jsonSerializerSettings));
-                // The document is always indexed under the "_doc" type. The response is not
+                // Posted to /{index}/_doc, so each log gets its own id. The response is not
                 // checked.
-                lowlevelclient.Index<StringResponse>(indexName, "_doc", body);
+                lowlevelclient.Index<StringResponse>(indexName, body);
             }
             catch (StackOverflowException ex)
             {
@@ -55,7 +55,7 @@ namespace Fenbetec.Log
 
             var body = PostData.String(
                 JsonConvert.SerializeObject(entidade, jsonSerializerSettings));
-            await lowlevelclient.IndexAsync<StringResponse>(indexName, "_doc", body);
+            await lowlevelclient.IndexAsync<StringResponse>(indexName, body);
         }
 
         public LogResult<T> Consultar(string host, string indexName, string queryString)

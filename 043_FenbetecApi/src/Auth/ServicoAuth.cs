@@ -11,6 +11,7 @@ using Fenbetec.Auth.Dominio.Util;
 using Fenbetec.Auth.Dominio.ViewModels;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Servicos;
+using Fenbetec.Dominio.Util;
 using Fenbetec.Ioc;
 
 namespace Fenbetec.Api.Auth {

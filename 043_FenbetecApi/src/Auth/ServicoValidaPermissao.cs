@@ -2,6 +2,7 @@ using Fenbetec.Api.ViewModels;
 using Fenbetec.Auth.Dominio.Entidades;
 using Fenbetec.Auth.Dominio.Servicos;
 using Fenbetec.Auth.Dominio.Util;
+using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Servicos;
 using Fenbetec.Dominio.Util;
 using Fenbetec.Ioc;

@@ -60,7 +60,7 @@ namespace Fenbetec.Api.Filters
                     parametro = String.Format("gt {0}", valor);
                     break;
 
-                case TipoComparacaoOData.MaiorOuIgualQue:
+                case TipoComparacaoOData.MaiorQueOuIgual:
                     parametro = String.Format("gte {0}", valor);
                     break;
 
@@ -68,15 +68,15 @@ namespace Fenbetec.Api.Filters
                     parametro = String.Format("lt {0}", valor);
                     break;
 
-                case TipoComparacaoOData.MenorOuIgualQue:
+                case TipoComparacaoOData.MenorQueOuIgual:
                     parametro = String.Format("lte {0}", valor);
                     break;
 
-                case TipoComparacaoOData.Contains:
+                case TipoComparacaoOData.Contem:
                     parametro = String.Format("endsWith '{0}'", valor);
                     break;
 
-                case TipoComparacaoOData.StartsWith:
+                case TipoComparacaoOData.ComecaCom:
                     parametro = String.Format("starsWith '{0}'", valor);
                     break;
 

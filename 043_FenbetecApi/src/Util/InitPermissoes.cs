@@ -8,7 +8,6 @@ using Fenbetec.Api.Controllers;
 using Fenbetec.Api.Filters;
 using Fenbetec.Auth.Dominio.Entidades;
 using Fenbetec.Dominio.Entidades;
-using Fenbetec.Dominio.Validacao;
 
 namespace Fenbetec.Api.Util
 {

@@ -286,7 +286,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 // count() returns bigint, which maps to long. The session running this query is
                 // itself active, so the result normally includes it.
                 return (long)ExecutaFunctionScalar("SELECT count(pid) FROM pg_stat_activity where datname = current_database() and state = 'active';",
-                       null);
+                       (object[])null);
             }
             catch (Exception e)
             {
@@ -302,7 +302,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             {
                 // The size is in bytes, as a bigint for the current database only.
                 return (long)ExecutaFunctionScalar("SELECT pg_database_size(current_database());",
-                       null);
+                       (object[])null);
             }
             catch (Exception e)
             {
@@ -321,7 +321,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 // connections.
                 return (long)ExecutaFunctionScalar(
                       "SELECT sum(numbackends)FROM pg_stat_database where datname = current_database();",
-                       null);
+                       (object[])null);
             }
             catch (Exception e)
             {

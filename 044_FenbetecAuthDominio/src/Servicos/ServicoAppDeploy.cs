@@ -69,7 +69,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 if(urlBase != null)
                     app.UrlBase = urlBase;
 
-                if (!Altera(app))
+                if (!Altera(app, "RegistraApp"))
                     return null;
             }
 
@@ -104,7 +104,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     recurso.DataDesativacao = DateTime.Now;
             }
 
-            if (!Altera(app))
+            if (!Altera(app, "RegistraApp"))
                 return null;
 
             // Permissions are synced only after the resources are saved, so new resources have ids

@@ -72,7 +72,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             try
             {
                 var loginRequest = new LoginRequest() { Login = login, Senha = senha, AppToken = appToken };
-                loginResult = _servicoProxy.Post<LoginResult>($"{ServicoParametro.ParametrosAtuais.UrlAuth}/api/AuthOld/Login", TipoRequisicaoProxy.AppDeploy, TipoRetornoProxy.Object, loginRequest, out var retornosProxy);
+                loginResult = _servicoProxy.Post<LoginResult>($"{ServicoParametro.ParametrosAtuais.UrlAuth}/api/AuthOld/Login", TipoRequisicaoProxy.Json, TipoRetornoProxy.Json, loginRequest, out var retornosProxy);
                 return loginResult != null;
             }
             catch (Exception)

@@ -145,7 +145,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
                     entidade = repositorio.Merge(entidade);
 
-                    var log = GeraLog(entidade, loginUsuario, TipoLog.Alterar);
+                    var log = GeraLog(entidade, loginUsuario, TipoLog.Alteracao);
                     if (log != null)
                         repositorioLog.Inclui(log);
 
@@ -204,7 +204,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     }
 
                     // The log is built before the delete so it captures the record's last state.
-                    var log = GeraLog(retorna, loginUsuario, TipoLog.Excluir);
+                    var log = GeraLog(retorna, loginUsuario, TipoLog.Exclusao);
                     if (log != null)
                         repositorioLog.Inclui(log);
 

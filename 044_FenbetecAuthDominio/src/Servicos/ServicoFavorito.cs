@@ -19,7 +19,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             // At most one favourite per user, app and state; excluding the entity's own Id lets an
             // existing favourite be saved again unchanged.
             if (Consulta(x => x.Usuario.Id == entidade.Usuario.Id && x.AppDeploy.Id == entidade.AppDeploy.Id && x.Estado == entidade.Estado && x.Id != entidade.Id).Count > 0)
-                Mensagens.Add(new Exception("main.favorito.ja.cadastrado"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("main.favorito.ja.cadastrado"), (HttpStatusCode)422);
 
             return base.Valida(entidade);
         }

@@ -70,7 +70,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             // The login here is sent without AppToken and serialised with DataContract, while the
             // notification post uses Newtonsoft.
             LoginResult loginResult = _proxy.Post<LoginResult>($"{_urlINotificacao}/api/token/login", 
-                TipoRequisicaoProxy.JSon, TipoRetornoProxy.JSon, (object)loginRequest, out erros, header, TipoSerializacao.DataContract);
+                TipoRequisicaoProxy.JSon, TipoRetornoProxy.JSon, (object)loginRequest, out erros, header, TipoSerializacao.PascalCase);
 
             // Stops before the notification post when login fails, so no request goes out without
             // a Token header.
@@ -120,8 +120,8 @@ namespace Fenbetec.Auth.Dominio.Servicos
             if (loginResultINotificacao == null || loginResultINotificacao.Token == null)
             {
                 retorno.Mensagem = "Erro ao redefinir senha!";
-                retorno.Tipo = RetornoTipo.Erro;
-                retorno.HttpStatusCode = HttpStatusCode.UnprocessableEntity;
+                retorno.Tipo = RetornoTipo.ErroException;
+                retorno.HttpStatusCode = (HttpStatusCode)422;
                 Mensagens.Add(retorno);
                 return false;
             }

@@ -44,7 +44,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             // At most one permission per resource and profile; the entity's own Id is excluded so
             // it can be saved again.
             if (Consulta(x => (x.Recurso.Id == entidade.Recurso.Id && x.Perfil.Id == entidade.Perfil.Id) && x.Id != entidade.Id).Count > 0)
-                Mensagens.Add(new Exception("Permissao já cadastrada!"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("Permissao já cadastrada!"), (HttpStatusCode)422);
 
             return base.Valida(entidade);
         }
@@ -84,7 +84,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
                     // The log is written inside the same transaction, so the entity and its log
                     // are saved or rolled back together.
-                    LogEntidade logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Incluiu);
+                    LogEntidade logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Inclusao);
                     if (logEntidade != null)
                         repositorioLog.Inclui(logEntidade);
 
@@ -120,7 +120,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
                     // Here the log is built before the change is saved, unlike Inclui, which logs
                     // after the insert.
-                    LogEntidade logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Alterou);
+                    LogEntidade logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Alteracao);
                     if (logEntidade != null)
                         repositorioLog.Inclui(logEntidade);
 
@@ -157,7 +157,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     // refer to the saved entity.
                     entidade = repositorio.Merge(entidade);
 
-                    LogEntidade logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Alterou);
+                    LogEntidade logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Alteracao);
                     if (logEntidade != null)
                         repositorioLog.Inclui(logEntidade);
 
@@ -192,7 +192,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
                     // The log type is decided before Salva, since saving may give a new entity an
                     // Id and would make it look like an update.
-                    TipoLog tipoLog = entidadeBase != null && entidadeBase.Id > 0 ? TipoLog.Alterou : TipoLog.Incluiu;
+                    TipoLog tipoLog = entidadeBase != null && entidadeBase.Id > 0 ? TipoLog.Alteracao : TipoLog.Inclusao;
                     repositorio.Salva(entidade);
 
                     LogEntidade logEntidade = GeraLog(entidade, loginUsuario, tipoLog);

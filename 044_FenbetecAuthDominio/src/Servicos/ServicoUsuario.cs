@@ -3,6 +3,7 @@ using Fenbetec.Auth.Dominio.ObjetosValor;
 using Fenbetec.Auth.Dominio.ViewModels;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.Extensoes;
+using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Servicos;
 using Fenbetec.Dominio.Util;
@@ -46,7 +47,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
         {
             if (!Validacoes(entidade))
                 return false;
-            entidade.Senha = entidade.Senha.ComputeHashMd5();
+            entidade.Senha = ServicoCriptografia.GetMd5Hash(entidade.Senha);
             entidade.UltimaAlteracao = DateTime.Now;
             using (var sessaoRepositorio = Repositorio.AbrirSessao())
             {
@@ -86,7 +87,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
             foreach (var usuario in entidades)
             {
-                usuario.Senha = usuario.Senha.ComputeHashMd5();
+                usuario.Senha = ServicoCriptografia.GetMd5Hash(usuario.Senha);
             }
 
             using (var sessaoRepositorio = Repositorio.AbrirSessao())
@@ -134,13 +135,13 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     var entidade = usuarioRepositorio.Retorna(id);
                     if (ReferenceEquals(entidade, null))
                     {
-                        Mensagens.Add(new Exception("Registro não existe!"), HttpStatusCode.UnprocessableEntity);
+                        Mensagens.Add(new Exception("Registro não existe!"), (HttpStatusCode)422);
                         sessaoRepositorio.CommitaTransacao();
                         return null;
                     }
                     if (entidade.Login == loginUsuario)
                     {
-                        Mensagens.Add(new Exception("Usuário logado no sistema. Não pode ser removido!"), HttpStatusCode.UnprocessableEntity);
+                        Mensagens.Add(new Exception("Usuário logado no sistema. Não pode ser removido!"), (HttpStatusCode)422);
                         sessaoRepositorio.CommitaTransacao();
                         return null;
                     }
@@ -156,7 +157,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     sessaoRepositorio.RollBackTransacao();
                     Mensagens.Add(e.InnerException.Message.ToUpper().Contains("FK")
                         ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!")
-                        : e.InnerException, HttpStatusCode.UnprocessableEntity);
+                        : e.InnerException, (HttpStatusCode)422);
                     return null;
                 }
             }
@@ -201,7 +202,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             {
                 acesso.LoginStatus = loginResult.Status = LoginStatus.Logout;
                 acesso.Mensagem = "menu.login.mensagem.erro.login.senha.invalidos";
-                Mensagens.Add(new Exception(acesso.Mensagem), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception(acesso.Mensagem), (HttpStatusCode)422);
                 _servicoAcesso.Salva(acesso, loginRequest.Login ?? " ");
                 return loginResult;
             }
@@ -212,7 +213,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             {
                 acesso.LoginStatus = loginResult.Status = LoginStatus.Logout;
                 acesso.Mensagem = "menu.login.mensagem.erro.login.senha.invalidos";
-                Mensagens.Add(new Exception(acesso.Mensagem), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception(acesso.Mensagem), (HttpStatusCode)422);
                 _servicoAcesso.Salva(acesso, loginRequest.Login ?? " ");
                 return loginResult;
             }
@@ -221,7 +222,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             {
                 acesso.LoginStatus = loginResult.Status = LoginStatus.Logout;
                 acesso.Mensagem = "menu.login.usuario.sem.acesso.aplicacao";
-                Mensagens.Add(new Exception(acesso.Mensagem), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception(acesso.Mensagem), (HttpStatusCode)422);
                 _servicoAcesso.Salva(acesso, loginRequest.Login);
                 return loginResult;
             }
@@ -230,18 +231,18 @@ namespace Fenbetec.Auth.Dominio.Servicos
             {
                 acesso.LoginStatus = loginResult.Status = LoginStatus.Logout;
                 acesso.Mensagem = "menu.login.mensagem.erro.usuario.sem.senha";
-                Mensagens.Add(new Exception(acesso.Mensagem), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception(acesso.Mensagem), (HttpStatusCode)422);
                 _servicoAcesso.Salva(acesso, loginRequest.Login);
                 return loginResult;
             }
 
-            if (usuario.Senha != loginRequest.Senha.ComputeHashMd5())
+            if (usuario.Senha != ServicoCriptografia.GetMd5Hash(loginRequest.Senha))
             {
                 usuario.TentativaLogin = ++usuario.TentativaLogin;
                 SetTentativaLogin(usuario.Id, usuario.TentativaLogin, usuario.UltimoAcesso);
                 acesso.LoginStatus = loginResult.Status = LoginStatus.Logout;
                 acesso.Mensagem = "menu.login.mensagem.erro.login.senha.invalidos";
-                Mensagens.Add(new Exception(acesso.Mensagem), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception(acesso.Mensagem), (HttpStatusCode)422);
                 _servicoAcesso.Salva(acesso, loginRequest.Login);
                 return loginResult;
             }
@@ -267,7 +268,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 {
                     acesso.LoginStatus = loginResult.Status = LoginStatus.Logout;
                     acesso.Mensagem = "menu.login.usuario.sem.acesso.aplicacao";
-                    Mensagens.Add(new Exception(acesso.Mensagem), HttpStatusCode.UnprocessableEntity);
+                    Mensagens.Add(new Exception(acesso.Mensagem), (HttpStatusCode)422);
                     _servicoAcesso.Salva(acesso, loginRequest.Login);
                     return loginResult;
                 }
@@ -289,7 +290,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 { 
                     acesso.LoginStatus = loginResult.Status = LoginStatus.Logout;
                     acesso.Mensagem = "menu.login.mensagem.erro.contrato.inativo.para.esta.aplicacao";
-                    Mensagens.Add(new Exception(acesso.Mensagem), HttpStatusCode.UnprocessableEntity);
+                    Mensagens.Add(new Exception(acesso.Mensagem), (HttpStatusCode)422);
                     _servicoAcesso.Salva(acesso, loginRequest.Login);
                     return loginResult;
                 }
@@ -299,7 +300,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 {
                     acesso.LoginStatus = loginResult.Status = LoginStatus.Logout;
                     acesso.Mensagem = "menu.login.usuario.sem.acesso.aplicacao";
-                    Mensagens.Add(new Exception(acesso.Mensagem), HttpStatusCode.UnprocessableEntity);
+                    Mensagens.Add(new Exception(acesso.Mensagem), (HttpStatusCode)422);
                     _servicoAcesso.Salva(acesso, loginRequest.Login);
                     return loginResult;
                 }
@@ -337,7 +338,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             if(usuario == null)
             {
                 loginResult.Status = LoginStatus.Logout;
-                Mensagens.Add(new Exception("menu.login.mensagem.erro.login.senha.invalidos"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.login.mensagem.erro.login.senha.invalidos"), (HttpStatusCode)422);
                 return loginResult;
             }
 
@@ -358,7 +359,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 if (usuarioPerfilDaAppDeploy == null)
                 {
                     loginResult.Status = LoginStatus.Logout;
-                    Mensagens.Add(new Exception("menu.login.usuario.sem.acesso.aplicacao"), HttpStatusCode.UnprocessableEntity);
+                    Mensagens.Add(new Exception("menu.login.usuario.sem.acesso.aplicacao"), (HttpStatusCode)422);
                     return loginResult;
                 }
             }
@@ -378,7 +379,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 if (token.ContratoId != 0 && contratoViewModel == null)
                 {
                     loginResult.Status = LoginStatus.Logout;
-                    Mensagens.Add(new Exception("menu.login.mensagem.erro.contrato.inativo.para.esta.aplicacao"), HttpStatusCode.UnprocessableEntity);
+                    Mensagens.Add(new Exception("menu.login.mensagem.erro.contrato.inativo.para.esta.aplicacao"), (HttpStatusCode)422);
                     return loginResult;
                 }
 
@@ -386,7 +387,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 if (usuarioPerfilDaAppDeploy == null)
                 {
                     loginResult.Status = LoginStatus.Logout;
-                    Mensagens.Add(new Exception("menu.login.usuario.sem.acesso.aplicacao"), HttpStatusCode.UnprocessableEntity);
+                    Mensagens.Add(new Exception("menu.login.usuario.sem.acesso.aplicacao"), (HttpStatusCode)422);
                     return loginResult;
                 }
             }
@@ -421,7 +422,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     return false;   
                 }
 
-                if (entidade.SenhaAtual.ComputeHashMd5() != usuario.Senha && usuario.Senha != null)
+                if (ServicoCriptografia.GetMd5Hash(entidade.SenhaAtual) != usuario.Senha && usuario.Senha != null)
                 {
                     Mensagens.Add(entidade.GetPropertyName(x => x.SenhaAtual).FromPascalToCamelCase(),"menu.minhaInformacao.mensagem.erro.ao.salvar.senhaatual.diferente",
                         null);
@@ -431,7 +432,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
            
             if(entidade.NovaSenha == null || entidade.ConfirmarSenha == null)
             {
-                Mensagens.Add(new Exception("menu.minhaInformacao.mensagem.erro.ao.salvar.senha.campos.vazio"),HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.minhaInformacao.mensagem.erro.ao.salvar.senha.campos.vazio"),(HttpStatusCode)422);
                 return false;
             }
 
@@ -444,15 +445,15 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     return false;
                 }
                 
-                usuario.Senha = entidade.NovaSenha.ComputeHashMd5();
+                usuario.Senha = ServicoCriptografia.GetMd5Hash(entidade.NovaSenha);
                 if (base.Altera(usuario, usuario.Login))
                     return true;
 
-                Mensagens.Add(new Exception("menu.mensagem.erro.persistir.entidade"),HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.mensagem.erro.persistir.entidade"),(HttpStatusCode)422);
                 return false;
             }
 
-            Mensagens.Add(new Exception("menu.minhaInformacao.mensagem.erro.ao.salvar.senha.diferentes"),HttpStatusCode.UnprocessableEntity);
+            Mensagens.Add(new Exception("menu.minhaInformacao.mensagem.erro.ao.salvar.senha.diferentes"),(HttpStatusCode)422);
             return false;
         }
 

@@ -16,7 +16,7 @@ namespace Fenbetec.Util.Agendador
             try
             {
                 // Every recurring type first runs once at the start time and then repeats at the
-                // interval; a single run (Unico) ignores the interval.
+                // interval; a single run (NaoRepetir) ignores the interval.
                 switch (tipo)
                 {
                     case TipoIntervaloTempo.Segundo:
@@ -28,18 +28,18 @@ namespace Fenbetec.Util.Agendador
                     case TipoIntervaloTempo.Hora:
                         JobManager.AddJob(acao, (s) => s.WithName(identificacao).ToRunOnceAt(inicio).AndEvery(intervalo).Hours());
                         break;
-                    case TipoIntervaloTempo.Diario:
+                    case TipoIntervaloTempo.Dia:
                         // Daily, weekly and monthly jobs are pinned to the hour and minute of the
                         // start time, and monthly also to its day of the month.
                         JobManager.AddJob(acao, (s) => s.WithName(identificacao).ToRunOnceAt(inicio).AndEvery(intervalo).Days().At(inicio.Hour, inicio.Minute));
                         break;
-                    case TipoIntervaloTempo.Semanal:
+                    case TipoIntervaloTempo.Semana:
                         JobManager.AddJob(acao, (s) => s.WithName(identificacao).ToRunOnceAt(inicio).AndEvery(intervalo).Weeks().At(inicio.Hour, inicio.Minute));
                         break;
-                    case TipoIntervaloTempo.Mensal:
+                    case TipoIntervaloTempo.Mes:
                         JobManager.AddJob(acao, (s) => s.WithName(identificacao).ToRunOnceAt(inicio).AndEvery(intervalo).Months().On(inicio.Day).At(inicio.Hour, inicio.Minute));
                         break;
-                    case TipoIntervaloTempo.Unico:
+                    case TipoIntervaloTempo.NaoRepetir:
                         JobManager.AddJob(acao, (s) => s.WithName(identificacao).ToRunOnceAt(inicio));
                         break;
                     default:

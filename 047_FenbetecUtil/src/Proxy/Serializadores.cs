@@ -52,7 +52,7 @@ namespace Fenbetec.Util.Proxy
                 case TipoRequisicaoProxy.Json:
                     output = iJson.Serializar(objetoSerializacao, tipoSerializacao);
                     break;
-                case TipoRequisicaoProxy.Url:
+                case TipoRequisicaoProxy.FormUrlEncoded:
                     if (objetoSerializacao is System.Collections.Generic.Dictionary<string, string> valores)
                     {
                         output = FormUrlEncoded(valores);

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Web.Http.OData.Query;
+using Fenbetec.Api;
+using Fenbetec.Api.Auth;
+using Fenbetec.Api.Tools;
+using Fenbetec.Api.Util;
+using Fenbetec.Auth.Dominio.Entidades;
+using Fenbetec.Auth.Dominio.ViewModels;
+using Fenbetec.Dominio.Entidades;
+using Fenbetec.Dominio.Servicos;
+using Fenbetec.Ioc;
+using Fenbetec.Util.Server;
+using Xunit;
+
+namespace Fenbetec.Api.Tests
+{
+    public class ServicoAuthTests
+    {
+        public ServicoAuthTests()
+        {
+            ServicoParametro.ParametrosAtuais = new Parametro { TempoValidadeToken = 8 };
+            Kernel.StartTest();
+            ApiConfig.Start();
+        }
+
+        [Fact]
+        public void RecuperarToken_devolve_os_campos_do_token_assinado_com_o_secret()
+        {
+            var texto = new Jwt().Encode(new Token { ContratoId = 7, Login = "usuario", Concessao = DateTime.Now, Contratos = new long[] { 1, 2 } }, "segredo");
+
+            var token = ServicoAuth.RecuperarToken(texto, "segredo");
+
+            Assert.Equal(7, token.ContratoId);
+            Assert.Equal("usuario", token.Login);
+            Assert.Equal(new long[] { 1, 2 }, token.Contratos);
+            Assert.Equal(texto, token.TokenString);
+        }
+
+        [Theory]
+        [InlineData("outro-segredo", 0)]
+        [InlineData("segredo", 9)]
+        public void RecuperarToken_da_null_com_outro_secret_ou_token_vencido(string secret, int horasAtras)
+        {
+            var texto = new Jwt().Encode(new Token { ContratoId = 7, Concessao = DateTime.Now.AddHours(-horasAtras) }, "segredo");
+
+            Assert.Null(ServicoAuth.RecuperarToken(texto, secret));
+        }
+    }
+
+    public class ODataTests
+    {
+        [Fact]
+        public void RetonaQueryStringParts_guarda_so_as_opcoes_do_OData_na_ordem()
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get,
+                "http://127.0.0.1/api/Contrato/GetOData?$filter=id%20eq%201&outro=x&$orderby=nome%20desc&$top=10&$skip=5&$inlinecount=allpages");
+
+            var partes = ODataParse.RetonaQueryStringParts(new ODataQueryOptions<Contrato>(request));
+
+            Assert.Equal(new[] { "$filter", "$orderby", "$top", "$skip", "$inlinecount" }, partes.Select(p => p.Key));
+            Assert.Equal("id eq 1", partes[0].Value);
+            Assert.Equal("allpages", partes[4].Value);
+        }
+
+        [Fact]
+        public void AddOrAppendFilter_com_ids_junta_com_or()
+        {
+            var parametros = new Dictionary<string, string>().AddOrAppendFilter("id", new long[] { 1, 2 });
+
+            Assert.Equal("(id eq 1) or (id eq 2)", parametros["$filter"]);
+        }
+    }
+}
