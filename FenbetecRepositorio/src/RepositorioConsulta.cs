@@ -103,14 +103,12 @@ namespace Fenbetec.Repositorio
             return tipoOrdenacao == TipoOrdenacao.Descendente ? consulta.OrderByDescending(order) : consulta.OrderBy(order);
         }
 
-        private static readonly NHibernate.Type.IType TipoNulo = NHibernateUtil.String;
-
         private ISQLQuery ComValores(string comando, object[] args)
         {
             var query = Sessao.CreateSQLQuery(comando);
             for (var i = 0; args != null && i < args.Length; i++)
             {
-                query.SetParameter(i, args[i], args[i] == null ? TipoNulo : NHibernateUtil.GuessType(args[i]));
+                query.SetParameter(i, args[i], args[i] == null ? ValorNuloType.Instancia : NHibernateUtil.GuessType(args[i]));
             }
             return query;
         }

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fenbetec.Auth.Dominio.Entidades;
+using Fenbetec.Auth.Dominio.ObjetosValor;
+using Fenbetec.Auth.Dominio.ViewModels;
+using Fenbetec.Dominio.ObjetosValor;
+using Fenbetec.Dominio.Servicos;
+using Xunit;
+
+namespace Fenbetec.Repositorio.Tests
+{
+    public class CrudTests
+    {
+        private static readonly RepositorioHelper Helper = new RepositorioHelper();
+
+        public static Contrato NovoContrato()
+        {
+            var marca = Ambiente.Marca();
+            var empresa = new Empresa
+            {
+                RazaoSocial = "Empresa " + marca, NomeFantasia = "E " + marca, CnpjCpf = marca,
+                IeRg = "123", TipoPessoa = TipoPessoa.Juridica, Cep = "01001000", Endereco = "Rua A", NumeroEndereco = "1"
+            };
+            var app = new AppDeploy { Nome = "App " + marca, UrlLogo = "http://127.0.0.1/logo.png", AppToken = marca };
+            Assert.True(new ServicoCrud<Empresa>(Helper).Inclui(empresa, "teste"));
+            Assert.True(new ServicoCrud<AppDeploy>(Helper).Inclui(app, "teste"));
+
+            var contrato = new Contrato { Empresa = empresa, AppDeploy = app, Periodo = new Periodo(new DateTime(2024, 1, 1), new DateTime(2099, 12, 31)) };
+            contrato.Perfis.Add(new Perfil { Nome = "Admin" });
+            contrato.Perfis.Add(new Perfil { Nome = "Leitor" });
+            var servico = new ServicoCrud<Contrato>(Helper);
+            Assert.True(servico.Inclui(contrato, "teste"), string.Join("; ", servico.Mensagens.Select(m => m.Mensagem)));
+            return contrato;
+        }
+
+        [Fact]
+        public void ContratoGraphRoundTripsThroughIncluiRetornaAlteraExclui()
+        {
+            var contrato = NovoContrato();
+            var servico = new ServicoCrud<Contrato>(Helper);
+
+            var lido = servico.Retorna(contrato.Id);
+            Assert.Equal(contrato.Empresa.RazaoSocial, lido.Empresa.RazaoSocial);
+            Assert.Equal(contrato.AppDeploy.AppToken, lido.AppDeploy.AppToken);
+            Assert.Equal(new DateTime(2099, 12, 31), lido.Periodo.Fim);
+            Assert.Equal(new[] { "Admin", "Leitor" }, lido.Perfis.Select(p => p.Nome).OrderBy(n => n));
+            Assert.All(lido.Perfis, p => Assert.Same(lido, p.Contrato));
+
+            var versao = lido.Version;
+            lido.UrlBase = "http://127.0.0.1/app";
+            Assert.True(servico.Altera(lido, "teste"));
+            Assert.Equal(versao + 1, servico.Retorna(contrato.Id).Version);
+
+            Assert.NotNull(servico.Exclui(contrato.Id, "teste"));
+            Assert.Null(servico.Retorna(contrato.Id));
+            Assert.Equal(0, new ServicoConsulta<Perfil>(Helper).Count(p => p.Contrato.Id == contrato.Id));
+        }
+
+        [Fact]
+        public void TokenFillsFilterTemplateAndPathReachesReference()
+        {
+            var contrato = NovoContrato();
+            var perfis = new ServicoConsulta<Perfil>(Helper);
+            var partes = new List<KeyValuePair<string, string>>
+            {
+                new KeyValuePair<string, string>("$filter", "contrato/id eq {{ContratoId}}"),
+                new KeyValuePair<string, string>("$orderby", "nome desc")
+            };
+
+            var resultado = perfis.ConsultaOData(perfis.ParseQueryStringPartsFromToken(partes, new Token { ContratoId = contrato.Id }));
+
+            Assert.Equal(new[] { "Leitor", "Admin" }, resultado.d.results.Select(p => p.Nome));
+        }
+    }
+}
