@@ -29,6 +29,7 @@ namespace Fenbetec.Repositorio
             return rs[index];
         }
 
+        [Obsolete("NHibernate lê pelo índice")]
         public override object Get(DbDataReader rs, string name, ISessionImplementor session)
         {
             return rs[name];

@@ -47,17 +47,18 @@ namespace Fenbetec.Repositorio.Tests
         }
 
         [Fact]
-        public void FunctionListFillsDtoAndTypedParametersReachScalar()
+        public void FunctionListsFillEntityDtoAndPrimitivesAndTypedNullReachesScalar()
         {
             var servico = new ServicoConsulta<Traducao>(Helper);
             var id = servico.Consulta().Min(t => t.Id);
 
             var dto = servico.ExecutaFunctionList<TraducaoDto>("select id as \"Id\", mensagem as \"Mensagem\" from traducao where id = ?", id).Single();
+            var entidade = servico.ExecutaFunctionList("select * from traducao where id = ?", id).Single();
             var nulo = servico.ExecutaFunctionScalar("select coalesce(?, 'vazio')", new List<FunctionScalarParam> { new FunctionScalarParam { Tipo = typeof(string) } });
             var primitivos = servico.ExecutaFunctionListPrimitivo<long>("select id from traducao where id <= ? order by id", id);
 
             Assert.Equal(id, dto.Id);
-            Assert.Equal(servico.Retorna(id).Mensagem, dto.Mensagem);
+            Assert.Equal(entidade.Mensagem, dto.Mensagem);
             Assert.Equal("vazio", nulo);
             Assert.Equal(new[] { id }, primitivos);
             Assert.Empty(servico.Mensagens);

@@ -19,16 +19,4 @@ namespace Fenbetec.Repositorio.Mapeamentos
             mapping.IgnoreProperty(x => x.UltimaAlteracao);
         }
     }
-
-    public class PermissionamentoMaterializedMap : IAutoMappingOverride<PermissionamentoMaterialized>
-    {
-        public void Override(AutoMapping<PermissionamentoMaterialized> mapping)
-        {
-            mapping.ReadOnly();
-            mapping.SchemaAction.None();
-            mapping.IgnoreProperty(x => x.Version);
-            mapping.IgnoreProperty(x => x.CriadoEm);
-            mapping.IgnoreProperty(x => x.UltimaAlteracao);
-        }
-    }
 }
