@@ -94,7 +94,8 @@ namespace Fenbetec.Repositorio
         {
             return ComValores(comando, args).List()
                 .Cast<object>()
-                .Select(linha => (T1)Convert.ChangeType(linha is object[] colunas ? colunas[0] : linha, Nullable.GetUnderlyingType(typeof(T1)) ?? typeof(T1)))
+                .Select(linha => linha is object[] colunas ? colunas[0] : linha)
+                .Select(valor => valor == null ? default(T1) : (T1)Convert.ChangeType(valor, Nullable.GetUnderlyingType(typeof(T1)) ?? typeof(T1)))
                 .ToList();
         }
 
