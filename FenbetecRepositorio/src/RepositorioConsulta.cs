@@ -94,7 +94,8 @@ namespace Fenbetec.Repositorio
         {
             return ComValores(comando, args).List()
                 .Cast<object>()
-                .Select(linha => (T1)Convert.ChangeType(linha is object[] colunas ? colunas[0] : linha, Nullable.GetUnderlyingType(typeof(T1)) ?? typeof(T1)))
+                .Select(linha => linha is object[] colunas ? colunas[0] : linha)
+                .Select(valor => valor == null ? default(T1) : (T1)Convert.ChangeType(valor, Nullable.GetUnderlyingType(typeof(T1)) ?? typeof(T1)))
                 .ToList();
         }
 
@@ -103,14 +104,12 @@ namespace Fenbetec.Repositorio
             return tipoOrdenacao == TipoOrdenacao.Descendente ? consulta.OrderByDescending(order) : consulta.OrderBy(order);
         }
 
-        private static readonly NHibernate.Type.IType TipoNulo = NHibernateUtil.String;
-
         private ISQLQuery ComValores(string comando, object[] args)
         {
             var query = Sessao.CreateSQLQuery(comando);
             for (var i = 0; args != null && i < args.Length; i++)
             {
-                query.SetParameter(i, args[i], args[i] == null ? TipoNulo : NHibernateUtil.GuessType(args[i]));
+                query.SetParameter(i, args[i], args[i] == null ? ValorNuloType.Instancia : NHibernateUtil.GuessType(args[i]));
             }
             return query;
         }
