@@ -1,8 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Web.Services.Description;
-using System.Web.Services.Protocols;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Xml;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500;
 
@@ -41,15 +44,15 @@ namespace Pelnerex.Ans.Tiss.WebService.Tests
         {
             try
             {
-                using (var cliente = new System.Net.WebClient())
+                using (var cliente = new WebClient())
                 {
                     cliente.DownloadString($"http://127.0.0.1:{Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080"}/");
                 }
                 return true;
             }
-            catch (System.Net.WebException e)
+            catch (WebException e)
             {
-                return e.Response is System.Net.HttpWebResponse r && (int)r.StatusCode != 502;
+                return e.Response is HttpWebResponse r && (int)r.StatusCode != 502;
             }
         }
 
@@ -67,30 +70,57 @@ namespace Pelnerex.Ans.Tiss.WebService.Tests
             File.Exists(Path.Combine(pasta, "run")) ? pasta : AcharRaiz(Path.GetDirectoryName(pasta.TrimEnd('/')));
     }
 
-    // SOAP client of 019's three pages on the host.
-    [System.Web.Services.WebServiceBinding(Namespace = Ns)]
-    public class ClienteTiss : SoapHttpClientProtocol
+    // SOAP client of 019's three pages on the host: posts the request in a SOAP envelope and reads the reply element;
+    // a SOAP fault comes back as an InvalidOperationException with its faultstring. (A SoapHttpClientProtocol would
+    // load System.Web's configuration under Mono, after which the in-process tests read no appSettings.)
+    public class ClienteTiss
     {
-        private const string Ns = "http://www.ans.gov.br/padroes/tiss/schemas";
+        private const string Soap = "http://schemas.xmlsoap.org/soap/envelope/";
+
+        private readonly string url;
 
         public ClienteTiss(string pagina)
         {
-            Url = $"http://127.0.0.1:{Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080"}/AnsTissWebService30500/{pagina}.asmx";
+            url = $"http://127.0.0.1:{Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080"}/AnsTissWebService30500/{pagina}.asmx";
         }
 
-        [SoapDocumentMethod("", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Bare)]
-        [return: XmlElement("reciboCancelaGuiaWS", Namespace = Ns)]
-        public reciboCancelaGuiaWS Cancela([XmlElement(Namespace = Ns)] cancelaGuiaWS cancelaGuiaWS) =>
-            (reciboCancelaGuiaWS)Invoke(nameof(Cancela), new object[] { cancelaGuiaWS })[0];
+        public reciboCancelaGuiaWS Cancela(cancelaGuiaWS pedido) => Enviar<reciboCancelaGuiaWS>(pedido);
 
-        [SoapDocumentMethod("", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Bare)]
-        [return: XmlElement("protocoloRecebimentoWS", Namespace = Ns)]
-        public protocoloRecebimentoWS Lote([XmlElement(Namespace = Ns)] loteGuiasWS loteGuiasWS) =>
-            (protocoloRecebimentoWS)Invoke(nameof(Lote), new object[] { loteGuiasWS })[0];
+        public protocoloRecebimentoWS Lote(loteGuiasWS pedido) => Enviar<protocoloRecebimentoWS>(pedido);
 
-        [SoapDocumentMethod("", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Bare)]
-        [return: XmlElement("autorizacaoProcedimentoWS", Namespace = Ns)]
-        public autorizacaoProcedimentoWS Solicita([XmlElement(Namespace = Ns)] solicitacaoProcedimentoWS solicitacaoProcedimentoWS) =>
-            (autorizacaoProcedimentoWS)Invoke(nameof(Solicita), new object[] { solicitacaoProcedimentoWS })[0];
+        public autorizacaoProcedimentoWS Solicita(solicitacaoProcedimentoWS pedido) => Enviar<autorizacaoProcedimentoWS>(pedido);
+
+        private T Enviar<T>(object pedido)
+        {
+            var envelope = new StringBuilder();
+            using (var escritor = XmlWriter.Create(envelope, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                escritor.WriteStartElement("soap", "Envelope", Soap);
+                escritor.WriteStartElement("soap", "Body", Soap);
+                new XmlSerializer(pedido.GetType()).Serialize(escritor, pedido);
+                escritor.WriteEndElement();
+                escritor.WriteEndElement();
+            }
+            string resposta;
+            using (var cliente = new WebClient { Encoding = Encoding.UTF8 })
+            {
+                cliente.Headers["Content-Type"] = "text/xml; charset=utf-8";
+                cliente.Headers["SOAPAction"] = "\"\"";
+                try
+                {
+                    resposta = cliente.UploadString(url, envelope.ToString());
+                }
+                catch (WebException e) when (e.Response != null)
+                {
+                    resposta = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
+                }
+            }
+            var corpo = XDocument.Parse(resposta).Descendants(XName.Get("Body", Soap)).Single().Elements().Single();
+            if (corpo.Name == XName.Get("Fault", Soap))
+            {
+                throw new InvalidOperationException((string)corpo.Element("faultstring"));
+            }
+            return (T)new XmlSerializer(typeof(T)).Deserialize(corpo.CreateReader());
+        }
     }
 }

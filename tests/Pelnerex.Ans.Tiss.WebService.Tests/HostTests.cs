@@ -1,5 +1,5 @@
 using System.Linq;
-using System.Web.Services.Protocols;
+using System;
 using Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500;
 using Xunit;
 
@@ -46,7 +46,7 @@ namespace Pelnerex.Ans.Tiss.WebService.Tests
         {
             var guia = guiaSpSadt ? new ctm_spsadtGuia() : null;
 
-            var falha = Assert.Throws<SoapException>(() => new ClienteTiss("tissLoteGuias").Lote(Pedidos.Lote(sequencial, guia, prestador)));
+            var falha = Assert.Throws<InvalidOperationException>(() => new ClienteTiss("tissLoteGuias").Lote(Pedidos.Lote(sequencial, guia, prestador)));
             Assert.Contains(mensagem, falha.Message);
         }
     }
