@@ -1,9 +1,10 @@
 using System.Web;
 using System.Web.Services;
+using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using Pelnerex.Dratarel.Integracao.WebRef.Progress;
 using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000;
-using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 using Fenbetec.Dominio.Extensoes;
 using System.Configuration;
 
@@ -16,7 +17,7 @@ namespace Pelnerex.Dratarel.WsPtu90
     [WebService(Namespace = "http://ptu.daldaren.coop.br/ordemservico/webservices/V90_00")]
     [WebServiceBinding(Name = "OrdemServicoBinding", Namespace = "http://ptu.daldaren.coop.br/ordemservico/webservices/V90_00")]
 
-    public class OrdemServico : WebService
+    public class OrdemServico : System.Web.Services.WebService
     {        
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Pelnerex.Dratarel.WsPtu90
     using System.Xml.Serialization;
     using Pelnerex.Dratarel.Integracao.WebRef.Progress;
     using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000;
-    using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+    using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
     using Fenbetec.Dominio.Extensoes;
 
     /// <summary>

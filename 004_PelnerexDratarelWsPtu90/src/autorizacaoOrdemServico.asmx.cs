@@ -1,10 +1,11 @@
 using System.Configuration;
 using System.Web;
 using System.Web.Services;
+using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using Pelnerex.Dratarel.Integracao.WebRef.Progress;
 using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000;
-using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 using Fenbetec.Dominio.Extensoes;
 
 namespace Pelnerex.Dratarel.WsPtu90
@@ -18,7 +19,7 @@ namespace Pelnerex.Dratarel.WsPtu90
     [WebServiceBinding(Name = "autorizacaoOrdemServicoBinding", Namespace = "http://ptu.daldaren.coop.br/autorizacaoordemservico/webservices/V90_00")]
     [XmlInclude(typeof(ct_servico))]   
     [XmlInclude(typeof(ct_respostaPedidoServico))]
-    public class autorizacaoOrdemServico : WebService
+    public class autorizacaoOrdemServico : System.Web.Services.WebService
     {        
         /// <summary>
         /// Document/literal with Bare parameters means the request element itself is the parameter,

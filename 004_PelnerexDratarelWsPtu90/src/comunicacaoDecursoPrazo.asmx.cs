@@ -1,10 +1,11 @@
 using System.Configuration;
 using System.Web;
 using System.Web.Services;
+using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using Pelnerex.Dratarel.Integracao.WebRef.Progress;
 using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000;
-using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 using Fenbetec.Dominio.Extensoes;
 
 namespace Pelnerex.Dratarel.WsPtu90
@@ -16,7 +17,7 @@ namespace Pelnerex.Dratarel.WsPtu90
     [WebService(Namespace = "http://ptu.daldaren.coop.br/comunicacaoDecursoPrazo/webservices/V90_00")]
     [WebServiceBinding(Name = "comunicacaoDecursoPrazoBinding", Namespace = "http://ptu.daldaren.coop.br/comunicacaoDecursoPrazo/webservices/V90_00")]
    
-    public class comunicacaoDecursoPrazo : WebService
+    public class comunicacaoDecursoPrazo : System.Web.Services.WebService
     {               
 
         /// <summary>

@@ -1,10 +1,11 @@
 using System.Configuration;
 using System.Web;
 using System.Web.Services;
+using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using Pelnerex.Dratarel.Integracao.WebRef.Progress;
 using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000;
-using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 using Fenbetec.Dominio.Extensoes;
 
 namespace Pelnerex.Dratarel.WsPtu90
@@ -16,7 +17,7 @@ namespace Pelnerex.Dratarel.WsPtu90
     [WebService(Namespace = "http://ptu.daldaren.coop.br/comunicacaoInternacaoAlta/webservices/V90_00")]
     [WebServiceBinding(Name = "comunicacaoInternacaoAltaBinding", Namespace = "http://ptu.daldaren.coop.br/comunicacaoInternacaoAlta/webservices/V90_00")]
     [XmlInclude(typeof(ct_identificacaoBeneficiario))]
-    public class comunicacaoInternacaoAlta : WebService
+    public class comunicacaoInternacaoAlta : System.Web.Services.WebService
     {       
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Pelnerex.Dratarel.WsPtu91
 
     using Pelnerex.Dratarel.Integracao.WebRef.Progress;
     using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9100;
-    using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+    using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 
     using Fenbetec.Dominio.Extensoes;
 

@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using Fenbetec.Dominio.Extensoes;
 using System.Configuration;
 using Pelnerex.Dratarel.Integracao.WebRef.Progress;
-using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 
 namespace Pelnerex.Dratarel.WsPtu91
 {
