@@ -49,6 +49,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // Any buffered output is dropped first so the envelope is the whole response body.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // Ending the response here keeps the ASMX pipeline from writing its own reply after

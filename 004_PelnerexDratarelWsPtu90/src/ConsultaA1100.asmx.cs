@@ -48,6 +48,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // Output buffered earlier is discarded so that the envelope alone makes up the body.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // End stops the request, which prevents a second, framework-built reply.

@@ -48,6 +48,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // Clearing first means the envelope written below is the only content sent.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // Ending the response here stops the ASMX pipeline from emitting its own envelope.

@@ -49,6 +49,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // Any earlier output is cleared so that only the envelope reaches the caller.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // End finishes the request immediately, so no framework reply is appended.

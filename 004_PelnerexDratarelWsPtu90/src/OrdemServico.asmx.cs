@@ -48,6 +48,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // The buffer is cleared before the headers are set so the envelope is the entire body.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // Ending the response here stops the framework from writing a second reply.

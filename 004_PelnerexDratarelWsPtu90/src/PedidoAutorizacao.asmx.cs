@@ -52,6 +52,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // before the hand-written SOAP reply is written.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // End stops the request, so nothing the framework would add is appended after the

@@ -52,6 +52,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // and not by the ASMX serializer.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // End ends the request at this point, so the envelope written above is the whole

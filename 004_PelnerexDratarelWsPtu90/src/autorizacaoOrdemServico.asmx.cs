@@ -55,6 +55,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // Clear discards anything already buffered so that only the envelope is sent.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // End stops the request here, so the framework never adds a second envelope of its

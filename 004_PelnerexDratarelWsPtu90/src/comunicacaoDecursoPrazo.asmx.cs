@@ -51,6 +51,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // envelope goes out, with these headers.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // This ends the request at once, so no framework-generated SOAP reply follows. Any

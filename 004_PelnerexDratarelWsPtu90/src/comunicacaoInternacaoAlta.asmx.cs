@@ -49,6 +49,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // Clear comes first so that only the envelope is written, under the headers set next.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // Ending the response keeps the framework from serializing anything more after the

@@ -60,6 +60,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // the void method.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(objectWs.ToXmlString());
             HttpContext.Current.Response.End();

@@ -56,6 +56,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // the framework writes no default SOAP output.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(objectWs.ToXmlString());
             HttpContext.Current.Response.End();

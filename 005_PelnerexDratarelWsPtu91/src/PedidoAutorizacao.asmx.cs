@@ -54,6 +54,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // here.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // End stops the request here, so ASMX never appends its own envelope after ours. On

@@ -48,6 +48,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // This only sets the charset declared in the header. The bytes must actually be
             // encoded the same way for callers to decode accented text.
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // Ending here keeps ASMX from serializing a second response after the manual one.

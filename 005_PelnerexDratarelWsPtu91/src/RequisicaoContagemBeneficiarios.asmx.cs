@@ -51,6 +51,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // the envelope goes out.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // The thread aborts here, so no code after this line runs.

@@ -52,6 +52,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // Anything already buffered is cleared so the manual envelope is the only output.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // Ending the response stops ASMX from writing its own reply, and it does so by

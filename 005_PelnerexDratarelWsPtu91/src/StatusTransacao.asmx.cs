@@ -51,6 +51,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // Output is built by hand, so whatever was buffered earlier is cleared first.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // Ending the request here keeps the framework from adding a second envelope.

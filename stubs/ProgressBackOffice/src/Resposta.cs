@@ -36,6 +36,8 @@ namespace ProgressBackOffice
 
         public static string Montar(string xml, string codigo)
         {
+            if (codigo == "SCS")
+                return RespostaPtu.Responder(xml);
             if (codigo == null || !Operacoes.TryGetValue(codigo, out var operacao))
                 throw new ArgumentException("Código de operação desconhecido: " + codigo);
             var pedido = XElement.Parse(xml);
