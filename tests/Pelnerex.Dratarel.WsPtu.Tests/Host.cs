@@ -7,20 +7,32 @@ using System.Threading.Tasks;
 
 namespace Pelnerex.Dratarel.WsPtu.Tests
 {
-    /// <summary>The web host of ./run (--background, stopped with --stop), shared by the tests.</summary>
+    /// <summary>The web host of ./run (--background, stopped with --stop), shared by the tests; one already running is used.</summary>
     public sealed class Host : IDisposable
     {
         public static readonly string Porta = Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080";
         private readonly string raiz;
+        private readonly bool iniciado;
 
         public Host()
         {
             raiz = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(raiz, "Pelnerex.sln")))
                 raiz = Path.GetDirectoryName(raiz.TrimEnd('/'));
+            if (Responde()) return; // a host already started (./run --background) is used and left running
+            iniciado = true;
             var saida = Run("--background");
             if (!saida.Contains("/WsPtu90/") || !saida.Contains("/WsPtu91/"))
                 throw new InvalidOperationException("./run did not serve 004 and 005:\n" + saida);
+        }
+
+        private static bool Responde()
+        {
+            using (var cliente = new HttpClient())
+            {
+                try { return cliente.GetAsync($"http://127.0.0.1:{Porta}/WsPtu91/StatusTransacao.asmx?wsdl").Result.IsSuccessStatusCode; }
+                catch (AggregateException) { return false; }
+            }
         }
 
         public static async Task<(HttpResponseMessage resposta, string texto)> Post(string app, string asmx, string corpo)
@@ -50,6 +62,9 @@ namespace Pelnerex.Dratarel.WsPtu.Tests
             }
         }
 
-        public void Dispose() => Run("--stop");
+        public void Dispose()
+        {
+            if (iniciado) Run("--stop");
+        }
     }
 }
