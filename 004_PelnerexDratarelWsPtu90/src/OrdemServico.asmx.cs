@@ -1,9 +1,10 @@
 using System.Web;
 using System.Web.Services;
+using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using Pelnerex.Dratarel.Integracao.WebRef.Progress;
 using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000;
-using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 using Fenbetec.Dominio.Extensoes;
 using System.Configuration;
 
@@ -16,7 +17,7 @@ namespace Pelnerex.Dratarel.WsPtu90
     [WebService(Namespace = "http://ptu.daldaren.coop.br/ordemservico/webservices/V90_00")]
     [WebServiceBinding(Name = "OrdemServicoBinding", Namespace = "http://ptu.daldaren.coop.br/ordemservico/webservices/V90_00")]
 
-    public class OrdemServico : WebService
+    public class OrdemServico : System.Web.Services.WebService
     {        
 
         /// <summary>
@@ -47,6 +48,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // The buffer is cleared before the headers are set so the envelope is the entire body.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // Ending the response here stops the framework from writing a second reply.

@@ -1,10 +1,11 @@
 using System.Configuration;
 using System.Web;
 using System.Web.Services;
+using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using Pelnerex.Dratarel.Integracao.WebRef.Progress;
 using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9000;
-using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 using Fenbetec.Dominio.Extensoes;
 
 namespace Pelnerex.Dratarel.WsPtu90
@@ -16,7 +17,7 @@ namespace Pelnerex.Dratarel.WsPtu90
     [WebService(Namespace = "http://ptu.daldaren.coop.br/comunicacaoDecursoPrazo/webservices/V90_00")]
     [WebServiceBinding(Name = "comunicacaoDecursoPrazoBinding", Namespace = "http://ptu.daldaren.coop.br/comunicacaoDecursoPrazo/webservices/V90_00")]
    
-    public class comunicacaoDecursoPrazo : WebService
+    public class comunicacaoDecursoPrazo : System.Web.Services.WebService
     {               
 
         /// <summary>
@@ -50,6 +51,7 @@ namespace Pelnerex.Dratarel.WsPtu90
             // envelope goes out, with these headers.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // This ends the request at once, so no framework-generated SOAP reply follows. Any

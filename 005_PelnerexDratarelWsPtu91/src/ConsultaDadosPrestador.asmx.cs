@@ -8,7 +8,7 @@ namespace Pelnerex.Dratarel.WsPtu91
 
     using Pelnerex.Dratarel.Integracao.WebRef.Progress;
     using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9100;
-    using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+    using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 
     using Fenbetec.Dominio.Extensoes;
 
@@ -56,6 +56,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // the framework writes no default SOAP output.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(objectWs.ToXmlString());
             HttpContext.Current.Response.End();

@@ -1,6 +1,6 @@
 using Pelnerex.Dratarel.Integracao.WebRef.Progress;
 using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Entidades.PtuV9100;
-using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 using Fenbetec.Dominio.Extensoes;
 using System.Configuration;
 using System.Web;
@@ -54,6 +54,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // here.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // End stops the request here, so ASMX never appends its own envelope after ours. On

@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using Fenbetec.Dominio.Extensoes;
 using System.Configuration;
 using Pelnerex.Dratarel.Integracao.WebRef.Progress;
-using Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
+using static Pelnerex.WebService.Dominio.Servicos.ServicoSoap;
 
 namespace Pelnerex.Dratarel.WsPtu91
 {
@@ -51,6 +51,7 @@ namespace Pelnerex.Dratarel.WsPtu91
             // the envelope goes out.
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.Charset = "ISO-8859-1";
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("ISO-8859-1");
             HttpContext.Current.Response.ContentType = "text/xml";
             HttpContext.Current.Response.Write(soapEnvelope.ToXmlString());
             // The thread aborts here, so no code after this line runs.
