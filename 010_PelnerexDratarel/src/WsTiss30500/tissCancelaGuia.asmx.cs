@@ -34,7 +34,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboComunicacaoWS tissComunicacaoBeneficiario_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.comunicacaoBeneficiarioWS comunicacaoBeneficiarioWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.comunicacaoBeneficiarioWS>(comunicacaoBeneficiarioWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboComunicacaoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboComunicacaoWS>(content, "//TODO");
+            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboComunicacaoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboComunicacaoWS>(content, "COMUNICACAO_BENEFICIARIO");
             return result;
         }
     }
@@ -88,7 +88,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoRecursoWS tissRecursoGlosa_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.loteRecursoGlosaWS loteRecursoGlosaWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.loteRecursoGlosaWS>(loteRecursoGlosaWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoRecursoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoRecursoWS>(content, "//TODO");
+            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoRecursoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoRecursoWS>(content, "RECURSO_GLOSA");
             return result;
         }
     }
@@ -178,7 +178,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloRecursoWS tissSolicitacaoStatusProtocoloRecurso_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoStatusRecursoGlosaWS solicitacaoStatusRecursoGlosaWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoStatusRecursoGlosaWS>(solicitacaoStatusRecursoGlosaWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloRecursoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloRecursoWS>(content, "//TODO");
+            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloRecursoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloRecursoWS>(content, "SOLIC_STATUS_RECURSO_GLOSA");
             return result;
         }
     }

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Pelnerex.Dratarel.WsTiss30302.tissLoteAnexo, Pelnerex.Dratarel.WsTiss30302" %>

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Pelnerex.Dratarel.WsTiss30303.Global" Language="C#" %>

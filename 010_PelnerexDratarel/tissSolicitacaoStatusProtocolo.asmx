@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Pelnerex.Dratarel.WsTiss30500.tissSolicitacaoStatusProtocolo, Pelnerex.Dratarel.WsTiss30500" %>

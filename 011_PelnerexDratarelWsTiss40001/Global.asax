@@ -1,0 +1,1 @@
+<%@ Application Inherits="Pelnerex.Dratarel.WsTiss40001.Global" Language="C#" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Pelnerex.Dratarel.WsTiss40001.TissSolicitacaoStatusProtocolo, Pelnerex.Dratarel.WsTiss40001" %>
