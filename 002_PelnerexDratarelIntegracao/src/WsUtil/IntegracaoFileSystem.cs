@@ -16,11 +16,6 @@ namespace Pelnerex.Dratarel.WsUtil
         public static T Send<T>(string xml, string idTransacao)
         {
             var arquivo = idTransacao + ".xml";
-            if (arquivo.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
-            {
-                throw new ArgumentException("Transaction header contains characters not allowed in a file name.");
-            }
-
             File.WriteAllText(Path.Combine(ConfigurationManager.AppSettings["integracaoFileSystemRequisicao"], arquivo), xml);
 
             var retorno = Path.Combine(ConfigurationManager.AppSettings["integracaoFileSystemRetorno"], arquivo);
