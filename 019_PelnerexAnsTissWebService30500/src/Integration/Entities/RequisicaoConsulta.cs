@@ -2,9 +2,9 @@ namespace Pelnerex.Ans.Tiss.WebService.Integration.Entities
 {
     using Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500;
 
-    // The request record of a consultation guide sent in a lote: one CSV line (CsvHelper.ToCsv), the same
-    // fields in the same order as RequisicaoSpSadt (README: the file exchange of TISS 3.05.00).
-    public class RequisicaoConsulta
+    // The request record of a consultation guide sent in a lote: one CSV line (CsvHelper.ToCsv), the fields of
+    // RequisicaoSpSadt (README: the file exchange of TISS 3.05.00).
+    public class RequisicaoConsulta : RequisicaoSpSadt
     {
         public RequisicaoConsulta(ctm_consultaGuia guia)
         {
@@ -17,21 +17,5 @@ namespace Pelnerex.Ans.Tiss.WebService.Integration.Entities
             CodigoProcedimento = guia.dadosAtendimento?.procedimento?.codigoProcedimento;
             Quantidade = "1";
         }
-
-        public string TipoRegistro { get; }
-
-        public string CodigoPrestador { get; }
-
-        public string NumeroGuiaPrestador { get; }
-
-        public string NumeroGuiaOperadora { get; }
-
-        public string NumeroCarteira { get; }
-
-        public dm_tabela? CodigoTabela { get; }
-
-        public string CodigoProcedimento { get; }
-
-        public string Quantidade { get; }
     }
 }

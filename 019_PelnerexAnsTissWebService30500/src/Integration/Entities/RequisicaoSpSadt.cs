@@ -7,6 +7,10 @@ namespace Pelnerex.Ans.Tiss.WebService.Integration.Entities
     // (CsvHelper.ToCsv), fields in the order declared here (README: the file exchange of TISS 3.05.00).
     public class RequisicaoSpSadt
     {
+        protected RequisicaoSpSadt()
+        {
+        }
+
         public RequisicaoSpSadt(ct_guiaCancelamento guiaCancelamento)
         {
             var guia = guiaCancelamento.guiasCancelamento?.FirstOrDefault();
@@ -28,20 +32,20 @@ namespace Pelnerex.Ans.Tiss.WebService.Integration.Entities
             Quantidade = solicitado?.quantidadeSolicitada;
         }
 
-        public string TipoRegistro { get; }
+        public string TipoRegistro { get; protected set; }
 
-        public string CodigoPrestador { get; }
+        public string CodigoPrestador { get; protected set; }
 
-        public string NumeroGuiaPrestador { get; }
+        public string NumeroGuiaPrestador { get; protected set; }
 
-        public string NumeroGuiaOperadora { get; }
+        public string NumeroGuiaOperadora { get; protected set; }
 
-        public string NumeroCarteira { get; }
+        public string NumeroCarteira { get; protected set; }
 
-        public dm_tabela? CodigoTabela { get; }
+        public dm_tabela? CodigoTabela { get; protected set; }
 
-        public string CodigoProcedimento { get; }
+        public string CodigoProcedimento { get; protected set; }
 
-        public string Quantidade { get; }
+        public string Quantidade { get; protected set; }
     }
 }
