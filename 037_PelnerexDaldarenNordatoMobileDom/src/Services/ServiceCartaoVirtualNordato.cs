@@ -1,5 +1,6 @@
 using Pelnerex.SharedKernel.WebService;
-using Pelnerex.Daldaren.Domain.Model.Entities;
+using Pelnerex.Daldaren.Domain.Entities;
+using Pelnerex.Daldaren.Domain.Services;
 using Pelnerex.Daldaren.Nordato.Mobile.Domain.Entities;
 using Newtonsoft.Json;
 using System;
@@ -11,13 +12,13 @@ using System.Threading.Tasks;
 
 namespace Pelnerex.Daldaren.Nordato.Mobile.Domain.Services
 {
-    public class ServiceCartaoVirtualNordato
+    public class ServiceCartaoVirtualNordato : IServiceCartaoVirtual
     {
         /// <summary>
-        /// Returns (success, card, message): the card is null on failure, and the message is empty
-        /// on success.
+        /// Returns the card with Ok true and an empty Message on success; on failure Ok is false and
+        /// Message carries the API's errorMessage (400) or "Erro interno".
         /// </summary>
-        public async Task<(bool, CartaoVirtual, string)> ValidarToken(string url, string token, string username, string password)
+        public async Task<CartaoVirtual> ValidarToken(string url, string token, string username, string password)
         {
             var client = new HttpClient
             {
@@ -35,17 +36,16 @@ namespace Pelnerex.Daldaren.Nordato.Mobile.Domain.Services
             if (Result.StatusCode == HttpStatusCode.OK)
             {
                 var response = JsonConvert.DeserializeObject<TokenCartaoVirtual>(await Result.Content.ReadAsStringAsync());
-                var cartaoVirtual = new CartaoVirtual(response.Token, response.Validadetoken, response.Beneficiario, response.Nome);
-                return (true, cartaoVirtual, string.Empty);
+                return new CartaoVirtual(response.Token, response.Validadetoken, response.Beneficiario, response.Nome);
             }
             else if (Result.StatusCode == HttpStatusCode.BadRequest)
             {
                 var response = JsonConvert.DeserializeObject<Error>(await Result.Content.ReadAsStringAsync());
-                return (false, null, response.errorMessage);
+                return new CartaoVirtual(response.errorMessage);
             }
 
             // Any status other than 200 or 400 gets this generic text.
-            return (false, null, "Erro interno");
+            return new CartaoVirtual("Erro interno");
         }
 
         private static string Base64Encode(string plainText)
