@@ -78,13 +78,14 @@ namespace Pelnerex.Dratarel.WsPtu.Tests
         [Theory]
         [InlineData("WsPtu90")]
         [InlineData("WsPtu91")]
-        public async Task NomeAcentuadoDoBeneficiario_ChegaIntactoAoCliente(string app)
+        public async Task NomeAcentuadoEValidadeDaCarteira_ChegamIntactosAoCliente(string app)
         {
             var o = Operacoes.Single(p => p[0] == "ConsultaDadosBeneficiario");
 
             var (_, texto) = await Host.Post(app, o[0], Pedido(Versao(app), o[1], o[2]));
 
             Assert.Equal("João Conceição Araújo", XElement.Parse(texto).Descendants().Single(e => e.Name.LocalName == "nomeCompleto").Value);
+            Assert.Equal("2027-06-30", XElement.Parse(texto).Descendants().Single(e => e.Name.LocalName == "dataValidadeCarteira").Value);
         }
     }
 }

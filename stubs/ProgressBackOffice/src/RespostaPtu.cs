@@ -1,6 +1,6 @@
 // Stand-in for the back office ("Progress"), not the real one: builds the PTU reply of code "SCS" (apps 004 and
 // 005) from the request it is sent, in the request's own namespace (V90_00 or V91_00). The beneficiaries it knows
-// are in Beneficiarios.csv. Its codes: indicaAutorizacao/idStatus 1 authorised, 2 denied; message 2001 beneficiary
+// are in Beneficiarios.csv, the providers in Prestadores.csv. Its codes: indicaAutorizacao/idStatus 1 authorised, 2 denied; message 2001 beneficiary
 // unknown, 2002 service without code or quantity. A request it cannot read throws (a SOAP fault for the caller).
 using System;
 using System.Collections.Generic;
@@ -124,22 +124,32 @@ namespace ProgressBackOffice
                         E("sexoBeneficiario", beneficiario[5]),
                         E("codigoDaldaren", beneficiario[0]),
                         E("codigoIdentificacao", beneficiario[1])),
-                    E("nrIdade", Idade(beneficiario))),
+                    E("nrIdade", Idade(beneficiario)),
+                    E("tpAcomodacao", beneficiario[6]),
+                    E("tipoAbrangencia", beneficiario[7]),
+                    E("dataInclusaoDaldaren", beneficiario[9]),
+                    E("idPlano", beneficiario[8]),
+                    E("dataValidadeCarteira", beneficiario[10])),
             };
         }
 
+        // the provider asked by CNPJ/CPF, else by name, among those of Prestadores.csv
         private object[] DadosPrestador()
         {
+            var cnpjCpf = V(corpo, "cnpjCpfPrestador");
             var nome = V(corpo, "nomePrestador");
+            var prestador = Linhas("Prestadores.csv").FirstOrDefault(p =>
+                cnpjCpf != null ? p[0] == cnpjCpf : nome != null && string.Equals(p[1], nome, StringComparison.OrdinalIgnoreCase));
             return new object[]
             {
                 Transacao(),
-                E("identificaSolicitacaoConfirmada", nome == null ? "N" : "S"),
+                E("identificaSolicitacaoConfirmada", prestador == null ? "N" : "S"),
                 Versao(),
-                nome == null ? null : new XElement(ns + "blocoNomes",
+                prestador == null ? null : new XElement(ns + "blocoNomes",
                     new XElement(ns + "identificacaoPrestador",
-                        E("nomePrestador", nome),
-                        E("codigoDaldaren", V(cabecalho, "codigoDaldarenOrigemBeneficiario")))),
+                        E("codigoDaldaren", V(cabecalho, "codigoDaldarenOrigemBeneficiario")),
+                        E("nomePrestador", prestador[1]),
+                        E("tpRedeMIN", prestador[2]))),
             };
         }
 
@@ -214,8 +224,10 @@ namespace ProgressBackOffice
         private static string[] Beneficiario(string cartao, string cpf) =>
             Beneficiarios().FirstOrDefault(b => (cartao != null && b[1] == cartao) || (cpf != null && b[2] == cpf));
 
-        private static IEnumerable<string[]> Beneficiarios() =>
-            File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Beneficiarios.csv"), Encoding.UTF8)
+        private static IEnumerable<string[]> Beneficiarios() => Linhas("Beneficiarios.csv");
+
+        private static IEnumerable<string[]> Linhas(string arquivo) =>
+            File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, arquivo), Encoding.UTF8)
                 .Where(l => l.Length > 0 && l[0] != '#')
                 .Select(l => l.Split(';'));
 
