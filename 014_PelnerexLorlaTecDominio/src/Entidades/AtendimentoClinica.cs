@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Agregacoes;
-using Fenbetec.Dominio.Ioc;
 using Fenbetec.Dominio.Validacoes;
 
 namespace Pelnerex.LorlaTec.Dominio.Entidades

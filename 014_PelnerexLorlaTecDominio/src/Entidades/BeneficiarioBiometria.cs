@@ -1,8 +1,5 @@
-using Pelnerex.Ans.Tiss.Dominio.Catalogo;
-using Pelnerex.LorlaTec.Dominio.Repositorios;
 using Fenbetec.Dominio.Agregacoes;
 using Fenbetec.Dominio.Entidades;
-using Fenbetec.Dominio.Ioc;
 using Fenbetec.Dominio.Validacoes;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 

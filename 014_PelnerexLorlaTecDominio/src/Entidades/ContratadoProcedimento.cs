@@ -1,8 +1,6 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Repositorios;
 using Fenbetec.Dominio.Agregacoes;
 using Fenbetec.Dominio.Entidades;
-using Fenbetec.Dominio.Ioc;
 using Fenbetec.Dominio.Validacoes;
 
 namespace Pelnerex.LorlaTec.Dominio.Entidades

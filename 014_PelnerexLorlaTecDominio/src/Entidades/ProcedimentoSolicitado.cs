@@ -49,7 +49,7 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
         {
             get
             {
-                return LorlatecUtil.TemGlosa(StatusGlosa);
+                return AnmedUtil.TemGlosa(StatusGlosa);
             }
         }
 
@@ -57,9 +57,7 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
         {
             get
             {
-                // GuiaSpSadt.StatusGuia is dereferenced directly, so a null form throws here even
-                // though the Id lookup is null-conditional.
-                return LorlatecUtil.GetColor(GuiaSpSadt?.Id, GuiaSpSadt.StatusGuia, QuantidadeAutorizada);
+                return AnmedUtil.GetColor(GuiaSpSadt?.Id, GuiaSpSadt?.StatusGuia, QuantidadeAutorizada);
             }
         }
 
@@ -69,7 +67,7 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
             {
                 // Null-conditional on both arguments, so an item without a form still yields a
                 // status.
-                return LorlatecUtil.GetStatusIntegracao(GuiaSpSadt?.Id, GuiaSpSadt?.StatusGuia, QuantidadeAutorizada);
+                return AnmedUtil.GetStatusIntegracao(GuiaSpSadt?.Id, GuiaSpSadt?.StatusGuia, QuantidadeAutorizada);
             }
         }
 

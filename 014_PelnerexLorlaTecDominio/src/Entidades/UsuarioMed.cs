@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Pelnerex.Ans.Tiss.Dominio.Catalogo;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Agregacoes;
 using Fenbetec.Dominio.Validacoes;

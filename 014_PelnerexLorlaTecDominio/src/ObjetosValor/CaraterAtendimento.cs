@@ -1,4 +1,3 @@
-using Pelnerex.LorlaTec.Dominio.Recursos.Leiautes;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 

@@ -1,5 +1,4 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Anmed.Dominio.Extensoes;
 using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Validacoes;
 using System;

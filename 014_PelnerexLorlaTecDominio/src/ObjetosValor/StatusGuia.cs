@@ -1,4 +1,3 @@
-using Anmed.Dominio.Extensoes;
 using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Validacoes;
 using Fenbetec.Dominio.Extensoes;

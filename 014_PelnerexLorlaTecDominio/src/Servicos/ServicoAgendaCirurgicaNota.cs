@@ -3,15 +3,12 @@ using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.ViewModels;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Servicos;
-using Fenbetec.Dominio.ViewModels.Filtro;
 using Fenbetec.Dominio.Extensoes;
 using Fenbetec.Dominio.ObjetosValor;
 using System.Collections.Generic;
-using Pelnerex.LorlaTec.Dominio.Exceptions;
 using Fenbetec.Dominio.ViewModels;
 using Pelnerex.Ans.Tiss.Dominio.Servicos;
 using Pelnerex.WebService.Dominio.Servicos;
-using Pelnerex.Daldaren.Brasil.Ptu.Dominio.Servicos;
 using System.Transactions;
 using Fenbetec.Auth.Dominio.ViewModels;
 

@@ -1,8 +1,6 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
-using Fenbetec.Dominio.Conversores;
 using Fenbetec.Dominio.Extensoes;
-using Fenbetec.Dominio.Extensoes.Moeda;
 using Fenbetec.Dominio.Mailing;
 using Fenbetec.Dominio.Servicos;
 using Fenbetec.Dominio.ViewModels;

@@ -2,7 +2,6 @@ using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.Entidades.View;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Pdf;
-using Pelnerex.LorlaTec.Dominio.Repositorios;
 using Pelnerex.LorlaTec.Dominio.Servicos.View;
 using Pelnerex.LorlaTec.Dominio.ViewModels;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS;

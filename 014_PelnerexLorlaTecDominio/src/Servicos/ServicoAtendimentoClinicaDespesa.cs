@@ -6,7 +6,6 @@ using System.Linq;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Servicos;
 using System.Data.SqlTypes;
-using Pelnerex.LorlaTec.Dominio.Mapeamentos;
 
 
 namespace Pelnerex.LorlaTec.Dominio.Servicos

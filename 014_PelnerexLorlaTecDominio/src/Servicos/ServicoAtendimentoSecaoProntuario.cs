@@ -59,7 +59,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
                     entidade.AtendimentoClinica.SecoesProntuario.Remove(entidade);
 
-                    var log = GeraLog(entidade, loginUsuario, Fenbetec.Dominio.ObjetosValor.TipoLog.Excluir);
+                    var log = GeraLog(entidade, loginUsuario, Fenbetec.Dominio.ObjetosValor.TipoLog.Exclusao);
                     if (log != null)
                     {
                         logRepository.Inclui(log);

@@ -136,7 +136,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             //Verificar se o convenio/profissional é configurado para capturar biometria
             var tipoBiometria = profissional.TipoBiometria ?? convenio.TipoBiometria;
-            if (tipoBiometria == TipoBiometria.NaoCapturar)
+            if (tipoBiometria == TipoBiometria.Nenhum)
             {
                 return new { Status = false };
             }

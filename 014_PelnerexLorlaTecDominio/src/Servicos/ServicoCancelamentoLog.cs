@@ -24,7 +24,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         {
             var usuarioBeneficiario = new CancelamentoLog
             {
-                UsuarioBeneficiario = usuarioMed,                
+                UsuarioBeneficiario = (UsuarioBeneficiario)usuarioMed,                
                 Email = cancelamentoPlano.Email,
                 NumeroProtocolo = cancelamentoPlano.NumeroProtoloco,
                 Telefone = cancelamentoPlano.NumeroTelefone

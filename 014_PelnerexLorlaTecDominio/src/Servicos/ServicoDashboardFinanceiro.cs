@@ -1,10 +1,7 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.ViewModels;
-using Pelnerex.LorlaTec.Dominio.ViewModels.Spreadsheet;
-using Pelnerex.LorlaTec.Dominio.ViewModels.Telas;
 using Fenbetec.Dominio.Extensoes;
-using Fenbetec.Dominio.Queries;
 using Fenbetec.Dominio.Servicos;
 using System;
 using System.Collections.Generic;

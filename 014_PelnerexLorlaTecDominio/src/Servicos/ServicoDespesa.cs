@@ -98,7 +98,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
                     // The log is built after the insert; a null log is skipped and the expense is
                     // still saved.
-                    repositorio.Inclui(entidade); var log = GeraLog(entidade, loginUsuario, TipoLog.Incluir);
+                    repositorio.Inclui(entidade); var log = GeraLog(entidade, loginUsuario, TipoLog.Inclusao);
                     if (log != null)
                     {
                         repositorioLog.Inclui(log);
@@ -148,7 +148,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     // The merged instance from the repository replaces the input, so later steps
                     // and the return value use it.
                     entidade = repositorio.Merge(entidade);
-                    var log = GeraLog(entidade, loginUsuario, TipoLog.Alterar);
+                    var log = GeraLog(entidade, loginUsuario, TipoLog.Alteracao);
                     if (log != null)
                     {
                         repositorioLog.Inclui(log);

@@ -194,15 +194,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             // The body produced by validation is what gets sent, not the XML received. The timeout
             // is 100000, which is 100 seconds if the unit is milliseconds.
             if (_servicoSoap.SoapRequest(
-                url: convenioDaldaren.RetornaUrlTissLoteGuias(entidade.VersaoTiss),
-                action: null,
+                host: convenioDaldaren.RetornaUrlTissLoteGuias(entidade.VersaoTiss),
+                header: null,
                 body: xmlEnvio,
                 contentType: ContentType.TextXml,
                 certificado: null,
                 soapAction: null,
-                soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                certificadoEncoding: null,
-                timeout: 100000
+                xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                encoding: null,
+                timeOut: 100000
             ))
             {
                 // The receipt reply is parsed by the same version service, which replaces its
@@ -372,15 +372,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             };
 
             if (!_servicoSoap.SoapRequest(
-                    url: contratadoConvenio.Convenio.RetornaUrlIntegracaoPrestador(),
-                    action: null,
+                    host: contratadoConvenio.Convenio.RetornaUrlIntegracaoPrestador(),
+                    header: null,
                     body: solicitarCancelaLote.ToXmlOmitXmlDeclaration(true, true, true),
                     contentType: ContentType.TextXml,
                     certificado: null,
                     soapAction: "RemoveLote",
-                    soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                    certificadoEncoding: null,
-                    timeout: 100000))
+                    xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                    encoding: null,
+                    timeOut: 100000))
             {
                 Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
                 return false;
@@ -429,15 +429,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 };
 
                 if (!_servicoSoap.SoapRequest(
-                        url: contratadoConvenio.Convenio.RetornaUrlIntegracaoPrestador(),
-                        action: null,
+                        host: contratadoConvenio.Convenio.RetornaUrlIntegracaoPrestador(),
+                        header: null,
                         body: solicitarLoteStatus.ToXmlOmitXmlDeclaration(true, true, true),
                         contentType: ContentType.TextXml,
                         certificado: null,
                         soapAction: "StatusLote",
-                        soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                        certificadoEncoding: null,
-                        timeout: 100000))
+                        xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                        encoding: null,
+                        timeOut: 100000))
                 {
                     Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
                     return false;
@@ -472,15 +472,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.Util.GetSolicitacaoStatusProtocolo(envioLote.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                         if (!_servicoSoap.SoapRequest(
-                                url: url,
-                                action: null,
+                                host: url,
+                                header: null,
                                 body: solicitacaoStatusProtocoloV30201.ToXmlOmitXmlDeclaration(true, true, true),
                                 contentType: ContentType.TextXml, 
                                 certificado: null,
                                 soapAction: null,
-                                soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                                certificadoEncoding: null,
-                                timeout: 100000
+                                xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                                encoding: null,
+                                timeOut: 100000
                             ))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
@@ -560,15 +560,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30301.Util.GetSolicitacaoStatusProtocolo(envioLote.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                         if (!_servicoSoap.SoapRequest(
-                                url: url,
-                                action: null,
+                                host: url,
+                                header: null,
                                 body: solicitacaoStatusProtocoloV30301.ToXmlOmitXmlDeclaration(true, true, true),
                                 contentType: ContentType.TextXml,
                                 certificado: null,
                                 soapAction: null,
-                                soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                                certificadoEncoding: null,
-                                timeout: 100000
+                                xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                                encoding: null,
+                                timeOut: 100000
                             ))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
@@ -627,15 +627,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             = TissV30302.Util.GetSolicitacaoStatusProtocolo(envioLote.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                         if (!_servicoSoap.SoapRequest(
-                                url: url,
-                                action: null,
+                                host: url,
+                                header: null,
                                 body: solicitacaoStatusProtocoloV30302.ToXmlOmitXmlDeclaration(true, true, true),
                                 contentType: ContentType.TextXml,
                                 certificado: null,
                                 soapAction: null,
-                                soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                                certificadoEncoding: null,
-                                timeout: 100000
+                                xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                                encoding: null,
+                                timeOut: 100000
                             ))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
@@ -694,15 +694,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             = TissV30303.Util.GetSolicitacaoStatusProtocolo(envioLote.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                         if (!_servicoSoap.SoapRequest(
-                                url: url,
-                                action: null,
+                                host: url,
+                                header: null,
                                 body: solicitacaoStatusProtocoloV30303.ToXmlOmitXmlDeclaration(true, true, true),
                                 contentType: ContentType.TextXml,
                                 certificado: null,
                                 soapAction: null,
-                                soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                                certificadoEncoding: null,
-                                timeout: 100000
+                                xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                                encoding: null,
+                                timeOut: 100000
                             ))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
@@ -761,15 +761,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401.Util.GetSolicitacaoStatusProtocolo(envioLote.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                         if (!_servicoSoap.SoapRequest(
-                                url: url,
-                                action: null,
+                                host: url,
+                                header: null,
                                 body: solicitacaoStatusProtocoloV30401.ToXmlOmitXmlDeclaration(true, true, true),
                                 contentType: ContentType.TextXml,
                                 certificado: null,
                                 soapAction: null,
-                                soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                                certificadoEncoding: null,
-                                timeout: 100000
+                                xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                                encoding: null,
+                                timeOut: 100000
                             ))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
@@ -828,15 +828,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.Util.GetSolicitacaoStatusProtocolo(envioLote.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                         if (!_servicoSoap.SoapRequest(
-                                url: url,
-                                action: null,
+                                host: url,
+                                header: null,
                                 body: solicitacaoStatusProtocoloV30500.ToXmlOmitXmlDeclaration(true, true, true),
                                 contentType: ContentType.TextXml,
                                 certificado: null,
                                 soapAction: null,
-                                soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                                certificadoEncoding: null,
-                                timeout: 100000
+                                xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                                encoding: null,
+                                timeOut: 100000
                             ))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
@@ -898,15 +898,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100.Util.GetSolicitacaoStatusProtocolo(contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                         if (!_servicoSoap.SoapRequest(
-                                url: url,
-                                action: null,
+                                host: url,
+                                header: null,
                                 body: solicitacaoStatusProtocoloV40100.ToXmlOmitXmlDeclaration(true, true, true),
                                 contentType: ContentType.TextXml,
                                 certificado: null,
                                 soapAction: null,
-                                soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                                certificadoEncoding: null,
-                                timeout: 100000
+                                xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                                encoding: null,
+                                timeOut: 100000
                             ))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
@@ -993,15 +993,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.Util.GetSolicitacaoDemonstrativoRetorno(envioLote.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                     if (!_servicoSoap.SoapRequest(
-                            url: contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(envioLote.VersaoTiss),
-                            action: null,
+                            host: contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(envioLote.VersaoTiss),
+                            header: null,
                             body: solicitacaoDemonstrativoRetornoV30201.ToXmlOmitXmlDeclaration(true, true, true),
                             contentType: ContentType.TextXml,
                             certificado: null,
                             soapAction: null,
-                            soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                            certificadoEncoding: null,
-                            timeout: 100000
+                            xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                            encoding: null,
+                            timeOut: 100000
                         ))
                     {
                         Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
@@ -1017,15 +1017,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30301.Util.GetSolicitacaoDemonstrativoRetorno(envioLote.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                     if (!_servicoSoap.SoapRequest(
-                            url: contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(envioLote.VersaoTiss),
-                            action: null,
+                            host: contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(envioLote.VersaoTiss),
+                            header: null,
                             body: solicitacaoDemonstrativoRetornoV30301.ToXmlOmitXmlDeclaration(true, true, true),
                             contentType: ContentType.TextXml,
                             certificado: null,
                             soapAction: null,
-                            soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                            certificadoEncoding: null,
-                            timeout: 100000
+                            xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                            encoding: null,
+                            timeOut: 100000
                         ))
                     {
                         Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);
@@ -1040,15 +1040,15 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         = TissV30302.Util.GetSolicitacaoDemonstrativoRetorno(envioLote.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, envioLote.NumeroProtocolo);
 
                     if (!_servicoSoap.SoapRequest(
-                            url: contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(envioLote.VersaoTiss),
-                            action: null,
+                            host: contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(envioLote.VersaoTiss),
+                            header: null,
                             body: solicitacaoDemonstrativoRetornoV30302.ToXmlOmitXmlDeclaration(true, true, true),
                             contentType: ContentType.TextXml, 
                             certificado: null,
                             soapAction: null,
-                            soapNamespace: "http://www.w3.org/2003/05/soap-envelope",
-                            certificadoEncoding: null,
-                            timeout: 100000
+                            xmlnSoap: "http://www.w3.org/2003/05/soap-envelope",
+                            encoding: null,
+                            timeOut: 100000
                         ))
                     {
                         Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422);

@@ -2,7 +2,6 @@ using Pelnerex.LorlaTec.Dominio.Entidades;
 using Fenbetec.Dominio.Extensoes;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Servicos;
-using Fenbetec.Dominio.Servicos.Validators;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;

@@ -2,7 +2,6 @@ using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.ViewModels;
 using Fenbetec.Dominio.Entidades;
-using Fenbetec.Dominio.Excecoes;
 using Fenbetec.Dominio.Extensoes;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Servicos;
@@ -190,22 +189,22 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             // These checks apply only to health-plan billing. Particular billing skips CNPJ and
             // card requirements.
-            if (atendimento.Convenio.TipoConvenio == TipoConvenio.Convenio && string.IsNullOrEmpty(atendimento.Convenio.Cnpj))
+            if (atendimento.Convenio.TipoConvenio == TipoConvenio.Operadora && string.IsNullOrEmpty(atendimento.Convenio.Cnpj))
             {
                 return StatusAtendimentoClinica.AguardandoCnpj;
             }
 
-            if (atendimento.Convenio.TipoConvenio == TipoConvenio.Convenio && atendimento.BeneficiarioConvenio == null)
+            if (atendimento.Convenio.TipoConvenio == TipoConvenio.Operadora && atendimento.BeneficiarioConvenio == null)
             {
                 return StatusAtendimentoClinica.AguardandoCartaoConvenio;
             }
 
-            if (atendimento.ProfissionalSolicitante == null && atendimento.Convenio.TipoConvenio == TipoConvenio.Convenio)
+            if (atendimento.ProfissionalSolicitante == null && atendimento.Convenio.TipoConvenio == TipoConvenio.Operadora)
             {
                 return StatusAtendimentoClinica.AguardandoProfissional;
             }
 
-            if (atendimento.CboProfissionalSolicitante == null && atendimento.Convenio.TipoConvenio == TipoConvenio.Convenio)
+            if (atendimento.CboProfissionalSolicitante == null && atendimento.Convenio.TipoConvenio == TipoConvenio.Operadora)
             {
                 return StatusAtendimentoClinica.ProfissionalSemCbo;
             }
@@ -233,12 +232,12 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 return StatusAtendimentoClinica.AguardandoExecucaoDespesa;
             }
 
-            if (atendimento.Convenio.TipoConvenio == TipoConvenio.Convenio && !this._servicoContratadoConvenio.ContratadoTemConvenio(atendimento.ProfissionalSolicitante.Id, atendimento.Convenio.Id))
+            if (atendimento.Convenio.TipoConvenio == TipoConvenio.Operadora && !this._servicoContratadoConvenio.ContratadoTemConvenio(atendimento.ProfissionalSolicitante.Id, atendimento.Convenio.Id))
             {
                 return StatusAtendimentoClinica.ProfissionalSolicitanteSemConvenio;
             }
 
-            if (atendimento.Convenio.TipoConvenio == TipoConvenio.Convenio && !this._servicoContratadoConvenio.ContratadoTemConvenio(atendimento.ContratadoExecutante.Id, atendimento.Convenio.Id))
+            if (atendimento.Convenio.TipoConvenio == TipoConvenio.Operadora && !this._servicoContratadoConvenio.ContratadoTemConvenio(atendimento.ContratadoExecutante.Id, atendimento.Convenio.Id))
             {
                 return StatusAtendimentoClinica.ContratadoExecutanteSemConvenio;
             }
@@ -414,7 +413,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     // example, 11 digits gives Celular and 10 digits gives TelefoneFixo.
                     if (!string.IsNullOrEmpty(faturamentoVm.Pessoa.Telefone))
                     {
-                        pessoa.AddContato(faturamentoVm.Pessoa.Telefone.Length > 10 ? TipoContato.Celular : TipoContato.TelefoneFixo, faturamentoVm.Pessoa.Telefone);
+                        pessoa.AddContato(faturamentoVm.Pessoa.Telefone.Length > 10 ? TipoContato.TelefoneCelular : TipoContato.TelefoneResidencial, faturamentoVm.Pessoa.Telefone);
                     }
                 }
             }
@@ -650,7 +649,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             // Saldo on an entry holds the account balance before that entry is
                             // applied. The account itself moves by ValorFinal right after.
                             faturamentoVm.MovimentacaoFinanceira.Saldo = contaMovimentacao.Saldo;
-                            if (faturamentoVm.MovimentacaoFinanceira.TipoMovimentacaoFinanceira == TipoMovimentacaoFinanceira.Saida)
+                            if (faturamentoVm.MovimentacaoFinanceira.TipoMovimentacaoFinanceira == TipoMovimentacaoFinanceira.Pagar)
                             {
                                 contaMovimentacao.Saldo -= faturamentoVm.MovimentacaoFinanceira.ValorFinal;
                             }
@@ -682,7 +681,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                                 // Saldo as the base of the chain.
                                 for (int i = 1; i < lstMovimentacoesDatasMaiores.Count(); i++)
                                 {
-                                    if (lstMovimentacoesDatasMaiores[i - 1].TipoMovimentacaoFinanceira == TipoMovimentacaoFinanceira.Saida)
+                                    if (lstMovimentacoesDatasMaiores[i - 1].TipoMovimentacaoFinanceira == TipoMovimentacaoFinanceira.Pagar)
                                     {
                                         lstMovimentacoesDatasMaiores[i].Saldo = lstMovimentacoesDatasMaiores[i - 1].Saldo - lstMovimentacoesDatasMaiores[i - 1].ValorFinal;
                                     }
@@ -757,7 +756,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 return null;
             }
 
-            if (atendimentoClinica.Convenio.TipoConvenio == TipoConvenio.Convenio)
+            if (atendimentoClinica.Convenio.TipoConvenio == TipoConvenio.Operadora)
             {
                 this.Mensagens.Add("Faturamento individual é permitido somente para particular");
                 return null;

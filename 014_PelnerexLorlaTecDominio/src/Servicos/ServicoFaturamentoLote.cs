@@ -93,7 +93,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             // builders.
             var lote = new Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.loteGuiasWS
             {
-                cabecalho = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.Util.RetornaCabecalhoTransacao(Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, codigoNaOperadora, faturamentoLote.Faturamento.Convenio.RegistroAns, Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ItemChoiceType.cpfContratado, true),
+                cabecalho = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.Util.RetornaCabecalhoTransacao(Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, codigoNaOperadora, faturamentoLote.Faturamento.Convenio.RegistroAns, Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ItemChoiceType.CPF, true),
                 loteGuias = new Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ctm_guiaLote
                 {
                     numeroLote = faturamentoLote.NumeroLote,
@@ -126,7 +126,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         contratadoSolicitante = new Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ct_contratadoDados
                         {
                             Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ItemChoiceType1.cnpj,
+                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ItemChoiceType1.cnpjContratado,
                             nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                         },
                         profissionalSolicitante = new Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ct_contratadoProfissionalDados
@@ -150,7 +150,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         contratadoExecutante = new Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ct_contratadoDados
                         {
                             Item = guiaSpSadt.ProcedimentosExecutados.FirstOrDefault()?.ContratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ItemChoiceType1.cnpj,
+                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ItemChoiceType1.cnpjContratado,
                             nomeContratado = guiaSpSadt.ProcedimentosExecutados.FirstOrDefault()?.ContratadoConvenioExecutante.Contratado.Nome
                         }
                     },
@@ -225,7 +225,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             var lote = new Ans.Tiss.Dominio.Entidades.TissV30302.loteGuiasWS
             {
                 cabecalho = Ans.Tiss.Dominio.Entidades.TissV30302.Util.RetornaCabecalhoTransacao(Ans.Tiss.Dominio.Entidades.TissV30302.dm_tipoTransacao.ENVIO_LOTE_GUIAS, 
-                    sequencialTransacao,codigoNaOperadora, faturamentoLote.Faturamento.Convenio.RegistroAns, Ans.Tiss.Dominio.Entidades.TissV30302.ItemChoiceType.cpfContratado, true),
+                    sequencialTransacao,codigoNaOperadora, faturamentoLote.Faturamento.Convenio.RegistroAns, Ans.Tiss.Dominio.Entidades.TissV30302.ItemChoiceType.CPF, true),
                 loteGuias = new Ans.Tiss.Dominio.Entidades.TissV30302.ctm_guiaLote
                 {
                     numeroLote = faturamentoLote.NumeroLote,
@@ -253,7 +253,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         contratadoSolicitante = new Ans.Tiss.Dominio.Entidades.TissV30302.ct_contratadoDados
                         {
                             Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = Ans.Tiss.Dominio.Entidades.TissV30302.ItemChoiceType1.cnpj,
+                            ItemElementName = Ans.Tiss.Dominio.Entidades.TissV30302.ItemChoiceType1.cnpjContratado,
                             nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                         },
                         profissionalSolicitante = new Ans.Tiss.Dominio.Entidades.TissV30302.ct_contratadoProfissionalDados
@@ -277,7 +277,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         contratadoExecutante = new Ans.Tiss.Dominio.Entidades.TissV30302.ct_contratadoDados
                         {
                             Item = guiaSpSadt.ProcedimentosExecutados.FirstOrDefault()?.ContratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = Ans.Tiss.Dominio.Entidades.TissV30302.ItemChoiceType1.cnpj,
+                            ItemElementName = Ans.Tiss.Dominio.Entidades.TissV30302.ItemChoiceType1.cnpjContratado,
                             nomeContratado = guiaSpSadt.ProcedimentosExecutados.FirstOrDefault()?.ContratadoConvenioExecutante.Contratado.Nome
                         }
                     },
@@ -341,7 +341,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             var lote = new Ans.Tiss.Dominio.Entidades.TissV30301.loteGuiasWS
             {
                 cabecalho = Ans.Tiss.Dominio.Entidades.TissV30301.Util.RetornaCabecalhoTransacao(Ans.Tiss.Dominio.Entidades.TissV30301.dm_tipoTransacao.ENVIO_LOTE_GUIAS,
-                    sequencialTransacao, codigoNaOperadora, faturamentoLote.Faturamento.Convenio.RegistroAns, Ans.Tiss.Dominio.Entidades.TissV30301.ItemChoiceType.cpfContratado),
+                    sequencialTransacao, codigoNaOperadora, faturamentoLote.Faturamento.Convenio.RegistroAns, Ans.Tiss.Dominio.Entidades.TissV30301.ItemChoiceType.CPF),
                 loteGuias = new Ans.Tiss.Dominio.Entidades.TissV30301.ctm_guiaLote
                 {
                     numeroLote = faturamentoLote.NumeroLote,
@@ -372,7 +372,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         contratadoSolicitante = new Ans.Tiss.Dominio.Entidades.TissV30301.ct_contratadoDados
                         {
                             Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = Ans.Tiss.Dominio.Entidades.TissV30301.ItemChoiceType1.cnpj,
+                            ItemElementName = Ans.Tiss.Dominio.Entidades.TissV30301.ItemChoiceType1.cnpjContratado,
                             nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                         },
                         profissionalSolicitante = new Ans.Tiss.Dominio.Entidades.TissV30301.ct_contratadoProfissionalDados
@@ -396,7 +396,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         contratadoExecutante = new Ans.Tiss.Dominio.Entidades.TissV30301.ct_contratadoDados
                         {
                             Item = guiaSpSadt.ProcedimentosExecutados.FirstOrDefault()?.ContratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = Ans.Tiss.Dominio.Entidades.TissV30301.ItemChoiceType1.cnpj,
+                            ItemElementName = Ans.Tiss.Dominio.Entidades.TissV30301.ItemChoiceType1.cnpjContratado,
                             nomeContratado = guiaSpSadt.ProcedimentosExecutados.FirstOrDefault()?.ContratadoConvenioExecutante.Contratado.Nome
                         }
                     },
@@ -460,7 +460,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             var lote = new loteGuiasWS
             {
                 cabecalho = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.Util.RetornaCabecalhoTransacao(Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.dm_tipoTransacao.ENVIO_LOTE_GUIAS,
-                    sequencialTransacao, codigoNaOperadora, faturamentoLote.Faturamento.Convenio.RegistroAns, Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ItemChoiceType.cpfContratado),
+                    sequencialTransacao, codigoNaOperadora, faturamentoLote.Faturamento.Convenio.RegistroAns, Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ItemChoiceType.CPF),
                 loteGuias = new ctm_guiaLote
                 {
                     numeroLote = faturamentoLote.NumeroLote,
@@ -491,7 +491,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         contratadoSolicitante = new Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ct_contratadoDados
                         {
                             Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ItemChoiceType1.cnpj,
+                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ItemChoiceType1.cnpjContratado,
                             nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                         },
                         profissionalSolicitante = new Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ct_contratadoProfissionalDados
@@ -515,7 +515,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         contratadoExecutante = new Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ct_contratadoDados
                         {
                             Item = guiaSpSadt.ProcedimentosExecutados.FirstOrDefault()?.ContratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ItemChoiceType1.cnpj,
+                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ItemChoiceType1.cnpjContratado,
                             nomeContratado = guiaSpSadt.ProcedimentosExecutados.FirstOrDefault()?.ContratadoConvenioExecutante.Contratado.Nome
                         }
                     },

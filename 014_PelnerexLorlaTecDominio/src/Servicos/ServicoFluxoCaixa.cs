@@ -68,7 +68,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         // pass, but always with the same value.
                         valorInicial = movimentacoes[0].Saldo;
 
-                        if (movimentacao.TipoMovimentacaoFinanceira == TipoMovimentacaoFinanceira.Debito)
+                        if (movimentacao.TipoMovimentacaoFinanceira == TipoMovimentacaoFinanceira.Pagar)
                         {
                             // Expenses are accumulated as negative amounts so that the closing
                             // balance below is a plain sum.
@@ -158,7 +158,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         // opening balance and valorInicial holds the running closing balance. The
                         // opening value is the Saldo of the month's earliest paid movement.
                         valorFinal = movimentacoes[0].Saldo;
-                        if (movimentacao.TipoMovimentacaoFinanceira == TipoMovimentacaoFinanceira.Debito)
+                        if (movimentacao.TipoMovimentacaoFinanceira == TipoMovimentacaoFinanceira.Pagar)
                         {
                             valorDespesa -= movimentacao.ValorFinal;
                             qtdDespesas++;

@@ -279,7 +279,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             guiaConsulta.AddAtendimento(entidade.CaraterAtendimento, false);
 
             // Without integration the form is authorized locally and saved once.
-            if (guiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.None)
+            if (guiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.Nenhum)
             {
                 if (!Inclui(guiaConsulta, usuarioLogin))
                 {
@@ -338,7 +338,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 return false;
             }
 
-            if (atendimento.GuiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.None)
+            if (atendimento.GuiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.Nenhum)
             {
                 Mensagens.Add(new Exception("Este convênio não possui integração!"), System.Net.HttpStatusCode.InternalServerError);
                 return false;
@@ -425,7 +425,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             // Without integration the cancellation is local. The form is reloaded through this
             // service before it is changed and saved.
-            if (atendimento.GuiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.None)
+            if (atendimento.GuiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.Nenhum)
             {
                 var guiaConsultaNoContexto = this.Retorna(atendimento.GuiaConsulta.Id);
                 guiaConsultaNoContexto.StatusGuia.StatusCancelamento = StatusCancelamento.Cancelado;
@@ -485,7 +485,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             guiaConsultaContext.SequencialTransacao = _servicoSequence.GetNextSequencialTransacao();
             guiaConsultaContext.NumeroLote = _servicoSequence.GetNextNumeroLote();
 
-            // Unlike the other operations, no check for SistemaIntegracao.None happens here before
+            // Unlike the other operations, no check for SistemaIntegracao.Nenhum happens here before
             // the batch exchange.
             _servicoIntegracaoTiss.LoteGuiaConsulta(guiaConsultaContext, usuarioLogin);
 
@@ -679,7 +679,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 return false;
             }
 
-            if (atendimento.GuiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.None)
+            if (atendimento.GuiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.Nenhum)
             {
                 Mensagens.Add("Convênio não possui integração!");
                 return false;
@@ -782,7 +782,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 return false;
             }
 
-            if (atendimento.GuiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.None)
+            if (atendimento.GuiaConsulta.ContratadoConvenio.Convenio.SistemaIntegracao == SistemaIntegracao.Nenhum)
             {
                 Mensagens.Add("Convênio não possui integração!");
                 return false;

@@ -4,6 +4,7 @@ using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Pdf;
 using Pelnerex.LorlaTec.Dominio.ViewModels;
 using Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.ProcedimentoSemExecucao;
+using Procedimento = Pelnerex.LorlaTec.Dominio.Entidades.Procedimento;
 using Fenbetec.Auth.Dominio.ViewModels;
 using Fenbetec.Dominio;
 using Fenbetec.Dominio.Entidades;

@@ -54,7 +54,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 {
                     ctx.IniciaTransacao();
                     repKit.Inclui(entidade);
-                    var log = GeraLog(entidade, loginUsuario, TipoLog.Insercao);
+                    var log = GeraLog(entidade, loginUsuario, TipoLog.Inclusao);
                     // A log row is written only when GeraLog returns one.
                     if (log != null)
                         repLog.Inclui(log);

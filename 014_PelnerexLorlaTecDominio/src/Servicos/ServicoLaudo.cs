@@ -97,7 +97,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     sessao.IniciaTransacao();
 
                     repLaudo.Altera(laudo);
-                    var logEntidade = GeraLog(laudo, usuarioMed.Login, TipoLog.Update);
+                    var logEntidade = GeraLog(laudo, usuarioMed.Login, TipoLog.Alteracao);
 
                     if (logEntidade != null)
                         repLog.Inclui(logEntidade);
@@ -225,7 +225,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
                     laudo = repLaudo.Merge(laudo);
 
-                    var logEntidade = GeraLog(laudo, usuarioLogin, TipoLog.Update);
+                    var logEntidade = GeraLog(laudo, usuarioLogin, TipoLog.Alteracao);
 
                     if (logEntidade != null)
                         repLog.Inclui(logEntidade);
@@ -352,7 +352,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
                     repLaudo.Inclui(entidade);
 
-                    var logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Create);
+                    var logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Inclusao);
 
                     if (logEntidade != null)
                         repLogEntidade.Inclui(logEntidade);
@@ -451,7 +451,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
                     entidade = repLaudo.Merge(entidade);
 
-                    var logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Update);
+                    var logEntidade = GeraLog(entidade, loginUsuario, TipoLog.Alteracao);
 
                     if (logEntidade != null)
                         repLogEntidade.Inclui(logEntidade);

@@ -1,7 +1,5 @@
-using Fenbetec.Dominio.Interface;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Util;
-using Fenbetec.Dominio.Util.Validacoes;
 using Fenbetec.Dominio.Extensoes;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.Servicos;

@@ -159,7 +159,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     // The order is included after the movement is created so both reference each
                     // other in one commit.
                     repositorioEntidade.Inclui(entidade);
-                    LogEntidade log = GeraLog(entidade, loginUsuario, Fenbetec.Dominio.ObjetosValor.TipoLog.INLCUSAO);
+                    LogEntidade log = GeraLog(entidade, loginUsuario, Fenbetec.Dominio.ObjetosValor.TipoLog.Inclusao);
                     if (log != null)
                     {
                         repositorioLog.Inclui(log);
@@ -308,7 +308,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     // Uses the instance returned by Merge so the log and the caller see the
                     // persisted state.
                     entidade = repositorioEntidade.Merge(entidade);
-                    LogEntidade log = GeraLog(entidade, loginUsuario, Fenbetec.Dominio.ObjetosValor.TipoLog.ALTERACAO);
+                    LogEntidade log = GeraLog(entidade, loginUsuario, Fenbetec.Dominio.ObjetosValor.TipoLog.Alteracao);
                     if (log != null)
                     {
                         repositorioLog.Inclui(log);

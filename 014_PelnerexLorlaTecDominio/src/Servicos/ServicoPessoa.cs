@@ -1,4 +1,3 @@
-using Pelnerex.LorlaTec.Dominio.Constantes;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.Extensoes;

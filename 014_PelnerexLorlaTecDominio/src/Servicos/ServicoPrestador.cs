@@ -241,7 +241,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         repositorio.Altera(entidade);
                     }
 
-                    LogEntidade log = GeraLog(entidade, token.Login);
+                    LogEntidade log = GeraLog(entidade, token.Login, TipoLog.Inclusao);
                     if (log != null)
                         repositorioLog.Inclui(log);
 
@@ -407,7 +407,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         return null;
                     }
 
-                    LogEntidade log = GeraLog(entidade, token.Login, TipoLog.Exclui);
+                    LogEntidade log = GeraLog(entidade, token.Login, TipoLog.Exclusao);
                     if (log != null)
                         repositorioLog.Inclui(log);
 

@@ -32,7 +32,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 && x.TabelaProcedimento.Id == entidade.TabelaProcedimento.Id
                 && x.Id != entidade.Id).Count > 0)
             {
-                Mensagens.Add((entidade, x => x.Codigo).GetPropertyName().FromPascalToCamelCase(), "Código do Procedimento já cadastrado!!");
+                Mensagens.Add(entidade.GetPropertyName(x => x.Codigo).FromPascalToCamelCase(), "Código do Procedimento já cadastrado!!");
                 ret = false;
             }
 

@@ -48,12 +48,12 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             // password, since one is created remotely.
             if (string.IsNullOrEmpty(entidade.Login) && entidade.UsuarioId > 0)
             {
-                Mensagens.Add((entidade, x => x.Login).GetPropertyName().FromPascalToCamelCase(), "Login é obrigatório!");
+                Mensagens.Add(entidade.GetPropertyName(x => x.Login).FromPascalToCamelCase(), "Login é obrigatório!");
                 ret = false;
             }
             if (!string.IsNullOrEmpty(entidade.Login) && string.IsNullOrWhiteSpace(entidade.Senha) && entidade.UsuarioId == 0)
             {
-                Mensagens.Add((entidade, x => x.Senha).GetPropertyName().FromPascalToCamelCase(), "Senha é obrigatória!");
+                Mensagens.Add(entidade.GetPropertyName(x => x.Senha).FromPascalToCamelCase(), "Senha é obrigatória!");
                 ret = false;
             }
             entidade.Cpf = entidade.Cpf.RemoveMascara();
@@ -63,13 +63,13 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             {
                 if (!entidade.Cpf.ValidaCpf())
                 {
-                    Mensagens.Add((entidade, x => x.Cpf).GetPropertyName().FromPascalToCamelCase(), "CPF inválido!");
+                    Mensagens.Add(entidade.GetPropertyName(x => x.Cpf).FromPascalToCamelCase(), "CPF inválido!");
                     ret = false;
                 }
                 if (Consulta(x => x.Cpf == entidade.Cpf
                     && x.Id != entidade.Id).Count > 0)
                 {
-                    Mensagens.Add((entidade, x => x.Cpf).GetPropertyName().FromPascalToCamelCase(), "CPF já cadastrado!");
+                    Mensagens.Add(entidade.GetPropertyName(x => x.Cpf).FromPascalToCamelCase(), "CPF já cadastrado!");
                     ret = false;
                 }
             }

@@ -5,7 +5,6 @@ using Fenbetec.Dominio.Extensoes;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Servicos;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
-using Pelnerex.LorlaTec.Dominio.ObjetosValor.XsdGeneratorModel.TISS;
 using Fenbetec.Auth.Dominio.ViewModels;
 
 namespace Pelnerex.LorlaTec.Dominio.Servicos

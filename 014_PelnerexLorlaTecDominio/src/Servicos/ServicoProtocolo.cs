@@ -69,7 +69,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     sessao.IniciaTransacao();
                     repositorio.Inclui(entidade);
 
-                    var log = GeraLog(entidade, loginUsuario, TipoLog.Inclusao);
+                    var log = GeraLog(entidade, loginUsuario, Fenbetec.Dominio.ObjetosValor.TipoLog.Inclusao);
                     if (log != null)
                         repositorioLogEntidade.Inclui(log);
 

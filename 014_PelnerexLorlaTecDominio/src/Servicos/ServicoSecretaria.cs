@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Fenbetec.Dominio.Interface;
 using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Util;
-using Fenbetec.Dominio.Util.Validacoes;
 using Fenbetec.Dominio.Extensoes;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.Servicos;
@@ -16,7 +14,6 @@ using System.Net;
 using Newtonsoft.Json;
 using Fenbetec.Auth.Dominio.ViewModels;
 using Fenbetec.Auth.Dominio.Entidades;
-using Fenbetec.Dominio.Servicos.QueryObjects;
 
 namespace Pelnerex.LorlaTec.Dominio.Servicos
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using Pelnerex.LorlaTec.Dominio.Entidades.Importacao;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Repositorios;

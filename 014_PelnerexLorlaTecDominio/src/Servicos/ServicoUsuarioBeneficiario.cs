@@ -76,43 +76,43 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         {
             if (string.IsNullOrWhiteSpace(registrarUsuarioBeneficiario?.NumeroCartao))
             {
-                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.numeroCartao.obrigatorio"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.numeroCartao.obrigatorio"), (HttpStatusCode)422);
                 return null;
             }
             if (!registrarUsuarioBeneficiario.NumeroCartao.IsValidNumeroCartao())
             {
-                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.numeroCartao.invalido"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.numeroCartao.invalido"), (HttpStatusCode)422);
                 return null;
             }
             if (string.IsNullOrWhiteSpace(registrarUsuarioBeneficiario.Cpf))
             {
-                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.cpf.obrigatorio"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.cpf.obrigatorio"), (HttpStatusCode)422);
                 return null;
             }
             if (string.IsNullOrWhiteSpace(registrarUsuarioBeneficiario.DataNascimento))
             {
-                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.dataNascimento.obrigatorio"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.dataNascimento.obrigatorio"), (HttpStatusCode)422);
                 return null;
             }
             if (!string.IsNullOrWhiteSpace(registrarUsuarioBeneficiario.CelularNumero))
                 if (!registrarUsuarioBeneficiario.CelularNumero.ValidaTelefone(@"^\+?(\d[\d-. ]+)?(\([\d-. ]+\))?[\d-. ]+\d$"))
                 {
-                    Mensagens.Add(new Exception("menu.validacoes.telefone"), HttpStatusCode.UnprocessableEntity);
+                    Mensagens.Add(new Exception("menu.validacoes.telefone"), (HttpStatusCode)422);
                     return null;
                 }
             if (string.IsNullOrWhiteSpace(registrarUsuarioBeneficiario.Senha))
             {
-                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.senha.obrigatorio"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.senha.obrigatorio"), (HttpStatusCode)422);
                 return null;
             }
             if (registrarUsuarioBeneficiario.Senha != registrarUsuarioBeneficiario.ConfirmaSenha)
             {
-                Mensagens.Add(new Exception("menu.minhaInformacao.mensagem.erro.ao.salvar.senha.diferentes"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.minhaInformacao.mensagem.erro.ao.salvar.senha.diferentes"), (HttpStatusCode)422);
                 return null;
             }
             if (!registrarUsuarioBeneficiario.Senha.ValidaSenhaForte(@"[A-Za-z0-9_@./#&+-]{3,}$"))
             {
-                Mensagens.Add(new Exception("menu.validacoes.senhaforte"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.validacoes.senhaforte"), (HttpStatusCode)422);
                 return null;
             }
             DateTime dataNascimento;
@@ -122,7 +122,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             }
             catch (Exception)
             {
-                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.dataNascimento.invalida"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.dataNascimento.invalida"), (HttpStatusCode)422);
                 return null;
             }
 
@@ -134,7 +134,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             string operadora = registrarUsuarioBeneficiario.NumeroCartao.Substring(0, 4);
             if (convenio.CodigoDaOperadora != operadora)
             {
-                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.operadora.invalida"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.operadora.invalida"), (HttpStatusCode)422);
                 return null;
             }
 
@@ -147,7 +147,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             if (beneficiario.Cpf != registrarUsuarioBeneficiario.Cpf || beneficiario.DataNascimento != dataNascimento)
             {
-                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.beneficiario.invalidos"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.beneficiario.invalidos"), (HttpStatusCode)422);
                 return null;
             }
 
@@ -184,7 +184,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             if (Mensagens.Any(x => x.Atributo.Contains("celularNumero") && x.Mensagem.Contains("menu.validacoes.unique")))
             {
                 Mensagens.Clear();
-                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.celular.existente"), HttpStatusCode.UnprocessableEntity);
+                Mensagens.Add(new Exception("menu.registrar.mensagem.erro.celular.existente"), (HttpStatusCode)422);
             }
             return retorno;
         }
@@ -323,7 +323,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     entidade.UsuarioId = (long)retornoAuth["id"];
                     repositorio.Altera(entidade);
 
-                    var logEntidade = GeraLog(entidade, token.Login);
+                    var logEntidade = GeraLog(entidade, token.Login, TipoLog.Inclusao);
                     if (logEntidade != null)
                     {
                         repositorioLogEntidade.Inclui(logEntidade);

@@ -1,5 +1,4 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Fenbetec.Dominio.Comparadores;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Repositorios;
@@ -11,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Fenbetec.Auth.Dominio.ViewModels;
-using Fenbetec.Dominio.Entidades.Interfaces;
 using Fenbetec.Dominio.Extensoes;
 using Newtonsoft.Json.Linq;
 
@@ -156,7 +154,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     entidade.UsuarioId = (long)usuario["id"];
                     repoEntidade.Altera(entidade);
 
-                    LogEntidade log = GeraLog(entidade, token.Login, TipoLog.Criacao);
+                    LogEntidade log = GeraLog(entidade, token.Login, TipoLog.Inclusao);
                     if (log != null)
                     {
                         logEntidade.Inclui(log);

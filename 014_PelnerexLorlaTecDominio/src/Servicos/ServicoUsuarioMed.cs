@@ -277,7 +277,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             try
             {
                 var cabecalho = new WebHeaderCollection() { { "Token", token.TokenString }, { "AppAuthId", _appToken } };
-                var temp = _proxy.Put<JValue>($"{_urlAuth}/api/AuthOld/AlterarSenhaUsuario", TipoRequisicaoProxy.HTTP, TipoRetornoProxy.Body, jsonArgs, out IList<Retorno> mensagens, cabecalho);
+                var temp = _proxy.Put<JValue>($"{_urlAuth}/api/AuthOld/AlterarSenhaUsuario", TipoRequisicaoProxy.Json, TipoRetornoProxy.Json, jsonArgs, out IList<Retorno> mensagens, cabecalho);
 
                 if (temp == null)
                 {

@@ -1,6 +1,4 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Enumeradores;
-using Pelnerex.Daldaren.Brasil.Ptu.Dominio.ViewModel;
 using Fenbetec.Auth.Dominio.ViewModels;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.Extensoes;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Repositorios;
 using Fenbetec.Dominio.Extensoes;
 using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Repositorios;

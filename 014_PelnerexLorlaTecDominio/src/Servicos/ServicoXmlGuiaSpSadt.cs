@@ -5,7 +5,6 @@ using Fenbetec.Dominio.Servicos;
 using Fenbetec.Dominio.Repositorios;
 using Fenbetec.Dominio.Entidades;
 using System.Linq.Expressions;
-using Fenbetec.Dominio.Excecoes;
 
 namespace Pelnerex.LorlaTec.Dominio.Servicos
 {

@@ -1,5 +1,4 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Extensao;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using System.Collections.Generic;
 

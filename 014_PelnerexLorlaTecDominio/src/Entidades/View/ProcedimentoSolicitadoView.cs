@@ -1,4 +1,3 @@
-using Anmed.Dominio.Extensoes;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using System;
 
