@@ -1,0 +1,8 @@
+namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Prestador.Holerite
+{
+    public class DadosHolerite
+    {
+        public string CodigoPrestadorNaOperadora { get; set; }
+        public string MesAnoPagamento { get; set; }
+    }
+}
