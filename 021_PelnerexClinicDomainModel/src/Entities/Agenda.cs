@@ -2,7 +2,6 @@ using Pelnerex.Clinic.Domain.Model.ValueObjects;
 using Pelnerex.SharedKernel.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Extensions;
 using Pelnerex.SharedKernel.Domain.Model.Validation;
-using Pelnerex.SharedKernel.Validation;
 using System;
 
 namespace Pelnerex.Clinic.Domain.Model.Entities

@@ -1,6 +1,5 @@
 using Pelnerex.SharedKernel.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Validation;
-using Pelnerex.SharedKernel.Validation;
 
 namespace Pelnerex.Clinic.Domain.Model.Entities
 {

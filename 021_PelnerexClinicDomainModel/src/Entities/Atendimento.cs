@@ -144,7 +144,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
         private void SetTipoAtendimento()
         {
             _tipoAtendimento = Exames.Count == 1
-                && Exames.First().Exame.Consulta ? TipoAtendimento.Consulta : TipoAtendimento.Procedimentos;
+                && Exames.First().Exame.Consulta ? TipoAtendimento.Consulta : TipoAtendimento.Atendimento;
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
                 var exameProcedimento = item.Exame.GetExameProcedimento(Convenio.Id);
                 if (exameProcedimento?.Valor != null)
                 {
-                    valor += exameProcedimento.Valor.Value;
+                    valor += exameProcedimento.Valor;
                 }
             }
             return valor;

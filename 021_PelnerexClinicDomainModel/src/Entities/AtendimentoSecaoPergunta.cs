@@ -1,7 +1,6 @@
 using Pelnerex.Clinic.Domain.Model.ValueObjects;
 using Pelnerex.SharedKernel.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Validation;
-using Pelnerex.SharedKernel.Validation;
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;

@@ -1,6 +1,5 @@
 using Pelnerex.SharedKernel.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Validation;
-using Pelnerex.SharedKernel.Validation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -190,7 +190,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
 
         void SetDataNascimento(DateTime? value)
         {
-            _dataNascimento = value.HasValue ? value.Value.SetTime(12) : (DateTime?)null;
+            _dataNascimento = value.HasValue ? value.Value.SetTime(12, 0, 0) : (DateTime?)null;
         }
 
         void SetCpf(string value)

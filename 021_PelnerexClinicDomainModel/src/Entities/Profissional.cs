@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Pelnerex.Clinic.Domain.Model.Entities.Exceptions;
 using Pelnerex.SharedKernel.Domain.Model.Extensions;
 using Pelnerex.SharedKernel.Domain.Model.Validation;
 

@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices.ComTypes;
-using Pelnerex.Clinic.Domain.Model.Entities.Exceptions;
 using Pelnerex.Clinic.Domain.Model.ValueObjects;
 using Pelnerex.SharedKernel.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Validation;

@@ -192,7 +192,6 @@ namespace Pelnerex.Clinic.Domain.Model.ValueObjects
         {
             switch (StatusCancelamento)
             {
-                case StatusCancelamento.Nenhum:
                 case StatusCancelamento.Cancelado:
                 case StatusCancelamento.NaoCancelado:
                     return 299;
