@@ -6,7 +6,6 @@ using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Pelnerex.Clinic.Domain.Model.Entities;
-using Pelnerex.Clinic.Domain.Model.Enums;
 using Pelnerex.Clinic.Domain.Model.Helpers;
 using Pelnerex.Clinic.Domain.Model.ValueObjects;
 using Pelnerex.Clinic.Domain.Pdf;
@@ -334,7 +333,7 @@ namespace Pelnerex.Clinic.Domain.Services
                             // Moves the occurrence forward one day at a time until it lands on a
                             // weekday the schedule accepts. Start and end move together, so the
                             // duration is kept.
-                            while (!repeticoes.UsuarioClinicAgenda.IsValidDay(repeticoes.Inicio.DayOfWeek)) {
+                            while (!repeticoes.UsuarioClinicAgenda.IsValidDay((DiaSemana)repeticoes.Inicio.DayOfWeek)) {
                                 repeticoes.Inicio = repeticoes.Inicio.AddDays(1);
                                 repeticoes.Fim = repeticoes.Fim.AddDays(1);
                             }
@@ -378,7 +377,7 @@ namespace Pelnerex.Clinic.Domain.Services
         public async Task<MessageDto> NotificarLinkTeleconsulta(Pelnerex.ExternalTools.Domain.Model.Entities.VideoCallUser videoCallUser, long videoCallId)
         {
             // No notification is requested when the participant has no contact channel.
-            if (videoCallUser.TipoNotificacao == TipoNotificacao.Nenhum)
+            if (videoCallUser.TipoNotificacao == TipoNotificacao.None)
                 return new MessageDto("Participante não possui contatos para serem notificados", StatusMessage.Erro);
 
             var appAuth = await _serviceAppAuth.Get(AppSettings.Id);
@@ -410,7 +409,7 @@ namespace Pelnerex.Clinic.Domain.Services
                     new VideoCallUser()
                     {
                         TipoVideoCallUser = TipoVideoCallUser.Atendente,
-                        TipoNotificacao = TipoNotificacao.Nenhum,
+                        TipoNotificacao = TipoNotificacao.None,
                         Nome = entidade.AgendaProfissional.Profissional.Nome,
                         Email = entidade.AgendaProfissional.Profissional.Login,
                     }
@@ -419,7 +418,7 @@ namespace Pelnerex.Clinic.Domain.Services
 
             // The patient is notified through WhatsApp and email when both contacts exist, through
             // whichever one exists otherwise, and not at all when neither does.
-            var tipoNotificacao = TipoNotificacao.Nenhum;
+            var tipoNotificacao = TipoNotificacao.None;
             if (!string.IsNullOrWhiteSpace(entidade.Beneficiario.TelefoneCelular) && !string.IsNullOrWhiteSpace(entidade.Beneficiario.Email))
                 tipoNotificacao = TipoNotificacao.WhatsAppEEmail;
             else if (!string.IsNullOrWhiteSpace(entidade.Beneficiario.TelefoneCelular))
@@ -449,7 +448,7 @@ namespace Pelnerex.Clinic.Domain.Services
                         TipoVideoCallUser = TipoVideoCallUser.Participante,
                         Nome = usuarioAuth.Nome,
                         Email = usuarioAuth.Login,
-                        TipoNotificacao = TipoNotificacao.Nenhum,
+                        TipoNotificacao = TipoNotificacao.None,
                     };
                     videoCall.Users.Add(participante);
                 }
@@ -868,7 +867,7 @@ namespace Pelnerex.Clinic.Domain.Services
                     Nome = usuarioPerfilAuth2.UsuarioAuth.Nome,
                     Email = usuarioPerfilAuth2.UsuarioAuth.Login,
                     TipoVideoCallUser = TipoVideoCallUser.Participante,
-                    TipoNotificacao = TipoNotificacao.Nenhum,
+                    TipoNotificacao = TipoNotificacao.None,
                 });
                 json = await _proxyVideoCall.Put(tokenString, AppSettings, teleconsulta.Id, TextJsonHelper.ToString(teleconsulta));
                 teleconsulta = TextJsonHelper.ToObject<VideoCall>(json);
@@ -877,7 +876,7 @@ namespace Pelnerex.Clinic.Domain.Services
 
             // Joining the call marks the appointment as attended. This Update also runs the series
             // cascade and the date sync above.
-            agenda.StatusAgendamento = StatusAgendamento.Atendido;
+            agenda.StatusAgendamento = StatusAgendamento.Finalizado;
 
             await Update(agenda);
 
@@ -898,7 +897,7 @@ namespace Pelnerex.Clinic.Domain.Services
             var updated = false;
 
             // A patient flagged as late (Atraso) also counts as online.
-            var statusOnline = paciente.Status == StatusVideoCallUser.Online || paciente.Status == StatusVideoCallUser.Atraso;
+            var statusOnline = paciente.Status == StatusVideoCallUser.Connected || paciente.Status == StatusVideoCallUser.Atraso;
             if (statusOnline != agenda.PacienteOnline)
             {
                 updated = true;

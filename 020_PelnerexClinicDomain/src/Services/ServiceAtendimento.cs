@@ -3,8 +3,6 @@ using System.Text.Json;
 using Pelnerex.SharedKernel.Domain.Repositories;
 using Pelnerex.SharedKernel.Domain.Services;
 using Pelnerex.SharedKernel.Domain.Model.Dtos;
-using Pelnerex.SharedKernel.Domain.Enumerators;
-using Pelnerex.SharedKernel.Domain.Filters;
 using Pelnerex.SharedKernel.Domain.Model.Providers;
 using Pelnerex.Clinic.Domain.Model.Entities;
 using Pelnerex.Clinic.Domain.Model.Helpers;
@@ -197,7 +195,7 @@ namespace Pelnerex.Clinic.Domain.Services
             // Convenio; it stays empty if the patient has none.
             agenda.Convenio = !agenda.Convenio.IsNullOrDefault() ?
                                agenda.Convenio :
-                               agenda.Beneficiario.Convenios.Select(y => y.Convenio).FirstOrDefault(x => x.TipoConvenio == TipoConvenio.Convenio);
+                               agenda.Beneficiario.Convenios.Select(y => y.Convenio).FirstOrDefault(x => x.TipoConvenio == TipoConvenio.Operadora);
         }
 
         public async Task<(byte[] pdf, string fileName)> GerarImpressaoProntuariosPdf(long atendimentoId)
@@ -324,7 +322,7 @@ namespace Pelnerex.Clinic.Domain.Services
                             .Where(x => x.ContratadoExecutante.Id == contratadoExecutanteId &&
                                         x.Beneficiario.Id == beneficiarioId &&
                                         x.Convenio.Id == convenioId &&
-                                        x.TipoAtendimento == TipoAtendimento.Convenio &&
+                                        x.TipoAtendimento == TipoAtendimento.Consulta &&
                                         x.Finalizado)
                             .OrderByDescending(x => x.Id);
 

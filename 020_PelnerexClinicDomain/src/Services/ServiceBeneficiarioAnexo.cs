@@ -1,5 +1,4 @@
 using Pelnerex.SharedKernel.Domain.Model.Dtos;
-using Pelnerex.SharedKernel.Domain.Model.Exceptions;
 using Pelnerex.SharedKernel.Domain.Model.Interfaces;
 using Pelnerex.SharedKernel.Domain.Model.Providers;
 using Pelnerex.SharedKernel.Domain.Model.Settings;

@@ -4,7 +4,6 @@ using Pelnerex.Clinic.Domain.Validation;
 
 using Pelnerex.SharedKernel.Auth.Domain.Services;
 
-using Pelnerex.SharedKernel.Domain.Expression;
 using Pelnerex.SharedKernel.Domain.Model.Dtos;
 using Pelnerex.SharedKernel.Domain.Model.Enums;
 using Pelnerex.SharedKernel.Domain.Model.Providers;

@@ -41,7 +41,7 @@ namespace Pelnerex.Clinic.Domain.Services
                 {
                     // Two branches keep the type filter out of the query when no type is given.
                     if (tipoDocumento.HasValue)
-                    return await repository.Query.
+                    return await repository.List(repository.Query.
                         Where(x=> x.Atendimento.Id == atendimentoId && x.TipoDocumento == tipoDocumento).
                         OrderByDescending(x=> x.Id).
                         Select(x=> new Documento
@@ -52,10 +52,9 @@ namespace Pelnerex.Clinic.Domain.Services
                             Descricao = x.Descricao,
                             Html = x.Html,
                             TipoDocumento = x.TipoDocumento
-                        }).
-                        ToListAsync();
+                        }));
                     else
-                        return await repository.Query.
+                        return await repository.List(repository.Query.
                         Where(x => x.Atendimento.Id == atendimentoId).
                         OrderByDescending(x => x.Id).
                         Select(x => new Documento
@@ -66,8 +65,7 @@ namespace Pelnerex.Clinic.Domain.Services
                             Descricao = x.Descricao,
                             Html = x.Html,
                             TipoDocumento = x.TipoDocumento
-                        }).
-                        ToListAsync();
+                        }));
                 }
             }
         }

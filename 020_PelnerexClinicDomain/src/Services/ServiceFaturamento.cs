@@ -9,6 +9,7 @@ using Pelnerex.Clinic.Domain.Model.Entities;
 using Pelnerex.Clinic.Domain.Model.Helpers;
 using System.Linq.Expressions;
 using Pelnerex.SharedKernel.Domain.Model.Validation;
+using Pelnerex.SharedKernel.Domain.Validation;
 using Pelnerex.SharedKernel.Domain.Model.Enums;
 using Pelnerex.SharedKernel.Domain.Model.Dtos;
 using Pelnerex.SharedKernel.Domain.Model.Entities;
@@ -153,14 +154,14 @@ public class ServiceFaturamento : ServiceCrud<Faturamento>
         MovimentacaoFinanceira movimentacaoFinanceira = new MovimentacaoFinanceira
         {
             Responsavel = pessoa,
-            TipoMovimentacaoFinanceira = Model.ValueObjects.TipoMovimentacaoFinanceira.Debito,
+            TipoMovimentacaoFinanceira = Model.ValueObjects.TipoMovimentacaoFinanceira.Pagar,
             Conta = dto.Conta,
             Descricao = dto.Descricao,
             DataMovimentacao = DateTime.Now,
             DataVencimento = dto.DataVencimento,
             DataPagamento = dto.DataPagamento,
             FormaPagamento = dto.FormaPagamento,
-            StatusMovimentacaoFinanceira = dto.DataPagamento != null ? Model.ValueObjects.StatusMovimentacaoFinanceira.PagamentoLiquidado : Model.ValueObjects.StatusMovimentacaoFinanceira.PagamentoPendente,
+            StatusMovimentacaoFinanceira = dto.DataPagamento != null ? Model.ValueObjects.StatusMovimentacaoFinanceira.Pago : Model.ValueObjects.StatusMovimentacaoFinanceira.Aberto,
             ValorOriginal = faturamento.ValorTotal,
             ValorFinal = faturamento.ValorTotal,
             

@@ -6,7 +6,6 @@ using Pelnerex.SharedKernel.Domain.Model.Settings;
 using Pelnerex.SharedKernel.Domain.OData;
 using Pelnerex.SharedKernel.Domain.Repositories;
 using Pelnerex.SharedKernel.Domain.Services;
-using Pelnerex.SharedKernel.Domain.Validation.Errors;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;

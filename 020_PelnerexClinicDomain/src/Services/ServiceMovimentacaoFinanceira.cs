@@ -14,6 +14,7 @@ using Pelnerex.SharedKernel.Domain.Model.Extensions;
 using Pelnerex.SharedKernel.Domain.Model.Providers;
 using Pelnerex.SharedKernel.Domain.Model.Settings;
 using Pelnerex.SharedKernel.Domain.Model.Validation;
+using Pelnerex.SharedKernel.Domain.Validation;
 using Pelnerex.SharedKernel.Domain.Repositories;
 using Pelnerex.SharedKernel.Domain.Services;
 

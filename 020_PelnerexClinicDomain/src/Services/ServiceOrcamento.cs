@@ -1,9 +1,9 @@
 using Pelnerex.Clinic.Domain.Model.Entities;
-using Pelnerex.Clinic.Domain.Model.Enums;
 using Pelnerex.Clinic.Domain.Pdf;
 using Pelnerex.Clinic.Domain.Validation;
 using Pelnerex.SharedKernel.Auth.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Validation;
+using Pelnerex.SharedKernel.Domain.Validation;
 using Pelnerex.SharedKernel.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Enums;
 using Pelnerex.SharedKernel.Domain.Model.Extensions;

@@ -536,7 +536,7 @@ namespace Pelnerex.Clinic.Domain.Services
 					BeneficiarioConvenio = pacienteNaEspera?.Convenios.FirstOrDefault(),
 					Inicio = new DateTime(horaAtual.Year, horaAtual.Month, horaAtual.Day, 08, 00, 00),
 					Fim = new DateTime(horaAtual.Year, horaAtual.Month, horaAtual.Day, 08, 30, 00),
-					StatusAgendamento = StatusAgendamento.NA_ESPERA,
+					StatusAgendamento = StatusAgendamento.EmEspera,
 					TipoAgenda = TipoAgenda.ATENDIMENTO
 				},
 				new Agenda
@@ -549,7 +549,7 @@ namespace Pelnerex.Clinic.Domain.Services
 					BeneficiarioConvenio = pacienteNaEsperaConfirmado?.Convenios.FirstOrDefault(),
 					Inicio = new DateTime(horaAtual.Year, horaAtual.Month, horaAtual.Day, 08, 30, 00),
 					Fim = new DateTime(horaAtual.Year, horaAtual.Month, horaAtual.Day, 09, 00, 00),
-					StatusAgendamento = StatusAgendamento.NA_ESPERA_CONFIRMADADO,
+					StatusAgendamento = StatusAgendamento.Confirmado,
 					TipoAgenda = TipoAgenda.ATENDIMENTO
 				},
 				new Agenda
@@ -562,7 +562,7 @@ namespace Pelnerex.Clinic.Domain.Services
 					BeneficiarioConvenio = pacienteNaEsperaConfirmado2?.Convenios.FirstOrDefault(),
 					Inicio = new DateTime(horaAtual.Year, horaAtual.Month, horaAtual.Day, 09, 00, 00),
 					Fim = new DateTime(horaAtual.Year, horaAtual.Month, horaAtual.Day, 09, 30, 00),
-					StatusAgendamento = StatusAgendamento.ENCAIXE,
+					StatusAgendamento = StatusAgendamento.Agendado,
 					TipoAgenda = TipoAgenda.ATENDIMENTO
 				},
 				new Agenda
@@ -575,7 +575,7 @@ namespace Pelnerex.Clinic.Domain.Services
 					BeneficiarioConvenio = pacienteCancelado?.Convenios.FirstOrDefault(),
 					Inicio = new DateTime(proximaData.Year, proximaData.Month, proximaData.Day, 08, 00, 00),
 					Fim = new DateTime(proximaData.Year, proximaData.Month, proximaData.Day, 08, 30, 00),
-					StatusAgendamento = StatusAgendamento.CANCELADO,
+					StatusAgendamento = StatusAgendamento.Cancelado,
 					TipoAgenda = TipoAgenda.ATENDIMENTO
 				},
 				new Agenda
@@ -588,7 +588,7 @@ namespace Pelnerex.Clinic.Domain.Services
 					BeneficiarioConvenio = pacienteAtendido?.Convenios.FirstOrDefault(),
 					Inicio = new DateTime(proximaData.Year, proximaData.Month, proximaData.Day, 09, 00, 00),
 					Fim = new DateTime(proximaData.Year, proximaData.Month, proximaData.Day, 09, 30, 00),
-					StatusAgendamento = StatusAgendamento.AGENDADO,
+					StatusAgendamento = StatusAgendamento.Agendado,
 					TipoAgenda = TipoAgenda.ATENDIMENTO
 				}
 			};
@@ -626,7 +626,7 @@ namespace Pelnerex.Clinic.Domain.Services
 			{
 				Contratado = profissional,
 				Descricao = "Exemplo Atestado",
-				TipoDocumento = TipoDocumentoAtendimento.ATESTADO,
+				TipoDocumento = TipoDocumentoAtendimento.CartaDeclaracao,
 				Html = "<p>- Atesto que o paciente necessita de 1 (um) dia de afastamento do trabalho por motivo de consulta m&eacute;dica.</p><p><strong>Motivo: Consulta M&eacute;dica</strong></p>"
 			};
 			await this._serviceTemplateDocumento.Insert(atestado);
@@ -635,7 +635,7 @@ namespace Pelnerex.Clinic.Domain.Services
 			{
 				Contratado = profissional,
 				Descricao = "Exemplo Prescrição",
-				TipoDocumento = TipoDocumentoAtendimento.PRESCRICAO,
+				TipoDocumento = TipoDocumentoAtendimento.Prescricao,
 				Html = "<p>- <strong>MEDICA&Ccedil;&Atilde;O&nbsp;</strong></p><p>a) medicamento 1 - 20mg - tomar 1 de 8 / 8 horas</p><p><br />b) medicamento 2 - 70mg - tomar 1 de 6 / 6 horas</p>"
 			};
 			await this._serviceTemplateDocumento.Insert(prescricao);

@@ -93,7 +93,7 @@ public class ServiceSolicitacaoAgendamento : ServiceCrud<SolicitacaoAgendamento>
         solicitacaoAgendamento.AddInverseReferences();
 
         // Validation runs before any write, so an invalid request leaves nothing stored.
-        var validation = await Validator.Validate(solicitacaoAgendamento);
+        var validation = await Validator.Validate(solicitacaoAgendamento, ValidationTypes.Insert);
         if (!validation.IsValid)
             throw new SharedKernel.Domain.Model.Validation.ValidatorException(validation.Errors);
 
@@ -107,7 +107,7 @@ public class ServiceSolicitacaoAgendamento : ServiceCrud<SolicitacaoAgendamento>
             session.StartTransaction();
             await repoSolicitacao.Insert(solicitacaoAgendamento);
             // No log entry is written when GeraLog returns null.
-            var log = GeraLog(solicitacaoAgendamento, Token?.Login);
+            var log = GeraLog(solicitacaoAgendamento, Token?.Login, TipoLog.Insert);
             if(log != null)
                 await repoLog.Insert(log);
             session.CommitTransaction();

@@ -1,5 +1,4 @@
 using Pelnerex.Clinic.Domain.Model.Entities;
-using Pelnerex.Clinic.Domain.Repositories;
 using Pelnerex.Clinic.Domain.Validation;
 using Pelnerex.SharedKernel.Domain.Model.Settings;
 using Pelnerex.SharedKernel.Domain.Repositories;

@@ -74,7 +74,7 @@ namespace Pelnerex.Clinic.Domain.Services
             UsuarioAuth? usuarioAuth = null;
             if (entity.UsuarioId.IsNullOrDefault() && entity.TemLogin)
             {
-                usuarioAuth = new UsuarioAuth(entity.Nome, entity.Login, entity.Senha);
+                usuarioAuth = new UsuarioAuth(entity.Nome, entity.Login, entity.Senha, null);
                 resultValid = await _serviceUsuarioAuth.Validator.Validate(usuarioAuth, ValidationTypes.Insert);
                 if (!resultValid.IsValid)
                 {
@@ -140,7 +140,7 @@ namespace Pelnerex.Clinic.Domain.Services
             UsuarioAuth? usuarioAuth = null;
             if (entity.UsuarioId.IsNullOrDefault() && entity.TemLogin)
             {
-                usuarioAuth = new UsuarioAuth(entity.Nome, entity.Login, entity.Senha);
+                usuarioAuth = new UsuarioAuth(entity.Nome, entity.Login, entity.Senha, null);
                 resultValid = await _serviceUsuarioAuth.Validator.Validate(usuarioAuth, ValidationTypes.Insert);
                 if (!resultValid.IsValid)
                 {

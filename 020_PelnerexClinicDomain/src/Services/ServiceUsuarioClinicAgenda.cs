@@ -8,7 +8,6 @@ using Pelnerex.SharedKernel.Domain.Model.Extensions;
 using Pelnerex.SharedKernel.Domain.Model.Providers;
 using Pelnerex.SharedKernel.Domain.Model;
 using Pelnerex.SharedKernel.Domain.Model.Settings;
-using Pelnerex.SharedKernel.Domain.Paging;
 using Pelnerex.SharedKernel.Domain.Repositories;
 using Pelnerex.SharedKernel.Domain.Services;
 using Pelnerex.SharedKernel.Domain.Validation;
@@ -117,7 +116,7 @@ namespace Pelnerex.Clinic.Domain.Services
             var agendaMedico = new UsuarioClinicAgenda
             {
                 Descricao = "Agenda",
-                IntervaloTempo = IntervaloTempo.TrintaMinutos,
+                IntervaloTempo = IntervaloTempo.TrintaMin,
                 Dias = new List<UsuarioClinicAgendaDia>{
                             new UsuarioClinicAgendaDia{DiaSemana = DiaSemana.Segunda , HoraInicial = DateTime.Today.SetTime(8, 00, 00), HoraFinal = DateTime.Today.SetTime(18, 00, 00)},
                             new UsuarioClinicAgendaDia{DiaSemana = DiaSemana.Terca , HoraInicial = DateTime.Today.SetTime(8, 00, 00), HoraFinal = DateTime.Today.SetTime(18, 00, 00)},

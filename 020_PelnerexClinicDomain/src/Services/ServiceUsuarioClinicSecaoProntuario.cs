@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Pelnerex.Clinic.Domain.Model.Entities;
-using Pelnerex.Clinic.Domain.Utils;
 using Pelnerex.Clinic.Domain.Validation;
 using Pelnerex.SharedKernel.Domain.Model.Providers;
 using Pelnerex.SharedKernel.Domain.Model.Settings;
@@ -84,7 +83,7 @@ namespace Pelnerex.Clinic.Domain.Services
                     new UsuarioClinicSecaoProntuarioPergunta(){Ordenacao=32, Descricao = "História Ocupacional", TipoRespostaProntuario=Model.ValueObjects.TipoRespostaProntuario.Radio},
                     new UsuarioClinicSecaoProntuarioPergunta(){Ordenacao=33, Descricao = "Hábitos", TipoRespostaProntuario= Model.ValueObjects.TipoRespostaProntuario.Checkbox, TipoRespostaProntuarioConfiguracao="Etilismo;Tabagismo" },
                     new UsuarioClinicSecaoProntuarioPergunta(){Ordenacao=34, Descricao = "Outras drogas", TipoRespostaProntuario=Model.ValueObjects.TipoRespostaProntuario.Text},
-                    new UsuarioClinicSecaoProntuarioPergunta(){Ordenacao=35, Descricao = "Estilo de vida", TipoRespostaProntuario=Model.ValueObjects.TipoRespostaProntuario.RestricaoMultiplaEscolha, TipoRespostaProntuarioConfiguracao="Sedentarismo;Atividade física regular"},
+                    new UsuarioClinicSecaoProntuarioPergunta(){Ordenacao=35, Descricao = "Estilo de vida", TipoRespostaProntuario=Model.ValueObjects.TipoRespostaProntuario.Radio, TipoRespostaProntuarioConfiguracao="Sedentarismo;Atividade física regular"},
                     new UsuarioClinicSecaoProntuarioPergunta(){Ordenacao=36, Descricao = "Queixas da vida sexual", TipoRespostaProntuario=Model.ValueObjects.TipoRespostaProntuario.Text}
                 }
             });

@@ -35,7 +35,7 @@ namespace Pelnerex.Clinic.Domain.Validation
             if (entity.DiaInteiro)
             {
                 UsuarioClinicAgenda userAgenda = entity.UsuarioClinicAgenda;
-                userAgenda.ReturnMinAndMaxHourDay(entity.Inicio.DayOfWeek, out TimeSpan? min, out TimeSpan? max);
+                userAgenda.ReturnMinAndMaxHourDay((DiaSemana)entity.Inicio.DayOfWeek, out TimeSpan? min, out TimeSpan? max);
 
                 // A null bound means no working hours on that weekday, so the whole day counts as
                 // blocked.
@@ -133,16 +133,16 @@ namespace Pelnerex.Clinic.Domain.Validation
 
             // Each repeat kind allows at least one repeat, with upper limits of 20 daily, 12
             // weekly and 11 monthly.
-            if (entity.TipoRepeticaoAgendamento == TipoRepeticaoAgendamento.Diario && (entity.QuantidadeRepeticao < 1 || entity.QuantidadeRepeticao > 20))
+            if (entity.TipoRepeticaoAgendamento == TipoRepeticaoAgendamento.Diariamente && (entity.QuantidadeRepeticao < 1 || entity.QuantidadeRepeticao > 20))
                 result.AddError("validation.agendamento.qtdRepeticao.diaria.excedeu");
 
-            if (entity.TipoRepeticaoAgendamento == TipoRepeticaoAgendamento.Semanal && (entity.QuantidadeRepeticao < 1 || entity.QuantidadeRepeticao > 12))
+            if (entity.TipoRepeticaoAgendamento == TipoRepeticaoAgendamento.Semanalmente && (entity.QuantidadeRepeticao < 1 || entity.QuantidadeRepeticao > 12))
                 result.AddError("validation.agendamento.qtdRepeticao.semanal.excedeu");
 
-            if (entity.TipoRepeticaoAgendamento == TipoRepeticaoAgendamento.MensalTrintaDias && (entity.QuantidadeRepeticao < 1 || entity.QuantidadeRepeticao > 11))
+            if (entity.TipoRepeticaoAgendamento == TipoRepeticaoAgendamento.MensalmenteTrintaDias && (entity.QuantidadeRepeticao < 1 || entity.QuantidadeRepeticao > 11))
                 result.AddError("validation.agendamento.qtdRepeticao.mensalTrintaDias.excedeu");
 
-            if (entity.TipoRepeticaoAgendamento == TipoRepeticaoAgendamento.MensalMesmoDia && (entity.QuantidadeRepeticao < 1 || entity.QuantidadeRepeticao > 11))
+            if (entity.TipoRepeticaoAgendamento == TipoRepeticaoAgendamento.MensalmenteMesmoDia && (entity.QuantidadeRepeticao < 1 || entity.QuantidadeRepeticao > 11))
                 result.AddError("validation.agendamento.qtdRepeticao.mensalMesmoDia.excedeu");
         }
 

@@ -1,6 +1,5 @@
 using Pelnerex.Clinic.Domain.Model.Entities;
 using Pelnerex.Clinic.Domain.Services;
-using Pelnerex.ExternalTools.Domain.Model.Extensions;
 using Pelnerex.SharedKernel.Domain.Model.Dtos;
 using Pelnerex.SharedKernel.Domain.Validation;
 using System.Threading.Tasks;

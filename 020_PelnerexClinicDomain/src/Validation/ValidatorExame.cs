@@ -75,7 +75,7 @@ namespace Pelnerex.Clinic.Domain.Validation
             if(entity.Procedimentos.Count == 0)
             {
                 var procedimentoGenerico = await ServiceProcedimento.Get(x=> x.Codigo == "99999999");
-                var convenioGenerico = await ServiceConvenio.Get(x => x.TipoConvenio == TipoConvenio.CondicaoPagamento);
+                var convenioGenerico = await ServiceConvenio.Get(x => x.TipoConvenio == TipoConvenio.Balcao);
 
                 if(!procedimentoGenerico.IsNullOrDefault() && !convenioGenerico.IsNullOrDefault())
                 {

@@ -65,7 +65,7 @@ namespace Pelnerex.Clinic.Domain.Validation
 
                 if (convenioParticular != null)
                 {
-                    entity.AddConvenio(convenioParticular);
+                    entity.AddConvenio(convenioParticular, null);
                 }
             }
 

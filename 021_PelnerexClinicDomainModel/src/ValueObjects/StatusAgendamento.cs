@@ -12,6 +12,7 @@ namespace Pelnerex.Clinic.Domain.Model.ValueObjects
         [Description("Agendado")]
         [EnumMember(Value = "entities.statusAgendamento.agendado")]
         Agendado = 0,
+        Marcado = Agendado,
 
         [Description("Confirmado")]
         [EnumMember(Value = "entities.statusAgendamento.confirmado")]
@@ -32,5 +33,17 @@ namespace Pelnerex.Clinic.Domain.Model.ValueObjects
         [Description("Em Atendimento")]
         [EnumMember(Value = "entities.statusAgendamento.emAtendimento")]
         EmAtendimento = 7,
+
+        [Description("Cancelado pelo Profissional")]
+        [EnumMember(Value = "entities.statusAgendamento.canceladoProfissional")]
+        CanceladoProfissional = 8,
+
+        [Description("Remarcado")]
+        [EnumMember(Value = "entities.statusAgendamento.remarcado")]
+        Remarcado = 9,
+
+        [Description("Aguardando Retorno do Assistente")]
+        [EnumMember(Value = "entities.statusAgendamento.aguardandoRetornoAssistente")]
+        AguardandoRetornoAssistente = 10,
     }
 }

@@ -12,13 +12,16 @@ namespace Pelnerex.Clinic.Domain.Model.ValueObjects
         [Description("Aberto")]
         [EnumMember(Value = "entities.statusMovimentacaoFinanceira.aberto")]
         Aberto = 0,
+        AberturaMovimentacao = Aberto,
 
         [Description("Pago")]
         [EnumMember(Value = "main.statusMovimentacaoFinanceira.pago")]
         Pago = 10,
+        Quitado = Pago,
         
         [Description("Cancelado")]
         [EnumMember(Value = "main.statusMovimentacaoFinanceira.cancelado")]
-        Cancelado = 15
+        Cancelado = 15,
+        Cancelamento = Cancelado,
     }
 }

@@ -9,7 +9,9 @@ public enum TipoAgenda
 {
     [Description("entities.tipoAgenda.consulta")]
     Consulta = 1,
+    ATENDIMENTO = Consulta,
 
     [Description("entities.tipoAgenda.compromisso")]
     Compromisso = 3,
+    Bloqueio = Compromisso,
 }

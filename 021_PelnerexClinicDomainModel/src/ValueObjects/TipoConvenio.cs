@@ -12,6 +12,7 @@ namespace Pelnerex.Clinic.Domain.Model.ValueObjects
 
         [Description("entities.tipoConvenio.particular")]
         Particular = 1,
+        PARTICULAR = Particular,
 
         [Description("entities.tipoConvenio.balcao")]
         Balcao = 2, 

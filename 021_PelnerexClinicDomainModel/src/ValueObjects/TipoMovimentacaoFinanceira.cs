@@ -11,6 +11,8 @@ namespace Pelnerex.Clinic.Domain.Model.ValueObjects
         [Description("Pagar")]
         [EnumMember(Value = "entities.tipoMovimentacaoFinanceira.pagar")]
         Pagar = 0,
+        Saida = Pagar,
+        Pagamento = Pagar,
 
         [Description("Receber")]
         [EnumMember(Value = "entities.tipoMovimentacaoFinanceira.receber")]

@@ -23,6 +23,12 @@ namespace Pelnerex.ExternalTools.Domain.Model.Enums
         /// Na videochamada
         /// </summary>
         [Description("entities.statusVideoCallUser.inCall")]
-        InCall = 20
+        InCall = 20,
+
+        /// <summary>
+        /// Em atraso
+        /// </summary>
+        [Description("entities.statusVideoCallUser.atraso")]
+        Atraso = 30
     }
 }

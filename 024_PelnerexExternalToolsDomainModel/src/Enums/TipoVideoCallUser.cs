@@ -18,6 +18,7 @@ namespace Pelnerex.ExternalTools.Domain.Model.Enums
         /// </summary>
         [Description("entities.tipoVideoCallUser.requisitante")]
         Requisitante = 1,
+        Paciente = Requisitante,
 
         /// <summary>
         /// Atendente
@@ -29,6 +30,7 @@ namespace Pelnerex.ExternalTools.Domain.Model.Enums
         /// Convidado
         /// </summary>
         [Description("entities.tipoVideoCallUser.convidado")]
-        Convidado = 3
+        Convidado = 3,
+        Participante = Convidado,
     }
 }
