@@ -72,7 +72,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
         public decimal ValorTotalRepasse { get; set; }
         /// <summary>
         /// The assigned value is discarded. The setter derives the type from Exames: exactly one
-        /// exam marked Consulta gives Consulta, and anything else gives Procedimentos. Exames must
+        /// exam marked Consulta gives Consulta, and anything else gives Atendimento. Exames must
         /// be populated first, and a null list throws.
         /// </summary>
         [Obrigatorio]
