@@ -72,7 +72,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
         public decimal ValorTotalRepasse { get; set; }
         /// <summary>
         /// The assigned value is discarded. The setter derives the type from Exames: exactly one
-        /// exam marked Consulta gives Consulta, and anything else gives Procedimentos. Exames must
+        /// exam marked Consulta gives Consulta, and anything else gives Atendimento. Exames must
         /// be populated first, and a null list throws.
         /// </summary>
         [Obrigatorio]
@@ -144,7 +144,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
         private void SetTipoAtendimento()
         {
             _tipoAtendimento = Exames.Count == 1
-                && Exames.First().Exame.Consulta ? TipoAtendimento.Consulta : TipoAtendimento.Procedimentos;
+                && Exames.First().Exame.Consulta ? TipoAtendimento.Consulta : TipoAtendimento.Atendimento;
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
                 var exameProcedimento = item.Exame.GetExameProcedimento(Convenio.Id);
                 if (exameProcedimento?.Valor != null)
                 {
-                    valor += exameProcedimento.Valor.Value;
+                    valor += exameProcedimento.Valor;
                 }
             }
             return valor;
