@@ -42,11 +42,11 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             }
 
             // The empty prefix makes ABRASF the default namespace, so elements are written without
-            // a prefix. Accents are kept because removerAcentos is false.
+            // a prefix. Accents are kept.
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns, removerAcentos: false);
+            var xmlAssinado = tmp.ToXmlString(ns);
 
             // identificadorCertificado is looked up as a serial number in the LocalMachine store.
             // On failure, Mensagens is replaced by the certificate service's list and nothing is
@@ -66,7 +66,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             // Signing runs in two passes: InfDeclaracaoPrestacaoServico first, then LoteRps over
             // that output. Signing LoteRps first would leave its signature computed over XML that
             // changes afterwards.
-            if (!_servicoAssinaturaDigital.Assinar(xmlAssinado, "InfDeclaracaoPrestacaoServico", certificado, insereNameSpace: false))
+            if (!_servicoAssinaturaDigital.Assinar(xmlAssinado, "InfDeclaracaoPrestacaoServico", certificado, tagSignatureInterna: false))
             {
                 Mensagens = _servicoAssinaturaDigital.Mensagens;
                 return false;
@@ -74,7 +74,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
             var xmlRpsAssinado = _servicoAssinaturaDigital.XmlStringAssinado;
 
-            if (!_servicoAssinaturaDigital.Assinar(xmlRpsAssinado, "LoteRps", certificado, insereNameSpace: false))
+            if (!_servicoAssinaturaDigital.Assinar(xmlRpsAssinado, "LoteRps", certificado, tagSignatureInterna: false))
             {
                 Mensagens = _servicoAssinaturaDigital.Mensagens;
                 return false;
@@ -92,7 +92,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var xml = GerarEnvelope("recepcionarLoteRpsSincrono", username, password).ToString(SaveOptions.DisableFormatting);
             xml = xml.Replace(">recepcionarLoteRpsSincrono<", ">" + xmlAssinado + "<");
 
-            return SoapRequest(uri, xml, soapAction: "recepcionarLoteRpsSincrono", certificate: certificado);
+            return SoapRequest(uri, xml, soapAction: "recepcionarLoteRpsSincrono", certificado: certificado);
         }
 
         public bool RecepcionarLoteRps(string uri, string xmlDados, string identificadorCertificado, string username, string password)
@@ -112,7 +112,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns, removerAcentos: false);
+            var xmlAssinado = tmp.ToXmlString(ns);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -126,7 +126,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
             // Same two-pass order as the synchronous batch: InfDeclaracaoPrestacaoServico first,
             // then LoteRps.
-            if (!_servicoAssinaturaDigital.Assinar(xmlAssinado, "InfDeclaracaoPrestacaoServico", certificado, insereNameSpace: false))
+            if (!_servicoAssinaturaDigital.Assinar(xmlAssinado, "InfDeclaracaoPrestacaoServico", certificado, tagSignatureInterna: false))
             {
                 Mensagens = _servicoAssinaturaDigital.Mensagens;
                 return false;
@@ -134,7 +134,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
             var xmlRpsAssinado = _servicoAssinaturaDigital.XmlStringAssinado;
 
-            if (!_servicoAssinaturaDigital.Assinar(xmlRpsAssinado, "LoteRps", certificado, insereNameSpace: false))
+            if (!_servicoAssinaturaDigital.Assinar(xmlRpsAssinado, "LoteRps", certificado, tagSignatureInterna: false))
             {
                 Mensagens = _servicoAssinaturaDigital.Mensagens;
                 return false;
@@ -146,7 +146,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var xml = GerarEnvelope("recepcionarLoteRps", username, password).ToString(SaveOptions.DisableFormatting);
             xml = xml.Replace(">recepcionarLoteRps<", ">" + xmlAssinado + "<");
 
-            return SoapRequest(uri, xml, soapAction: "recepcionarLoteRps", certificate: certificado);
+            return SoapRequest(uri, xml, soapAction: "recepcionarLoteRps", certificado: certificado);
         }
 
         public bool CancelarNFSe(string uri, string xmlDados, string identificadorCertificado, string username, string password)
@@ -166,7 +166,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns, removerAcentos: false);
+            var xmlAssinado = tmp.ToXmlString(ns);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -179,7 +179,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var certificado = _servicoCertificado.GetCertificado();
 
             // Cancellation signs only InfPedidoCancelamento, in a single pass.
-            if (!_servicoAssinaturaDigital.Assinar(xmlAssinado, "InfPedidoCancelamento", certificado, insereNameSpace: false))
+            if (!_servicoAssinaturaDigital.Assinar(xmlAssinado, "InfPedidoCancelamento", certificado, tagSignatureInterna: false))
             {
                 Mensagens = _servicoAssinaturaDigital.Mensagens;
                 return false;
@@ -190,7 +190,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var xml = GerarEnvelope("cancelarNfse", username, password).ToString(SaveOptions.DisableFormatting);
             xml = xml.Replace(">cancelarNfse<", ">" + xmlAssinado + "<");
 
-            return SoapRequest(uri, xml, soapAction: "cancelarNfse", certificate: certificado);
+            return SoapRequest(uri, xml, soapAction: "cancelarNfse", certificado: certificado);
         }
 
         public bool ConsultarNfsePorRps(string uri, string xmlDados, string identificadorCertificado, string username, string password)
@@ -212,7 +212,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
             // Queries are not signed, so xmlAssinado holds the re-serialized XML unchanged. The
             // certificate is still validated and passed to SoapRequest.
-            var xmlAssinado = tmp.ToXmlString(ns, removerAcentos: false);
+            var xmlAssinado = tmp.ToXmlString(ns);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -227,7 +227,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var xml = GerarEnvelope("consultarNfsePorRps", username, password).ToString(SaveOptions.DisableFormatting);
             xml = xml.Replace(">consultarNfsePorRps<", ">" + xmlAssinado + "<");
 
-            return SoapRequest(uri, xml, soapAction: "consultarNfsePorRps", certificate: certificado);
+            return SoapRequest(uri, xml, soapAction: "consultarNfsePorRps", certificado: certificado);
         }
 
         public bool ConsultarNfsePorFaixa(string uri, string xmlDados, string identificadorCertificado, string username, string password)
@@ -247,7 +247,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns, removerAcentos: false);
+            var xmlAssinado = tmp.ToXmlString(ns);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -265,7 +265,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var xml = GerarEnvelope(metodo, username, password).ToString(SaveOptions.DisableFormatting);
             xml = xml.Replace(">" + metodo + "<", ">" + xmlAssinado + "<");
 
-            return SoapRequest(uri, xml, soapAction: "consultarNfsePorFaixa", certificate: certificado);
+            return SoapRequest(uri, xml, soapAction: "consultarNfsePorFaixa", certificado: certificado);
         }
 
         public bool ConsultarLoteRps(string uri, string xmlDados, string identificadorCertificado, string username, string password)
@@ -286,7 +286,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
             // Unsigned, like the other queries; only the certificate check runs before sending.
-            var xmlAssinado = tmp.ToXmlString(ns, removerAcentos: false);
+            var xmlAssinado = tmp.ToXmlString(ns);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -302,7 +302,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var xml = GerarEnvelope(metodo, username, password).ToString(SaveOptions.DisableFormatting);
             xml = xml.Replace(">" + metodo + "<", ">" + xmlAssinado + "<");
 
-            return SoapRequest(uri, xml, soapAction: "consultarLoteRps", certificate: certificado);
+            return SoapRequest(uri, xml, soapAction: "consultarLoteRps", certificado: certificado);
         }
 
         /// <summary>

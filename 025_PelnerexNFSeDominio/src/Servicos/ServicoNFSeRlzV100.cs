@@ -3,7 +3,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Xml.Linq;
-using Pelnerex.NFSe.Dominio.Entidades.Rlz.NFSeRlzV100;
+using static Pelnerex.NFSe.Dominio.Entidades.Rlz.NFSeRlzV100;
 using Pelnerex.WebService.Dominio.Servicos;
 using Fenbetec.Dominio.Extensoes;
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Linq;
 using Pelnerex.NFSe.Dominio.Entidades.Siap.NFSeSiapV202;
 using Pelnerex.NFSe.Dominio.ObjetosValor;
-using Pelnerex.WebService.Dominio.Entidades;
 using Pelnerex.WebService.Dominio.Servicos;
 using Fenbetec.Dominio.Extensoes;
 using Fenbetec.Dominio.ObjetosValor;

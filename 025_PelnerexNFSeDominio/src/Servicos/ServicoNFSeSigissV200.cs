@@ -217,7 +217,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
             // Unlike GerarTeste, no encoding is passed here, so the base class default applies
             // when sending; the response is still read as ISO-8859-1 by GetResponse.
-            var respostaServidor = this.SoapRequest(loteNfsVm.UrlProducao, envelope, timeOutSegundos: loteNfsVm.TimeOutWebService);
+            var respostaServidor = this.SoapRequest(loteNfsVm.UrlProducao, envelope, timeOutSeg: loteNfsVm.TimeOutWebService);
             // The request is recorded even when the call fails, so the sent XML is available for
             // diagnosis.
             loteNfsVm.XmlEnvio = this.RequestEnvelope;
@@ -236,7 +236,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     rpsVm.CodigoVerificacao = Autenticidade;
                     rpsVm.LinkImpressao = LinkImpressao;
                     rpsVm.NumeroNfs = NumeroNotaFiscal;
-                    loteNfsVm.StatusLote = StatusLoteNfs.Gerado;
+                    loteNfsVm.StatusLote = StatusLoteNfs.Convertido;
 
                     return true;
                 }
@@ -318,7 +318,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var body = envelope.Root?.Element(Soapenv + "Body");
             body?.Add(cancelarNota);
 
-            var respostaServidor = this.SoapRequest(rps.LoteNfsViewModel.UrlProducao, envelope, timeOutSegundos: rps.LoteNfsViewModel.TimeOutWebService);
+            var respostaServidor = this.SoapRequest(rps.LoteNfsViewModel.UrlProducao, envelope, timeOutSeg: rps.LoteNfsViewModel.TimeOutWebService);
             rps.LoteNfsViewModel.XmlEnvio = this.RequestEnvelope;
 
             if (respostaServidor)

@@ -22,7 +22,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
     public class ServicoNFSeSimplissV125 : ServicoSoap
 	{
 		/// <summary>
-		/// Sends the lot. On success it stores the protocol and sets Processando. It returns false
+		/// Sends the lot. On success it stores the protocol and sets Enviado. It returns false
 		/// and sets Erro when the call fails, the response lacks a single Protocolo, or the
 		/// response cannot be read.
 		/// </summary>
@@ -66,7 +66,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 		        {
 		            var protocolo = protocoloNodeList[0].InnerText;
                     loteNfsVm.NumeroProtocolo = protocolo;
-		            loteNfsVm.StatusLote = StatusLoteNfs.Processando;
+		            loteNfsVm.StatusLote = StatusLoteNfs.Enviado;
 		            return true;
 		        }
 

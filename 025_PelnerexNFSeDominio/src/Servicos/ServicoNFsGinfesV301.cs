@@ -244,7 +244,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 // The as cast leaves NumeroProtocolo null when the last item is not a string.
                 // ConsultarSituacaoLoteRps and ConsultarLoteRps send this value as Protocolo.
                 loteNfsVm.NumeroProtocolo = retorno as string;
-                loteNfsVm.StatusLote = StatusLoteNfs.Processamento;
+                loteNfsVm.StatusLote = StatusLoteNfs.Enviado;
                 return true;
             }
             catch (Exception)

@@ -31,7 +31,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         {
             switch (loteNfsViewModel.TipoEmissorNfse)
             {
-                case TipoEmissorNfse.TinusGinfesV301:
+                case TipoEmissorNfse.GinfesV301:
                     var retornoGinfesV301 = _servicoNFsGinfesV301.RecepcionarLoteRps(loteNfsViewModel);
                     Mensagens = _servicoNFsGinfesV301.Mensagens;
                     return retornoGinfesV301;
@@ -39,7 +39,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     var retornoSigissV200 = _servicoNfSeSigissV200.GerarNotaFiscal(loteNfsViewModel);
                     Mensagens = _servicoNfSeSigissV200.Mensagens;
                     return retornoSigissV200;
-                case TipoEmissorNfse.Simpliss:
+                case TipoEmissorNfse.SimplissV125:
                     var retornoSimplissV125 = _servicoNfSeSimplissV125.RecepcionarLoteRps(loteNfsViewModel);
                     Mensagens = _servicoNfSeSimplissV125.Mensagens;
                     return retornoSimplissV125;
@@ -60,11 +60,11 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         {
             switch (loteNfsViewModel.TipoEmissorNfse)
             {
-                case TipoEmissorNfse.TinusGinfesV301:
+                case TipoEmissorNfse.GinfesV301:
                     var retornoGinfesV301 = _servicoNFsGinfesV301.ConsultarLoteRps(loteNfsViewModel);
                     Mensagens = _servicoNFsGinfesV301.Mensagens;
                     return retornoGinfesV301;
-                case TipoEmissorNfse.Simpliss:
+                case TipoEmissorNfse.SimplissV125:
                     var retornoSimplissV125 = _servicoNfSeSimplissV125.ConsultarLoteRps(loteNfsViewModel);
                     Mensagens = _servicoNfSeSimplissV125.Mensagens;
                     return retornoSimplissV125;
@@ -82,11 +82,11 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         {
             switch (loteNfsViewModel.TipoEmissorNfse)
             {
-                case TipoEmissorNfse.TinusGinfesV301:
+                case TipoEmissorNfse.GinfesV301:
                     var retornoGinfesV301 = _servicoNFsGinfesV301.ConsultarSituacaoLoteRps(loteNfsViewModel);
                     Mensagens = _servicoNFsGinfesV301.Mensagens;
                     return retornoGinfesV301;
-                case TipoEmissorNfse.Simpliss:
+                case TipoEmissorNfse.SimplissV125:
                     var retornoSimplissV125 = _servicoNfSeSimplissV125.ConsultarSituacaoLoteRps(loteNfsViewModel);
                     Mensagens = _servicoNfSeSimplissV125.Mensagens;
                     return retornoSimplissV125;
@@ -104,7 +104,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         {
             switch (rps.LoteNfsViewModel.TipoEmissorNfse)
             {
-                case TipoEmissorNfse.TinusGinfesV301:
+                case TipoEmissorNfse.GinfesV301:
                     var retornoGinfesV301 = _servicoNFsGinfesV301.CancelarNFSe(rps);
                     Mensagens = _servicoNFsGinfesV301.Mensagens;
                     return retornoGinfesV301;
@@ -112,7 +112,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     var retornoSigissV200 = _servicoNfSeSigissV200.CancelarNotaFiscal(rps);
                     Mensagens = _servicoNfSeSigissV200.Mensagens;
                     return retornoSigissV200;
-                case TipoEmissorNfse.Simpliss:
+                case TipoEmissorNfse.SimplissV125:
                     var retornoSimplissV125 = _servicoNfSeSimplissV125.CancelarNFSe(rps);
                     Mensagens = _servicoNfSeSimplissV125.Mensagens;
                     return retornoSimplissV125;
