@@ -29,7 +29,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
         public bool RecepcionarLoteRpsSincrono(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
-            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
             EnviarLoteRpsSincronoEnvio tmp;
             try
             {
@@ -42,11 +42,11 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             }
 
             // The empty prefix makes ABRASF the default namespace, so elements are written without
-            // a prefix. Accents are kept.
+            // a prefix, and without the XML declaration, which cannot stand inside the envelope. Accents are kept.
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns);
+            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
 
             // identificadorCertificado is looked up as a serial number in the LocalMachine store.
             // On failure, Mensagens is replaced by the certificate service's list and nothing is
@@ -97,7 +97,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
         public bool RecepcionarLoteRps(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
-            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
             EnviarLoteRpsEnvio tmp;
             try
             {
@@ -112,7 +112,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns);
+            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -151,7 +151,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
         public bool CancelarNFSe(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
-            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
             CancelarNfseEnvio tmp;
             try
             {
@@ -166,7 +166,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns);
+            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -195,7 +195,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
         public bool ConsultarNfsePorRps(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
-            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
             ConsultarNfseRpsEnvio tmp;
             try
             {
@@ -212,7 +212,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
             // Queries are not signed, so xmlAssinado holds the re-serialized XML unchanged. The
             // certificate is still validated and passed to SoapRequest.
-            var xmlAssinado = tmp.ToXmlString(ns);
+            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -232,7 +232,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
         public bool ConsultarNfsePorFaixa(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
-            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
             ConsultarNfseFaixaEnvio tmp;
             try
             {
@@ -247,7 +247,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns);
+            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -270,7 +270,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
         public bool ConsultarLoteRps(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
-            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
             ConsultarLoteRpsEnvio tmp;
             try
             {
@@ -286,7 +286,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
             // Unsigned, like the other queries; only the certificate check runs before sending.
-            var xmlAssinado = tmp.ToXmlString(ns);
+            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,

@@ -28,7 +28,7 @@ namespace NfseMunicipal
                 {
                     case "gravaNota":
                         return new XElement(Urn + "gravaNotaResponse", Namespaces(),
-                            new XElement("return", new XAttribute(Xsi + "type", "urn:nota"), GravaNota(parametros)));
+                            new XElement("return", new XAttribute(Xsi + "type", "urn:nota"), GravaNota(parametros).Elements()));
                     case "listarNotas":
                         var notas = ListarNotas(parametros);
                         return new XElement(Urn + "listarNotasResponse", Namespaces(),
@@ -62,7 +62,7 @@ namespace NfseMunicipal
             var valor = servicos.Sum(s => Numero(s, "total") > 0 ? Numero(s, "total") : Numero(s, "quantidade") * Numero(s, "valor"));
             var deducao = servicos.Sum(s => Numero(s, "deducao"));
             var data = DateTime.TryParse(Valor(p, "data"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : DateTime.Today;
-            var numero = Notas.Count(n => Valor(n, "cpfcnpj") == cpfcnpj) + 1;
+            var numero = Notas.Count(n => Valor(n.Element("prestador"), "cpfcnpj") == cpfcnpj) + 1;
 
             var nota = new XElement("nota",
                 new XElement("guia", data.ToString("yyyyMM") + numero.ToString("D6")),
@@ -82,8 +82,7 @@ namespace NfseMunicipal
                 new XElement("prestador", new XElement("cpfcnpj", cpfcnpj), new XElement("inscricao", Valor(p, "inscricao"))),
                 new XElement("codigo", 0),
                 new XElement("mensagem", "Nota gravada"),
-                new XElement("fatura", Valor(p, "fatura")),
-                new XElement("cpfcnpj", cpfcnpj));
+                new XElement("fatura", Valor(p, "fatura")));
             Notas.Add(nota);
             return nota;
         }
@@ -91,7 +90,7 @@ namespace NfseMunicipal
         static List<XElement> ListarNotas(XElement p)
         {
             var cpfcnpj = Valor(p, "cpfcnpj");
-            return Notas.Where(n => Valor(n, "cpfcnpj") == cpfcnpj && Valor(n, "mes") == Valor(p, "mes")?.TrimStart('0')
+            return Notas.Where(n => Valor(n.Element("prestador"), "cpfcnpj") == cpfcnpj && Valor(n, "mes") == Valor(p, "mes")?.TrimStart('0')
                                     && Valor(n, "exercicio") == Valor(p, "ano")).ToList();
         }
 
