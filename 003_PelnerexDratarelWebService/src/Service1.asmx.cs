@@ -2,7 +2,6 @@ using Pelnerex.Daldaren.Brasil.Ptu.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;
 using Pelnerex.WebService.Dominio;
 using Fenbetec.Dominio.Extensoes;
-using Fenbetec.Dominio.Funcoes;
 using System;
 using System.ComponentModel;
 using System.Configuration;
@@ -157,17 +156,18 @@ namespace Pelnerex.Dratarel.WebService
             string urlServidor;
 
             // An unknown operation type leaves the server empty, so only the path is returned.
+            // The servers come from the settings urlPtuBatch and urlPtuBatchHomologacao when present.
             switch (tipoOperacaoPtu)
             {
                 case TipoOperacaoPtu.TA:
-                    urlServidor = "https://cmbsvc.daldaren.coop.br:443/ws";
+                    urlServidor = ConfigurationManager.AppSettings["urlPtuBatch"] ?? "https://cmbsvc.daldaren.coop.br:443/ws";
                     break;
                 case TipoOperacaoPtu.HML:
-                    urlServidor = "https://cmbsvchml.daldaren.coop.br/ws";
+                    urlServidor = ConfigurationManager.AppSettings["urlPtuBatchHomologacao"] ?? "https://cmbsvchml.daldaren.coop.br/ws";
                     break;
                 // HMLU points to the same server as HML.
                 case TipoOperacaoPtu.HMLU:
-                    urlServidor = "https://cmbsvchml.daldaren.coop.br/ws";
+                    urlServidor = ConfigurationManager.AppSettings["urlPtuBatchHomologacao"] ?? "https://cmbsvchml.daldaren.coop.br/ws";
                     break;
                 default:
                     urlServidor = string.Empty;

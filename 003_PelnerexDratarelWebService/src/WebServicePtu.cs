@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -1082,7 +1083,7 @@ namespace Pelnerex.Dratarel.WebService
                 {
                     handler.ClientCertificateOptions = ClientCertificateOption.Manual;
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                    var certPath = $"{AppDomain.CurrentDomain.BaseDirectory}Cert\\Cert.pfx";
+                    var certPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Cert", "Cert.pfx");
                     var certPassword = ConfigurationManager.AppSettings["cadBenefCertPassword"] ?? "";
                     handler.ClientCertificates.Add(new X509Certificate2(certPath,
                         certPassword));
@@ -1154,7 +1155,7 @@ namespace Pelnerex.Dratarel.WebService
                 {
                     handler.ClientCertificateOptions = ClientCertificateOption.Manual;
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                    var certPath = $"{AppDomain.CurrentDomain.BaseDirectory}Cert\\Cert.pfx";
+                    var certPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Cert", "Cert.pfx");
                     var certPassword = ConfigurationManager.AppSettings["cadBenefCertPassword"] ?? "";
                     handler.ClientCertificates.Add(new X509Certificate2(certPath,
                         certPassword));
@@ -1228,7 +1229,7 @@ namespace Pelnerex.Dratarel.WebService
                 {
                     handler.ClientCertificateOptions = ClientCertificateOption.Manual;
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                    var certPath = $"{AppDomain.CurrentDomain.BaseDirectory}Cert\\Cert.pfx";
+                    var certPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Cert", "Cert.pfx");
                     var certPassword = ConfigurationManager.AppSettings["cadBenefCertPassword"] ?? "";
                     handler.ClientCertificates.Add(new X509Certificate2(certPath,
                         certPassword));

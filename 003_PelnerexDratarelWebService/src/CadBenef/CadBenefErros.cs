@@ -7,7 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json;
 using Pelnerex.WebService.Dominio.Servicos;
 using Fenbetec.Dominio.Extensoes;
-using Fenbetec.Dominio.Funcoes;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 
 namespace Pelnerex.Dratarel.WebService.CadBenef
