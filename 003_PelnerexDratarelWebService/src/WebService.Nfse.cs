@@ -22,7 +22,7 @@ namespace Pelnerex.Dratarel.WebService
         {
             switch ((Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss)Enum.Parse(typeof(Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss), versao.RemoveMascara()))
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss.v2_02:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss.V202:
 
                     var servicoV202_Recepcionar = new ServicoNFSe4rIssV202();
 
@@ -40,7 +40,7 @@ namespace Pelnerex.Dratarel.WebService
         {
             switch ((Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss)Enum.Parse(typeof(Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss), versao.RemoveMascara()))
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss.v2_02:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss.V202:
 
                     ServicoNFSe4rIssV202 servicoV202_Cancelar = new ServicoNFSe4rIssV202();
                     if (servicoV202_Cancelar.CancelarNFSe(uri, xmlDados))
@@ -57,7 +57,7 @@ namespace Pelnerex.Dratarel.WebService
         {
             switch ((Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss)Enum.Parse(typeof(Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss), versao.RemoveMascara()))
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss.v2_02:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss.V202:
 
                     ServicoNFSe4rIssV202 servicoV202_ConsultarPorRps = new ServicoNFSe4rIssV202();
 
@@ -82,7 +82,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoSiap.v2_02:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoSiap.V202:
 
                     var servicoV202 = new ServicoNFSeSiapV202();
 
@@ -106,7 +106,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoSiap.v2_02:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoSiap.V202:
 
                     var servicoV202 = new ServicoNFSeSiapV202();
 
@@ -130,7 +130,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoSiap.v2_02:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoSiap.V202:
 
                     var servicoV202 = new ServicoNFSeSiapV202();
 
@@ -154,7 +154,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoSiap.v2_02:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoSiap.V202:
 
                     var servicoV202 = new ServicoNFSeSiapV202();
 
@@ -182,7 +182,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoRlz.v1_00:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoRlz.V100:
 
                     var servicoV100_Recepcionar = new ServicoNFSeRlzV100();
 
@@ -206,7 +206,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoRlz.v1_00:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoRlz.V100:
 
                     var servicoV100_Recepcionar = new ServicoNFSeRlzV100();
 
@@ -235,7 +235,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.v2_01:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.V201:
 
                     var servicoV201 = new ServicoNFSeFiorilliV201();
 
@@ -259,7 +259,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.v2_01:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.V201:
 
                     var servicoV201 = new ServicoNFSeFiorilliV201();
 
@@ -283,7 +283,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.v2_01:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.V201:
 
                     var servicoV201 = new ServicoNFSeFiorilliV201();
 
@@ -307,7 +307,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.v2_01:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.V201:
 
                     var servicoV201 = new ServicoNFSeFiorilliV201();
 
@@ -331,7 +331,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.v2_01:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.V201:
 
                     var servicoV201 = new ServicoNFSeFiorilliV201();
 
@@ -356,7 +356,7 @@ namespace Pelnerex.Dratarel.WebService
 
             switch (versaoServico)
             {
-                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.v2_01:
+                case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoFiorilli.V201:
 
                     var servicoV201 = new ServicoNFSeFiorilliV201();
 

@@ -42,27 +42,25 @@ namespace Pelnerex.Dratarel.WebService
             var certificadoAssinatura = ConfigurationManager.AppSettings["certificadoNfeSerialNumber"];
             switch (tipoServicoEnum)
             {
-                case TipoServico.CartaCorrecao:
-                    return "Serviço não implementado!";
-                case TipoServico.Cancelamento:
+                case TipoServico.RecepcaoEvento:
                     // On failure the accumulated messages are returned as text. On success the raw
                     // SOAP reply XML is returned, so callers must tell the two apart by content.
                     return !_servicoNfe.RecepcaoEventoCancelamento((TipoAmbiente)tipoAmbiente, (Uf)ufEmitente, vesaoDados, xml, certificadoAssinatura) ? _servicoNfe.Mensagens.ToStringList() : _servicoNfe.SoapResultXml;
-                case TipoServico.ConsultaCadastro:
+                case TipoServico.NfeConsultaCadastro:
                     return "Serviço não implementado!";
-                case TipoServico.StatusServico:
+                case TipoServico.NfeStatusServico:
                     return "Serviço não implementado!";
-                case TipoServico.ConsultaProtocolo:
+                case TipoServico.NfeConsultaProtocolo:
                     return !_servicoNfe.NfeConsultaProtocolo((TipoAmbiente)tipoAmbiente, (Uf)ufEmitente, vesaoDados, xml, certificadoAssinatura) ? _servicoNfe.Mensagens.ToStringList() : _servicoNfe.SoapResultXml;                    
-                case TipoServico.Inutilizacao:
+                case TipoServico.NfeInutilizacao:
                     return "Serviço não implementado!";
                 // The integer arguments are cast directly to TipoAmbiente and Uf with no range
                 // check, so an undefined value still reaches the service call.
-                case TipoServico.AutorizacaoUso:
+                case TipoServico.NFeAutorizacao:
                     
                     return !_servicoNfe.NfeAutorizacao((TipoAmbiente)tipoAmbiente, (Uf)ufEmitente, vesaoDados, xml, certificadoAssinatura) ? _servicoNfe.Mensagens.ToStringList() : _servicoNfe.SoapResultXml;
                 
-                case TipoServico.RetornoAutorizacaoUso:
+                case TipoServico.NFeRetAutorizacao:
                     return !_servicoNfe.NfeRetAutorizacao((TipoAmbiente)tipoAmbiente, (Uf)ufEmitente, vesaoDados, xml, certificadoAssinatura) ? _servicoNfe.Mensagens.ToStringList() : _servicoNfe.SoapResultXml;
                 default:
                     return "Serviço não implementado!";

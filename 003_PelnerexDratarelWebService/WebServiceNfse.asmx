@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Pelnerex.Dratarel.WebService.WebServiceNfse, Pelnerex.Dratarel.WebService" %>
