@@ -80,6 +80,11 @@ namespace Pelnerex.Dratarel.WebService.Nf.Tests
         }
     }
 
+    [Xunit.CollectionDefinition("host")]
+    public class HostCollection : Xunit.ICollectionFixture<Host>
+    {
+    }
+
     public class SoapFalha : Exception
     {
         public SoapFalha(string mensagem) : base(mensagem) { }

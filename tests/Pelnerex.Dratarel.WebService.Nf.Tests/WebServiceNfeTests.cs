@@ -8,7 +8,8 @@ namespace Pelnerex.Dratarel.WebService.Nf.Tests
 {
     /// <summary>003's WebServiceNfe.Send through the host: 027 signs with the certificate of .ci/cert and calls the
     /// SEFAZ stand-in (stubs/SefazNfe, urlSefazNfe written by ./run).</summary>
-    public class WebServiceNfeTests : IClassFixture<Host>
+    [Collection("host")]
+    public class WebServiceNfeTests
     {
         const string Pagina = "WebServiceNfe.asmx";
         const string Ns = "http://operadora.example/integracao/schemas";

@@ -8,7 +8,8 @@ namespace Pelnerex.Dratarel.WebService.Nf.Tests
 {
     /// <summary>003's WebServiceNfse through the host, with uri = the municipal NFS-e stand-in (stubs/NfseMunicipal);
     /// Siap and Fiorilli sign with the certificate of .ci/cert and the stand-in checks the signatures.</summary>
-    public class WebServiceNfseTests : IClassFixture<Host>
+    [Collection("host")]
+    public class WebServiceNfseTests
     {
         const string Pagina = "WebServiceNfse.asmx";
         const string Ns = "http://sistemas.example/integracao/schemas";
