@@ -134,7 +134,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             NovoCampo(150, "9 - Data do Pagamento", dadosPagamento?.dadosPagamento.dataPagamento.ToString("dd/MM/yyyy"));
 
             var formaPagamento = ((FormaPagamento)EnumFormaPagamentoToInt(dadosPagamento.dadosPagamento
-                .formaPagamento)).RetornaDescricao();
+                .formaPagamento)).GetDescription();
             NovoCampo(170, "10 - Forma de Pagamento", formaPagamento);
             NovoCampo(150, "11 - Banco", dadosPagamento.dadosPagamento.banco ?? "");
             NovoCampo(150, "12 - Agência", dadosPagamento.dadosPagamento.agencia ?? "");
@@ -447,14 +447,14 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 _cb.SetTextMatrix(25, yLinha - soma);
 
                 // The indicator and the code are turned into display text through their enum
-                // descriptions; RetornaDescricao supplies the text shown.
+                // descriptions; GetDescription supplies the text shown.
                 var indicadorDebitoCredito = (IndicadorDebitoCredito)EnumIndicadorDebitoCreditoToInt(debitoCredito.indicador);
-                _cb.ShowText(indicadorDebitoCredito.RetornaDescricao());
+                _cb.ShowText(indicadorDebitoCredito.GetDescription());
 
                 _cb.SetTextMatrix(140, yLinha - soma - 1);
                 var codigoDebitoCredito =
                     (CodigoDebitoCredito)EnumCodigoDebitoCreditoToInt(debitoCredito.tipoDebitoCredito);
-                _cb.ShowText(codigoDebitoCredito.RetornaDescricao());
+                _cb.ShowText(codigoDebitoCredito.GetDescription());
 
                 _cb.SetTextMatrix(260, yLinha - soma - 1);
                 _cb.ShowText(debitoCredito.descricaoDbCr ?? string.Empty);

@@ -74,7 +74,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 NovaLinha();
 
                 NovoCampo(300, "Nome do Arquivo", envioLote.NomeArquivo ?? "");
-                NovoCampo(150, "Status", envioLote.StatusEnvioLote.RetornaDescricao());
+                NovoCampo(150, "Status", envioLote.StatusEnvioLote.GetDescription());
 
                 if(!string.IsNullOrWhiteSpace(envioLote.DescricaoGlosa))                
                     NovoCampo(357, "Glosa", envioLote.DescricaoGlosa ?? "");

@@ -132,7 +132,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     _cb.ShowText(prontuarioPergunta.Descricao);
                     _cb.EndText();
 
-                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.RespostaEmTextBox150CaracteresModal2)
+                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.TextoCurto)
                     {
                         _cb.BeginText();
                         _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7);
@@ -148,7 +148,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                         _cb.Stroke();
                     }
 
-                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.RespostaEmTextBoxMultiLinhasModal3)
+                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.TextoLongo)
                     {
 
                         // The multi-line answer is cut to 444 characters and wrapped at 7 pt with
@@ -164,7 +164,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     }
 
 
-                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.DataVigenciaModal7)
+                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.Data)
                     {
                         _altura -= 15;
 
@@ -175,7 +175,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                         _cb.EndText();
                     }
 
-                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.CheckBoxPadraoModal4)
+                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.Radio)
                     {
                         _altura -= 15;
 
@@ -218,7 +218,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                         _altura -= 15;
                     }
 
-                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.MultiCheckBoxModal5)
+                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.MultiCheck)
                     {
                         _altura -= 15;
 
@@ -258,7 +258,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                         _altura -= 15;
                     }
 
-                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.RespostaEmTextBox200CaracteresModal6)
+                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.Numerico)
                     {
                         _cb.BeginText();
                         _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7);
@@ -272,7 +272,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                         _cb.Stroke();
                     }
 
-                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.CheckBoxComVariantesModal8)
+                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.DropList)
                     {
                         _altura -= 15;
 
@@ -312,7 +312,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                         _altura -= 15;
                     }
 
-                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.ComboBoxSimNao4)
+                    if (prontuarioPergunta.TipoRespostaProntuario == TipoRespostaProntuario.Booleano)
                     {
                         _altura -= 15;
 

@@ -242,12 +242,12 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                  _posYInicioAtual, 570, 50, 15, Element.ALIGN_CENTER);
             _ct.Go();
 
-            if (protocolo.TipoSolicitanteProtocolo == TipoSolicitanteProtocolo.Operadora)
+            if (protocolo.TipoSolicitanteProtocolo == TipoSolicitanteProtocolo.Beneficiario)
             {
-                if (protocolo.TipoBeneficiario != TipoBeneficiario.Daldaren)
+                if (protocolo.TipoBeneficiario != TipoBeneficiario.Operadora)
                 {
-                    // The ANS notice is placed 70 points lower and printed only when the operator
-                    // files the protocol for a beneficiary whose type is not Daldaren.
+                    // The ANS notice is placed 70 points lower and printed only when a beneficiary
+                    // files the protocol and is not the operator's own.
                     _posYInicioAtual -= 70;
                     _ct.SetSimpleColumn(new Phrase(new Chunk("A " + protocolo.ConvenioRazaoSocial + " é mera prestadora de serviço. Registro da operadora contratada na ANS nº " + protocolo.RegistroAnsOrigem + ".", FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 7, Font.NORMAL))), 17,
                         _posYInicioAtual, 570, 50, 15, Element.ALIGN_CENTER);

@@ -170,9 +170,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             var telefoneComercial = string.Empty;
             // When several commercial phones exist, the last one is used. '#' prints no leading
             // zeros.
-            if (movimentacaoFinanceira.Faturamento.Contratado.Contatos.Any(x => x.TipoContato == TipoContato.TELEFONE_COMERCIAL))
+            if (movimentacaoFinanceira.Faturamento.Contratado.Contatos.Any(x => x.TipoContato == TipoContato.TelefoneComercial))
             {
-                var telComercial = movimentacaoFinanceira.Faturamento.Contratado.Contatos.LastOrDefault(x => x.TipoContato == TipoContato.TELEFONE_COMERCIAL);
+                var telComercial = movimentacaoFinanceira.Faturamento.Contratado.Contatos.LastOrDefault(x => x.TipoContato == TipoContato.TelefoneComercial);
                 // Ten digits are formatted as a landline, for example "1133334444" becomes "(11)
                 // 3333-4444". Eleven or more digits get a five-digit prefix, for example
                 // "11933334444" becomes "(11) 93333-4444".

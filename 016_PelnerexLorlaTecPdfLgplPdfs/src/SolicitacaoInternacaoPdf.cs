@@ -1447,7 +1447,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 _cb.SetFontAndSize(FontFactory.GetFont("Helvetica").BaseFont, 7);
 
                 //pro cd 0 nao imprimir campo de tipo despesa aqui, ele devera ser apenas 1 ,2 3,5, 7, 8
-                if (procedimento.TipoDespesa != TipoDespesa.EmBranco)
+                if (procedimento.TipoDespesa != TipoDespesa.Nenhum)
                 {
                     _cb.SetTextMatrix(15, _posY);
                     // The printed code comes from the RetornaValue extension on the expense type.

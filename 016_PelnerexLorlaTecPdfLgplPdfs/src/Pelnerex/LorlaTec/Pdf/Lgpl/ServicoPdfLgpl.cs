@@ -288,6 +288,23 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl
 			return RelatorioFluxoCaixaPdf.GerarPdf(fluxoCaixa, tipoData);
 		}
 
+		// appDeployId is not used by the layout of these three documents (the same as the newer
+		// program's): it picks no header or footer image here.
+		public byte[] GerarLaudoPdf(AtendimentoClinica atendimentoClinica, List<Laudo> laudos, long appDeployId)
+		{
+			return DocumentoPdf.GerarLaudoPdf(atendimentoClinica, laudos);
+		}
+
+		public byte[] GerarPrescricaoPdf(AtendimentoPrescricao prescricao, string formatoImpressao, long appDeployId)
+		{
+			return DocumentoPdf.GerarPdf(prescricao.AtendimentoClinica, prescricao.Html, formatoImpressao);
+		}
+
+		public byte[] GerarAtestadoPdf(AtendimentoAtestado atestado, string formatoImpressao, long appDeployId)
+		{
+			return DocumentoPdf.GerarPdf(atestado.AtendimentoClinica, atestado.Html, formatoImpressao);
+		}
+
 		public byte[] GerarFichaAtendimentoPdf(AtendimentoClinica atendimento)
 		{
 			return FichaAtendimentoPdf.GerarPdf(atendimento);		
