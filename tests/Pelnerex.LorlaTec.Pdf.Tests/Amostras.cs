@@ -83,6 +83,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
                 Tipo = "Profissional",
                 Nome = NomeProfissional,
                 Cnes = "1234567",
+                Cpf = "98765432100",
                 ConselhoProfissional = new ConselhoProfissional { Sigla = "CRM", Nome = "CONSELHO" },
                 NumeroConselhoProfissional = "654321",
                 UfConselho = new Uf { Sigla = "SP", Nome = "SAOPAULO", Codigo = 35 },
@@ -109,6 +110,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
             {
                 Codigo = CodigoProcedimento,
                 Descricao = "HEMOGRAMATESTE",
+                Sinonimo = "HEMOGRAMATESTE",
                 TabelaProcedimento = new TabelaProcedimento { Codigo = 22, Descricao = "TUSS" }
             };
         }

@@ -30,7 +30,6 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         {
             var pdf = _servico.GerarPrescricaoPdf(Prescricao("<p>Tomar <b>DIPIRONATESTE</b> de 6 em 6 horas</p>"), "1", 1);
 
-            Pdf.Guardar("prescricao", pdf);
             Pdf.Mostra(pdf, "12/03/2024", Amostras.NomeBeneficiario, "RUATESTE", "DIPIRONATESTE", Amostras.NomeProfissional, "CRM 654321", "MEDICOCLINICO");
         }
 
@@ -41,7 +40,6 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
 
             var pdf = _servico.GerarAtestadoPdf(atestado, "2", 1);
 
-            Pdf.Guardar("atestado", pdf);
             Pdf.Mostra(pdf, Amostras.NomeBeneficiario, "AFASTAMENTOTESTE", Amostras.NomeProfissional);
         }
 
@@ -60,9 +58,8 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
 
             var pdf = _servico.GerarLaudoPdf(atendimento, laudos, 1);
 
-            Pdf.Guardar("laudo", pdf);
             Pdf.Mostra(pdf, Amostras.NomeBeneficiario, "HEMOGRAMATESTE", "NORMALTESTE", "DRLAUDADOR", "CRM 654321", "RAIOXTESTE", "ALTERACOESTESTE");
-            Assert.Contains("/Im", Pdf.Conteudo(pdf));
+            Assert.Contains(" Do", Pdf.Conteudo(pdf));
         }
 
         [Theory]
@@ -134,7 +131,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
             var conteudo = Pdf.Conteudo(_servico.GerarLaudoPdf(atendimento, new List<Laudo> { laudo }, 1));
 
             Assert.Contains(Amostras.NomeProfissional, conteudo);
-            Assert.DoesNotContain("/Im", conteudo);
+            Assert.DoesNotContain(" Do", conteudo);
         }
     }
 }

@@ -50,7 +50,6 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         {
             Assert.True(_servico.GerarGuiaConsultaPdf(AtendimentoConsulta(), out var pdf));
 
-            Pdf.Guardar("guia-consulta", pdf);
             Pdf.Mostra(pdf, Amostras.NomeBeneficiario, Amostras.NumeroCartao, Amostras.NumeroGuia);
         }
 
@@ -70,7 +69,6 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
 
             Assert.True(_servico.GerarGuiaSpSadtPdf(guia, equipe, new List<JustificativaProcedimento>(), out var pdf));
 
-            Pdf.Guardar("guia-spsadt", pdf);
             Pdf.Mostra(pdf, Amostras.NomeBeneficiario, Amostras.NumeroCartao, Amostras.CodigoProcedimento, "INDICACAOTESTE", "1 de 1");
         }
 
@@ -79,7 +77,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         {
             Assert.True(_servico.GerarAutorizacaoGuiaSpSadtPdf(Amostras.GuiaSpSadt(), out var pdf));
 
-            Pdf.Mostra(pdf, Amostras.NomeBeneficiario, "OPER5566", Amostras.CodigoProcedimento);
+            Pdf.Mostra(pdf, Amostras.NomeBeneficiario, "OPER5566", "HEMOGRAMATESTE");
         }
 
         [Fact]

@@ -30,6 +30,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         /// </summary>
         public static void PrepararParametros()
         {
+            DebugScratch.Ligar();
             if (Pasta == null)
             {
                 Pasta = Path.Combine(Path.GetTempPath(), "pelnerex-pdf-tests-" + Guid.NewGuid().ToString("N"));
@@ -62,6 +63,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         public static void Mostra(byte[] pdf, params string[] valores)
         {
             Assert.NotNull(pdf);
+            Guardar(new System.Diagnostics.StackFrame(1).GetMethod().Name, pdf);
             var conteudo = Conteudo(pdf);
             foreach (var valor in valores)
             {
