@@ -38,6 +38,7 @@ internal class DadosCadastraisPdf
         _cb = _writer.DirectContent;
         _cb.SetLineWidth(0.5f);
         _ct = new ColumnText(_cb);
+        Mensagens = new List<Retorno>();
     }
 
     #endregion Construtor

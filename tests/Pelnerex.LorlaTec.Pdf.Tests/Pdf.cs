@@ -17,8 +17,6 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
     /// </summary>
     public static class Pdf
     {
-        public const string ErroMarca = "ERRO_NA_AMOSTRA";
-
         public static readonly byte[] Logo = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAHgAAAAoCAIAAAC6iKlyAAAAXklEQVR42u3XQQ0AIAwEwSqpJiTitFjg0ZCSzOYUzO8iJElflGtb40CDBm2gQYMGDRq0gQYNGvRA6NJdoEGDBg0aNGjQoEGDfg9tLjhoAw0atIEGbaBBg7ZuaEnSqA5cQoARnwI46gAAAABJRU5ErkJggg==");
         public static readonly byte[] Assinatura = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAFoAAAAeCAIAAAAjA54vAAAAnUlEQVR42u2YMQ7AIAwD/f9PtytDlxLbkMiZEbocQuDgSS2FKIiO6IiO6IiOLjrwVe72fjLABmGWsscAP4fByDYDdBx7C84yQMFBXGlmgJ9DZ6TOgCMcCiMUBgJNpSuWERZDlabez1U7YNLZEhgm3XwCw6R3gZlZBvwayBGu+5+Sn2hbJw5JwO+bR4Xzjo7TikzDoiM6oiM6ouO2egE3jl8rYe6p1wAAAABJRU5ErkJggg==");
 
@@ -38,6 +36,15 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
                 foreach (var nome in new[] { "daldarenTESTE.png", "ansTESTE.png", "daldarenTESTEDemonstrativoIr.png", "cabecalhoPelnerex.png", "rodapePelnerex.png", "Boletos/001.jpg" })
                 {
                     File.WriteAllBytes(Path.Combine(Pasta, nome), Logo);
+                }
+
+                var anexo = new iTextSharp.text.Document();
+                using (var arquivo = File.Create(Path.Combine(Pasta, "AnexoDadosCadastrais.pdf")))
+                {
+                    PdfWriter.GetInstance(anexo, arquivo);
+                    anexo.Open();
+                    anexo.Add(new iTextSharp.text.Paragraph("ANEXOTESTE"));
+                    anexo.Close();
                 }
             }
 
