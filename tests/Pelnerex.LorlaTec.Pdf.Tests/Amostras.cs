@@ -44,7 +44,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
 
         public static Beneficiario Beneficiario()
         {
-            return new Beneficiario
+            var beneficiario = new Beneficiario
             {
                 Id = 2,
                 Nome = NomeBeneficiario,
@@ -62,6 +62,10 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
                 CelularNumero = "19999990000",
                 Contatos = new List<BeneficiarioContato>()
             };
+            beneficiario.AddContato(TipoContato.Email, "joao@teste.com");
+            beneficiario.AddContato(TipoContato.TelefoneCelular, "19999990000");
+            beneficiario.AddContato(TipoContato.TelefoneResidencial, "1933330000");
+            return beneficiario;
         }
 
         public static BeneficiarioConvenio BeneficiarioConvenio()
@@ -148,7 +152,8 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
                 QuantidadeSolicitada = 1,
                 QuantidadeAutorizada = 1,
                 QuantidadeExecutada = 1,
-                ItemSequencialGuiaSpSadt = 1
+                ItemSequencialGuiaSpSadt = 1,
+                AtendimentoClinicaExame = new AtendimentoClinicaExame { Exame = new Exame { Codigo = "EX01", Descricao = "HEMOGRAMATESTE" }, QuantidadeSolicitada = 1 }
             };
             guia.ProcedimentosSolicitados.Add(solicitado);
             guia.ProcedimentosExecutados.Add(new ProcedimentoExecutado
@@ -181,7 +186,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
             atendimento.Exames.Add(new AtendimentoClinicaExame
             {
                 AtendimentoClinica = atendimento,
-                Exame = new Exame { Codigo = "EX01", Descricao = "HEMOGRAMATESTE", Procedimentos = new List<ExameProcedimento>() },
+                Exame = new Exame { Codigo = "EX01", Descricao = "HEMOGRAMATESTE", Sinonimo = "HEMOGRAMATESTE", Procedimentos = new List<ExameProcedimento>() },
                 QuantidadeSolicitada = 1,
                 Despesas = new List<AtendimentoClinicaDespesa>()
             });
@@ -191,10 +196,11 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
 
         /// <summary>
         /// A record section whose questions are read by position; each answer is "R" and its
-        /// index.
+        /// index, but a date at the positions given.
         /// </summary>
-        public static AtendimentoSecaoProntuario Secao(int perguntas = 70)
+        public static AtendimentoSecaoProntuario Secao(params int[] datas)
         {
+            const int perguntas = 70;
             var atendimento = AtendimentoClinica();
             var secao = new AtendimentoSecaoProntuario
             {
@@ -206,7 +212,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
             };
             foreach (var i in Enumerable.Range(0, perguntas))
             {
-                secao.Perguntas.Add(new AtendimentoSecaoPergunta { AtendimentoSecaoProntuario = secao, Descricao = "PERGUNTA" + i, Resposta = "R" + i, Ordenacao = i });
+                secao.Perguntas.Add(new AtendimentoSecaoPergunta { AtendimentoSecaoProntuario = secao, Descricao = "PERGUNTA" + i, Resposta = datas.Contains(i) ? "2024-03-12" : "R" + i, Ordenacao = i });
             }
             return secao;
         }

@@ -28,7 +28,6 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         /// </summary>
         public static void PrepararParametros()
         {
-            DebugScratch.Ligar();
             if (Pasta == null)
             {
                 Pasta = Path.Combine(Path.GetTempPath(), "pelnerex-pdf-tests-" + Guid.NewGuid().ToString("N"));

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using Pelnerex.LorlaTec.Dominio.Entidades;
+using Pelnerex.LorlaTec.Dominio.ObjetosValor;
+using Pelnerex.LorlaTec.Pdf.Lgpl;
+using Xunit;
+
+namespace Pelnerex.LorlaTec.Pdf.Tests
+{
+    /// <summary>
+    /// The clinic's forms and record prints.
+    /// </summary>
+    public class ClinicaTests
+    {
+        private readonly ServicoPdfLgpl _servico = new ServicoPdfLgpl();
+
+        public ClinicaTests()
+        {
+            Pdf.PrepararParametros();
+        }
+
+        [Fact]
+        public void GerarFichaAtendimentoPdf_mostra_paciente_executante_e_exames()
+        {
+            var pdf = _servico.GerarFichaAtendimentoPdf(Amostras.AtendimentoClinica());
+
+            Pdf.Mostra(pdf, Amostras.NomeBeneficiario, Amostras.NomeProfissional, "HEMOGRAMATESTE");
+        }
+
+        [Fact]
+        public void GerarFichaAtendimentoPdf_sem_exame_nem_despesa_ativos_da_a_pagina_de_erro()
+        {
+            var atendimento = Amostras.AtendimentoClinica();
+            atendimento.Exames[0].Cancelado = true;
+
+            var conteudo = Pdf.Conteudo(_servico.GerarFichaAtendimentoPdf(atendimento));
+
+            Assert.Contains("POSSUI NENHUM EXAME OU DESPESA", conteudo);
+            Assert.DoesNotContain(Amostras.NomeBeneficiario, conteudo);
+        }
+
+        [Fact]
+        public void GerarEtiquetaPdf_mostra_a_etiqueta()
+        {
+            var pdf = _servico.GerarEtiquetaPdf(Amostras.AtendimentoClinica(), 1);
+
+            Pdf.Mostra(pdf, "ETIQUETATESTE");
+        }
+
+        [Theory]
+        [InlineData(1, 1)]
+        [InlineData(10, 2)]
+        public void GerarEtiquetaPdf_comeca_na_posicao_dada_e_passa_de_pagina_apos_a_decima(int posicao, int paginas)
+        {
+            var atendimento = Amostras.AtendimentoClinica();
+            atendimento.Etiquetas.Add(new AtendimentoClinicaEtiqueta { AtendimentoClinica = atendimento, Descricao = "SEGUNDAETIQUETA" });
+
+            var pdf = _servico.GerarEtiquetaPdf(atendimento, posicao);
+
+            Assert.Equal(paginas, Pdf.Paginas(pdf));
+            Assert.Contains("SEGUNDAETIQUETA", Pdf.Conteudo(pdf, paginas));
+        }
+
+        [Fact]
+        public void GerarFormularioAtendimentoPdf_mostra_o_numero_de_cada_atendimento()
+        {
+            var pdf = _servico.GerarFormularioAtendimentoPdf(new List<long> { 4455, 6677 });
+
+            Pdf.Mostra(pdf, "4455");
+            Assert.Contains("6677", Pdf.Conteudo(pdf, Pdf.Paginas(pdf)));
+        }
+
+        [Fact]
+        public void GerarImpressaoProntuariosPdf_mostra_cada_tipo_de_resposta()
+        {
+            var atendimento = Amostras.AtendimentoClinica();
+            var secao = new AtendimentoSecaoProntuario { AtendimentoClinica = atendimento, Descricao = "ANAMNESE", Perguntas = new List<AtendimentoSecaoPergunta>() };
+            void Pergunta(TipoRespostaProntuario tipo, string resposta, string configuracao = null) =>
+                secao.Perguntas.Add(new AtendimentoSecaoPergunta { AtendimentoSecaoProntuario = secao, Descricao = "P" + tipo, TipoRespostaProntuario = tipo, Resposta = resposta, TipoRespostaProntuarioConfiguracao = configuracao });
+            Pergunta(TipoRespostaProntuario.TextoCurto, "CURTOTESTE");
+            Pergunta(TipoRespostaProntuario.TextoLongo, "LONGOTESTE");
+            Pergunta(TipoRespostaProntuario.Data, "2024-03-12");
+            Pergunta(TipoRespostaProntuario.Radio, "SIMOPCAO", "SIMOPCAO;NAOOPCAO");
+            Pergunta(TipoRespostaProntuario.MultiCheck, "MULTIA", "MULTIA;MULTIB");
+            Pergunta(TipoRespostaProntuario.Numerico, "4242");
+            Pergunta(TipoRespostaProntuario.DropList, "0", "DROPA;DROPB");
+            Pergunta(TipoRespostaProntuario.Booleano, "true");
+
+            var pdf = _servico.GerarImpressaoProntuariosPdf(new List<AtendimentoSecaoProntuario> { secao }, atendimento);
+
+            Pdf.Mostra(pdf, "ANAMNESE", "CURTOTESTE", "LONGOTESTE", "12/03/2024", "SIMOPCAO", "MULTIB", "4242", "DROPA");
+        }
+
+        [Fact]
+        public void GerarHistoriaMamografiaPdf_mostra_a_paciente()
+        {
+            var pdf = _servico.GerarHistoriaMamografiaPdf(Amostras.Secao(0, 10, 14, 18));
+
+            Pdf.Mostra(pdf, Amostras.NomeBeneficiario);
+        }
+
+        [Fact]
+        public void GerarAtestadoSaudeOcupacionalPdf_mostra_trabalhador_e_empresa()
+        {
+            var secao = Amostras.Secao();
+            secao.Perguntas[0].Resposta = "EMPRESATESTE";
+
+            var pdf = _servico.GerarAtestadoSaudeOcupacionalPdf(secao);
+
+            Pdf.Mostra(pdf, Amostras.NomeBeneficiario, "EMPRESATESTE");
+        }
+
+        [Fact]
+        public void GerarFichaMedicaPdf_mostra_o_paciente()
+        {
+            var pdf = _servico.GerarFichaMedicaPdf(Amostras.Secao());
+
+            Pdf.Mostra(pdf, Amostras.NomeBeneficiario);
+        }
+
+        [Fact]
+        public void GerarPreConsultaPdf_mostra_o_paciente()
+        {
+            var pdf = _servico.GerarPreConsultaPdf(Amostras.Secao(64));
+
+            Pdf.Mostra(pdf, Amostras.NomeBeneficiario);
+        }
+
+        [Fact]
+        public void GerarOrcamentoPdf_mostra_paciente_exames_e_total()
+        {
+            var orcamento = new Orcamento
+            {
+                Beneficiario = Amostras.Beneficiario(),
+                Convenio = Amostras.Convenio(),
+                Contratado = Amostras.Profissional(),
+                DataSolicitacao = new DateTime(2024, 3, 1),
+                FormaPagamento = FormaPagamento.Dinheiro,
+                NumeroParcela = 1,
+                ValorTotal = 80,
+                Exames = new List<OrcamentoExame>()
+            };
+            orcamento.Exames.Add(new OrcamentoExame { Orcamento = orcamento, Exame = new Exame { Codigo = "EX01", Descricao = "HEMOGRAMATESTE" }, Quantidade = 1, ValorUnitario = 80, ValorTotal = 80 });
+
+            var pdf = _servico.GerarOrcamentoPdf(orcamento, 1);
+
+            Pdf.Mostra(pdf, Amostras.NomeBeneficiario, "HEMOGRAMATESTE");
+        }
+    }
+}
