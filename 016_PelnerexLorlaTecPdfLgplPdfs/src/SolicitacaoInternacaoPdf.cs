@@ -1451,7 +1451,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 {
                     _cb.SetTextMatrix(15, _posY);
                     // The printed code comes from the RetornaValue extension on the expense type.
-                    // EmBranco prints nothing in the CD column.
+                    // Nenhum prints nothing in the CD column.
                     _cb.ShowText(procedimento.TipoDespesa.RetornaValue().ToString());
                 }
                 _cb.SetTextMatrix(40, _posY);
