@@ -1,0 +1,1 @@
+-- placeholder: views and sequences of the Clinic databases
