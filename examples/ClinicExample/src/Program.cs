@@ -49,8 +49,10 @@ namespace ClinicExample
                     UrlApp = "http://127.0.0.1/clinic",
                     AppDomainAssembly = appSettings.DomainAssembly,
                     EmailSuporte = "suporte@clinic.example",
-                    Smtp = new SmtpSettings("127.0.0.1", "clinic", "", 25)
+                    Smtp = new SmtpSettings("127.0.0.1", "clinic", "clinic", 25)
                 };
+                appAuth.Smtp.Remetente.Nome = "Clinic";
+                appAuth.Smtp.Remetente.Email = "noreply@clinic.example";
                 await Kernel.Get<ServiceAppAuth>().Insert(appAuth);
                 // the app this host is: its id, then its app token
                 appSettings.Id = appAuth.Id;
