@@ -31,7 +31,7 @@ namespace Pelnerex.SharedKernel.NHibernate.Mappings
 
             mapper.IsEntity((t, declared) => IsEntity(t));
             mapper.IsRootEntity((t, declared) => IsEntity(t) && !IsEntity(t.BaseType));
-            mapper.IsTablePerClassHierarchy((t, declared) => IsEntity(t));
+            mapper.IsTablePerClassHierarchy((t, declared) => IsEntity(t) && (IsEntity(t.BaseType) || types.Any(o => o != t && t.IsAssignableFrom(o))));
             mapper.IsTablePerClass((t, declared) => false);
             mapper.IsTablePerConcreteClass((t, declared) => false);
             mapper.IsComponent((t, declared) => IsComponent(t));
@@ -66,6 +66,8 @@ namespace Pelnerex.SharedKernel.NHibernate.Mappings
                     {
                         d.Column(tipo != null && tipo.PropertyType == typeof(string) ? "Tipo" : "Classe");
                         if (tipo != null && tipo.PropertyType == typeof(string)) d.Insert(false);
+                        d.Length(100);
+                        d.NotNullable(false);
                         d.Force(false);
                     });
                     map.DiscriminatorValue(tipo != null && tipo.PropertyType == typeof(string) ? "not null" : type.Name);
@@ -75,7 +77,8 @@ namespace Pelnerex.SharedKernel.NHibernate.Mappings
             mapper.BeforeMapSubclass += (inspector, type, map) =>
             {
                 map.Lazy(false);
-                map.DiscriminatorValue(type.Name);
+                // the Tipo values: Administrador, Profissional (ProfissionalView reads Profissional rows)
+                map.DiscriminatorValue(IsView(type) && type.Name.EndsWith("View") ? type.Name[..^4] : type.Name);
             };
 
             mapper.BeforeMapProperty += (inspector, member, map) =>
