@@ -1,7 +1,7 @@
 -- Views and sequences of the Clinic databases (021 Pelnerex.Clinic.Domain.Model), run by SchemaBuilder after
 -- SchemaExport has made the tables of the convention mappings. The 12 Model.View classes are mapped read-only
--- onto these views (one column per mapped property, "<Reference>_Id" for references); ServiceSequence draws
--- from the three sequences.
+-- onto these 11 views (one column per mapped property, "<Reference>_Id" for references; ProfissionalView is the
+-- subclass that reads the Profissional rows of UsuarioClinicView); ServiceSequence draws from the three sequences.
 
 create sequence if not exists numeroguiaprestador_seq;
 create sequence if not exists sequencialtransacao_seq;

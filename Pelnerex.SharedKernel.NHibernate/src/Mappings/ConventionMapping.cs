@@ -60,17 +60,15 @@ namespace Pelnerex.SharedKernel.NHibernate.Mappings
                 }
                 if (types.Any(t => t != type && type.IsAssignableFrom(t)))
                 {
-                    // the root's Tipo property writes the column; the discriminator only reads it
-                    var tipo = type.GetProperty("Tipo");
+                    // the class name goes into the root's Tipo column when it has one (tipo eq 'Profissional'),
+                    // read back by the Tipo property; a view's root reads every other Tipo of its rows
                     map.Discriminator(d =>
                     {
-                        d.Column(tipo != null && tipo.PropertyType == typeof(string) ? "Tipo" : "Classe");
-                        if (tipo != null && tipo.PropertyType == typeof(string)) d.Insert(false);
+                        d.Column(HasTipo(type) ? "Tipo" : "Classe");
                         d.Length(100);
-                        d.NotNullable(false);
                         d.Force(false);
                     });
-                    map.DiscriminatorValue(tipo != null && tipo.PropertyType == typeof(string) ? "not null" : type.Name);
+                    map.DiscriminatorValue(IsView(type) ? "not null" : type.Name);
                 }
             };
 
@@ -99,7 +97,8 @@ namespace Pelnerex.SharedKernel.NHibernate.Mappings
                     map.Precision(19);
                     map.Scale(5);
                 }
-                if (IsView(member.GetRootMember().DeclaringType))
+                if (IsView(member.GetRootMember().DeclaringType)
+                    || property.Name == "Tipo" && member.PreviousPath == null && HasTipo(property.DeclaringType) && types.Any(t => t != property.DeclaringType && property.DeclaringType.IsAssignableFrom(t)))
                 {
                     map.Insert(false);
                     map.Update(false);
@@ -147,6 +146,8 @@ namespace Pelnerex.SharedKernel.NHibernate.Mappings
         public static bool IsEntity(Type type) =>
             type != null && type.IsClass && !type.IsGenericTypeDefinition && type != typeof(EntityBase)
             && typeof(EntityBase).IsAssignableFrom(type);
+
+        private static bool HasTipo(Type type) => type.GetProperty("Tipo")?.PropertyType == typeof(string);
 
         public static bool IsView(Type type) => type?.Namespace != null && type.Namespace.EndsWith(".View");
 
