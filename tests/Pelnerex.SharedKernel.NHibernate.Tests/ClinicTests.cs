@@ -116,14 +116,20 @@ namespace Pelnerex.SharedKernel.NHibernate.Tests
         {
             var profissional = new Profissional { Nome = "EQUIPE PROFISSIONAL", Login = "prof@clinic.test", Senha = "Senha@123" };
             var administrador = new Administrador { Nome = "EQUIPE ADMINISTRADOR", Login = "adm@clinic.test", Senha = "Senha@123" };
+            administrador.AddContato(TipoContato.Celular, "41977776666");
             await Kernel.Get<ServiceUsuarioClinic<Profissional>>().Insert(profissional);
             await Kernel.Get<ServiceUsuarioClinic<Administrador>>().Insert(administrador);
 
-            var result = await Kernel.Get<ServiceAdministrador>().GetOdata("$filter=startswith(nome,'EQUIPE ')");
+            var result = await Kernel.Get<ServiceAdministrador>().GetOdata("$filter=startswith(nome,'EQUIPE ')&$expand=contatos");
 
             var usuario = result.GetProperty("value").EnumerateArray().Single();
             Assert.Equal("EQUIPE ADMINISTRADOR", usuario.GetProperty("nome").GetString());
             Assert.Equal("Administrador", usuario.GetProperty("tipo").GetString());
+            // the expanded children, without their back-reference (not expanded)
+            var contato = usuario.GetProperty("contatos").EnumerateArray().Single();
+            Assert.Equal("41977776666", contato.GetProperty("descricao").GetString());
+            Assert.False(contato.TryGetProperty("usuarioClinic", out _));
+            Assert.False(usuario.TryGetProperty("secoesProntuario", out _));
             Assert.NotEqual(0L, profissional.UsuarioId);
             Assert.Equal(1L, _fixture.Scalar("sktest_auth", "select count(*) from UsuarioAuth where Id = @p0 and Login = 'adm@clinic.test'", administrador.UsuarioId));
             Assert.Equal("Profissional", _fixture.Scalar(_fixture.ContratoAuth.DataBase, "select Tipo from UsuarioClinic where Id = @p0", profissional.Id));

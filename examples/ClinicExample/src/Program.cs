@@ -101,6 +101,9 @@ namespace ClinicExample
                 var tokenOld = (string)loginOld.GetType().GetProperty("Token").GetValue(loginOld);
                 var payloadOld = TokenGenerator.Decode<TokenAuthOld>(tokenOld, appAuth.Secret);
                 Console.WriteLine($"   AuthOld.Login: UsuarioId {payloadOld.UsuarioId}, ContratoId {payloadOld.ContratoId}, Contratos [{string.Join(",", payloadOld.Contratos)}]");
+                var usuarioOld = await serviceAuthOld.GetUsuario(payloadOld.UsuarioId, appAuth.Id.ToString());
+                var perfisOld = (IEnumerable<UsuarioPerfilAuth>)usuarioOld.GetType().GetProperty("UsuarioPerfis").GetValue(usuarioOld);
+                Console.WriteLine($"   AuthOld.GetUsuario: {usuarioOld.GetType().GetProperty("Login").GetValue(usuarioOld)}, profiles {string.Join(", ", perfisOld.Select(p => p.Descricao))}");
 
                 var login = await Kernel.Get<ServiceUsuarioAuth>().Login(new LoginRequest { Login = "admin@clinic.example", Password = "Senha@123" });
                 tokenProvider.TokenString = login.Token;
