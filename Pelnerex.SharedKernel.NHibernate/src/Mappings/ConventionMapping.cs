@@ -16,8 +16,8 @@ namespace Pelnerex.SharedKernel.NHibernate.Mappings
     /// Maps by convention every EntityBase class of a domain assembly, plus LogEntidade and Traducao:
     /// nothing lazy, generated long Id, properties with a public setter, value objects as components,
     /// entity references as many-to-one without cascade, IList children as inverse bags (cascaded from
-    /// aggregate roots), one table per class hierarchy (the root's Tipo property as discriminator when
-    /// it has one) and the classes of a "View" namespace read-only with no DDL.
+    /// aggregate roots), one table per class hierarchy (the class name written in the root's Tipo column,
+    /// which its Tipo property reads) and the classes of a "View" namespace read-only with no DDL.
     /// </summary>
     public static class ConventionMapping
     {
@@ -111,7 +111,9 @@ namespace Pelnerex.SharedKernel.NHibernate.Mappings
                 map.Lazy(LazyRelation.NoLazy);
                 map.Fetch(FetchKind.Select);
                 map.Cascade(Cascade.None);
-                map.NotFound(NotFoundMode.Ignore);
+                // a view's ids are computed (ProducaoAtendimentoView.ExameProcedimento): a missing row reads as null
+                if (IsView(member.GetRootMember().DeclaringType))
+                    map.NotFound(NotFoundMode.Ignore);
             };
 
             mapper.BeforeMapBag += (inspector, member, map) =>
