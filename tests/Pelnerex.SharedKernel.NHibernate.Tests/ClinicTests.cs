@@ -111,6 +111,28 @@ namespace Pelnerex.SharedKernel.NHibernate.Tests
             Assert.Equal("67890123000116", path.GetProperty("value").EnumerateArray().Single().GetProperty("cpfCnpj").GetString());
         }
 
+        [Theory]
+        [InlineData("tipoPessoa eq 'PessoaFisica'", "FILTRO UM")]
+        [InlineData("tipoPessoa eq 2", "FILTRO DOIS")]
+        [InlineData("telefoneFixo eq null", "FILTRO DOIS")]
+        [InlineData("telefoneFixo ne null and not endswith(razaoSocial,'DOIS LTDA')", "FILTRO UM")]
+        [InlineData("(endereco/municipio eq 'LONDRINA' or cpfCnpj eq '12345678909') and dataInclusao ge 2020-01-01", "FILTRO UM,FILTRO DOIS")]
+        [InlineData("dataInclusao lt 2020-01-01T00:00:00Z or tolower(nomeFantasia) eq 'filtro um' and id gt 0", "FILTRO UM")]
+        public async Task GetOdata_TranslatesTheFilterOperators(string filter, string nomes)
+        {
+            if (CountPessoas("FILTRO UM") == 0)
+            {
+                var um = NewPessoa("FILTRO UM", "123.456.789-09");
+                um.TelefoneFixo = "4133334444";
+                await Kernel.Get<ServicePessoa>().Insert(um);
+                await Kernel.Get<ServicePessoa>().Insert(NewPessoa("FILTRO DOIS", "11.444.777/0001-61", "LONDRINA"));
+            }
+
+            var result = await Kernel.Get<ServicePessoa>().GetOdata($"$filter=startswith(nomeFantasia,'FILTRO ') and ({filter})&$orderby=nomeFantasia desc&metaphone=false");
+
+            Assert.Equal(nomes.Split(','), result.GetProperty("value").EnumerateArray().Select(p => p.GetProperty("nomeFantasia").GetString()).ToArray());
+        }
+
         [Fact]
         public async Task ServiceAdministradorGetOdata_ReturnsOnlyAdministrators()
         {
