@@ -2,7 +2,7 @@ using Pelnerex.Clinic.Domain.Model.Entities;
 using Pelnerex.Clinic.Pdf.Util;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using iTextSharp.tool.xml;
+using iTextSharp.text.html.simpleparser;
 using System;
 using System.IO;
 using System.Linq;
@@ -27,8 +27,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             {
                 var estiloInformacoesPaciente = "30px 10px 5px 10px";
                 var estiloDocumento = "5px 10px 0px 10px";
-                // documento.Html is inserted without change, so it must be valid XHTML for the
-                // XMLWorker to parse it; only the address is null-guarded, so a missing
+                // documento.Html is inserted without change and parsed by HtmlWorker, which keeps
+                // the text, paragraphs and bold labels but not float or the padding shorthand;
+                // only the address is null-guarded, so a missing
                 // Atendimento or Beneficiario throws and produces the error PDF.
                 string htmlBody = $"<div style='padding: {estiloInformacoesPaciente}'><div style='float: right'><span><strong>Data: </strong>{documento.Atendimento.DataAtendimento.ToString("dd/MM/yyyy")}</span></div> <div><span><strong>Paciente: </strong>{documento.Atendimento.Beneficiario.Nome}</span><br /><span><strong>Endereço: </strong>{documento.Atendimento.Beneficiario.Endereco?.GetEnderecoExtenso()}</span></div></div>" +
                     $"<div style='text-align:justify;padding:  {estiloDocumento}'>{documento.Html}</div>";
@@ -44,7 +45,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
                 using (var srHtml = new StringReader(htmlBody))
                 {
-                    XMLWorkerHelper.GetInstance().ParseXHtml(_writer, doc, srHtml);
+                    foreach (var elemento in HtmlWorker.ParseToList(srHtml, new StyleSheet()))
+                    {
+                        doc.Add(elemento);
+                    }
                 }
 
                 doc.Close();

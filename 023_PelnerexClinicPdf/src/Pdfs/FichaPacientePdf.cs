@@ -161,13 +161,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             if (ultimoAtendimento != null)
             {
                 // Draws a grey bar from x 35 to 560 and y 717 to 729 behind the section title.
-                _cb.SetColorFill(iTextSharp.text.BaseColor.LIGHT_GRAY);
+                _cb.SetColorFill(iTextSharp.text.BaseColor.LightGray);
                 _cb.MoveTo(35, 717);
                 _cb.LineTo(560, 717);
                 _cb.LineTo(560, 729);
                 _cb.LineTo(35, 729);
                 _cb.Fill();
-                _cb.SetColorFill(iTextSharp.text.BaseColor.BLACK);
+                _cb.SetColorFill(iTextSharp.text.BaseColor.Black);
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(iTextSharp.text.FontFactory.GetFont("Helvetica-Bold").BaseFont, 9);
@@ -263,7 +263,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             #endregion
 
             #region Traços de linhas
-            _cb.SetColorFill(iTextSharp.text.BaseColor.BLACK);
+            _cb.SetColorFill(iTextSharp.text.BaseColor.Black);
             // Ruled lines start 60 below y and repeat every 15 pt while above 30; for example with
             // y 690 and no procedures they run from 630 down to 45. There is no page break, so a
             // long list of procedures can run off the page.

@@ -287,10 +287,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             // themselves.
             _posYInicioAtual = _posYInicioAtual - Divisor - AlturaHeader;
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.Rectangle(MarginPagina, _posYInicioAtual, 820, AlturaHeader);
             _cb.Fill();
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 5f);
             _cb.SetTextMatrix(MarginPagina + 3, _posYInicioAtual + 2);
@@ -371,7 +371,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                         _cb.EndText();
                     }
 
-                _cb.SetColorStroke(BaseColor.GRAY);
+                _cb.SetColorStroke(BaseColor.Gray);
                 _cb.MoveTo(20, itemPosInicial - margemInferiorLinha - 3);
                 _cb.LineTo(50, itemPosInicial - margemInferiorLinha - 3);
                 _cb.ClosePathStroke();
@@ -389,7 +389,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.ClosePathStroke();
             }
 
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
             _posXFimObjectoAnterior = 0;
         }
 
@@ -479,7 +479,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                         _cb.EndText();
                     }
 
-                _cb.SetColorStroke(BaseColor.GRAY);
+                _cb.SetColorStroke(BaseColor.Gray);
                 _cb.MoveTo(20, itemPosInicial - margemInferiorLinha - 3);
                 _cb.LineTo(60, itemPosInicial - margemInferiorLinha - 3);
                 _cb.ClosePathStroke();
@@ -512,7 +512,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.ClosePathStroke();
             }
 
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
             _posXFimObjectoAnterior = 0;
         }
 
@@ -584,7 +584,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.SetTextMatrix(780, itemPosInicial - margemInferiorLinha - 1);
                 _cb.ShowText(item.Cbo.Codigo.ToString());
 
-                _cb.SetColorStroke(BaseColor.GRAY);
+                _cb.SetColorStroke(BaseColor.Gray);
                 _cb.MoveTo(13, itemPosInicial - margemInferiorLinha - 3);
                 _cb.LineTo(48, itemPosInicial - margemInferiorLinha - 3);
                 _cb.ClosePathStroke();
@@ -607,7 +607,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.MoveTo(770, itemPosInicial - margemInferiorLinha - 3);
                 _cb.LineTo(825, itemPosInicial - margemInferiorLinha - 3);
                 _cb.ClosePathStroke();
-                _cb.SetColorStroke(BaseColor.BLACK);
+                _cb.SetColorStroke(BaseColor.Black);
             }
 
             // Rules the remaining blank rows up to the minimum of 4; with 4 or more members this
@@ -615,7 +615,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             for (var i = equipesSadt.Count + 1; i <= quantidadeLinhas; i++)
             {
                 margemInferiorLinha = margemInferiorLinha + 10;
-                _cb.SetColorStroke(BaseColor.GRAY);
+                _cb.SetColorStroke(BaseColor.Gray);
                 _cb.MoveTo(13, itemPosInicial - margemInferiorLinha - 3);
                 _cb.LineTo(48, itemPosInicial - margemInferiorLinha - 3);
                 _cb.ClosePathStroke();
@@ -638,7 +638,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.MoveTo(770, itemPosInicial - margemInferiorLinha - 3);
                 _cb.LineTo(825, itemPosInicial - margemInferiorLinha - 3);
                 _cb.ClosePathStroke();
-                _cb.SetColorStroke(BaseColor.BLACK);
+                _cb.SetColorStroke(BaseColor.Black);
             }
 
             _posXFimObjectoAnterior = 0;
@@ -667,7 +667,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             {
                 margemInferiorLinha = margemInferiorLinha + 10;
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 5f);
-                _cb.SetColorStroke(BaseColor.GRAY);
+                _cb.SetColorStroke(BaseColor.Gray);
                 // Numbers run down the columns: row 1 shows 1, 3, 5, 7, 9 and row 2 shows 2, 4, 6,
                 // 8, 10, with columns 165 points apart starting at x = 13. The X field is borrowed
                 // as a column cursor and set back to 0 afterwards.
@@ -697,7 +697,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 }
 
                 _cb.ClosePathStroke();
-                _cb.SetColorStroke(BaseColor.BLACK);
+                _cb.SetColorStroke(BaseColor.Black);
             }
 
             _posXFimObjectoAnterior = 0;
@@ -710,10 +710,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         {
             var alturaTabela = 31;
             _posYInicioAtual = _posYInicioAtual - (Divisor + alturaTabela);
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.Rectangle(MarginPagina, _posYInicioAtual, 820, alturaTabela);
             _cb.ClosePathFillStroke();
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 5f);
 
@@ -823,7 +823,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             for (var i = 0; i <= 37; i++)
             {
                 marginTopLinha -= 11;
-                _cb.SetColorStroke(BaseColor.GRAY);
+                _cb.SetColorStroke(BaseColor.Gray);
                 _cb.MoveTo(15, marginTopLinha);
                 _cb.LineTo(30, marginTopLinha);
                 _cb.ClosePathStroke();
@@ -859,7 +859,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.ClosePathStroke();
             }
 
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
             // Frame from y = 35 up to 468 around the rule lines; the totals footer at y = 13 sits
             // below it.
             _cb.Rectangle(MarginPagina, 35, 820, 433);

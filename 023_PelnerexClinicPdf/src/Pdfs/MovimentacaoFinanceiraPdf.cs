@@ -79,13 +79,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 // The summary band is drawn after Cabecalho on the first page, at 518. This places
                 // it above the DETALHES bar, which sits at 500.
                 Altura = 518;
-                _cb.SetRGBColorFill(210, 210, 210);
+                _cb.SetRgbColorFill(210, 210, 210);
                 _cb.MoveTo(0, Altura + 17);
                 _cb.LineTo(850, Altura + 19);
                 _cb.LineTo(850, Altura + 8);
                 _cb.LineTo(0, Altura + 7);
                 _cb.FillStroke();
-                _cb.SetRGBColorFill(0, 0, 0);
+                _cb.SetRgbColorFill(0, 0, 0);
                 _ct.SetSimpleColumn(new Phrase(new Chunk("RESUMO " + _titulo, FontFactory.GetFont(FontFactory.COURIER_BOLD, 9, Font.NORMAL))), 0f, Altura + 25, 850, 15f, 15f, Element.ALIGN_CENTER);
                 _ct.Go();
 
@@ -157,13 +157,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             // Every value assigned here is above 15, so setting Altura inside the header cannot
             // trigger a further page break.
             Altura = _numberPages >= 2 ? 530 : 500;
-            _cb.SetRGBColorFill(210, 210, 210);
+            _cb.SetRgbColorFill(210, 210, 210);
             _cb.MoveTo(0, Altura + 3);
             _cb.LineTo(850, Altura + 3);
             _cb.LineTo(850, Altura - 7);
             _cb.LineTo(0, Altura - 7);
             _cb.FillStroke();
-            _cb.SetRGBColorFill(0, 0, 0);
+            _cb.SetRgbColorFill(0, 0, 0);
             _ct.SetSimpleColumn(new Phrase(new Chunk("DETALHES", FontFactory.GetFont(FontFactory.COURIER_BOLD, 9, Font.NORMAL))), 0f, Altura + 10, 850, 15f, 15f, Element.ALIGN_CENTER);
             _ct.Go();
             
@@ -239,13 +239,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 // points below. Fill is used without a stroke, so the band has no border.
                 if (contador % 2 == 0)
                 {
-                    _cb.SetRGBColorFill(245, 245, 245);
+                    _cb.SetRgbColorFill(245, 245, 245);
                     _cb.MoveTo(0, Altura + 8);
                     _cb.LineTo(850, Altura + 8);
                     _cb.LineTo(850, Altura - 5);
                     _cb.LineTo(0, Altura - 5);
                     _cb.Fill();
-                    _cb.SetRGBColorFill(0, 0, 0);
+                    _cb.SetRgbColorFill(0, 0, 0);
                 }
                 
                 _cb.BeginText();

@@ -1,23 +1,12 @@
 using Pelnerex.Clinic.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Enums;
 using Pelnerex.SharedKernel.Domain.Model.Extensions;
-using iText.IO.Font.Constants;
-using iText.IO.Image;
-using iText.IO.Util;
-using iText.Kernel.Font;
-using iText.Kernel.Geom;
-using iText.Kernel.Pdf;
-using iText.Kernel.Pdf.Canvas;
-using iText.Kernel.Pdf.Canvas.Draw;
-using iText.Layout;
-using iText.Layout.Borders;
-using iText.Layout.Element;
-using iText.Layout.Properties;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Path = System.IO.Path;
 
 namespace Pelnerex.Clinic.Pdf.Pdfs
 {
@@ -39,114 +28,77 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         private static byte[] Gerar(UnidadeAtendimento unidadeAtendimento, Orcamento orcamento)
         {
             MemoryStream memoryStream = new MemoryStream();
-            PdfWriter pdfWriter = new PdfWriter(memoryStream);
-            PdfDocument pdfDocument = new PdfDocument(pdfWriter);
-            Document documento = new Document(pdfDocument, iText.Kernel.Geom.PageSize.A4);
-            pdfDocument.AddNewPage();
+            Rectangle pageSize = PageSize.A4;
+            // Margins top 10, right 50, bottom 10, left 50: the text runs from x 50 to 545 and
+            // from y 832 down to 10.
+            Document documento = new Document(pageSize, 50, 50, 10, 10);
+            PdfWriter pdfWriter = PdfWriter.GetInstance(documento, memoryStream);
+            documento.AddTitle("Orçamento");
+            documento.Open();
 
-            Style tituloStyle = new Style();
-            Style subtituloStyle = new Style();
-            Style menorStyle = new Style();
-            Style normalStyle = new Style();
-            PdfFont fontTitulo = PdfFontFactory.CreateFont(StandardFonts.HELVETICA_BOLD);
-            PdfFont fontSubtitulo = PdfFontFactory.CreateFont(StandardFonts.HELVETICA_BOLD);
-            PdfFont fontNormal = iText.Kernel.Font.PdfFontFactory.CreateFont(StandardFonts.HELVETICA);
-            PdfFont fontbold = PdfFontFactory.CreateFont(StandardFonts.HELVETICA_BOLD);
+            BaseFont fontTitulo = BaseFont.CreateFont(BaseFont.HELVETICA_BOLD, BaseFont.CP1252, false);
+            BaseFont fontSubtitulo = BaseFont.CreateFont(BaseFont.HELVETICA_BOLD, BaseFont.CP1252, false);
+            BaseFont fontNormal = BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, false);
+            BaseFont fontbold = BaseFont.CreateFont(BaseFont.HELVETICA_BOLD, BaseFont.CP1252, false);
 
-            // The canvas is bound to page 1, the page added just above; it is never drawn on.
-            PdfCanvas pdfCanvas = new PdfCanvas(pdfDocument, 1);
-            Rectangle pageSize = iText.Kernel.Geom.PageSize.A4;
-            int pageWidth = (int)pageSize.GetWidth();
+            // Everything is drawn on DirectContent at absolute coordinates; y is the baseline of
+            // the next line and goes down the page.
+            PdfContentByte pdfCanvas = pdfWriter.DirectContent;
+            int pageWidth = (int)pageSize.Width;
+            float esquerda = documento.LeftMargin;
+            float direita = pageSize.Width - documento.RightMargin;
+            float y = pageSize.Height - documento.TopMargin;
 
             int tituloTextSize = 24;
             int subtituloTextSize = 18;
             int normalTextSize = 12;
             int menorTextSize = 11;
 
-            TabStop pagina1 = new TabStop(10, iText.Layout.Properties.TabAlignment.LEFT);
+            float pagina1 = esquerda + 10;
             // The second column starts just past the page's horizontal middle: (595 + 30) / 2 ≈
-            // 312.5 points on A4, so the two label/value pairs on each row line up in two columns.
-            TabStop pagina2 = new TabStop((pageSize.GetWidth() + 30) / 2, iText.Layout.Properties.TabAlignment.LEFT);
-            List<TabStop> tabstops = new List<TabStop>()
-            {
-                pagina1,pagina2
-            };
+            // 312.5 points from the left margin on A4, so the two label/value pairs on each row
+            // line up in two columns.
+            float pagina2 = esquerda + (pageSize.Width + 30) / 2;
 
-            tituloStyle.SetFont(fontTitulo).SetFontSize(tituloTextSize);
-            subtituloStyle.SetFont(fontSubtitulo).SetFontSize(subtituloTextSize);
-            menorStyle.SetFont(fontNormal).SetFontSize(menorTextSize);
-            normalStyle.SetFont(fontbold).SetFontSize(normalTextSize);
-
-            documento.SetMargins(10, 50, 10, 50);
+            Font tituloStyle = new Font(fontTitulo, tituloTextSize);
+            Font subtituloStyle = new Font(fontSubtitulo, subtituloTextSize);
+            Font menorStyle = new Font(fontNormal, menorTextSize);
+            Font normalStyle = new Font(fontbold, normalTextSize);
 
             //Titulo
-            documento.Add(
-                new Paragraph("ORÇAMENTO DE SERVIÇOS MÉDICOS")
-                    .AddStyle(subtituloStyle)
-                    .SetTextAlignment(TextAlignment.CENTER)
-                    .SetFixedLeading(80)
-            );
+            y -= 80;
+            Texto(pdfCanvas, "ORÇAMENTO DE SERVIÇOS MÉDICOS", fontSubtitulo, subtituloTextSize, pageSize.Width / 2, y, Element.ALIGN_CENTER);
 
             //Medico
             var medico = ((Profissional)orcamento.Contratado);
-            // This overwrites Cpf on the entity passed in, so calling this twice for the same
-            // object would feed an already formatted value to Convert.ToUInt64 and throw. A value
-            // with mask characters also throws; an eleven-digit value like 12345678901 becomes
-            // 123.456.789-01.
+            // Only the digits are kept by the Cpf setter, so the value stays convertible on a
+            // second call. A value with letters throws; an eleven-digit value like 12345678901
+            // becomes 123.456.789-01.
             medico.Cpf = string.IsNullOrWhiteSpace(medico.Cpf) ? "" : Convert.ToUInt64(medico.Cpf).ToString(@"000\.000\.000\-00");
 
-            Paragraph pMedico = new Paragraph().SetFixedLeading(8).AddTabStops(tabstops)
-                .AddStyle(normalStyle)
-                .Add(new Tab())
-                .Add(new Text("Dr(a) " + orcamento.Contratado.Nome));
+            y -= 24;
+            y = Par(pdfCanvas, "Dr(a) " + orcamento.Contratado.Nome, "", normalStyle, menorStyle, pagina1, direita, y);
 
-            Paragraph pInfoMedico = new Paragraph().SetFixedLeading(5).AddTabStops(tabstops)
-                 .Add(new Tab())
-                 .Add(new Text(medico.ConselhoProfissional?.Sigla + " : ").AddStyle(normalStyle))
-                 .Add(new Text(medico.NumeroConselhoProfissional ?? "").AddStyle(menorStyle))
-                 .Add(new Tab())
-                 .Add(new Text("Tel/Cel: ").AddStyle(normalStyle))
-                 .Add(new Text(medico.Contatos.FirstOrDefault(x =>
+            var contato = medico.Contatos.FirstOrDefault(x =>
                      x.TipoContato == TipoContato.Celular ||
                      x.TipoContato == TipoContato.Principal
-                )?.Descricao ?? "").AddStyle(menorStyle)
-            );
+                )?.Descricao ?? "";
+            y = Linha(pdfCanvas, y, normalStyle, menorStyle, pagina1, pagina2, direita,
+                medico.ConselhoProfissional?.Sigla + " : ", medico.NumeroConselhoProfissional ?? "",
+                "Tel/Cel: ", contato);
 
-            Paragraph pInfoEnderecoFisio = new Paragraph()
-                .AddStyle(menorStyle)
-                .Add(unidadeAtendimento.Endereco?.Logradouro + ", "
+            y = Par(pdfCanvas, "", unidadeAtendimento.Endereco?.Logradouro + ", "
                     + unidadeAtendimento.Endereco?.Numero
                     + " - " + unidadeAtendimento.Endereco?.Bairro
                     + " - " + unidadeAtendimento.Endereco?.Municipio
-                    + "/" + unidadeAtendimento.Endereco?.Uf)
-                    .SetMarginBottom(20);
+                    + "/" + unidadeAtendimento.Endereco?.Uf, normalStyle, menorStyle, esquerda, direita, y);
+            y -= 20;
 
-            documento.Add(pMedico);
-            documento.Add(pInfoMedico);
-            documento.Add(pInfoEnderecoFisio);
+            y = Secao(pdfCanvas, "DADOS DO PACIENTE", fontbold, normalTextSize, esquerda, direita, y);
 
-            documento.Add(
-                new Paragraph("DADOS DO PACIENTE").SetTextAlignment(TextAlignment.LEFT)
-                    .AddStyle(normalStyle)
-                    .SetFixedLeading(14)
-            );
+            y = Linha(pdfCanvas, y, normalStyle, menorStyle, pagina1, pagina2, direita,
+                "Nome: ", orcamento.Beneficiario.Nome, "Convênio: ", orcamento.Convenio.Nome);
 
-            // The same separator instance is added under each section heading.
-            LineSeparator ls = new LineSeparator(new SolidLine(1f));
-            documento.Add(ls);
-
-            Paragraph pListaPaciente = new Paragraph()
-                .AddTabStops(tabstops);
-            pListaPaciente.Add(new Tab()).Add(new Text("Nome: ").AddStyle(normalStyle))
-                .Add(new Text(orcamento.Beneficiario.Nome).AddStyle(menorStyle))
-                .SetFixedLeading(8);
-            pListaPaciente.Add(new Tab()).Add(new Text("Convênio: ").AddStyle(normalStyle))
-                .Add(new Text(orcamento.Convenio.Nome).AddStyle(menorStyle))
-                .SetFixedLeading(8);
-            documento.Add(pListaPaciente);
-
-            var pInfoPaciente = new Paragraph()
-                .AddTabStops(tabstops);
             // RemoveMask output must be all digits or Convert.ToInt64 throws. The pattern expects
             // ten digits, e.g. 1133334444 becomes (11) 3333-4444; extra leading digits spill into
             // the area-code part.
@@ -167,72 +119,36 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 telefones = telResidencia + telCelular;
             }
 
-            pInfoPaciente
-                .Add(new Tab()).Add(new Text("Data de Nascimento: ").AddStyle(normalStyle))
-                .Add(new Text(orcamento.Beneficiario.DataNascimento?.ToShortDateString() ?? "").AddStyle(menorStyle))
-                .SetFixedLeading(8).Add(new Tab()).Add(new Text("Tel/Cel: ").AddStyle(normalStyle))
-                .Add(new Text(telefones).AddStyle(menorStyle))
-                .SetFixedLeading(8);
+            y = Linha(pdfCanvas, y, normalStyle, menorStyle, pagina1, pagina2, direita,
+                "Data de Nascimento: ", orcamento.Beneficiario.DataNascimento?.ToShortDateString() ?? "",
+                "Tel/Cel: ", telefones);
 
-            documento.Add(pInfoPaciente);
-
-            var pInfoPaciente2 = new Paragraph()
-                .AddTabStops(tabstops);
-
-            pInfoPaciente2.Add(new Tab()).Add(new Text("Email: ").AddStyle(normalStyle))
-                .Add(new Text(string.IsNullOrWhiteSpace(orcamento.Beneficiario.Email) ? "" : orcamento.Beneficiario.Email).AddStyle(menorStyle))
-                .SetFixedLeading(8);
-
-            documento.Add(pInfoPaciente2.SetMarginBottom(10));
+            y = Par(pdfCanvas, "Email: ", string.IsNullOrWhiteSpace(orcamento.Beneficiario.Email) ? "" : orcamento.Beneficiario.Email, normalStyle, menorStyle, pagina1, direita, y);
+            y -= 10;
 
             //Dados do pagamento
-            documento.Add(
-            new Paragraph("DADOS DO PAGAMENTO").SetTextAlignment(TextAlignment.LEFT)
-                .AddStyle(normalStyle)
-                .SetFixedLeading(14)
-            );
-            documento.Add(ls);
+            y = Secao(pdfCanvas, "DADOS DO PAGAMENTO", fontbold, normalTextSize, esquerda, direita, y);
 
-            var pInfoPagamento = new Paragraph().AddTabStops(tabstops);
-            pInfoPagamento.Add(new Tab()).Add(new Text("Forma de Pagamento: ").AddStyle(normalStyle))
-                .Add(new Text(orcamento.FormaPagamento.GetDescription()).AddStyle(menorStyle))
-                .SetFixedLeading(8);
-            pInfoPagamento.Add(new Tab()).Add(new Text("Quantidade de Parcelas: ").AddStyle(normalStyle))
-                .Add(new Text(orcamento.NumeroParcela.ToString()).AddStyle(menorStyle))
-                .SetFixedLeading(8);
-
-            documento.Add(pInfoPagamento.SetMarginBottom(10));
+            y = Linha(pdfCanvas, y, normalStyle, menorStyle, pagina1, pagina2, direita,
+                "Forma de Pagamento: ", orcamento.FormaPagamento.GetDescription(),
+                "Quantidade de Parcelas: ", orcamento.NumeroParcela.ToString());
+            y -= 10;
 
             //Procedimentos
-            documento.Add(
-                new Paragraph("PROCEDIMENTOS").SetTextAlignment(TextAlignment.LEFT)
-                    .AddStyle(normalStyle)
-                    .SetFixedLeading(14)
-            );
-            documento.Add(ls);
+            y = Secao(pdfCanvas, "PROCEDIMENTOS", fontbold, normalTextSize, esquerda, direita, y);
 
-            // The header aligns by default tab positions rather than the table's column widths, so
-            // changing the widths in the table below leaves the header misaligned.
-            var pProcedimentosCabecalho = new Paragraph()
-                .AddStyle(normalStyle)
-                .Add(new Text("Exame "))
-                .Add(new Tab())
-                .Add(new Tab())
-                .Add(new Tab())
-                .Add(new Tab())
-                .Add(new Text("Quant."))
-                .Add(new Tab())
-                .Add(new Tab())
-                .Add(new Text("Valor Un."))
-                .Add(new Tab())
-                .Add(new Tab())
-                .Add(new Text("Total"))
-                .SetFixedLeading(10);
-
-            documento.Add(pProcedimentosCabecalho);
+            // The columns of the exams table, 246/95/146/60 scaled to the 495 points between the
+            // margins; the header is written at the same positions.
+            float[] colunas = { esquerda, esquerda + 223, esquerda + 309, esquerda + 441 };
+            string[] cabecalho = { "Exame ", "Quant.", "Valor Un.", "Total" };
+            y -= normalTextSize;
+            for (var c = 0; c < colunas.Length; c++)
+            {
+                Texto(pdfCanvas, cabecalho[c], fontbold, normalTextSize, colunas[c], y, Element.ALIGN_LEFT);
+            }
+            y -= 10;
 
             //Tabela            
-            Table table = new Table(new float[] { 246, 95, 146, 60 });
             float valorTotal = 0;
             foreach (var exame in orcamento.Exames)
             {
@@ -241,53 +157,97 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 // precision against the decimal-like values shown per row. An empty Exames list
                 // gives a total of zero and an empty table.
                 valorTotal += (float)exame.ValorTotal;
-                var exameCells = new List<Cell>()
-                {
-                      new Cell().Add(new Paragraph(exameItem.Sinonimo.Truncate(23)))
-                          .SetWidth(table.GetColumnWidth(0)).SetBorder(Border.NO_BORDER)
-                             .SetMarginBottom(15),
-                      new Cell().Add(new Paragraph(exame.Quantidade.ToString("####")))
-                          .SetWidth(table.GetColumnWidth(1)).SetBorder(Border.NO_BORDER)
-                              .SetMarginBottom(15),
-                      new Cell().Add(new Paragraph(exame.ValorUnitario.ToString()))
-                          .SetWidth(table.GetColumnWidth(2)).SetBorder(Border.NO_BORDER)
-                              .SetMarginBottom(15),
-                      new Cell().Add(new Paragraph(exame.ValorTotal.ToString()))
-                          .SetWidth(table.GetColumnWidth(3)).SetBorder(Border.NO_BORDER)
-                              .SetMarginBottom(15)
-                };
 
-                foreach (var cell in exameCells)
+                // A row that no longer fits above the bottom margin starts a new page.
+                if (y - 27 < documento.BottomMargin)
                 {
-                    table.AddCell(cell);
+                    documento.NewPage();
+                    y = pageSize.Height - documento.TopMargin;
                 }
+                y -= 12;
+                var celulas = new[] { exameItem.Sinonimo.Truncate(23), exame.Quantidade.ToString("####"), exame.ValorUnitario.ToString(), exame.ValorTotal.ToString() };
+                for (var c = 0; c < colunas.Length; c++)
+                {
+                    Texto(pdfCanvas, celulas[c], fontNormal, normalTextSize, colunas[c], y, Element.ALIGN_LEFT);
+                }
+                y -= 15;
             }
 
-            var pValorTotal = new Paragraph().SetMarginTop(30)
-                .Add(new Tab())
-                .Add(new Tab())
-                .Add(new Tab())
-                .Add(
-                    new Text("Valor Total: ").AddStyle(subtituloStyle)
-                ).Add(
-                    new Text(valorTotal.ToString("C2")).AddStyle(subtituloStyle)
-                ).SetTextAlignment(TextAlignment.RIGHT);
+            if (y - 48 < documento.BottomMargin)
+            {
+                documento.NewPage();
+                y = pageSize.Height - documento.TopMargin;
+            }
+            y -= 30 + subtituloTextSize;
+            Texto(pdfCanvas, "Valor Total: " + valorTotal.ToString("C2"), fontSubtitulo, subtituloTextSize, direita, y, Element.ALIGN_RIGHT);
 
-            documento.Add(table);
-            documento.Add(pValorTotal);
-
-            // The writer's output stream is the same MemoryStream passed in, so this reference
-            // stays usable once the document is closed.
-            Stream outputStream = pdfDocument.GetWriter().GetOutputStream();
-            var memoryStreamFim = outputStream as MemoryStream;
-            // Closing the document flushes all pending layout and writes the cross-reference
-            // table; everything must be added before this point.
+            // Closing the document flushes the last page and writes the cross-reference table;
+            // everything must be added before this point.
             documento.Close();
 
             // ToArray still works after Close disposes the stream, so the bytes are read here,
             // after Close has flushed the trailer; reading before Close would return an incomplete
             // PDF.
-            return memoryStreamFim.ToArray();
+            return memoryStream.ToArray();
+        }
+
+        /// <summary>
+        /// One line of text at x, y in the given font, aligned on x.
+        /// </summary>
+        private static void Texto(PdfContentByte cb, string texto, BaseFont fonte, float tamanho, float x, float y, int alinhamento)
+        {
+            cb.BeginText();
+            cb.SetFontAndSize(fonte, tamanho);
+            cb.ShowTextAligned(alinhamento, texto ?? "", x, y, 0);
+            cb.EndText();
+        }
+
+        /// <summary>
+        /// A section heading with a 1 pt separator line under it across the margins; returns the
+        /// y for the next line.
+        /// </summary>
+        private static float Secao(PdfContentByte cb, string titulo, BaseFont fonte, float tamanho, float esquerda, float direita, float y)
+        {
+            y -= 14;
+            cb.BeginText();
+            cb.SetFontAndSize(fonte, tamanho);
+            cb.SetTextMatrix(esquerda, y);
+            cb.ShowText(titulo);
+            cb.EndText();
+
+            y -= 5;
+            cb.SetLineWidth(1f);
+            cb.MoveTo(esquerda, y);
+            cb.LineTo(direita, y);
+            cb.Stroke();
+            return y - 4;
+        }
+
+        /// <summary>
+        /// Two label/value pairs side by side, the first in the column from x1 to x2, the second
+        /// from x2 to the right margin; returns the y under the longer of the two.
+        /// </summary>
+        private static float Linha(PdfContentByte cb, float y, Font rotuloFonte, Font valorFonte, float x1, float x2, float direita, string rotulo1, string valor1, string rotulo2, string valor2)
+        {
+            var y1 = Par(cb, rotulo1, valor1, rotuloFonte, valorFonte, x1, x2 - 5, y);
+            var y2 = Par(cb, rotulo2, valor2, rotuloFonte, valorFonte, x2, direita, y);
+            return Math.Min(y1, y2);
+        }
+
+        /// <summary>
+        /// A bold label followed by its value in the column from x to direita, top at y; a long
+        /// value wraps inside the column. Returns the y under the last line written.
+        /// </summary>
+        private static float Par(PdfContentByte cb, string rotulo, string valor, Font rotuloFonte, Font valorFonte, float x, float direita, float y)
+        {
+            var frase = new Phrase();
+            frase.Add(new Chunk(rotulo ?? "", rotuloFonte));
+            frase.Add(new Chunk(valor ?? "", valorFonte));
+
+            var ct = new ColumnText(cb);
+            ct.SetSimpleColumn(frase, x, 10, direita, y, 14, Element.ALIGN_LEFT);
+            ct.Go();
+            return ct.YLine - 4;
         }
     }
 }

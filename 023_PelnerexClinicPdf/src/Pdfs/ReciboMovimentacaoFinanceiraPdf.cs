@@ -114,7 +114,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(movimentacaoFinanceira.ValorFinal.ToString("C"));
             _cb.EndText();
 
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
             _cb.MoveTo(10, _altura = _altura - 42);
             _cb.LineTo(345, _altura);
             // With only two points, closing the path just retraces the segment, so a single line
@@ -128,7 +128,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(movimentacaoFinanceira.Responsavel.NomeFantasia);
             _cb.EndText();
 
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
             _cb.SetLineDash(3, 3);
             // This dashed full-width line marks where the two copies are cut apart.
             _cb.MoveTo(0, _altura = _altura - 15);
@@ -147,7 +147,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText("RECIBO");
             _cb.EndText();
 
-            _cb.SetRGBColorFill(210, 210, 210);
+            _cb.SetRgbColorFill(210, 210, 210);
             _cb.MoveTo(0, _altura = _altura - 8);
             // The band runs to x 850, past the 595-point A4 width. The page edge clips it, so it
             // spans the whole width whatever the margins.
@@ -157,7 +157,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
             _cb.Fill();
 
-            _cb.SetRGBColorFill(0, 0, 0);
+            _cb.SetRgbColorFill(0, 0, 0);
 
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 12);
@@ -323,7 +323,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                             unidadeAtendimento.Endereco?.Municipio + "/" + unidadeAtendimento.Endereco?.Uf);
             _cb.EndText();
 
-            _cb.SetRGBColorFill(210, 210, 210);
+            _cb.SetRgbColorFill(210, 210, 210);
             _cb.MoveTo(0, _altura = _altura - 8);
             _cb.LineTo(850, _altura);
             _cb.LineTo(850, _altura = _altura - 20);
@@ -331,7 +331,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
             _cb.Fill();
 
-            _cb.SetRGBColorFill(0, 0, 0);
+            _cb.SetRgbColorFill(0, 0, 0);
 
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 12);
@@ -410,7 +410,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.EndText();
 
 
-            _cb.SetRGBColorFill(210, 210, 210);
+            _cb.SetRgbColorFill(210, 210, 210);
             _cb.MoveTo(0, _altura = _altura - 6);
             _cb.LineTo(850, _altura);
             _cb.LineTo(850, _altura = _altura - 15);
@@ -418,7 +418,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
             _cb.Fill();
 
-            _cb.SetRGBColorFill(0, 0, 0);
+            _cb.SetRgbColorFill(0, 0, 0);
 
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 9);
@@ -465,11 +465,11 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 // the fill is set back to black before the text.
                 if (cont%2 == 0)
                 {
-                    _cb.SetRGBColorFill(245, 245, 245);
+                    _cb.SetRgbColorFill(245, 245, 245);
                     _cb.MoveTo(0, _altura + 12);
-                    _cb.SetRGBColorFill(0, 0, 0);
+                    _cb.SetRgbColorFill(0, 0, 0);
                 }
-                _cb.SetColorStroke(BaseColor.BLACK);
+                _cb.SetColorStroke(BaseColor.Black);
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 9);
@@ -511,14 +511,14 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(movimentacaoFinanceira.ValorFinal.ToString("C"));
             _cb.EndText();
 
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
             _cb.MoveTo(10, _altura = _altura - 42);
             // Two signature lines, one for the provider on the left and one for the payer on the
             // right. Their names are printed 10 points below, at x 10 and 340.
             _cb.LineTo(245, _altura);
             _cb.ClosePathStroke();
 
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
             _cb.MoveTo(340, _altura);
             _cb.LineTo(585, _altura);
             _cb.ClosePathStroke();
@@ -537,7 +537,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(movimentacaoFinanceira.Responsavel.NomeFantasia);
             _cb.EndText();
 
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
             _cb.SetLineDash(3, 3);
             _cb.MoveTo(0, _altura = _altura - 15);
             _cb.LineTo(600, _altura);

@@ -94,13 +94,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
             // Every coloured fill is reset to black afterwards, because the fill colour stays in
             // effect for later text.
-            _cb.SetRGBColorFill(25, 118, 210);
+            _cb.SetRgbColorFill(25, 118, 210);
             _cb.MoveTo(10, 790);
             _cb.LineTo(500, 790);
             _cb.LineTo(500, 788);
             _cb.LineTo(10, 788);
             _cb.Fill();
-            _cb.SetRGBColorFill(0,0,0);
+            _cb.SetRgbColorFill(0,0,0);
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         private static void Conteudo(Dictionary<string, int> agendamentos, FiltroRelatorioAgendamento filtro)
         {
             
-            _cb.SetRGBColorFill(128, 128, 128);
+            _cb.SetRgbColorFill(128, 128, 128);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 13);
             _cb.SetTextMatrix(30, 750);
@@ -135,7 +135,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.LineTo(420, 744);
             _cb.LineTo(296, 744);
             _cb.Fill();
-            _cb.SetRGBColorFill(0, 0, 0);
+            _cb.SetRgbColorFill(0, 0, 0);
             // The cursor starts at 760 and drops 20 and then 16 per row. Example: the first row's
             // text sits at 724, the second at 688.
             _altura = 760;
@@ -148,9 +148,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 // is drawn.
                 if (cont %2 == 0 )
                 {
-                    _cb.SetRGBColorFill(245, 245, 245);
+                    _cb.SetRgbColorFill(245, 245, 245);
                     _cb.MoveTo(0, _altura + 12);
-                    _cb.SetRGBColorFill(0, 0, 0);
+                    _cb.SetRgbColorFill(0, 0, 0);
                 }
                 _altura -= 16;
                 _cb.BeginText();
@@ -165,7 +165,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     case FiltroRelatorioAgendamento.Profissional:
                     case FiltroRelatorioAgendamento.Procedimento:
                     case FiltroRelatorioAgendamento.Paciente:
-                        _cb.SetRGBColorFill(25, 118, 210);
+                        _cb.SetRgbColorFill(25, 118, 210);
                         break;
                     case FiltroRelatorioAgendamento.Status:
                         // Status colours match the upper-cased key. An unknown status falls
@@ -175,19 +175,19 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                         {
 
                             case "CONFIRMADO":
-                                _cb.SetRGBColorFill(76, 175, 80);
+                                _cb.SetRgbColorFill(76, 175, 80);
                                 break;
                             case "EM ESPERA":
-                                _cb.SetRGBColorFill(255, 214, 0);
+                                _cb.SetRgbColorFill(255, 214, 0);
                                 break;
                             case "FINALIZADO":
-                                _cb.SetRGBColorFill(66, 165, 245);
+                                _cb.SetRgbColorFill(66, 165, 245);
                                 break;
                             case "CANCELADO":
-                                _cb.SetRGBColorFill(244, 67, 54);
+                                _cb.SetRgbColorFill(244, 67, 54);
                                 break;
                             case "AGENDADO":
-                                _cb.SetRGBColorFill(153, 153, 153);
+                                _cb.SetRgbColorFill(153, 153, 153);
                                 break;
                         }
                         break;
@@ -199,7 +199,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.LineTo(55, _altura - 6);
                 _cb.LineTo(30, _altura - 6);
                 _cb.Fill();
-                _cb.SetRGBColorFill(0, 0, 0);
+                _cb.SetRgbColorFill(0, 0, 0);
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 11);
                 _cb.SetTextMatrix(305, _altura);
@@ -221,13 +221,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText("RESUMO");
             _cb.EndText();
 
-            _cb.SetRGBColorFill(25, 118, 210);
+            _cb.SetRgbColorFill(25, 118, 210);
             _cb.MoveTo(20, _altura - 9);
             _cb.LineTo(500, _altura - 9);
             _cb.LineTo(500, _altura - 7);
             _cb.LineTo(20, _altura - 7);
             _cb.Fill();
-            _cb.SetRGBColorFill(0, 0, 0);
+            _cb.SetRgbColorFill(0, 0, 0);
 
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 11);

@@ -76,13 +76,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(" De: " + inicio.ToString("dd/MM/yyyy") + " Até: " + fim.ToString("dd/MM/yyyy"));
             _cb.EndText();
 
-            _cb.SetRGBColorFill(25, 118, 210);
+            _cb.SetRgbColorFill(25, 118, 210);
             _cb.MoveTo(10, 790);
             _cb.LineTo(500, 790);
             _cb.LineTo(500, 788);
             _cb.LineTo(10, 788);
             _cb.Fill();
-            _cb.SetRGBColorFill(0, 0, 0);
+            _cb.SetRgbColorFill(0, 0, 0);
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         private static void Conteudo(Dictionary<string, Dictionary<string, int>> atendimentos)
         {
 
-            _cb.SetRGBColorFill(128, 128, 128);
+            _cb.SetRgbColorFill(128, 128, 128);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 13);
             _cb.SetTextMatrix(30, 750);
@@ -115,7 +115,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.LineTo(420, 744);
             _cb.LineTo(296, 744);
             _cb.Fill();
-            _cb.SetRGBColorFill(0, 0, 0);
+            _cb.SetRgbColorFill(0, 0, 0);
 
             // Every professional uses 36 points, plus 18 points per service. Example: with two
             // services, a professional takes 72 points.
@@ -129,9 +129,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 // ones.
                 if (cont % 2 == 0)
                 {
-                    _cb.SetRGBColorFill(245, 245, 245);
+                    _cb.SetRgbColorFill(245, 245, 245);
                     _cb.MoveTo(0, _altura + 12);
-                    _cb.SetRGBColorFill(0, 0, 0);
+                    _cb.SetRgbColorFill(0, 0, 0);
                 }
                 _altura -= 16;
                 _cb.BeginText();
@@ -140,13 +140,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.ShowText(x.Key);
                 _cb.EndText();
 
-                _cb.SetRGBColorFill(25, 118, 210);
+                _cb.SetRgbColorFill(25, 118, 210);
                 _cb.MoveTo(30, _altura - 7);
                 _cb.LineTo(55, _altura - 7);
                 _cb.LineTo(55, _altura - 6);
                 _cb.LineTo(30, _altura - 6);
                 _cb.Fill();
-                _cb.SetRGBColorFill(0, 0, 0);
+                _cb.SetRgbColorFill(0, 0, 0);
                 // This subtotal is computed per professional. It is shown next to the name and
                 // summed again independently in Rodape.
                 int sum = 0;
@@ -191,13 +191,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText("RESUMO");
             _cb.EndText();
 
-            _cb.SetRGBColorFill(25, 118, 210);
+            _cb.SetRgbColorFill(25, 118, 210);
             _cb.MoveTo(20, _altura - 9);
             _cb.LineTo(500, _altura - 9);
             _cb.LineTo(500, _altura - 7);
             _cb.LineTo(20, _altura - 7);
             _cb.Fill();
-            _cb.SetRGBColorFill(0, 0, 0);
+            _cb.SetRgbColorFill(0, 0, 0);
 
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 11);

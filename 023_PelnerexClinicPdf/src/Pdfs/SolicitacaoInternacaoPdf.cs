@@ -143,7 +143,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     {
                         using (var reader = new PdfReader(listaPdfGuiaSadtAjustado[i]))
                         {
-                            copy.AddDocument(reader);
+                            for (var n = 1; n <= reader.NumberOfPages; n++)
+                            {
+                                copy.AddPage(copy.GetImportedPage(reader, n));
+                            }
                         }
                     }
 
@@ -171,7 +174,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _doc.Add(imgProtesta);
             }
 
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.SetLineWidth(0.5f);
 
             // Each call to Go consumes the column's content, so the title is drawn once per page
@@ -204,9 +207,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns ?? string.Empty);
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.MoveTo(130, 755); _cb.LineTo(350, 755); _cb.LineTo(350, 780); _cb.LineTo(130, 780); _cb.ClosePathStroke();
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(135, 773);
@@ -261,10 +264,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(guiaInternacao.DataValidade?.ToString("d") ?? string.Empty);
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.MoveTo(30, 710); _cb.LineTo(570, 710); _cb.LineTo(570, 720); _cb.LineTo(30, 720); _cb.Fill();
 
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(35, 713);
@@ -346,10 +349,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(guiaInternacao.BeneficiarioConvenio?.Beneficiario.NumeroCns ?? string.Empty);
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.MoveTo(30, 635); _cb.LineTo(570, 635); _cb.LineTo(570, 645); _cb.LineTo(30, 645); _cb.Fill();
 
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(35, 638);
@@ -448,10 +451,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(guiaInternacao.CboProfissionalSolicitante.Codigo.ToString());
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.MoveTo(30, 560); _cb.LineTo(570, 560); _cb.LineTo(570, 570); _cb.LineTo(30, 570); _cb.Fill();
 
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(35, 563);
@@ -571,10 +574,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText("Não");
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.WHITE);
+            _cb.SetColorFill(BaseColor.White);
             _cb.MoveTo(30, 420); _cb.LineTo(570, 420); _cb.LineTo(570, 495); _cb.LineTo(30, 495); _cb.ClosePathFillStroke();
 
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(35, 488);
@@ -584,9 +587,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             // column.
             _ct.Go();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.Rectangle(30, 390, 85, 25); _cb.ClosePathFillStroke();
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(35, 408);
@@ -599,27 +602,27 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(guiaInternacao.CidPrincipal == null ? string.Empty : guiaInternacao.CidPrincipal.Codigo);
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.Rectangle(125, 390, 85, 25); _cb.ClosePathFillStroke();
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(130, 408);
             _cb.ShowText("30 - CID 10 (2)");
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.Rectangle(220, 390, 85, 25); _cb.ClosePathFillStroke();
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(225, 408);
             _cb.ShowText("31 - CID 10 (3)");
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.Rectangle(315, 390, 85, 25); _cb.ClosePathFillStroke();
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(320, 408);
@@ -638,19 +641,19 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(guiaInternacao.IndicacaoAcidente.GetDescription());
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.MoveTo(30, 375); _cb.LineTo(570, 375); _cb.LineTo(570, 385); _cb.LineTo(30, 385); _cb.Fill();
 
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(35, 378);
             _cb.ShowText("Procedimentos ou Itens Assistenciais Solicitados");
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.WHITE);
+            _cb.SetColorFill(BaseColor.White);
             _cb.MoveTo(30, 195); _cb.LineTo(570, 195); _cb.LineTo(570, 370); _cb.LineTo(30, 370); _cb.ClosePathFillStroke();
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 5);
             _cb.SetTextMatrix(40, 363);
@@ -672,7 +675,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             {
                 _posY -= 10;
 
-                _cb.SetColorStroke(BaseColor.GRAY);
+                _cb.SetColorStroke(BaseColor.Gray);
                 _cb.MoveTo(40, _posY); _cb.LineTo(70, _posY); _cb.ClosePathStroke();
                 _cb.MoveTo(80, _posY); _cb.LineTo(140, _posY); _cb.ClosePathStroke();
                 _cb.MoveTo(150, _posY); _cb.LineTo(460, _posY); _cb.ClosePathStroke();
@@ -680,7 +683,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.MoveTo(520, _posY); _cb.LineTo(560, _posY); _cb.ClosePathStroke();
             }
 
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
 
             // 362 is the baseline start; the first row is drawn at 352, just above the first ruled
             // line at 350.
@@ -711,7 +714,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _posY -= 10;
 
                 _cb.BeginText();
-                _cb.SetColorStroke(BaseColor.BLACK);
+                _cb.SetColorStroke(BaseColor.Black);
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 5);
                 _cb.SetTextMatrix(35, _posY);
                 _cb.ShowText(numLinha.ToString() + " -");
@@ -738,10 +741,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         /// </summary>
         void RodapeGuiaInternacao(GuiaInternacao guiaInternacao)
         {
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.MoveTo(30, 180); _cb.LineTo(570, 180); _cb.LineTo(570, 190); _cb.LineTo(30, 190); _cb.Fill();
 
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(35, 183);
@@ -822,10 +825,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText(guiaInternacao.Atendimento != null ? string.Empty : guiaInternacao.ContratadoConvenioSolicitante.Contratado.Cnes ?? string.Empty);
             _cb.EndText();
 
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.Rectangle(30, 65, 540, 50); _cb.ClosePathFillStroke();
 
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 7);
             _cb.SetTextMatrix(35, 108);
@@ -941,7 +944,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             {
                 posYLinha -= 11;
 
-                _cb.SetColorStroke(BaseColor.GRAY);
+                _cb.SetColorStroke(BaseColor.Gray);
                 _cb.MoveTo(15, posYLinha); _cb.LineTo(30, posYLinha); _cb.ClosePathStroke();
                 _cb.MoveTo(40, posYLinha); _cb.LineTo(75, posYLinha); _cb.ClosePathStroke();
                 _cb.MoveTo(85, posYLinha); _cb.LineTo(115, posYLinha); _cb.ClosePathStroke();
@@ -954,7 +957,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.MoveTo(365, posYLinha); _cb.LineTo(405, posYLinha); _cb.ClosePathStroke();
                 _cb.MoveTo(415, posYLinha); _cb.LineTo(825, posYLinha); _cb.ClosePathStroke();
             }
-            _cb.SetColorStroke(BaseColor.BLACK);
+            _cb.SetColorStroke(BaseColor.Black);
             // The outer frame spans x 10 to 830 and y 35 to 468, around the whole body of the
             // expenses page.
             _cb.Rectangle(10, 35, 820, 433); _cb.Stroke();
@@ -1077,10 +1080,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         void NovoHeader(string titulo)
         {
             _posYInicioAtual -= 10;
-            _cb.SetColorFill(BaseColor.LIGHT_GRAY);
+            _cb.SetColorFill(BaseColor.LightGray);
             _cb.Rectangle(10, _posYInicioAtual, 820, 7);
             _cb.Fill();
-            _cb.SetColorFill(BaseColor.BLACK);
+            _cb.SetColorFill(BaseColor.Black);
 
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 5);

@@ -29,7 +29,7 @@ namespace Pelnerex.Clinic.Pdf.Util
             cb.SetLineWidth(0.5f);
             var ct = new ColumnText(cb);
 
-            cb.SetColorFill(iTextSharp.text.BaseColor.BLACK);
+            cb.SetColorFill(iTextSharp.text.BaseColor.Black);
             cb.SetLineWidth(0.5f);
             // The column spans 20 to 570 horizontally and 830 down to 50 vertically; a message
             // longer than that area is cut off, because Go is called only once.
@@ -64,7 +64,7 @@ namespace Pelnerex.Clinic.Pdf.Util
         /// Writes "Página n de total" in 7 pt Helvetica at x 400, y 7 on every page; the position
         /// is chosen for landscape pages.
         /// </summary>
-        public static byte[] NumerarPaginasLandscape(byte[] bytes)
+        public static byte[] NumerarPaginasLandscape(this byte[] bytes)
         {
             PdfReader reader = new PdfReader(new MemoryStream(bytes));
             MemoryStream output = new MemoryStream();
