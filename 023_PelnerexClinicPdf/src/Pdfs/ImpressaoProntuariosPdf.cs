@@ -160,6 +160,8 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
                     if (per.TipoRespostaProntuario == TipoRespostaProntuario.TextArea)
                     {
+                        // The answer wraps inside the 40-point box drawn under it.
+                        _ct.SetSimpleColumn(new Phrase(new Chunk(per.Resposta ?? " ", FontFactory.GetFont("Helvetica", 7, Font.NORMAL))), 15, _altura - 43, 580, _altura - 3, 9, Element.ALIGN_LEFT);
                         _ct.Go();
                     
                         _altura -= 43;

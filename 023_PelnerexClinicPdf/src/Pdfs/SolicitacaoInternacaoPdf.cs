@@ -781,7 +781,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 9);
             _cb.SetTextMatrix(340, 155);
-            _cb.ShowText(guiaInternacao.TipoAcomodacaoAutorizada.GetDescription());
+            _cb.ShowText(guiaInternacao.TipoAcomodacaoAutorizada?.GetDescription() ?? "");
             _cb.EndText();
 
             _cb.MoveTo(30, 120); _cb.LineTo(180, 120); _cb.LineTo(180, 145); _cb.LineTo(30, 145); _cb.ClosePathStroke();
