@@ -119,6 +119,7 @@ namespace Pelnerex.Clinic.Pdf.Tests
             Pergunta(TipoRespostaProntuario.Date, "Data do início", "07/03/2026");
             Pergunta(TipoRespostaProntuario.Integer, "Intensidade (0 a 10)", "7");
             Pergunta(TipoRespostaProntuario.ToggleButton, "Fumante", "false");
+            Pergunta(TipoRespostaProntuario.RadioButton, "Tipo sanguíneo", "O+", "A+;B+;AB+;O+");
             var segunda = new AtendimentoSecaoProntuario { Atendimento = _amostra.Atendimento, Descricao = "Exame físico", Perguntas = new List<AtendimentoSecaoPergunta>() };
 
             var pdf = Pdf.Abre(_service.GerarImpressaoProntuariosPdf(new List<AtendimentoSecaoProntuario> { secao, segunda }, _amostra.Atendimento), "ImpressaoProntuarios");
@@ -129,6 +130,7 @@ namespace Pelnerex.Clinic.Pdf.Tests
             Assert.Contains("Dor de cabeça há três dias", pdf.Textos[0]);
             Assert.Contains("Começou após viagem longa, sem febre.", pdf.Textos[0]);
             Assert.Contains("07/03/2026", pdf.Textos[0]);
+            Assert.Contains("AB+", pdf.Textos[0]);
             Assert.Contains("EXAME FÍSICO", pdf.Textos[1]);
         }
 
@@ -192,6 +194,9 @@ namespace Pelnerex.Clinic.Pdf.Tests
             Assert.Contains("Dr. João Pereira", pdf.Texto);
             Assert.Contains("529.982.247-25", pdf.Texto);
             Assert.Contains("R$ 60,00", pdf.Texto);
+            // Each exam row shows the value with two decimals ("F" alone gives three for pt-BR under ICU).
+            Assert.Contains("Glicose", pdf.Texto);
+            Assert.DoesNotContain("60,000", pdf.Texto);
             // The receipt is printed twice on the page (two copies).
             Assert.Equal(2, CountOf(pdf.Texto, "529.982.247-25"));
         }

@@ -238,9 +238,8 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             {
                 if (ultimoAtendimento.Exames.Any(x => !x.Cancelado))
                 {
-                    // Each procedure moves y down by only 13 while drawing two lines 13 apart, so
-                    // the description of one procedure falls on the same line as the next one's
-                    // label.
+                    // Each procedure takes two lines 13 apart, its label and then its
+                    // description, and moves y down past both.
                     foreach (var atendimentoExame in ultimoAtendimento.Exames.Where(x => !x.Cancelado))
                     {
                         y -= 13;
@@ -253,7 +252,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
                         _cb.BeginText();
                         _cb.SetFontAndSize(iTextSharp.text.FontFactory.GetFont("Helvetica").BaseFont, 9);
-                        _cb.SetTextMatrix(40, y - 13);
+                        _cb.SetTextMatrix(40, y -= 13);
                         _cb.ShowText($"{atendimentoExame.Exame.Descricao.Truncate(92)}");
                         _cb.EndText();
                     }

@@ -906,7 +906,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     _cb.SetTextMatrix(240, _alturaConteudo);
                     // "N" formats the quantity with the current culture's group and decimal
                     // separators, two decimals by default.
-                    _cb.ShowText(proc.QuantidadeExecutada.ToString("N"));
+                    _cb.ShowText(proc.QuantidadeExecutada.ToString("N2"));
                     _cb.SetTextMatrix(315, _alturaConteudo);
                     _cb.ShowText(string.Empty);
                     _cb.SetTextMatrix(365, _alturaConteudo);

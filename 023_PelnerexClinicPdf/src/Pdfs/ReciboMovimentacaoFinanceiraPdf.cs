@@ -485,9 +485,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.ShowText(exame.QuantidadeSolicitada.ToString("00"));
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 9);
                 _cb.SetTextMatrix(490, _altura);
-                // Format "F" gives two decimals with no symbol. Every row shows the movement's
+                // Format "F2" gives two decimals with no symbol. Every row shows the movement's
                 // total, not a per-exam value.
-                _cb.ShowText(movimentacaoFinanceira.ValorFinal.ToString("F") ?? 0.ToString("F"));
+                _cb.ShowText(movimentacaoFinanceira.ValorFinal.ToString("F2") ?? 0.ToString("F2"));
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 9);
                 _cb.EndText();
             }
