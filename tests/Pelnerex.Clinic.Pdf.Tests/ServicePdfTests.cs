@@ -287,7 +287,7 @@ namespace Pelnerex.Clinic.Pdf.Tests
             var pdf = Pdf.Abre(_service.GerarRelatorioMovimentacaoFinanceira(new List<MovimentacaoFinanceira> { _amostra.Movimentacao, segunda }, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), tipo), "MovimentacaoFinanceira" + tipo);
 
             Assert.Equal(1, pdf.Paginas);
-            Assert.Contains(titulo, pdf.Texto);
+            Assert.Contains("RELATÓRIO DE " + titulo, pdf.Texto);
             Assert.Contains("Atendimento 900", pdf.Texto);
             Assert.Contains("Consulta de retorno", pdf.Texto);
             Assert.Contains("R$ 100,50", pdf.Texto);

@@ -46,19 +46,22 @@ namespace Pelnerex.Clinic.Pdf.Util
         /// </summary>
         public static void AddTitulo(this ColumnText ct, Rectangle pageSize, string titulo)
         {
-            // Rectangle.Equals is used to compare sizes, so a page size built with the same
-            // dimensions but a different rotation or border does not match.
-            if (pageSize.Equals(PageSize.A4))
+            // Sizes are compared by width, height and rotation (the LGPL port's Rectangle has no
+            // value Equals), so a page of the same dimensions but another rotation does not match.
+            if (MesmoTamanho(pageSize, PageSize.A4))
             {
                 ct.SetSimpleColumn(new Phrase(new Chunk(titulo, FontFactory.GetFont("Helvetica-Bold", 15, Font.NORMAL))), 20f, 830f, 570f, 50f, 15f, Element.ALIGN_CENTER);
                 ct.Go();
             }
-            else if (pageSize.Equals(PageSize.A4.Rotate()))
+            else if (MesmoTamanho(pageSize, PageSize.A4.Rotate()))
             {
                 ct.SetSimpleColumn(new Phrase(new Chunk(titulo, FontFactory.GetFont("Helvetica-Bold", 12, Font.NORMAL))), 0f, 580f, 840f, 0f, 30f, Element.ALIGN_CENTER);
                 ct.Go();
             }
         }
+
+        private static bool MesmoTamanho(Rectangle a, Rectangle b) =>
+            a.Width == b.Width && a.Height == b.Height && a.Rotation == b.Rotation;
 
         /// <summary>
         /// Writes "Página n de total" in 7 pt Helvetica at x 400, y 7 on every page; the position
