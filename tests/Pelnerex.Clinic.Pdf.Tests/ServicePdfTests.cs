@@ -61,6 +61,26 @@ namespace Pelnerex.Clinic.Pdf.Tests
         }
 
         [Fact]
+        public void GuiaSpSadt_com_despesas_acrescenta_a_guia_de_outras_despesas()
+        {
+            var guia = _amostra.GuiaSpSadt();
+            var material = guia.ProcedimentosSolicitados[1];
+            material.TipoDespesa = TipoDespesa.Materiais;
+            guia.ProcedimentosExecutados[1].QuantidadeExecutada = 2;
+            _amostra.Atendimento.Despesas.Add(new AtendimentoDespesa { Atendimento = _amostra.Atendimento, Quantidade = 2 });
+
+            var pdf = Pdf.Abre(_service.GerarGuiaSpSadtPdf(guia, null, Amostra.Logo(), out _), "GuiaSpSadtDespesas");
+
+            NaoEErro(pdf);
+            Assert.Equal(2, pdf.Paginas);
+            Assert.Contains("Hemograma com contagem de plaquetas", pdf.Textos[0]);
+            Assert.Contains("40302040", pdf.Textos[1]);
+            Assert.Contains("2,00", pdf.Textos[1]);
+            Assert.DoesNotContain("2,000", pdf.Textos[1]);
+            Assert.Contains("2 de 2", pdf.Textos[1]);
+        }
+
+        [Fact]
         public void GuiaSpSadt_de_atendimento_sem_convenio_da_o_pdf_de_erro()
         {
             var guia = _amostra.GuiaSpSadt();
@@ -219,6 +239,9 @@ namespace Pelnerex.Clinic.Pdf.Tests
             Assert.Contains("De: 01/03/2026 Até: 31/03/2026", pdf.Texto);
             Assert.Contains("Dr. João Pereira", pdf.Texto);
             Assert.Contains("Dra. Ana Lima", pdf.Texto);
+            Assert.Contains("Total Profissionais:", pdf.Texto);
+            Assert.Contains("Total Atendimentos:", pdf.Texto);
+            Assert.Contains("9", pdf.Texto.Substring(pdf.Texto.IndexOf("Total Atendimentos:")));
         }
 
         [Fact]
@@ -231,7 +254,8 @@ namespace Pelnerex.Clinic.Pdf.Tests
             Assert.Equal(1, pdf.Paginas);
             Assert.Contains("Convênio", pdf.Texto);
             Assert.Contains("UNIMED TESTE", pdf.Texto.ToUpper());
-            Assert.Contains("17", pdf.Texto);
+            Assert.Contains("Total Agendamentos:", pdf.Texto);
+            Assert.Contains("17", pdf.Texto.Substring(pdf.Texto.IndexOf("Total Agendamentos:")));
         }
 
         [Fact]
