@@ -5,8 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Web.Services.Protocols;
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Entidades.Tiss;
-using Pelnerex.LorlaTec.Dominio.Extensoes;
 using Pelnerex.LorlaTec.Dominio.Integracao;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;

@@ -5,7 +5,7 @@ namespace Pelnerex.LorlaTec.Dominio.ObjetosValor
 
     /// <summary>
     /// Roles of a professional in a procedure. No member has an explicit value, so each gets its
-    /// position, Cirurgiao 0 through Intensivista 13; inserting or reordering members changes every
+    /// position, Cirurgiao 0 through NaoIndicado 14; inserting or reordering members changes every
     /// stored number after that point.
     /// </summary>
     public enum GrauParticipacao
@@ -68,6 +68,10 @@ namespace Pelnerex.LorlaTec.Dominio.ObjetosValor
 
         [Description("Intensivista")]
         [EnumMember(Value = "main.grauParticipacao.intensivista")]
-        Intensivista
+        Intensivista,
+
+        [Description("Não indicado")]
+        [EnumMember(Value = "main.grauParticipacao.naoIndicado")]
+        NaoIndicado
     }
 }

@@ -34,6 +34,10 @@ namespace Pelnerex.LorlaTec.Dominio.ObjetosValor
         [System.Runtime.Serialization.EnumMember(Value = "main.statusSolicitacao.autorizadoParcialmente")]
         AutorizadoParcialmente = 7,
 
+        [System.ComponentModel.Description("Erro")]
+        [System.Runtime.Serialization.EnumMember(Value = "main.statusSolicitacao.erro")]
+        Erro = 8,
+
         /// <summary>
         /// Zero is the default of an uninitialized field; its empty label and key make an unset
         /// request show as blank.

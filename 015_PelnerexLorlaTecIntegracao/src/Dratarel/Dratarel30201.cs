@@ -1,7 +1,5 @@
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201;
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Entidades.ObjetosValor;
-using Pelnerex.LorlaTec.Dominio.Entidades.ObjetosValor.Constante;
 using Pelnerex.LorlaTec.Dominio.Servicos;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Integracao.ViewModels;

@@ -3,7 +3,6 @@ using Pelnerex.Dratarel.Integracao;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.Servicos;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
-using Pelnerex.WebService.Dominio.Entidades;
 using Pelnerex.WebService.Dominio.Servicos;
 using Fenbetec.Dominio.Extensoes;
 using System.Collections.Generic;

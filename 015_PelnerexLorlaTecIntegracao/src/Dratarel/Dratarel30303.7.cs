@@ -8,7 +8,6 @@ using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss;
-using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.Bases;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;

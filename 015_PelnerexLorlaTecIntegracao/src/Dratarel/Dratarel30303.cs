@@ -22,7 +22,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
     /// after each request, so the calls depend on one another's shared state and should not run
     /// concurrently.
     /// </summary>
-    public class Dratarel30303
+    public partial class Dratarel30303
     {
         private readonly ServicoGlosa _servicoGlosa;
         private readonly ServicoSoap _servicoSoap;

@@ -1,6 +1,5 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
-using Pelnerex.WebService.Dominio.Entidades;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Extensoes;
 using System;
@@ -18,13 +17,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
     /// Builds, sends and interprets the insurer's exchange messages in version 3.04.01. It relies
     /// on the glosa and SOAP services and on the SOAP namespace held in _xmlnSoap.
     /// </summary>
-    public class Dratarel30401
+    public partial class Dratarel30401
     {
-        private readonly Dominio.Servicos.ServicoGlosa _servicoGlosa;
-        private readonly Pelnerex.WebService.Dominio.Servicos.ServicoSoap _servicoSoap;
-        public IList<string> Mensagens { get; set; }
-        private string _xmlnSoap;
-
         /// <summary>
         /// Builds a batch holding one guide for the consultation, sends it to the insurer's batch
         /// endpoint and returns the sent and received XML. The result carries either a protocol

@@ -13,15 +13,8 @@ using ContentType = Pelnerex.WebService.Dominio.ObjetosValor.ContentType;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
-    public class Dratarel30401
+    public partial class Dratarel30401
     {
-		private readonly ServicoGlosa _servicoGlosa;
-		private readonly Pelnerex.WebService.Dominio.Servicos.ServicoSoap _servicoSoap;
-		private string _xmlnSoap;
-
-        public IList<string> Mensagens { get; set; }
-
-
         /// <summary>
         /// Sends one SP/SADT guide as a batch and maps the operator's receipt onto a view model:
         /// the protocol number, the operator guide number, the executed services, or a denial

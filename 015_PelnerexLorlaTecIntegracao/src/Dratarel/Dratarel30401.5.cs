@@ -1,7 +1,6 @@
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
-using Pelnerex.LorlaTec.Integracao.ViewModels.BeneficiarioVm;
 using Pelnerex.WebService.Dominio.Servicos;
 using Fenbetec.Dominio.Extensoes;
 using System.Collections.Generic;

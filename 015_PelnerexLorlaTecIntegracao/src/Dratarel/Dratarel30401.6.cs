@@ -1,5 +1,6 @@
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS;
+using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss;
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;
@@ -11,12 +12,8 @@ using System.Linq;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
-    public class Dratarel30401
+    public partial class Dratarel30401
     {
-        private readonly ServicoSoap _servicoSoap;
-        private string _xmlnSoap;
-        public IList<string> Mensagens { get; set; }
-
         /// <summary>
         /// Builds an SP/SADT authorization request, posts it over SOAP and maps the insurer's
         /// answer. XmlEnvio is always set; XmlRetorno is set only when the call produced no

@@ -15,7 +15,7 @@ using Fenbetec.Dominio.ViewModels;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
-	public class Dratarel30401
+	public partial class Dratarel30401
 	{
 		readonly ServicoGlosa _servicoGlosa;
 		readonly ServicoSoap _servicoSoap;

@@ -1,18 +1,12 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Interfaces.Repositorios;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
-using Pelnerex.LorlaTec.Integracao.Dominio.Configuracoes;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
-using Pelnerex.LorlaTec.Integracao.Web.ConvenioWs.Configuracoes;
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500;
-using Pelnerex.Ans.Tiss.Dominio.Ferramentas;
 using Pelnerex.WebService.Dominio.Servicos;
-using Fenbetec.Atributos;
 using Fenbetec.Dominio.Extensoes;
 using System.Collections.Generic;
 using System.Linq;
-using Pelnerex.Dratarel.Integracao.ConvenioWs.Configuracoes;
 using System.Globalization;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 

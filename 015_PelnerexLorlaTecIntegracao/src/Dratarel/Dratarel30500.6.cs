@@ -1,6 +1,3 @@
-using Pelnerex.Dratarel.Integracao.Util;
-using Pelnerex.LorlaTec.Dominio.Constantes.Operadoras;
-using Pelnerex.LorlaTec.Dominio.Constantes.Tiss;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS;
@@ -13,7 +10,6 @@ using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;
-using Pelnerex.WebService.Dominio.Constantes;
 using TissV30500 = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel

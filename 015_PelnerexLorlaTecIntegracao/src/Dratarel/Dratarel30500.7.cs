@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Extensoes;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
 using Pelnerex.LorlaTec.Integracao.ViewModels;

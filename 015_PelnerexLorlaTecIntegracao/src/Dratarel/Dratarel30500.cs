@@ -2,8 +2,6 @@ using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
-using Pelnerex.Integracao.Dratarel.Dominio.Servicos;
-using Pelnerex.LorlaTec.Integracao.Extensions;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;
@@ -20,7 +18,7 @@ using System.Security.Cryptography.X509Certificates;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
-    public class Dratarel30500
+    public partial class Dratarel30500
     {
         /// <summary>
         /// ServicoGlosa maps denial codes and descriptions to a StatusGlosa. ServicoSoap holds the
