@@ -65,7 +65,7 @@ namespace Pelnerex.LorlaTec.Integracao
         {
             // Failure is the default, so every path except the one that sets Sucesso reports a
             // failed cancellation.
-            statusCancelamento = StatusCancelamento.Falha;
+            statusCancelamento = StatusCancelamento.NaoCancelado;
             // Only Dratarel convênios are sent to the operator. Every other integration value
             // skips straight to the message at the end.
             if (procedimentoExecutado.ContratadoConvenioExecutante.Convenio.SistemaIntegracao == SistemaIntegracao.Dratarel)
@@ -117,12 +117,12 @@ namespace Pelnerex.LorlaTec.Integracao
                     // ".
                     if (respostaCancelaLote.RetornoCancelaLote.erros != null)
                     {
-                        statusCancelamento = StatusCancelamento.Falha;
+                        statusCancelamento = StatusCancelamento.NaoCancelado;
                         Mensagens.Add(new Exception(respostaCancelaLote.RetornoCancelaLote.erros.motivoGlosa.FirstOrDefault()?.codigoGlosa + " - " + respostaCancelaLote.RetornoCancelaLote.erros.motivoGlosa.FirstOrDefault()?.descricaoGlosa), HttpStatusCode.InternalServerError, null);
                         return;
                     }
 
-                    statusCancelamento = StatusCancelamento.Sucesso;
+                    statusCancelamento = StatusCancelamento.Cancelado;
                     return;
                 }
                 catch (System.Web.Services.Protocols.SoapException exception)
@@ -735,7 +735,7 @@ namespace Pelnerex.LorlaTec.Integracao
                             },
                             FiltroPesquisa = new FiltroPesquisa()
                             {
-                                NumeroCartaoBeneficiario = tipoPesquisaBeneficiario == TipoPesquisaBeneficiario.Cartao? filtro.RemoveMascara():string.Empty,
+                                NumeroCartaoBeneficiario = tipoPesquisaBeneficiario == TipoPesquisaBeneficiario.NumeroCartao? filtro.RemoveMascara():string.Empty,
                                 CpfBeneficiario = tipoPesquisaBeneficiario == TipoPesquisaBeneficiario.Cpf ? filtro.RemoveMascara() : string.Empty,
                                 Nome = tipoPesquisaBeneficiario == TipoPesquisaBeneficiario.Nome ? filtro : string.Empty,
                             }

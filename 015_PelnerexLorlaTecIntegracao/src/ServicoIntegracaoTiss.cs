@@ -96,7 +96,7 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (contratadoConvenio.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao2_02_01:
+                        case VersaoTiss.V30201:
                             {
                                 var e = _dratarel30201.VerificaElegibilidade(xmlElegibilidade.NumeroCarteira,
                                     xmlElegibilidade.SequencialTransacao, contratadoConvenio, Mensagens);
@@ -116,7 +116,7 @@ namespace Pelnerex.LorlaTec.Integracao
                                 _servicoXmlElegibilidade.Inclui(xmlElegibilidade, usuarioLogin);
                                 return;
                             }
-                        case VersaoTiss.Versao3_03_01:
+                        case VersaoTiss.V30301:
                             {
                                 var e = _dratarel30301.VerificaElegibilidade(xmlElegibilidade.NumeroCarteira,
                                     xmlElegibilidade.SequencialTransacao, contratadoConvenio, Mensagens);
@@ -130,7 +130,7 @@ namespace Pelnerex.LorlaTec.Integracao
                                 _servicoXmlElegibilidade.Inclui(xmlElegibilidade, usuarioLogin);
                                 return;
                             }
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             {
                                 var e = _dratarel30302.VerificaElegibilidade(xmlElegibilidade.NumeroCarteira,
                                     xmlElegibilidade.SequencialTransacao, contratadoConvenio, Mensagens);
@@ -144,7 +144,7 @@ namespace Pelnerex.LorlaTec.Integracao
                                 _servicoXmlElegibilidade.Inclui(xmlElegibilidade, usuarioLogin);
                                 return;
                             }
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             {
                                 var e = _dratarel30303.VerificaElegibilidade(xmlElegibilidade.NumeroCarteira,
                                     xmlElegibilidade.SequencialTransacao, contratadoConvenio, Mensagens);
@@ -158,7 +158,7 @@ namespace Pelnerex.LorlaTec.Integracao
                                 _servicoXmlElegibilidade.Inclui(xmlElegibilidade, usuarioLogin);
                                 return;
                             }
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             {
                                 var e = _dratarel30401.VerificaElegibilidade(xmlElegibilidade.NumeroCarteira,
                                     xmlElegibilidade.SequencialTransacao, contratadoConvenio, Mensagens);
@@ -172,7 +172,7 @@ namespace Pelnerex.LorlaTec.Integracao
                                 _servicoXmlElegibilidade.Inclui(xmlElegibilidade, usuarioLogin);
                                 return;
                             }
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             {
                                 var e = _dratarel30500.VerificaElegibilidade(xmlElegibilidade.NumeroCarteira,
                                     xmlElegibilidade.SequencialTransacao, contratadoConvenio, Mensagens);
@@ -186,7 +186,7 @@ namespace Pelnerex.LorlaTec.Integracao
                                 _servicoXmlElegibilidade.Inclui(xmlElegibilidade, usuarioLogin);
                                 return;
                             }
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             {
                                 var e = _dratarel40100.VerificaElegibilidade(xmlElegibilidade.NumeroCarteira,
                                     xmlElegibilidade.SequencialTransacao, contratadoConvenio, Mensagens);
@@ -236,25 +236,25 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaConsulta.ContratadoConvenio.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao2_02_01:
+                        case VersaoTiss.V30201:
                             consultaVm = _dratarel30201.SolicitacaoConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_01:
+                        case VersaoTiss.V30301:
                             consultaVm = _dratarel30301.SolicitacaoConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             consultaVm = _dratarel30302.SolicitacaoConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             consultaVm = _dratarel30303.SolicitacaoConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             consultaVm = _dratarel30401.SolicitacaoConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             consultaVm = _dratarel30500.SolicitacaoConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             consultaVm = _dratarel40100.SolicitacaoConsulta(guiaConsulta);
                             break;
                         default:
@@ -306,25 +306,25 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaConsulta.ContratadoConvenio.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao2_02_01:
+                        case VersaoTiss.V30201:
                             consultaVm = _dratarel30201.StatusAutorizacaoGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_01:
+                        case VersaoTiss.V30301:
                             consultaVm = _dratarel30301.StatusAutorizacaoGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             consultaVm = _dratarel30302.StatusAutorizacaoGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             consultaVm = _dratarel30303.StatusAutorizacaoGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             consultaVm = _dratarel30401.StatusAutorizacaoGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             consultaVm = _dratarel30500.StatusAutorizacaoGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             consultaVm = _dratarel40100.StatusAutorizacaoGuiaConsulta(guiaConsulta);
                             break;
                         default:
@@ -370,25 +370,25 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaConsulta.ContratadoConvenio.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao2_02_01:
+                        case VersaoTiss.V30201:
                             consultaVm = _dratarel30201.CancelaGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_01:
+                        case VersaoTiss.V30301:
                             consultaVm = _dratarel30301.CancelaGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             consultaVm = _dratarel30302.CancelaGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             consultaVm = _dratarel30303.CancelaGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             consultaVm = _dratarel30401.CancelaGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             consultaVm = _dratarel30500.CancelaGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             consultaVm = _dratarel40100.CancelaGuiaConsulta(guiaConsulta);
                             break;
                         default:
@@ -440,25 +440,25 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaConsulta.ContratadoConvenio.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao2_02_01:
+                        case VersaoTiss.V30201:
                             consultaVm = _dratarel30201.LoteGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_01:
+                        case VersaoTiss.V30301:
                             consultaVm = _dratarel30301.LoteGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             consultaVm = _dratarel30302.LoteGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             consultaVm = _dratarel30303.LoteGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             consultaVm = _dratarel30401.LoteGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             consultaVm = _dratarel30500.LoteGuiaConsulta(guiaConsulta);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             consultaVm = _dratarel40100.LoteGuiaConsulta(guiaConsulta);
                             break;
                         default:
@@ -518,27 +518,27 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaSpSadt.ContratadoConvenioSolicitante.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao2_02_01:
+                        case VersaoTiss.V30201:
                             guiaSpSadtVm =
                                 _dratarel30201.SolicitacaoGuiaSpSadt(guiaSpSadt, contratadoConvenioExecutante);
                             break;
-                        case VersaoTiss.Versao3_03_01:
+                        case VersaoTiss.V30301:
                             guiaSpSadtVm =
                                 _dratarel30301.SolicitacaoGuiaSpSadt(guiaSpSadt, contratadoConvenioExecutante);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             guiaSpSadtVm =
                                 _dratarel30303.SolicitacaoGuiaSpSadt(guiaSpSadt, contratadoConvenioExecutante);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             guiaSpSadtVm =
                                 _dratarel30401.SolicitacaoGuiaSpSadt(guiaSpSadt, contratadoConvenioExecutante);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             guiaSpSadtVm =
                                 _dratarel30500.SolicitacaoGuiaSpSadt(guiaSpSadt, contratadoConvenioExecutante);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             guiaSpSadtVm =
                                 _dratarel40100.SolicitacaoGuiaSpSadt(guiaSpSadt, contratadoConvenioExecutante);
                             break;
@@ -675,23 +675,23 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (contratadoConvenioExecutante.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             guiaSpSadtVm = _dratarel30302.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 profissionalExecutante, sequencialTransacao, numeroLote, guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             guiaSpSadtVm = _dratarel30303.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 profissionalExecutante, sequencialTransacao, numeroLote, guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             guiaSpSadtVm = _dratarel30401.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 profissionalExecutante, sequencialTransacao, numeroLote, guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             guiaSpSadtVm = _dratarel30500.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 profissionalExecutante, sequencialTransacao, numeroLote, guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             guiaSpSadtVm = _dratarel40100.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 profissionalExecutante, sequencialTransacao, numeroLote, guiaSpSadt);
                             break;
@@ -806,25 +806,25 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaSpSadt.ContratadoConvenioSolicitante.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao2_02_01:
+                        case VersaoTiss.V30201:
                             guiaSpSadtVm = _dratarel30201.StatusAutorizacaoGuiaSpSadt(guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao3_03_01:
+                        case VersaoTiss.V30301:
                             guiaSpSadtVm = _dratarel30301.StatusAutorizacaoGuiaSpSadt(guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             guiaSpSadtVm = _dratarel30302.StatusAutorizacaoGuiaSpSadt(guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             guiaSpSadtVm = _dratarel30303.StatusAutorizacaoGuiaSpSadt(guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             guiaSpSadtVm = _dratarel30401.StatusAutorizacaoGuiaSpSadt(guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             guiaSpSadtVm = _dratarel30500.StatusAutorizacaoGuiaSpSadt(guiaSpSadt);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             guiaSpSadtVm = _dratarel40100.StatusAutorizacaoGuiaSpSadt(guiaSpSadt);
                             break;
                         default:
@@ -910,25 +910,25 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaSpSadt.ContratadoConvenioSolicitante.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao2_02_01:
+                        case VersaoTiss.V30201:
                             guiaSpSadtVm = _dratarel30201.CancelaGuiaSpSadt(guiaSpSadt, procedimentoSolicitadoId);
                             break;
-                        case VersaoTiss.Versao3_03_01:
+                        case VersaoTiss.V30301:
                             guiaSpSadtVm = _dratarel30301.CancelaGuiaSpSadt(guiaSpSadt, procedimentoSolicitadoId);
                             break;
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             guiaSpSadtVm = _dratarel30302.CancelaGuiaSpSadt(guiaSpSadt, procedimentoSolicitadoId);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             guiaSpSadtVm = _dratarel30303.CancelaGuiaSpSadt(guiaSpSadt, procedimentoSolicitadoId);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             guiaSpSadtVm = _dratarel30401.CancelaGuiaSpSadt(guiaSpSadt, procedimentoSolicitadoId);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             guiaSpSadtVm = _dratarel30500.CancelaGuiaSpSadt(guiaSpSadt, procedimentoSolicitadoId);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             guiaSpSadtVm = _dratarel40100.CancelaGuiaSpSadt(guiaSpSadt, procedimentoSolicitadoId);
                             break;
                         default:
@@ -984,31 +984,31 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (contratadoConvenioExecutante.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao2_02_01:
+                        case VersaoTiss.V30201:
                             guiaSpSadtVm = _dratarel30201.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 sequencialTransacao, numeroLote, guiasSpSadt);
                             break;
-                        case VersaoTiss.Versao3_03_01:
+                        case VersaoTiss.V30301:
                             guiaSpSadtVm = _dratarel30301.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 sequencialTransacao, numeroLote, guiasSpSadt);
                             break;
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             guiaSpSadtVm = _dratarel30302.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 sequencialTransacao, numeroLote, guiasSpSadt);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             guiaSpSadtVm = _dratarel30303.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 sequencialTransacao, numeroLote, guiasSpSadt);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             guiaSpSadtVm = _dratarel30401.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 sequencialTransacao, numeroLote, guiasSpSadt);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             guiaSpSadtVm = _dratarel30500.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 sequencialTransacao, numeroLote, guiasSpSadt);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             guiaSpSadtVm = _dratarel40100.LoteGuiaSpSadt(contratadoConvenioExecutante,
                                 sequencialTransacao, numeroLote, guiasSpSadt);
                             break;
@@ -1097,7 +1097,7 @@ namespace Pelnerex.LorlaTec.Integracao
             {
                 // The pattern joins two versions into one case, so 2.02.01 insurers get their
                 // statement through the 3.03.01 adapter.
-                case VersaoTiss.Versao2_02_01 or VersaoTiss.Versao3_03_01:
+                case VersaoTiss.V30201 or VersaoTiss.V30301:
                     strings = _dratarel30301.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     // The adapter gathers its own messages as strings. Each one is copied here as
                     // a 500 entry so callers read errors only from this service. The adapter's
@@ -1105,27 +1105,27 @@ namespace Pelnerex.LorlaTec.Integracao
                     foreach (var s in _dratarel30301.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao3_03_02:
+                case VersaoTiss.V30302:
                     strings = _dratarel30302.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel30302.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao3_03_03:
+                case VersaoTiss.V30303:
                     strings = _dratarel30303.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel30303.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao3_04_01:
+                case VersaoTiss.V30401:
                     strings = _dratarel30401.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel30401.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao3_05_00:
+                case VersaoTiss.V30500:
                     strings = _dratarel30500.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel30500.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao4_01_00:
+                case VersaoTiss.V40100:
                     strings = _dratarel40100.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel40100.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
@@ -1151,32 +1151,32 @@ namespace Pelnerex.LorlaTec.Integracao
 
             switch (contratadoConvenio.Convenio.VersaoTiss)
             {
-                case VersaoTiss.Versao2_02_01 or VersaoTiss.Versao3_03_01:
+                case VersaoTiss.V30201 or VersaoTiss.V30301:
                     strings = _dratarel30301.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30301.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao3_03_02:
+                case VersaoTiss.V30302:
                     strings = _dratarel30302.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30302.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao3_03_03:
+                case VersaoTiss.V30303:
                     strings = _dratarel30303.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30303.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao3_04_01:
+                case VersaoTiss.V30401:
                     strings = _dratarel30401.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30401.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao3_05_00:
+                case VersaoTiss.V30500:
                     strings = _dratarel30500.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30500.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
                     return strings;
-                case VersaoTiss.Versao4_01_00:
+                case VersaoTiss.V40100:
                     strings = _dratarel40100.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel40100.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
@@ -1205,7 +1205,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
             switch (sistemaIntegracao)
             {
-                case SistemaIntegracao.NaoConveniado:
+                case SistemaIntegracao.Nenhum:
                     return false;
                 case SistemaIntegracao.Dratarel:
                     try
@@ -1298,19 +1298,19 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaInternacao.ContratadoConvenioSolicitante.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             guiaInternacaoVm = _dratarel30302.SolicitacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             guiaInternacaoVm = _dratarel30303.SolicitacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             guiaInternacaoVm = _dratarel30401.SolicitacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             guiaInternacaoVm = _dratarel30500.SolicitacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             guiaInternacaoVm = _dratarel40100.SolicitacaoGuiaInternacao(guiaInternacao);
                             break;
                         default:
@@ -1397,19 +1397,19 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaInternacao.ContratadoConvenioSolicitante.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             guiaInternacaoVm = _dratarel30302.CancelaGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             guiaInternacaoVm = _dratarel30303.CancelaGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             guiaInternacaoVm = _dratarel30401.CancelaGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             guiaInternacaoVm = _dratarel30500.CancelaGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             guiaInternacaoVm = _dratarel40100.CancelaGuiaInternacao(guiaInternacao);
                             break;
                         default:
@@ -1460,19 +1460,19 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaInternacao.ContratadoConvenioSolicitante.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao3_03_02:
+                        case VersaoTiss.V30302:
                             guiaInternacaoVm = _dratarel30302.StatusAutorizacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             guiaInternacaoVm = _dratarel30303.StatusAutorizacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             guiaInternacaoVm = _dratarel30401.StatusAutorizacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             guiaInternacaoVm = _dratarel30500.StatusAutorizacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             guiaInternacaoVm = _dratarel40100.StatusAutorizacaoGuiaInternacao(guiaInternacao);
                             break;
                         default:
@@ -1559,19 +1559,19 @@ namespace Pelnerex.LorlaTec.Integracao
             {
                 switch (solicitacaoProcedimento.Convenio.VersaoTiss)
                 {
-                    case VersaoTiss.Versao3_03_03:
+                    case VersaoTiss.V30303:
                         autorizacaoProcedimento =
                             _dratarel30303.SolicitacaoProcedimento(solicitacaoProcedimento);
                         return true;
-                    case VersaoTiss.Versao3_04_01:
+                    case VersaoTiss.V30401:
                         autorizacaoProcedimento =
                             _dratarel30401.SolicitacaoProcedimento(solicitacaoProcedimento);
                         return true;
-                    case VersaoTiss.Versao3_05_00:
+                    case VersaoTiss.V30500:
                         autorizacaoProcedimento =
                             _dratarel30500.SolicitacaoProcedimento(solicitacaoProcedimento);
                         return true;
-                    case VersaoTiss.Versao4_01_00:
+                    case VersaoTiss.V40100:
                         autorizacaoProcedimento =
                             _dratarel40100.SolicitacaoProcedimento(solicitacaoProcedimento);
                         return true;
@@ -1606,19 +1606,19 @@ namespace Pelnerex.LorlaTec.Integracao
             {
                 switch (solicitacaoStatusAutorizazacao.Convenio.VersaoTiss)
                 {
-                    case VersaoTiss.Versao3_03_03:
+                    case VersaoTiss.V30303:
                         situacaoAutorizacao =
                             _dratarel30303.SolicitacaoStatusAutorizacao(solicitacaoStatusAutorizazacao);
                         return true;
-                    case VersaoTiss.Versao3_04_01:
+                    case VersaoTiss.V30401:
                         situacaoAutorizacao =
                             _dratarel30401.SolicitacaoStatusAutorizacao(solicitacaoStatusAutorizazacao);
                         return true;
-                    case VersaoTiss.Versao3_05_00:
+                    case VersaoTiss.V30500:
                         situacaoAutorizacao =
                             _dratarel30500.SolicitacaoStatusAutorizacao(solicitacaoStatusAutorizazacao);
                         return true;
-                    case VersaoTiss.Versao4_01_00:
+                    case VersaoTiss.V40100:
                         situacaoAutorizacao =
                             _dratarel40100.SolicitacaoStatusAutorizacao(solicitacaoStatusAutorizazacao);
                         return true;
@@ -1650,19 +1650,19 @@ namespace Pelnerex.LorlaTec.Integracao
             {
                 switch (cancelaGuia.Convenio.VersaoTiss)
                 {
-                    case VersaoTiss.Versao3_03_03:
+                    case VersaoTiss.V30303:
                         reciboCancelaGuia =
                             _dratarel30303.CancelaGuia(cancelaGuia);
                         return true;
-                    case VersaoTiss.Versao3_04_01:
+                    case VersaoTiss.V30401:
                         reciboCancelaGuia =
                             _dratarel30401.CancelaGuia(cancelaGuia);
                         return true;
-                    case VersaoTiss.Versao3_05_00:
+                    case VersaoTiss.V30500:
                         reciboCancelaGuia =
                             _dratarel30500.CancelaGuia(cancelaGuia);
                         return true;
-                    case VersaoTiss.Versao4_01_00:
+                    case VersaoTiss.V40100:
                         reciboCancelaGuia =
                             _dratarel40100.CancelaGuia(cancelaGuia);
                         return true;
@@ -1697,16 +1697,16 @@ namespace Pelnerex.LorlaTec.Integracao
                 {
                     switch (guiaInternacao.ContratadoConvenioSolicitante.Convenio.VersaoTiss)
                     {
-                        case VersaoTiss.Versao3_03_03:
+                        case VersaoTiss.V30303:
                             guiaInternacaoVm = _dratarel30303.SolicitacaoProrrogacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_04_01:
+                        case VersaoTiss.V30401:
                             guiaInternacaoVm = _dratarel30401.SolicitacaoProrrogacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao3_05_00:
+                        case VersaoTiss.V30500:
                             guiaInternacaoVm = _dratarel30500.SolicitacaoProrrogacaoGuiaInternacao(guiaInternacao);
                             break;
-                        case VersaoTiss.Versao4_01_00:
+                        case VersaoTiss.V40100:
                             guiaInternacaoVm = _dratarel40100.SolicitacaoProrrogacaoGuiaInternacao(guiaInternacao);
                             break;
                         default:

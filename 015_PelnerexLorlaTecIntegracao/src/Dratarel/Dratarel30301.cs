@@ -64,7 +64,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // recorded whatever the outcome of the call.
             var pedidoElegibilidadeWsSerializado = pedidoElegibilidadeWS.Serialize<WsDratarel30301.VerificaElegibilidade.pedidoElegibilidadeWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
-            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v30301);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30301);
             var tissVerificaElegibilidade = new WsDratarel30301.VerificaElegibilidade.tissVerificaElegibilidade { Url = url };
             WsDratarel30301.VerificaElegibilidade.respostaElegibilidadeWS respostaElegibilidadeWS;
             // Only the remote call is guarded. The XML sent is already on retorno, so callers
@@ -164,7 +164,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             );
 
             var tissSolicitacaoProcedimento = new WsDratarel30301.SolicitacaoProcedimento.tissSolicitacaoProcedimento();
-            tissSolicitacaoProcedimento.Url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v30301);
+            tissSolicitacaoProcedimento.Url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30301);
             var solicitacaoProcedimentoWsSerializado = solicitacaoProcedimentoWS.Serialize<WsDratarel30301.SolicitacaoProcedimento.solicitacaoProcedimentoWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
             var autorizacaoProcedimentoWS = tissSolicitacaoProcedimento.tissSolicitacaoProcedimento_Operation(solicitacaoProcedimentoWsSerializado).SerializePadraoTiss<autorizacaoProcedimentoWS>(out string xmlRetorno);
@@ -244,7 +244,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
             var tissSolicitacaoStatusAutorizacao = new WsDratarel30301.SolicitacaoStatusAutorizacao.tissSolicitacaoStatusAutorizacao();
-            tissSolicitacaoStatusAutorizacao.Url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v30301);
+            tissSolicitacaoStatusAutorizacao.Url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30301);
             var aguardoAutorizacaoWsSerializado = aguardoAutorizacaoWS.Serialize<WsDratarel30301.SolicitacaoStatusAutorizacao.solicitacaoStatusAutorizacaoWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
             var aguardoAutorizacaoRetorno = tissSolicitacaoStatusAutorizacao.tissSolicitacaoStatusAutorizacao_Operation(aguardoAutorizacaoWsSerializado).SerializePadraoTiss<situacaoAutorizacaoWS>(out string xmlRetorno);
@@ -314,7 +314,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
             var tissCancelaGuia = new WsDratarel30301.CancelaGuia.tissCancelaGuia();
-            tissCancelaGuia.Url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v30301);
+            tissCancelaGuia.Url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30301);
             var cancelaGuiaWsSerializado = cancelaGuiaWS.Serialize<WsDratarel30301.CancelaGuia.cancelaGuiaWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
             var reciboCancelaGuiaWS = tissCancelaGuia.tissCancelaGuia_Operation(cancelaGuiaWsSerializado).SerializePadraoTiss<reciboCancelaGuiaWS>(out string xmlRetorno);
@@ -409,7 +409,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Items = new object[]{ guiaConsultaWS }
             };
             var tissLoteGuias = new WsDratarel30301.LoteGuias.tissLoteGuias();
-            tissLoteGuias.Url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.v30301);
+            tissLoteGuias.Url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30301);
             var markConsultasWsSerializado = markConsultasWS.Serialize<WsDratarel30301.LoteGuias.loteGuiasWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
             var protocoloRecebimentoWS = tissLoteGuias.tissLoteGuias_Operation(markConsultasWsSerializado).SerializePadraoTiss<protocoloRecebimentoWS>(out string xmlRetorno);
@@ -512,7 +512,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var tissSolicitacaoProcedimento = new WsDratarel30301.SolicitacaoProcedimento.tissSolicitacaoProcedimento();
             // The endpoint always comes from the solicitant's plan, even when the header
             // identifies the executing provider.
-            tissSolicitacaoProcedimento.Url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v30301);
+            tissSolicitacaoProcedimento.Url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30301);
             var solicitacaoProcedimentoWsSerializado = solicitacaoProcedimentoWS.Serialize<WsDratarel30301.SolicitacaoProcedimento.solicitacaoProcedimentoWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
             var autorizacaoProcedimento = tissSolicitacaoProcedimento.tissSolicitacaoProcedimento_Operation(solicitacaoProcedimentoWsSerializado).SerializePadraoTiss<autorizacaoProcedimentoWS>(out string xmlRetorno);
@@ -598,7 +598,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
             var tissSolicitacaoStatusAutorizacao = new WsDratarel30301.SolicitacaoStatusAutorizacao.tissSolicitacaoStatusAutorizacao();
-            tissSolicitacaoStatusAutorizacao.Url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v30301);
+            tissSolicitacaoStatusAutorizacao.Url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30301);
             var aguardoAutorizacaoWsSerializado = aguardoAutorizacaoWS.Serialize<WsDratarel30301.SolicitacaoStatusAutorizacao.solicitacaoStatusAutorizacaoWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
             var aguardoAutorizacaoRetorno = tissSolicitacaoStatusAutorizacao.tissSolicitacaoStatusAutorizacao_Operation(aguardoAutorizacaoWsSerializado).SerializePadraoTiss<situacaoAutorizacaoWS>(out string xmlRetorno);
@@ -681,7 +681,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
             var tissCancelaGuia = new WsDratarel30301.CancelaGuia.tissCancelaGuia();
-            tissCancelaGuia.Url = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v30301);
+            tissCancelaGuia.Url = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30301);
             var cancelaGuiaWsSerializado = cancelaGuiaWS.Serialize<WsDratarel30301.CancelaGuia.cancelaGuiaWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
             var reciboCancelaGuiaWS = tissCancelaGuia.tissCancelaGuia_Operation(cancelaGuiaWsSerializado).SerializePadraoTiss<reciboCancelaGuiaWS>(out string xmlRetorno);
@@ -823,7 +823,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             var tissLoteGuias = new WsDratarel30301.LoteGuias.tissLoteGuias();
-            tissLoteGuias.Url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.v30301);
+            tissLoteGuias.Url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30301);
             var markConsultasWsSerializado = markConsultasWS.Serialize<WsDratarel30301.LoteGuias.loteGuiasWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
             var protocoloRecebimentoWS = tissLoteGuias.tissLoteGuias_Operation(markConsultasWsSerializado).SerializePadraoTiss<protocoloRecebimentoWS>(out string xmlRetorno);
@@ -910,7 +910,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.v30301);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V30301);
             if (!_servicoSoap.SoapRequest(
                    url,
                    null,
@@ -948,7 +948,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 contratadoConvenio.Contratado.Nome, contratadoConvenio.CodigoNaOperadora,
                 contratadoConvenio.Convenio.RegistroAns, numeroTitulo);
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.v30301);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V30301);
             if (!_servicoSoap.SoapRequest(
                    url,
                    null,

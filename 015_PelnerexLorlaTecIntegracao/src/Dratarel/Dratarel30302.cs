@@ -63,7 +63,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // The outgoing XML is kept before sending, so it is available even when the call
             // fails.
             verificaElegibilidadeVm.XmlEnvio = pedidoElegibilidadeWS.ToXmlString();
-            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30302);
 
             // A failed request is reported through the caller's list as an internal server error,
             // and the view model goes back with only XmlEnvio filled in.
@@ -132,7 +132,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             guiaConsultaVm.XmlEnvio = solicitacaoProcedimentoWS.ToXmlString();
 
-            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.Versao30302);
+            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30302);
 
             _servicoSoap.SoapRequest(urlConvenio, null, solicitacaoProcedimentoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             // Whether the request failed is judged by the SOAP service's messages and not by the
@@ -219,7 +219,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             guiaConsultaVm.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
 
-            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.Versao30302);
+            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30302);
 
             // The return value of the request is ignored here, and the response body is parsed
             // whether or not the call succeeded.
@@ -293,7 +293,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuia = cancelaGuiaWS;
             guiaConsultaVm.XmlEnvio = cancelaGuia.ToXmlString();
-            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.Versao30302);
+            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
             _servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
@@ -323,7 +323,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         public GuiaConsultaVm LoteGuiaConsulta(GuiaConsulta guiaConsulta)
         {
             var guiaConsultaVm = new GuiaConsultaVm();
-            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.Versao30302);
+            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30302);
 
             var loteGuiasWS = new loteGuiasWS
             {
@@ -602,7 +602,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // The URL comes from the requesting contract even when the header uses the executing
             // one.
-            var urlConvenio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.Versao30302);
+            var urlConvenio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30302);
 
             guiaSpSadtVm.XmlEnvio = solicitacaoProcedimentoWS.ToXmlString();
             // Failure is detected through Mensagens below, not through the return value.
@@ -691,7 +691,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlConvenio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.Versao30302);
+            var urlConvenio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30302);
 
             guiaSpSadtVm.XmlEnvio = solicitacaoStatusAutorizacaoWs.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -776,7 +776,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             var cancelaGuia = cancelaGuiaWs;
-            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
             guiaSpSadtVm.XmlEnvio = cancelaGuia.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -902,7 +902,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Items = listaItemsSPSADT.ToArray()
             };
 
-            var urlConvenio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30302);
             guiaSpSadtVm.XmlEnvio = loteGuiasWs.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, loteGuiasWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
@@ -1071,7 +1071,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlConvenio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30302);
             guiaSpSadtVm.XmlEnvio = loteGuiasWs.ToXmlString();
 
             // This overload throws when the request fails, with the SOAP messages as the text. The
@@ -1089,7 +1089,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 // A denial in the batch receipt is reported as a cancelled request and not just as
                 // a denial, so callers can tell it apart from an authorised batch.
-                guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Cancelada;
+                guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.SolicitacaoCancelada;
                 guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaObj.codigoGlosa.ToInt(), glosaObj.descricaoGlosa);
                 return guiaSpSadtVm;
             }
@@ -1105,14 +1105,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 {
                     if (itemArrayStatus.glosaGuia != null)
                     {
-                        guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Cancelada;
+                        guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.SolicitacaoCancelada;
                         guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(itemArrayStatus.glosaGuia[0].codigoGlosa.ToInt(), itemArrayStatus.glosaGuia[0].descricaoGlosa);
                         return guiaSpSadtVm;
                     }
 
                     // A guide with no denial counts as authorised, and its realisation date is
                     // stored as the authorisation date.
-                    guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Autorizada;
+                    guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Autorizado;
                     guiaSpSadtVm.NumeroGuiaOperadora = itemArrayStatus.numeroGuiaOperadora;
                     guiaSpSadtVm.DataAutorizacao = itemArrayStatus.dataRealizacao;
 
@@ -1165,7 +1165,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V30302);
 
             // Unlike the other calls, null is passed where the others pass an empty string. On
             // failure, the SOAP messages are exposed through Mensagens and null is returned.
@@ -1186,7 +1186,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoDemonstrativoRetornoWs =
                 Util.GetSolicitacaoDemonstrativoRetorno(contratadoConvenio.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, numeroTitulo);
 
-            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V30302);
 
             if (!_servicoSoap.SoapRequest(urlConvenio, null, solicitacaoDemonstrativoRetornoWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, null, _xmlnSoap))
             {
@@ -1291,7 +1291,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Item = ctmInternacaoSolicitacaoGuia
             };
 
-            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.Versao30302);
+            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30302);
 
             guiaInternacaoVm.XmlEnvio = solicitacaoProcedimentoWS.ToXmlString();
             // Failure is judged through Mensagens below.
@@ -1382,7 +1382,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             var cancelaGuia = cancelaGuiaWS;
-            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.Versao30302);
+            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
             guiaInternacaoVm.XmlEnvio = cancelaGuia.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -1438,7 +1438,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.Versao30302);
+            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30302);
 
             guiaInternacaoVm.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);

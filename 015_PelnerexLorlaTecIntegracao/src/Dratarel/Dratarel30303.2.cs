@@ -27,7 +27,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         public GuiaConsultaVm LoteGuiaConsulta(GuiaConsulta guiaConsulta)
         {
             GuiaConsultaVm guiaConsultaVm = new GuiaConsultaVm();
-            string urlIntegracao = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.v30303);
+            string urlIntegracao = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30303);
 
             loteGuiasWS loteGuiaConsulta = new loteGuiasWS
             {
@@ -324,7 +324,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             string xmlEnvio = solicitacaoProcedimentoRequest.ToXmlString();
             // The URL always comes from the requesting party's insurer, even when a different
             // executing party was given.
-            string urlIntegracao = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v30303);
+            string urlIntegracao = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
             guiaSpSadtVm.XmlEnvio = xmlEnvio;
 
             _servicoSoap.SoapRequest(urlIntegracao, null, solicitacaoProcedimentoRequest.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, String.Empty, _xmlnSoap);

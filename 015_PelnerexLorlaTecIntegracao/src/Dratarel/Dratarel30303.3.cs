@@ -56,7 +56,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             var urlTiss = guiaSpSadt.ContratadoConvenioSolicitante.Convenio
-                .RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.Versao30303);
+                .RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
 
             // The XML kept for display is serialized separately from the request body, which is
             // sent without the XML declaration.
@@ -173,7 +173,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlTiss = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.Versao30303);
+            var urlTiss = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
             viewModel.XmlEnvio = cancelamentoGuia.ToXmlString();
 
@@ -335,7 +335,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // All guides go into a single batch element, in the order of the input list.
             loteGuias.loteGuias.guiasTISS = new ctm_guiaLoteGuiasTISS { Items = lista.ToArray() };
-            var urlTiss = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.Versao30303);
+            var urlTiss = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30303);
 
             viewModel.XmlEnvio = loteGuias.ToXmlString();
 

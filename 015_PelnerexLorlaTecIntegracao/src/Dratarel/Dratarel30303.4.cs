@@ -200,7 +200,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // sent. The body actually posted omits the declaration.
             var xmlEnvio = loteGuiasWs.ToXmlString();
             var metodoWebService = contratadoConvenioExecutante.Convenio
-                .RetornaUrlTissLoteGuias(VersaoTiss.Versao30303);
+                .RetornaUrlTissLoteGuias(VersaoTiss.V30303);
 
             // Any SOAP failure stops the whole operation with the service messages. The caller
             // receives no partial view model in that case.
@@ -226,7 +226,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // unset.
             if (mensagemErro != null)
             {
-                guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Glosado;
+                guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Negado;
                 // The insurer's denial code text is converted to an int and mapped, together with
                 // its description, to a local denial status.
                 guiaSpSadtVm.StatusGlosa =
@@ -246,7 +246,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // procedures already collected from earlier guides in the loop.
                     if (guiaDado.glosaGuia != null)
                     {
-                        guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Glosado;
+                        guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Negado;
                         guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(
                             guiaDado.glosaGuia[0].codigoGlosa.ToInt(),
                             guiaDado.glosaGuia[0].descricaoGlosa);
@@ -320,7 +320,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
            
             var metodoWebService = 
                 contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(
-                    VersaoTiss.Versao30303);
+                    VersaoTiss.V30303);
           
             // This request uses the SOAP 1.2 envelope namespace explicitly, unlike the guide
             // batch, which uses _xmlnSoap.
@@ -353,7 +353,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var metodoWebService =
                 contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(
-                    VersaoTiss.Versao30303);
+                    VersaoTiss.V30303);
 
             if (!_servicoSoap.SoapRequest(metodoWebService, null, xmlEnvio,
                 ContentType.TextXml, null, null,

@@ -105,7 +105,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // Each operation takes its endpoint from the plan for version T30303, so the URL and
             // the schema version must agree.
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.T30303);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
 
             guiaInternacaoVm.XmlEnvio = Solicitacao.ToXmlString();
 
@@ -207,7 +207,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.T30303);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
             guiaInternacaoVm.XmlEnvio = cancelamento.ToXmlString();
 
@@ -273,7 +273,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.T30303);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
 
             guiaInternacaoVm.XmlEnvio = solicitacaoStatusAutorizacao.ToXmlString();
 

@@ -72,7 +72,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // request fails.
             retorno.XmlEnvio = tissPedidoElegibilidadeWS.ToXmlString();
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v30303);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30303);
 
             // The body is sent without an XML declaration. The last argument, 100000, is the same
             // limit used for every call in this class.
@@ -164,7 +164,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = tissSolicitacaoProcedimentoWS.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v30303);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
 
             _servicoSoap
                 .SoapRequest(url, null, tissSolicitacaoProcedimentoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml,
@@ -277,7 +277,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = tissSolicitacaoStatusAutorizacaoWS.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v30303);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
 
             // Nothing checks whether this request succeeded, so the response body read below is
             // deserialised whatever happened on the wire.
@@ -357,7 +357,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var tissCancelaGuiaWSAtual = tissCancelaGuiaWS;
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v30303);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
             retorno.XmlEnvio = tissCancelaGuiaWSAtual.ToXmlString();
 

@@ -23,7 +23,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             var guiaSpSadtVm = new GuiaSpSadtVm();
 
             var sol = new solicitacaoStatusAutorizacaoWS {
-                cabecalho = RetornaCabecalhoTransacao((dm_tipoTransacao)(int)Dratarel.eTipoTransacao.SolicitacaoStatusAutorizacao, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus {
                     identificacaoSolicitacao = new ct_guiaCabecalho {
                         registroANS = guiaSpSadt.BeneficiarioConvenio.Convenio.RegistroAns,
@@ -43,7 +43,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                 }
             };
 
-            var urlEnvio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V304_01_00);
+            var urlEnvio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30401);
 
             // The stored copy is built separately from the body that is sent, and the two
             // serializations can differ, for example in the XML declaration.
@@ -124,7 +124,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             // The header identifies the sender by the chosen contractor's operator code and its
             // insurer's ANS registry. This must be the same contractor as in dadosPrestador.
             var sol = new cancelaGuiaWS {
-                cabecalho = RetornaCabecalhoTransacao((dm_tipoTransacao) (int) Dratarel.eTipoTransacao.CancelamentoGuia, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
                 cancelaGuia = new ct_guiaCancelamento {
                     tipoGuia = dm_tipoGuia.sp_SADT,
                     dadosPrestador = new ct_contratadoDados {
@@ -142,7 +142,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                 }
             };
 
-            var urlEnvio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V304_01_00);
+            var urlEnvio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30401);
             guiaSpSadtVm.XmlEnvio = sol.ToXmlString(); //envio apenas para armazenar no banco
 
             _servicoSoap.SoapRequest(
@@ -273,7 +273,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                 Items = spsadtGuias.ToArray()
             };
 
-            var urlEnvio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V304_01_00);
+            var urlEnvio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30401);
             loteGuiasVm.XmlEnvio = loteGuia.ToXmlString(); //envio apenas para armazenar no banco
 
             _servicoSoap.SoapRequest(

@@ -165,7 +165,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             protocoloRecebimento.GetDados(out ct_motivoGlosa motivoGlosa, out ct_protocoloRecebimento protocoloLote);
             if (motivoGlosa != null)
             {
-                retorno.StatusSolicitacao = StatusSolicitacao.SolicitadaGlosada;
+                retorno.StatusSolicitacao = StatusSolicitacao.Negado;
                 retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(motivoGlosa.codigoGlosa), motivoGlosa.descricaoGlosa);
                 return retorno;
             }
@@ -182,7 +182,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // not read.
                     if (guiaDados.glosaGuia != null)
                     {
-                        retorno.StatusSolicitacao = StatusSolicitacao.SolicitadaGlosada;
+                        retorno.StatusSolicitacao = StatusSolicitacao.Negado;
                         retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(guiaDados.glosaGuia[0].codigoGlosa), guiaDados.glosaGuia[0].descricaoGlosa);
                         return retorno;
                     }
@@ -190,7 +190,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // With several guides, status, operator guide number and date end up holding
                     // the values of the last non-null guide, while executed services build up
                     // across all of them.
-                    retorno.StatusSolicitacao = StatusSolicitacao.Ativa;
+                    retorno.StatusSolicitacao = StatusSolicitacao.Autorizado;
                     retorno.NumeroGuiaOperadora = guiaDados.numeroGuiaOperadora;
                     retorno.DataAutorizacao = guiaDados.dataRealizacao;
                     if (guiaDados.procedimentosRealizados != null)

@@ -90,7 +90,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     CNES = solicitacaoProcedimento.ContratadoExecutante.Cnes
                 };
             }
-            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V303);
+            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
 
             ret.XmlEnvio = solicitacaoProcedimentoWS.ToXmlString();
 
@@ -226,7 +226,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
             
-            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V303);
+            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
             ret.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
 
             // Unlike SolicitacaoProcedimento, Mensagens is not checked after this call, so a
@@ -338,7 +338,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V303);
+            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
             ret.XmlEnvio = cancelaGuiaWs.ToXmlString();
 
             // As with the status query, service messages are not checked before the response body

@@ -52,7 +52,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // declaration left out.
             result.XmlEnvio = tiss.ToXmlString();
 
-            string urlTiss = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.Versao030303);
+            string urlTiss = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30303);
             // If the SOAP call fails, the error is added to mensagens with the insurer's name and
             // the transport messages, and the result returns holding only XmlEnvio.
             if (!_servicoSoap.SoapRequest(urlTiss, null, tiss.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap, null, 100000))
@@ -164,7 +164,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             result.XmlEnvio = tiss.ToXmlString();
 
-            string urlTiss = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.Versao030401);
+            string urlTiss = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30401);
             // The boolean result is not used here. Failure is detected through
             // _servicoSoap.Mensagens below, and any leftover message counts as a failure.
             _servicoSoap.SoapRequest(urlTiss, null, tiss.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap, null, 100000);

@@ -63,7 +63,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
 			retorno.XmlEnvio = pedidoXml.ToXmlString();
 
-			var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v30401);
+			var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30401);
 			var responseSoapOperation = _servicoSoap.SoapRequest(url, null, pedidoXml.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
 			// On a failed request the error goes into the caller's list and the result returns
@@ -124,7 +124,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
 			guiaSadt.XmlEnvio = solSadt.ToXmlString();
 
-			var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v30401);
+			var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30401);
 			_servicoSoap.SoapRequest(url, null, solSadt.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
 			// Any message left in the SOAP service after the call is treated as a failure and
@@ -210,7 +210,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
 			guiaSadt.XmlEnvio = solSadt.ToXmlString();
 
-			var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v30401);
+			var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30401);
 			_servicoSoap.SoapRequest(url, null, solSadt.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
 			// This method does not check the request result or the SOAP messages, so a failed call
@@ -280,7 +280,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 				}
 			};
 
-			var urlsolSadt = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v30401);
+			var urlsolSadt = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30401);
 			// The XML is serialized twice: the declared form is stored for records, and the form
 			// without the XML declaration is the one sent.
 			guiaSadtCancela.XmlEnvio = gsadtCancela.ToXmlString();

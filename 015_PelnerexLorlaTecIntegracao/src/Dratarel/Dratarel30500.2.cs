@@ -39,7 +39,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             GuiaConsultaVm guiaConsultaVm = new GuiaConsultaVm();
 
             #region montar XML
-            var urlTissLoteGuias = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.Versao30500);
+            var urlTissLoteGuias = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30500);
 
             var envelope = new loteGuiasWS
             {
@@ -340,7 +340,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             #endregion
             // The URL comes from the requester's plan even when an executing contractor drives the
             // header.
-            string urlTiss = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.Versao30500);
+            string urlTiss = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30500);
             guiaSpSadtVm.XmlEnvio = solicitacaoProcedimentosWS.ToXmlString();
 
             _servicoSoap.SoapRequest(urlTiss, null, solicitacaoProcedimentosWS.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap);

@@ -54,7 +54,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            string url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(Dominio.ObjetosValor.VersaoTiss._3_05_00);
+            string url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(Dominio.ObjetosValor.VersaoTiss.V30500);
 
             // The XML with declaration is kept for the record, while the body actually posted
             // omits the declaration because it goes inside a SOAP envelope.
@@ -177,7 +177,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            string url = contratado.Convenio.RetornaUrlTissCancelaGuia(Dominio.ObjetosValor.VersaoTiss._3_05_00);
+            string url = contratado.Convenio.RetornaUrlTissCancelaGuia(Dominio.ObjetosValor.VersaoTiss.V30500);
 
             guiaSpSadtVm.XmlEnvio = cancelaGuiaWS.ToXmlString();
 
@@ -353,7 +353,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Items = items.ToArray()
             };
 
-            string url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(Dominio.ObjetosValor.VersaoTiss._3_05_00);
+            string url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(Dominio.ObjetosValor.VersaoTiss.V30500);
 
             guiaSpSadtVm.XmlEnvio = loteGuiasWS.ToXmlString();
             _servicoSoap.SoapRequest(

@@ -170,7 +170,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 // A denial of the whole batch cancels the request and returns before
                 // NumeroProtocolo is filled, so callers get no protocol number in that case.
-                retorno.StatusSolicitacao = StatusSolicitacao.Cancelada;
+                retorno.StatusSolicitacao = StatusSolicitacao.SolicitacaoCancelada;
                 retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosa.codigoGlosa.ToInt(), glosa.descricaoGlosa);
                 return retorno;
             }
@@ -188,7 +188,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // guides.
                     if (guiaDados.glosaGuia != null)
                     {
-                        retorno.StatusSolicitacao = StatusSolicitacao.Cancelada;
+                        retorno.StatusSolicitacao = StatusSolicitacao.SolicitacaoCancelada;
                         retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(guiaDados.glosaGuia[0].codigoGlosa.ToInt(), guiaDados.glosaGuia[0].descricaoGlosa);
                         return retorno;
                     }
@@ -196,7 +196,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // Status and operator guide number are overwritten by each guide, so with
                     // several guides the last one without denial wins. The batch built above holds
                     // a single guide.
-                    retorno.StatusSolicitacao = StatusSolicitacao.Autorizada;
+                    retorno.StatusSolicitacao = StatusSolicitacao.Autorizado;
                     retorno.NumeroGuiaOperadora = guiaDados.numeroGuiaOperadora;
                     retorno.DataAutorizacao = guiaDados.dataRealizacao;
 

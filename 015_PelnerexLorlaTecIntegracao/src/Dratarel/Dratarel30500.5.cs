@@ -95,7 +95,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             soap.solicitacaoProcedimento = new ct_solicitacaoProcedimento() { Item = solicitacaoGuiaInternacao };
 
             var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio
-                .RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.VersaoTiss30500);
+                .RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30500);
 
             // The outgoing XML is stored before the call, so it is kept even when the request
             // fails or the answer cannot be read.
@@ -196,7 +196,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
             var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio
-                .RetornaUrlTissCancelaGuia(VersaoTiss.VersaoTiss30500);
+                .RetornaUrlTissCancelaGuia(VersaoTiss.V30500);
 
             guiaInternacaoVm.XmlEnvio = cancelaGuiaSoap.ToXmlString();
 
@@ -262,7 +262,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio
-                .RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.VersaoTiss30500);
+                .RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30500);
 
             guiaInternacaoVm.XmlEnvio = soap.ToXmlString();
 

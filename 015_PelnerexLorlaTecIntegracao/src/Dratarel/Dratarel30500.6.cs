@@ -84,7 +84,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             }
 
-            string urlServico = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V303);
+            string urlServico = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
 
             // The outgoing XML is captured before sending, so it is available to the caller even
             // when the call fails.
@@ -219,7 +219,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     },
                 }
             };
-            var urlServico = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V303);
+            var urlServico = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
             retorno.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
 
             // Unlike SolicitacaoProcedimento, this method parses the reply body directly after
@@ -328,7 +328,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             var cancelaGuiaXml = cancelaGuiaWS;
-            string urlServico = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V303);
+            string urlServico = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
             // The outgoing XML is stored before the call, so it is kept even if parsing the reply
             // fails.

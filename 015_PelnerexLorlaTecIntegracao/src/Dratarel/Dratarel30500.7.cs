@@ -49,7 +49,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // separately and omits it.
             result.XmlEnvio = elegibilidade.ToXmlString();
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.IdentificadorPadrao30303);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30303);
             if (!_servicoSoap.SoapRequest(url, null, elegibilidade.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml,
                     null, String.Empty, _xmlnSoap, null, 100000))
             {
@@ -155,7 +155,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.IdentificadorPadrao30500);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30500);
             // The sent XML is stored before the call, so it is present even when the request
             // fails.
             resultado.XmlEnvio = prorrogacaoInternacao.ToXmlString();

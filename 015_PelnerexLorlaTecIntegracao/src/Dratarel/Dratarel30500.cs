@@ -76,7 +76,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // is serialized separately without a declaration.
             _verificaElegibilidadeVm.XmlEnvio = obj.ToXmlString();
 
-            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v30500);
+            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30500);
 
             // Only this method checks the return value of SoapRequest. The other three ignore it
             // and read the response body whatever happened.
@@ -175,7 +175,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             resultado.XmlEnvio = solicitarAutorizacaoXml.ToXmlString();
 
 
-            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v30500);
+            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30500);
 
             _servicoSoap.SoapRequest(url,
                 null,
@@ -298,7 +298,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             resultado.XmlEnvio = consultarGuiaXml.ToXmlString();
 
-            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v30500);
+            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30500);
 
 
 
@@ -394,7 +394,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 };
 
 
-            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v30500);
+            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30500);
 
 
             // The target URL is resolved before serialization, and XmlEnvio records the same

@@ -71,7 +71,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v40100);
+            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V40100);
             // Only this call's bool result is tested. When it is false the error is added to the
             // caller's list and the returned model has XmlEnvio but no XmlRetorno.
             if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
@@ -132,7 +132,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             // Failure here is detected by any message left on the SOAP service rather than by the
             // returned bool, so leftover messages from an earlier call on the same ServicoSoap
@@ -217,7 +217,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v40100);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             // The result of SoapRequest is not checked here; parsing goes on with whatever
             // ResponseContentBody holds after the call.
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -288,7 +288,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v40100);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             // The result of SoapRequest is not checked; the reply body is parsed as a cancellation
             // recibo directly.
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -321,7 +321,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         public GuiaConsultaVm LoteGuiaConsulta(GuiaConsulta guiaConsulta)
         {
             var retorno = new GuiaConsultaVm();
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.v40100);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V40100);
             var xmlEnvio = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.LOTEGUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
@@ -586,7 +586,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // The endpoint always comes from the requesting contractor's convênio, even when an
             // executing contractor supplied the header and provider codes.
-            var url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             if (_servicoSoap.Mensagens.Any())
@@ -665,7 +665,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v40100);
+            var url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
@@ -753,7 +753,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 };
 
             var url =
-                contratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v40100);
+                contratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
@@ -890,7 +890,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Items = listGuias.ToArray()
             };
 
-            var url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.v40100);
+            var url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V40100);
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
@@ -1067,7 +1067,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.v40100);
+            var url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V40100);
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             // This overload throws InvalidOperationException with the transport messages when the
@@ -1085,7 +1085,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 // A glosa on the whole batch, or on any guide, is reported as NegadoBeneficiario,
                 // whatever the glosa code is.
-                retorno.StatusSolicitacao = StatusSolicitacao.NegadoBeneficiario;
+                retorno.StatusSolicitacao = StatusSolicitacao.Negado;
                 retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosa.codigoGlosa.ToInt(), glosa.descricaoGlosa);
                 return retorno;
             }
@@ -1099,7 +1099,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 {
                     if (guiaDados.glosaGuia != null)
                     {
-                        retorno.StatusSolicitacao = StatusSolicitacao.NegadoBeneficiario;
+                        retorno.StatusSolicitacao = StatusSolicitacao.Negado;
                         retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(guiaDados.glosaGuia[0].codigoGlosa.ToInt(), guiaDados.glosaGuia[0].descricaoGlosa);
                         return retorno;
                     }
@@ -1107,7 +1107,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // Each guide without a glosa overwrites the status, the operator guide number
                     // and the date. With several guides in the protocol, the last one processed
                     // decides these fields.
-                    retorno.StatusSolicitacao = StatusSolicitacao.AutorizadoTotalmente;
+                    retorno.StatusSolicitacao = StatusSolicitacao.Autorizado;
                     retorno.NumeroGuiaOperadora = guiaDados.numeroGuiaOperadora;
                     // The realization date of the guide is stored as the authorization date.
                     retorno.DataAutorizacao = guiaDados.dataRealizacao;
@@ -1159,7 +1159,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.v40100);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V40100);
 
             // This call passes null where the other methods pass string.Empty, and it writes the
             // namespace literal instead of _xmlnSoap. The value of that literal is the same.
@@ -1185,7 +1185,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var xmlEnvio = Util.GetSolicitacaoDemonstrativoRetorno(contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, numeroTitulo);
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.v40100);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V40100);
 
             if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, null, @"http://www.w3.org/2003/05/soap-envelope"))
             {
@@ -1284,7 +1284,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Item = guia
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             if (_servicoSoap.Mensagens.Any())
@@ -1363,7 +1363,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v40100);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
@@ -1417,7 +1417,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v40100);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
@@ -1511,7 +1511,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             }
 
-            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             if (_servicoSoap.Mensagens.Any())
@@ -1595,7 +1595,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v40100);
+            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
@@ -1672,7 +1672,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v40100);
+            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
@@ -1719,7 +1719,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v40100);
+            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V40100);
             if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
             {
                 mensagens.Add(new Exception("Erro na tentativa de integração com o convênio " + contratadoConvenio.Convenio.Nome + " - " + _servicoSoap.Mensagens.ToStringList()));
@@ -1810,7 +1810,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Item = prorrogacao
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             if (_servicoSoap.Mensagens.Any())
