@@ -54,7 +54,7 @@ namespace Pelnerex.WebService.Dominio.Servicos
         /// <param name="host">Endereço de URL que será efetuada a requisição</param>
         /// <param name="header">Cabeçalho do envelope soap</param>
         /// <param name="body">Corpo da mensagem do envelope soap</param>
-        /// <param name="contentType">Especifica o tipo de dados de mídia no corpo da mensagem, as opções são text/xml ou application/soap+xml</param>
+        /// <param name="contentType">Não usado: o tipo de mídia segue o namespace do envelope (text/xml para SOAP 1.1, application/soap+xml para SOAP 1.2)</param>
         /// <param name="certificado">Certificado necessária para requisições que exigem autenticação</param>
         /// <param name="soapAction">Ação do SOAP que especifica a finalidade da requisição</param>
         /// <param name="xmlnSoap">Namespace do SOAP que está sendo consumido, por padrão é do SOAP 1.2</param>
@@ -94,8 +94,16 @@ namespace Pelnerex.WebService.Dominio.Servicos
                 // Pegando a requisição e jogando o envelope dentro da requisição
                 var httpWebRequest = (HttpWebRequest)WebRequest.Create(host);
                 httpWebRequest.Method = "POST";
-                httpWebRequest.ContentType = $"{contentType.Value} charset={encoding.WebName.ToUpper()}";
-                httpWebRequest.Headers.Add("SOAPAction", soapAction);
+                // O namespace do envelope define o tipo de mídia: SOAP 1.2 vai como application/soap+xml com a ação,
+                // SOAP 1.1 como text/xml com o cabeçalho SOAPAction.
+                if (xmlnSoap == "http://www.w3.org/2003/05/soap-envelope")
+                    httpWebRequest.ContentType = $"{ContentType.ApplicationSoapXml.Value} charset={encoding.WebName.ToUpper()}" +
+                        (string.IsNullOrEmpty(soapAction) ? "" : $"; action=\"{soapAction}\"");
+                else
+                {
+                    httpWebRequest.ContentType = $"{ContentType.TextXml.Value} charset={encoding.WebName.ToUpper()}";
+                    httpWebRequest.Headers.Add("SOAPAction", soapAction);
+                }
                 httpWebRequest.Timeout = timeOut;
 
                 if (certificado != null)
