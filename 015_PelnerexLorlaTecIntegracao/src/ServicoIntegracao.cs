@@ -99,7 +99,7 @@ namespace Pelnerex.LorlaTec.Integracao
                     // The soapAction is the SOAP 1.2 envelope namespace, and the same value is
                     // used for every operation in this class. The operation is selected by
                     // methodName. The timeout 100 * 1000 is 100000.
-                    if (!_servicoSoap.SoapRequest(procedimentoExecutado.ContratadoConvenioExecutante.Convenio.RetornaUrlIntegracaoPrestador(), null, contentBody: solicitarCancelaLoteWS.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "RemoveLote", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                    if (!_servicoSoap.SoapRequest(procedimentoExecutado.ContratadoConvenioExecutante.Convenio.RetornaUrlIntegracaoPrestador(), null, body: solicitarCancelaLoteWS.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "RemoveLote", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                     {
                         Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), HttpStatusCode.InternalServerError, null);
                         return;
@@ -188,7 +188,7 @@ namespace Pelnerex.LorlaTec.Integracao
                             }
                         };
 
-                        if (!_servicoSoap.SoapRequest(convenio.RetornaUrlIntegracaoBeneficiario(), null, contentBody: solicitacaoUtilizacaoBeneficiario.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoUtilizacao", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                        if (!_servicoSoap.SoapRequest(convenio.RetornaUrlIntegracaoBeneficiario(), null, body: solicitacaoUtilizacaoBeneficiario.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoUtilizacao", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), HttpStatusCode.InternalServerError, null);
                             return null;
@@ -240,7 +240,7 @@ namespace Pelnerex.LorlaTec.Integracao
                 };
                 var urlIntegracao = convenio.RetornaUrlIntegracaoBeneficiario();
 
-                if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: solicitacaoFinanceiro.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoFinanceiro", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: solicitacaoFinanceiro.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoFinanceiro", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                 {
                     // Failures in the billing and tax queries are reported with status 422, while
                     // the beneficiary and batch operations use 500.
@@ -332,7 +332,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                 var urlIntegracao = convenio.RetornaUrlIntegracaoBeneficiario();
 
-                if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: solicitacaoBoleto.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoBoleto", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: solicitacaoBoleto.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoBoleto", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                 {
                     Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422, null);
                     return null;
@@ -390,7 +390,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                 var urlIntegracao = convenio.RetornaUrlIntegracaoBeneficiario();
 
-                if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: solicitacaoIR.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoIR", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: solicitacaoIR.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoIR", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                 {
                     Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422, null);
                     return null;
@@ -445,7 +445,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                 var urlIntegracao = contratadoConvenio.Convenio.RetornaUrlIntegracaoPrestador();
 
-                if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: solicitacaoFinanceiroHolerite.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoFinanceiroHolerite", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: solicitacaoFinanceiroHolerite.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoFinanceiroHolerite", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                 {
                     Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422, null);
                     return null;
@@ -493,7 +493,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                 var urlIntegracao = contratadoConvenio.Convenio.RetornaUrlIntegracaoPrestador();
 
-                if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: holeriteSolicitacaoWS.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoHoleriteDetalhe", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: holeriteSolicitacaoWS.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoHoleriteDetalhe", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                 {
                     // A timeout is read as the operator still building the statement. It gets a
                     // plain text message without a status code, unlike the other failures.
@@ -547,7 +547,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                 var urlIntegracao = contratadoConvenio.Convenio.RetornaUrlIntegracaoPrestador();
 
-                if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: holeriteSolicitacaoWS.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoHoleriteDetalhe", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: holeriteSolicitacaoWS.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoHoleriteDetalhe", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                 {
                     Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422, null);
                     return null;
@@ -595,7 +595,7 @@ namespace Pelnerex.LorlaTec.Integracao
                 };
                 var urlIntegracao = convenio.RetornaUrlIntegracaoEmpresa();
 
-                if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: financeiroCobranca.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoFinanceiroCobranca", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: financeiroCobranca.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoFinanceiroCobranca", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                 {
                     Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422, null);
                     return false;
@@ -658,7 +658,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                         // A request failure is reported with 500, while an Erro in the response is
                         // reported with 422.
-                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: solicitacaoDemonstrativoCobranca.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoDemonstrativoCobranca", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: solicitacaoDemonstrativoCobranca.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoDemonstrativoCobranca", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), HttpStatusCode.InternalServerError, null);
                             return false;
@@ -743,7 +743,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                         var urlIntegracao = convenio.RetornaUrlIntegracaoBeneficiario();
 
-                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: solicitacaoPesquisaBeneficiario.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoPesquisa", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: solicitacaoPesquisaBeneficiario.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoPesquisa", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), HttpStatusCode.InternalServerError, null);
                             return null;
@@ -799,7 +799,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                         var urlIntegracao = convenio.RetornaUrlIntegracaoBeneficiario();
 
-                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: solicitacaoCancelamentoPlano.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoCancelamentoPlano", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: solicitacaoCancelamentoPlano.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoCancelamentoPlano", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), HttpStatusCode.InternalServerError, null);
                             return false;
@@ -858,7 +858,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                         var urlIntegracao = convenio.RetornaUrlIntegracaoBeneficiario();
 
-                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: solicitacaoQuitacaoDebito.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoQuitacaoDebito", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: solicitacaoQuitacaoDebito.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoQuitacaoDebito", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), HttpStatusCode.InternalServerError, null);
                             return false;
@@ -916,7 +916,7 @@ namespace Pelnerex.LorlaTec.Integracao
 
                         var urlIntegracao = convenio.RetornaUrlIntegracaoBeneficiario();
 
-                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, contentBody: solicitacaoProcedimentoSemExecucao.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, x509Certificate2: null, methodName: "SolicitacaoProcedimentoSemExecucao", soapAction: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeout: 100 * 1000))
+                        if (!_servicoSoap.SoapRequest(urlIntegracao, null, body: solicitacaoProcedimentoSemExecucao.ToXmlOmitXmlDeclaration(), contentType: ContentType.TextXml, certificado: null, soapAction: "SolicitacaoProcedimentoSemExecucao", xmlnSoap: "http://www.w3.org/2003/05/soap-envelope", encoding: null, timeOut: 100 * 1000))
                         {
                             Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), HttpStatusCode.InternalServerError, null);
                             return false;
