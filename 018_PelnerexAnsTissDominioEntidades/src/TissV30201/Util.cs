@@ -182,7 +182,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
         /// TISS schemas namespace. That same string is handed back to the caller and deserialized
         /// into T, so T must accept a root in that namespace.
         /// </summary>
-        public static T SerializePadraoTiss<T>(object obj, out string xmlPadraoTiss)
+        public static T SerializePadraoTiss<T>(this object obj, out string xmlPadraoTiss)
         {
             xmlPadraoTiss = obj.ToXmlString(
                 new System.Xml.Serialization.XmlRootAttribute()
@@ -376,7 +376,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
         /// The Parse and IntToEnum methods expect the member name to be "Item" followed by the
         /// code. An undefined code throws ArgumentException instead of returning a default value.
         /// </summary>
-        public static dm_indicadorAcidente IndicacaoAcidenteParse(int source)
+        public static dm_indicadorAcidente IndicacaoAcidenteParse(this int source)
         {
             return (dm_indicadorAcidente)Enum.Parse(typeof(dm_indicadorAcidente), "Item" + source);
         }
@@ -384,7 +384,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
 
         #region BoolToSimNao
 
-        public static dm_simNao BoolToSimNao(bool source)
+        public static dm_simNao BoolToSimNao(this bool source)
         {
             return source ? dm_simNao.S : dm_simNao.N;
         }
@@ -392,7 +392,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
 
         #region IntToEnum
 
-        public static dm_UF IntToEnumUf(int source)
+        public static dm_UF IntToEnumUf(this int source)
         {
             return (dm_UF)Enum.Parse(typeof(dm_UF), "Item" + source);
         }
@@ -401,7 +401,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
         /// The code is padded to two digits to match the member names: 0 gives "Item00" and 19
         /// gives "Item19". A value of 100 or more is not padded and is looked up as is.
         /// </summary>
-        public static dm_tabela IntToEnumTabela(int source)
+        public static dm_tabela IntToEnumTabela(this int source)
         {
             return (dm_tabela)Enum.Parse(typeof(dm_tabela), "Item" + source.ToString("00"));
         }
@@ -411,22 +411,22 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
             return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
-        public static dm_conselhoProfissional IntToEnumConselhoProfissional(int source)
+        public static dm_conselhoProfissional IntToEnumConselhoProfissional(this int source)
         {
             return (dm_conselhoProfissional)Enum.Parse(typeof(dm_conselhoProfissional), "Item" + source);
         }
 
-        public static dm_CBOS IntToEnumCbo(int source)
+        public static dm_CBOS IntToEnumCbo(this int source)
         {
             return (dm_CBOS)Enum.Parse(typeof(dm_CBOS), "Item" + source);
         }
 
-        public static dm_caraterAtendimento CaraterAtendimentoParse(int source)
+        public static dm_caraterAtendimento CaraterAtendimentoParse(this int source)
         {
             return (dm_caraterAtendimento)Enum.Parse(typeof(dm_caraterAtendimento), "Item" + source);
         }
 
-        public static dm_tipoConsulta TipoConsultaParse(int source)
+        public static dm_tipoConsulta TipoConsultaParse(this int source)
         {
             return (dm_tipoConsulta)Enum.Parse(typeof(dm_tipoConsulta), "Item" + source);
         }
@@ -434,7 +434,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
         /// <summary>
         /// As with the table codes, padding to two digits means 4 is looked up as "Item04".
         /// </summary>
-        public static dm_tipoAtendimento TipoAtendimentoParse(int source)
+        public static dm_tipoAtendimento TipoAtendimentoParse(this int source)
         {
             return (dm_tipoAtendimento)Enum.Parse(typeof(dm_tipoAtendimento), "Item" + source.ToString("00"));
         }

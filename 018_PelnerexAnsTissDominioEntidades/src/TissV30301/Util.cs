@@ -98,7 +98,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30301
             return source.ToXmlString(new XmlRootAttribute()).XmlToObject<T>();
         }
 
-        public static T SerializePadraoTiss<T>(object obj, out string xmlPadraoTiss)
+        public static T SerializePadraoTiss<T>(this object obj, out string xmlPadraoTiss)
         {
             // Unlike the typed Serialize overloads, the same string with the standard namespace on
             // the root is both returned and deserialised into T.
@@ -216,25 +216,25 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30301
             return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
-        public static dm_indicadorAcidente IndicacaoAcidenteParse(int source)
+        public static dm_indicadorAcidente IndicacaoAcidenteParse(this int source)
         {
             // An undefined code throws ArgumentException rather than returning a default member.
             return (dm_indicadorAcidente)Enum.Parse(typeof(dm_indicadorAcidente), "Item" + source.ToString());
         }
 
-        public static dm_simNao BoolToSimNao(bool source)
+        public static dm_simNao BoolToSimNao(this bool source)
         {
             return source ? dm_simNao.S : dm_simNao.N;
         }
 
-        public static dm_UF IntToEnumUf(int source)
+        public static dm_UF IntToEnumUf(this int source)
         {
             // No padding here, so 5 is looked up as "Item5"; a value with no member throws
             // ArgumentException.
             return (dm_UF)Enum.Parse(typeof(dm_UF), "Item" + source);
         }
 
-        public static dm_tabela IntToEnumTabela(int source)
+        public static dm_tabela IntToEnumTabela(this int source)
         {
             // The number is zero-padded to two digits before "Item" is prefixed, so 5 is looked up
             // as "Item05"; passing 5 where the names are unpadded, or 100, finds no member and
@@ -249,29 +249,29 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30301
             return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
-        public static dm_conselhoProfissional IntToEnumConselhoProfissional(int source)
+        public static dm_conselhoProfissional IntToEnumConselhoProfissional(this int source)
         {
             return (dm_conselhoProfissional)Enum.Parse(typeof(dm_conselhoProfissional), "Item" + source.ToString("00"));
         }
 
-        public static dm_CBOS IntToEnumCbo(int source)
+        public static dm_CBOS IntToEnumCbo(this int source)
         {
             // No padding: the number is appended as written, so it must match the member name
             // digit for digit.
             return (dm_CBOS)Enum.Parse(typeof(dm_CBOS), "Item" + source);
         }
 
-        public static dm_caraterAtendimento CaraterAtendimentoParse(int source)
+        public static dm_caraterAtendimento CaraterAtendimentoParse(this int source)
         {
             return (dm_caraterAtendimento)Enum.Parse(typeof(dm_caraterAtendimento), "Item" + source);
         }
 
-        public static dm_tipoConsulta TipoConsultaParse(int source)
+        public static dm_tipoConsulta TipoConsultaParse(this int source)
         {
             return (dm_tipoConsulta)Enum.Parse(typeof(dm_tipoConsulta), "Item" + source);
         }
 
-        public static dm_tipoAtendimento TipoAtendimentoParse(int source)
+        public static dm_tipoAtendimento TipoAtendimentoParse(this int source)
         {
             return (dm_tipoAtendimento)Enum.Parse(typeof(dm_tipoAtendimento), "Item" + source.ToString("00"));
         }

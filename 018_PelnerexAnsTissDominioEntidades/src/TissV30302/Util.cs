@@ -312,7 +312,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30302
         /// <summary>
         /// Maps true to S and false to N, the yes and no values of the schema.
         /// </summary>
-        public static dm_simNao BoolToSimNao(bool source)
+        public static dm_simNao BoolToSimNao(this bool source)
         {
             return source == true ? dm_simNao.S : dm_simNao.N;
         }

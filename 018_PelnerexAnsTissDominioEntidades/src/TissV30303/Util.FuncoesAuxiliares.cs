@@ -337,12 +337,12 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303
             return source == true ? dm_simNao.S : dm_simNao.N;
         }
 
-        public static dm_UF IntToEnumUf(int source)
+        public static dm_UF IntToEnumUf(this int source)
         {
             return (dm_UF)Enum.Parse(typeof(dm_UF), "Item" + source);
         }
 
-        public static dm_tabela IntToEnumTabela(int source)
+        public static dm_tabela IntToEnumTabela(this int source)
         {
             // The code is padded to two digits, so 5 becomes "Item05" and 22 becomes "Item22". A
             // value of 100 or more is not truncated and becomes "Item100". Enum.Parse throws
@@ -361,12 +361,12 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303
             return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
-        public static dm_conselhoProfissional IntToEnumConselhoProfissional(int source)
+        public static dm_conselhoProfissional IntToEnumConselhoProfissional(this int source)
         {
             return (dm_conselhoProfissional)Enum.Parse(typeof(dm_conselhoProfissional), "Item" + source.ToString("00"));
         }
 
-        public static dm_CBOS IntToEnumCbo(int source)
+        public static dm_CBOS IntToEnumCbo(this int source)
         {
             return (dm_CBOS)Enum.Parse(typeof(dm_CBOS), "Item" + source);
         }

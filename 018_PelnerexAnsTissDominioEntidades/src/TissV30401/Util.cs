@@ -275,17 +275,17 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401
         /// The source number is not padded, so 3 parses as "Item3". Enums whose names use two
         /// digits must go through the padded parsers instead.
         /// </summary>
-        public static dm_indicadorAcidente IndicacaoAcidenteParse(int source)
+        public static dm_indicadorAcidente IndicacaoAcidenteParse(this int source)
         {
             return (dm_indicadorAcidente)Enum.Parse(typeof(dm_indicadorAcidente), "Item" + source);
         }
 
-        public static dm_simNao BoolToSimNao(bool source)
+        public static dm_simNao BoolToSimNao(this bool source)
         {
             return source ? dm_simNao.S : dm_simNao.N;
         }
 
-        public static dm_UF IntToEnumUf(int source)
+        public static dm_UF IntToEnumUf(this int source)
         {
             return (dm_UF)Enum.Parse(typeof(dm_UF), "Item" + source);
         }
@@ -295,7 +295,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401
             return (dm_caraterAtendimento)Enum.Parse(typeof(dm_caraterAtendimento), "Item" + source);
         }
 
-        public static dm_tabela IntToEnumTabela(int source)
+        public static dm_tabela IntToEnumTabela(this int source)
         {
             // The code is padded to two digits, so 5 parses as "Item05" and 22 as "Item22". A name
             // missing from dm_tabela throws ArgumentException.
@@ -311,18 +311,18 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401
             return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
-        public static dm_conselhoProfissional IntToEnumConselhoProfissional(int source)
+        public static dm_conselhoProfissional IntToEnumConselhoProfissional(this int source)
         {
             // The council code is padded to two digits, so 6 parses as "Item06".
             return (dm_conselhoProfissional)Enum.Parse(typeof(dm_conselhoProfissional), "Item" + source.ToString("00"));
         }
 
-        public static dm_CBOS IntToEnumCbo(int source)
+        public static dm_CBOS IntToEnumCbo(this int source)
         {
             return (dm_CBOS)Enum.Parse(typeof(dm_CBOS), "Item" + source);
         }
         
-        public static dm_caraterAtendimento CaraterAtendimentoParse(int source)
+        public static dm_caraterAtendimento CaraterAtendimentoParse(this int source)
         {
             return (dm_caraterAtendimento)Enum.Parse(typeof(dm_caraterAtendimento), "Item" + source);
         }
@@ -332,7 +332,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401
             return (dm_tipoConsulta)Enum.Parse(typeof(dm_tipoConsulta), "Item" + source);
         }
 
-        public static dm_tipoAtendimento TipoAtendimentoParse(int source)
+        public static dm_tipoAtendimento TipoAtendimentoParse(this int source)
         {
             // The attendance type is padded to two digits, so 4 parses as "Item04".
             return (dm_tipoAtendimento)Enum.Parse(typeof(dm_tipoAtendimento), "Item" + source.ToString("00"));

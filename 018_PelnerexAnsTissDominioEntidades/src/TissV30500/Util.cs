@@ -224,7 +224,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500 {
         /// <summary>
         /// False maps to N and true maps to S.
         /// </summary>
-        public static dm_simNao BoolToSimNao(bool source) {
+        public static dm_simNao BoolToSimNao(this bool source) {
             if (source == false) {
                 return dm_simNao.N;
             } else {
@@ -232,7 +232,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500 {
             }
         }
 
-        public static dm_UF IntToEnumUf(int source) {
+        public static dm_UF IntToEnumUf(this int source) {
             return (dm_UF)Enum.Parse(typeof(dm_UF), "Item" + source.ToString());
         }
 
@@ -240,7 +240,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500 {
             return (dm_caraterAtendimento)Enum.Parse(typeof(dm_caraterAtendimento), "Item" + source.ToString());
         }
 
-        public static dm_tabela IntToEnumTabela(int source) {
+        public static dm_tabela IntToEnumTabela(this int source) {
             // Table codes are padded to two digits, so 5 becomes "Item05" while 18 stays "Item18".
             // The format only pads and never truncates, so three-digit input gives a three-digit
             // name.
@@ -251,11 +251,11 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500 {
             return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
-        public static dm_conselhoProfissional IntToEnumConselhoProfissional(int source) {
+        public static dm_conselhoProfissional IntToEnumConselhoProfissional(this int source) {
             return (dm_conselhoProfissional)Enum.Parse(typeof(dm_conselhoProfissional), "Item" + source.ToString("00"));
         }
 
-        public static dm_CBOS IntToEnumCbo(int source) {
+        public static dm_CBOS IntToEnumCbo(this int source) {
             return (dm_CBOS)Enum.Parse(typeof(dm_CBOS), "Item" + source.ToString());
         }
 

@@ -296,7 +296,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
             return (dm_indicadorAcidente)Enum.Parse(typeof(dm_indicadorAcidente), "Item" + source);
         }
 
-        public static dm_simNao BoolToSimNao(bool source)
+        public static dm_simNao BoolToSimNao(this bool source)
         {
             return source ? dm_simNao.S : dm_simNao.N;
         }
