@@ -44,7 +44,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new pedidoElegibilidadeWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICAELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.identificacaoSoftwareFabricante),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica()
                 {
                     dadosPrestador = new ct_contratadoDados() { Item = contratadoConvenio.CodigoNaOperadora, ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = contratadoConvenio.Contratado.Nome },
@@ -120,7 +120,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new solicitacaoProcedimentoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.identificacaoSoftwareFabricante)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             // The guide header pairs the insurer's ANS registration with the provider's own guide
@@ -193,7 +193,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new solicitacaoStatusAutorizacaoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.identificacaoSoftwareFabricante),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus()
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho()
@@ -270,7 +270,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new cancelaGuiaWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.identificacaoSoftwareFabricante),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 cancelaGuia = new ct_guiaCancelamento()
                 {
                     tipoGuia = dm_tipoGuia.Item1,
@@ -329,7 +329,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new loteGuiasWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIOLOTEGUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.identificacaoSoftwareFabricante),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote()
                 {
                     numeroLote = guiaConsulta.NumeroLote,
@@ -423,7 +423,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new solicitacaoProcedimentoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.identificacaoSoftwareFabricante)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             var ctGuiaCabecalho = Util.RetornaCt_guiaCabecalho(contratadoConvenio.Convenio.RegistroAns, guiaSpSadt.NumeroGuiaPrestador);
@@ -543,7 +543,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new solicitacaoStatusAutorizacaoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.identificacaoSoftwareFabricante),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus()
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho()
@@ -640,7 +640,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new cancelaGuiaWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, guiaSpSadt.SequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.identificacaoSoftwareFabricante),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaSpSadt.SequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 cancelaGuia = new ct_guiaCancelamento()
                 {
                     tipoGuia = dm_tipoGuia.Item1,
@@ -701,7 +701,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new loteGuiasWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIOLOTEGUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.identificacaoSoftwareFabricante),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote()
                 {
                     numeroLote = numeroLote,

@@ -45,7 +45,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var pedidoElegibilidadeWS = new pedidoElegibilidadeWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.elegibilidade, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
@@ -124,7 +124,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao
                 (
-                    dm_tipoTransacao.solicitacaoProcedimentos,
+                    dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     guiaConsulta.SequencialTransacao,
                     guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                     guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
@@ -216,7 +216,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var aguardoAutorizacaoWS = new solicitacaoStatusAutorizacaoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.solicitacaoStatusAutorizacao,
+                    dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                     guiaConsulta.SequencialTransacao,
                     guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                     guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
@@ -231,7 +231,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados
                     {
                         numeroCarteira = guiaConsulta.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.Não,
+                        atendimentoRN = dm_simNao.N,
                         nomeBeneficiario = guiaConsulta.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaConsulta.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },
@@ -288,7 +288,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var cancelaGuiaWS = new cancelaGuiaWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.cancelaGuia,
+                    dm_tipoTransacao.CANCELA_GUIA,
                     guiaConsulta.SequencialTransacao,
                     guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                     guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
@@ -349,7 +349,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var markConsultasWS = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.loteGuias,
+                    dm_tipoTransacao.ENVIO_LOTE_GUIAS,
                     guiaConsulta.SequencialTransacao,
                     guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                     guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
@@ -442,7 +442,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoProcedimentoWS = new solicitacaoProcedimentoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.solicitacaoProcedimentos,
+                    dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     guiaSpSadt.SequencialTransacao,
                     contratadoConvenio.CodigoNaOperadora,
                     contratadoConvenio.Convenio.RegistroAns,
@@ -569,7 +569,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var aguardoAutorizacaoWS = new solicitacaoStatusAutorizacaoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.solicitacaoStatusAutorizacao,
+                    dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                     guiaSpSadt.SequencialTransacao,
                     guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
                     guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns,
@@ -585,7 +585,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados
                     {
                         numeroCarteira = guiaSpSadt.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.Não,
+                        atendimentoRN = dm_simNao.N,
                         nomeBeneficiario = guiaSpSadt.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaSpSadt.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },
@@ -655,7 +655,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var cancelaGuiaWS = new cancelaGuiaWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.cancelaGuia,
+                    dm_tipoTransacao.CANCELA_GUIA,
                     guiaSpSadt.SequencialTransacao,
                     contratadoConvenio.CodigoNaOperadora,
                     contratadoConvenio.Convenio.RegistroAns,
@@ -716,7 +716,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var markConsultasWS = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.loteGuias,
+                    dm_tipoTransacao.ENVIO_LOTE_GUIAS,
                     sequencialTransacao,
                     contratadoConvenioExecutante.CodigoNaOperadora,
                     contratadoConvenioExecutante.Convenio.RegistroAns,
@@ -884,7 +884,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao
                 (
-                    dm_tipoTransacao.demonstrativoRetorno,
+                    dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO,
                     "1",
                     contratadoConvenio.CodigoNaOperadora,
                     contratadoConvenio.Convenio.RegistroAns,
@@ -931,7 +931,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = demonstrativoRetornoWS.cabecalho,
                 Item = new operadoraPrestador
                 {
-                    ItemElementName = ItemChoiceType3.demonstrativoRetorno,
+                    ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                     Item = demonstrativoRetornoWS.demonstrativoRetorno
                 },
                 epilogo = new epilogo { hash = string.Empty }

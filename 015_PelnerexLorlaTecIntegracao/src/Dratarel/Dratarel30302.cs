@@ -51,7 +51,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var verificaElegibilidadeVm = new VerificaElegibilidadeVm();
             var pedidoElegibilidadeWS = new pedidoElegibilidadeWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados { Item = contratadoConvenio.CodigoNaOperadora, ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = contratadoConvenio.Contratado.Nome },
@@ -114,7 +114,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoProcedimentoWS = new solicitacaoProcedimentoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA)
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             // Builds the shared parts of a consultation guide request. The executing professional
@@ -196,8 +196,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var guiaConsultaVm = new GuiaConsultaVm();
             var solicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_STATUS_AUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho { registroANS = guiaConsulta.BeneficiarioConvenio.Convenio.RegistroAns, numeroGuiaPrestador = guiaConsulta.NumeroGuiaPrestador },
@@ -268,11 +268,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuiaWS = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_DE_GUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.G04,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
@@ -328,7 +328,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var loteGuiasWS = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote { numeroLote = guiaConsulta.NumeroLote }
             };
 
@@ -420,7 +420,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codProfissional = new ct_identEquipeSADTCodProfissional
                         {
                             Item = guiaConsulta.ProfissionalExecutante.Cpf,
-                            ItemElementName = ItemChoiceType4.CPFContratado
+                            ItemElementName = ItemChoiceType4.cpfContratado
                         },
                         CBOS = Util.IntToEnumCbo(guiaConsulta.CboProfissionalExecutante.Codigo),
                         UF = Util.IntToEnumUf(guiaConsulta.ProfissionalExecutante.UfConselho.Codigo),
@@ -546,7 +546,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoProcedimentoWS = new solicitacaoProcedimentoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora,
-                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA)
+                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             var ctGuiaCabecalho = Util.RetornaCt_guiaCabecalho(contratadoConvenio.Convenio.RegistroAns, guiaSpSadt.NumeroGuiaPrestador);
@@ -666,8 +666,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var guiaSpSadtVm = new GuiaSpSadtVm();
             var solicitacaoStatusAutorizacaoWs = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
+                    guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -753,10 +753,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuiaWs = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_DE_GUIA, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.G04,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
@@ -808,7 +808,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var loteGuiasWs = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora,
-                    contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                    contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote { numeroLote = numeroLote }
             };
 
@@ -962,7 +962,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var loteGuiasWs = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora,
-                    contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                    contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote { numeroLote = numeroLote }
             };
 
@@ -1143,8 +1143,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var solicitacaoDemonstrativoRetornoWs = new solicitacaoDemonstrativoRetornoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_DEMONSTRATIVO_RETORNO, "1", contratadoConvenio.CodigoNaOperadora,
-                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoConvenio.CodigoNaOperadora,
+                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoDemonstrativoRetorno = new ct_demonstrativoSolicitacao
                 {
                     Item = new ct_demonstrativoSolicitacaoDemonstrativoPagamento
@@ -1202,7 +1202,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = mensagemTiss.cabecalho,
                 Item = new operadoraPrestador
                 {
-                    ItemElementName = ItemChoiceType3.demonstrativoRetorno,
+                    ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                     Item = mensagemTiss.demonstrativoRetorno
                 },
                 epilogo = new epilogo
@@ -1225,7 +1225,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                    ItemChoiceType.TIPOOPERADORA)
+                    ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             var ctmInternacaoSolicitacaoGuia = new ctm_internacaoSolicitacaoGuia
@@ -1358,11 +1358,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuiaWS = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_DE_GUIA, guiaInternacao.SequencialTransacao,
-                    guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaInternacao.SequencialTransacao,
+                    guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.G04,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
@@ -1413,8 +1413,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var solicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
+                    guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho

@@ -31,7 +31,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             loteGuiasWS loteGuiaConsulta = new loteGuiasWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.cpfContratado),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote
                 {
                     numeroLote = guiaConsulta.NumeroLote
@@ -135,7 +135,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                             codProfissional = new ct_identEquipeSADTCodProfissional
                             {
                                 Item = guiaConsulta.ProfissionalExecutante.Cpf,
-                                ItemElementName = ItemChoiceType4.cpfProfissional
+                                ItemElementName = ItemChoiceType4.cpfContratado
                             },
                             CBOS = Util.IntToEnumCbo(guiaConsulta.CboProfissionalExecutante.Codigo),
                             UF = Util.IntToEnumUf(guiaConsulta.ProfissionalExecutante.UfConselho.Codigo),
@@ -265,7 +265,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             solicitacaoProcedimentoWS solicitacaoProcedimentoRequest = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaSpSadt.SequencialTransacao, conveniado.CodigoNaOperadora, conveniado.Convenio.RegistroAns, ItemChoiceType.cpfContratado)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaSpSadt.SequencialTransacao, conveniado.CodigoNaOperadora, conveniado.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             //Guia Cabeçalho

@@ -26,7 +26,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var xmlCompactado = new solicitacaoStatusAutorizacaoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.ConsultarSituaçãodeAutorização,
+                    dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                     seqTransacao: guiaSpSadt.SequencialTransacao,
                     codigoPrestadorNaOperadora: guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
                     registroAns: guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns,
@@ -42,14 +42,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados
                     {
                         numeroCarteira = guiaSpSadt.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.Não,
+                        atendimentoRN = dm_simNao.N,
                         nomeBeneficiario = guiaSpSadt.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaSpSadt.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                     }
                 }
@@ -146,7 +146,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var cancelamentoGuia = new cancelaGuiaWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.CancelarGuia,
+                    dm_tipoTransacao.CANCELA_GUIA,
                     seqTransacao: guiaSpSadt.SequencialTransacao,
                     codigoPrestadorNaOperadora: contratadoConvenio.CodigoNaOperadora,
                     registroAns: contratadoConvenio.Convenio.RegistroAns,
@@ -154,11 +154,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.SP_SADT,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     numeroProtocolo = string.Empty,
@@ -229,7 +229,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var loteGuias = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.EnviarLoteDeGuias,
+                    dm_tipoTransacao.ENVIO_LOTE_GUIAS,
                     seqTransacao: sequencialTransacao,
                     codigoPrestadorNaOperadora: contratadoConvenioExecutante.CodigoNaOperadora,
                     registroAns: contratadoConvenioExecutante.Convenio.RegistroAns,
@@ -270,7 +270,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guia.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guia.ContratadoConvenioSolicitante.Contratado.Nome,
                         },
                         profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -293,7 +293,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = contratadoConvenioExecutante.Contratado.Nome
                         },
                         CNES = contratadoConvenioExecutante.Contratado.Cnes

@@ -40,7 +40,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         Item = profissionalExecutante
                             .GetContratadoConvenio(Convenio
                                 .RetornaIdConvenioDaldaren()).CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType4.COOPERADO
+                        ItemElementName = ItemChoiceType4.codigoPrestadorNaOperadora
                     },
                     CBOS = Ans.Tiss.Dominio.Entidades.TissV30303.Util.IntToEnumCbo(
                         (int) profissionalExecutante.GetProfissionalCbo().Cbo.Codigo),
@@ -134,7 +134,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                     {
                                         Item =
                                             guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                                        ItemElementName = ItemChoiceType1.CNES,
+                                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                         nomeContratado =
                                             guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                                     },
@@ -173,7 +173,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                     contratadoExecutante = new ct_contratadoDados
                                     {
                                         Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                                        ItemElementName = ItemChoiceType1.CNES,
+                                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                         nomeContratado = contratadoConvenioExecutante.Contratado.Nome
                                     },
                                     CNES = contratadoConvenioExecutante.Contratado.Cnes
@@ -292,7 +292,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var solicitacaoDemonstrativoRetornoWs = new solicitacaoDemonstrativoRetornoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_DEMONSTRATIVO_RETORNO,
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO,
                     "1",
                     contratadoConvenio.CodigoNaOperadora,
                     contratadoConvenio.Convenio.RegistroAns),
@@ -303,7 +303,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         dadosPrestador = new ContratadoDados
                         {
                             Item = contratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNES,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = contratadoConvenio.Contratado.Nome
                         },
                         dataSolicitacao = DateTime.Now,
@@ -311,7 +311,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         {
                             Item = dataPagamento
                         },
-                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item00
+                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item1
                     }
                 }
             };
@@ -372,7 +372,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = loteDemonstrativoRetorno.cabecalho,
                 Item = new operadoraPrestador
                 {
-                    ItemElementName = ItemChoiceType3.demonstrativoRetorno,
+                    ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                     Item = loteDemonstrativoRetorno.demonstrativoRetorno
                 },
                 epilogo = new epilogo

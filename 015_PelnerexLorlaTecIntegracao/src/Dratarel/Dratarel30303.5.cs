@@ -29,7 +29,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // three operations.
             var Solicitacao = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_INTERNACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.registroANS, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
 
             var ctm_solicitacaoLote = new ctm_internacaoSolicitacaoGuia
@@ -73,8 +73,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 tipoInternacao = Util.TipoInternacaoParse((int)guiaInternacao.TipoInternacao),
                 regimeInternacao = Util.RegimenternacaoParse((int)guiaInternacao.RegimeInternacao),
                 qtDiariasSolicitadas = guiaInternacao.QuantidadeDiariaSolicitada.ToString(),
-                indicadorOPME = dm_simNao.Item1,
-                indicadorQuimio = dm_simNao.Item1,
+                indicadorOPME = dm_simNao.N,
+                indicadorQuimio = dm_simNao.N,
                 indicacaoClinica = guiaInternacao.IndicacaoClinica,
 
             };
@@ -184,11 +184,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelamento = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_GUIAS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.registroANS, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
 
                 cancelaGuia = new ct_guiaCancelamento()
                 {
-                    tipoGuia = dm_tipoGuia.Internacao,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
@@ -249,7 +249,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var solicitacaoStatusAutorizacao = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_SITUACAO_GUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.registroANS, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -260,7 +260,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados
                     {
                         numeroCarteira = guiaInternacao.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.Item1,
+                        atendimentoRN = dm_simNao.N,
                         nomeBeneficiario = guiaInternacao.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaInternacao.BeneficiarioConvenio.Beneficiario.NumeroCns,
                     },

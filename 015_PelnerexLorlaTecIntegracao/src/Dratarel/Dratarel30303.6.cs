@@ -25,7 +25,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     solicitacaoProcedimento.NumeroSequencialTransacao,
                     solicitacaoProcedimento.ContratadoSolicitante.CodigoNaOperadora, /* Regra PDF Tamanho do conteúdo do campo "codigoPrestadorNaOperadora" --> Se ANS não informar, 'codigoPrestadorNaOperadora' = Código adotado pelo contratado na operadora. Máximo 15 caracteres */
                     solicitacaoProcedimento.Convenio.NumeroRegistroAns,
-                    ItemChoiceType.numeroRegistroANS,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true)
             };
 
@@ -183,7 +183,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     solicitacaoStatusAutorizazacao.NumeroSequencialTransacao,
                     solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora, /* Regra PDF Tamanho do conteúdo do campo "codigoPrestadorNaOperadora" --> Se ANS não informar, 'codigoPrestadorNaOperadora' = Código adotado pelo contratado na operadora. Máximo 15 caracteres */
                     solicitacaoStatusAutorizazacao.Convenio.NumeroRegistroAns,
-                    ItemChoiceType.numeroRegistroANS,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true
                     ),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
@@ -295,7 +295,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     cancelaGuia.NumeroSequencialTransacao,
                     cancelaGuia.ContratadoSolicitante.CodigoNaOperadora, /* Regra PDF Tamanho do conteúdo do campo "codigoPrestadorNaOperadora" --> Se ANS não informar, 'codigoPrestadorNaOperadora' = Código adotado pelo contratado na operadora. Máximo 15 caracteres */
                     cancelaGuia.Convenio.NumeroRegistroAns,
-                    ItemChoiceType.numeroRegistroANS,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
                 cancelaGuia = new ct_guiaCancelamento
                 {

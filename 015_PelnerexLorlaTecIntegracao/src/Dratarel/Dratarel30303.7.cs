@@ -30,13 +30,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new pedidoElegibilidadeWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.REQELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     nomeBeneficiario = string.Empty,
@@ -101,7 +101,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var reqPrincipal = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLPRORROGACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
                     guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns)
             };
 
@@ -121,7 +121,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             solicitacaoGuiaAdicional.dadosContratadoSolicitante = new ct_contratadoDados
             {
                 Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                ItemElementName = ItemChoiceType1.CNPJ,
+                ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                 nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome
             };
 

@@ -52,7 +52,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var tissPedidoElegibilidadeWS = new pedidoElegibilidadeWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ELEGIBILIDADE, sequencialTransacao,
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao,
                     contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ativarPlugin: true),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica()
                 {
@@ -248,7 +248,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var tissSolicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_TISS,
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                     guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                     guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ativarPlugin: true),
 
@@ -262,7 +262,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados()
                     {
                         numeroCarteira = guiaConsulta.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.Nao,
+                        atendimentoRN = dm_simNao.N,
                         nomeBeneficiario = guiaConsulta.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaConsulta.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },
@@ -334,13 +334,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             #region CancelaGuiaV30303
 
             var tissCancelaGuiaWS = new cancelaGuiaWS();
-            tissCancelaGuiaWS.cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_GUIA_TISS,
+            tissCancelaGuiaWS.cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA,
                     guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                     guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ativarPlugin: true);
 
             var cancelaGuiaWS = tissCancelaGuiaWS;
             var ctGuiaCancelamento = new ct_guiaCancelamento();
-            ctGuiaCancelamento.tipoGuia = dm_tipoGuia.CONSULTA;
+            ctGuiaCancelamento.tipoGuia = dm_tipoGuia.Item1;
             ctGuiaCancelamento.dadosPrestador = new ct_contratadoDados() { Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora, ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome };
             // The protocol number is sent empty, so cancellation is identified only by the guide
             // numbers below.

@@ -34,7 +34,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS,
                     guiaConsulta.SequencialTransacao,
                     guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoOrigem, true),
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias =
                     new ctm_guiaLote
                     {
@@ -85,7 +85,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                         },
                         profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -110,7 +110,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                         },
                         CNES = guiaConsulta.ProfissionalExecutante.Cnes
@@ -137,7 +137,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codProfissional = new ct_identEquipeSADTCodProfissional
                         {
                             Item = guiaConsulta.ProfissionalExecutante.Cpf,
-                            ItemElementName = ItemChoiceType4.CPF
+                            ItemElementName = ItemChoiceType4.cpfContratado
                         },
                         CBOS = Util.IntToEnumCbo(guiaConsulta.CboProfissionalExecutante.Codigo),
                         UF = Util.IntToEnumUf(guiaConsulta.ProfissionalExecutante.UfConselho.Codigo),
@@ -199,7 +199,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ctm_consultaGuiaContratadoExecutante
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome,
                         CNES = guiaConsulta.ContratadoConvenio.Contratado.Cnes
                     },
@@ -274,7 +274,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     guiaSpSadt.SequencialTransacao,
                     contratadoConvenio.CodigoNaOperadora,
-                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoOrigem, true)
+                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
 
             var cabecalho = Util.RetornaCt_guiaCabecalho(contratadoConvenio.Convenio.RegistroAns, guiaSpSadt.NumeroGuiaPrestador);

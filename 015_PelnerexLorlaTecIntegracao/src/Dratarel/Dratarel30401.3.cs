@@ -23,7 +23,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             var guiaSpSadtVm = new GuiaSpSadtVm();
 
             var sol = new solicitacaoStatusAutorizacaoWS {
-                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus {
                     identificacaoSolicitacao = new ct_guiaCabecalho {
                         registroANS = guiaSpSadt.BeneficiarioConvenio.Convenio.RegistroAns,
@@ -37,7 +37,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                     },
                     dadosContratado = new ct_contratadoDados {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                     }
                 }
@@ -124,12 +124,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             // The header identifies the sender by the chosen contractor's operator code and its
             // insurer's ANS registry. This must be the same contractor as in dadosPrestador.
             var sol = new cancelaGuiaWS {
-                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento {
-                    tipoGuia = dm_tipoGuia.sp_SADT,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     numeroProtocolo = "",
@@ -182,7 +182,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             var loteGuiasVm = new GuiaSpSadtVm();
 
             var loteGuia = new loteGuiasWS {
-                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias = new ctm_guiaLote {
                     numeroLote = numeroLote
                 }
@@ -212,7 +212,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                     dadosSolicitante = new ctm_spsadtGuiaDadosSolicitante {
                         contratadoSolicitante = new ct_contratadoDados {
                             Item = guia.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guia.ContratadoConvenioSolicitante.Contratado.Nome
                         },
                         profissionalSolicitante = new ct_contratadoProfissionalDados {
@@ -231,7 +231,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                     dadosExecutante = new ctm_spsadtGuiaDadosExecutante {
                         contratadoExecutante = new ct_contratadoDados {
                             Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = contratadoConvenioExecutante.Contratado.Nome
                         },
                         CNES = contratadoConvenioExecutante.Contratado.Cnes

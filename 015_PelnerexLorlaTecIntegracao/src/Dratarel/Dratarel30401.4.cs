@@ -61,7 +61,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                                         contratadoSolicitante = new ct_contratadoDados()
                                                                                 {
                                                                                     Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                                                                                    ItemElementName = ItemChoiceType1.cnpj,
+                                                                                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                                                                     nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome,
                                                                                 },
                                                         profissionalSolicitante = new ct_contratadoProfissionalDados()
@@ -84,7 +84,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                                        contratadoExecutante = new ct_contratadoDados()
                                                                               {
                                                                                   Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                                                                                  ItemElementName = ItemChoiceType1.cnpj,
+                                                                                  ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                                                                   nomeContratado = contratadoConvenioExecutante.Contratado.Nome,
                                                                               },
                                                        CNES = contratadoConvenioExecutante.Contratado.Cnes,
@@ -224,7 +224,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var demonstrativoRetorno = new solicitacaoDemonstrativoRetornoWS
                                        {
                                            cabecalho = Util.RetornaCabecalhoTransacao(
-                                                       dm_tipoTransacao.SOLICITACAO_DEMONSTRATIVO_RETORNO, "1", 
+                                                       dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", 
                                                        contratadoConvenio.CodigoNaOperadora,
                                                        contratadoConvenio.Convenio.RegistroAns),
                                            solicitacaoDemonstrativoRetorno =
@@ -236,7 +236,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                                                   new ct_contratadoDados()
                                                                   {
                                                                       Item = contratadoConvenio.CodigoNaOperadora,
-                                                                      ItemElementName = ItemChoiceType1.cnpj,
+                                                                      ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                                                       nomeContratado = contratadoConvenio.Contratado.Nome
                                                                   },
                                                               dataSolicitacao = DateTime.Now,
@@ -244,7 +244,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                                                         {
                                                                             Item = dataPagamento
                                                                         },
-                                                              tipoDemonstrativo = dm_tipoDemonstrativoPagamento.DEMONSTRATIVO_DE_PAGAMENTO
+                                                              tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item1
                                                           }
                                                }
                                        };
@@ -286,7 +286,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                        cabecalho = retornoDemonstrativo.cabecalho,
                        Item = new operadoraPrestador()
                               {
-                                  ItemElementName = ItemChoiceType3.demonstrativoRetorno,
+                                  ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                                   Item = retornoDemonstrativo.demonstrativoRetorno
                               },
                        epilogo = new epilogo()

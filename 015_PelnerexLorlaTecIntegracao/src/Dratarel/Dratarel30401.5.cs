@@ -30,7 +30,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 guiaInternacao.SequencialTransacao,
                 guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
                 guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                TissV30401.ItemChoiceType.ANS)
+                TissV30401.ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             // The admission request mirrors the guide: beneficiary, requesting provider and
@@ -50,7 +50,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosDoContratado = new TissV30401.ct_contratadoDados()
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = TissV30401.ItemChoiceType1.CNPJ,
+                        ItemElementName = TissV30401.ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                     },
                     dadosProfissionalContratado = new TissV30401.ct_contratadoProfissionalDados()
@@ -75,8 +75,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     tipoInternacao = TissV30401.Util.TipoInternacaoParse((int)guiaInternacao.TipoInternacao),
                     regimeInternacao = TissV30401.Util.RegimenternacaoParse((int)guiaInternacao.RegimeInternacao),
                     qtDiariasSolicitadas = guiaInternacao.QuantidadeDiariaSolicitada.ToString(),
-                    indicadorOPME = TissV30401.dm_simNao.Item1,
-                    indicadorQuimio = TissV30401.dm_simNao.Item1,
+                    indicadorOPME = TissV30401.dm_simNao.N,
+                    indicadorQuimio = TissV30401.dm_simNao.N,
                     indicacaoClinica = guiaInternacao.IndicacaoClinica
                 },
                 dataSolicitacao = guiaInternacao.DataSolicitacao,
@@ -192,15 +192,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 guiaInternacao.SequencialTransacao,
                 guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
                 guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                TissV30401.ItemChoiceType.ANS),
+                TissV30401.ItemChoiceType.codigoPrestadorNaOperadora),
 
                 cancelaGuia = new TissV30401.ct_guiaCancelamento()
                 {
-                    tipoGuia = TissV30401.dm_tipoGuia.Item0,
+                    tipoGuia = TissV30401.dm_tipoGuia.Item1,
                     dadosPrestador = new TissV30401.ct_contratadoDados()
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = TissV30401.ItemChoiceType1.CNPJ,
+                        ItemElementName = TissV30401.ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                     },
                     numeroProtocolo = "",
@@ -266,7 +266,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 guiaInternacao.SequencialTransacao,
                 guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
                 guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                TissV30401.ItemChoiceType.ANS),
+                TissV30401.ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new TissV30401.ct_autorizacaoSolicitaStatus()
                 {
                     identificacaoSolicitacao = new TissV30401.ct_guiaCabecalho()
@@ -277,14 +277,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new TissV30401.ct_beneficiarioDados()
                     {
                         numeroCarteira = guiaInternacao.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = TissV30401.dm_simNao.Item1,
+                        atendimentoRN = TissV30401.dm_simNao.N,
                         nomeBeneficiario = guiaInternacao.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaInternacao.BeneficiarioConvenio.Beneficiario.NumeroCns,
                     },
                     dadosContratado = new TissV30401.ct_contratadoDados()
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = TissV30401.ItemChoiceType1.CNPJ,
+                        ItemElementName = TissV30401.ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                     }
                 }

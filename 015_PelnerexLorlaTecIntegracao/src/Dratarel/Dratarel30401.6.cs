@@ -25,11 +25,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoProcedimentoWS = new solicitacaoProcedimentoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.SolicitacaoDeProcedimentos,
+                    dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     solicitacaoProcedimento.NumeroSequencialTransacao,
                     solicitacaoProcedimento.ContratadoSolicitante.CodigoNaOperadora,
                     solicitacaoProcedimento.Convenio.NumeroRegistroAns,
-                    ItemChoiceType.Esquema,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
             };
 
@@ -196,11 +196,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.SolicitacaoStatusAutorizacao,
+                    dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                     solicitacaoStatusAutorizazacao.NumeroSequencialTransacao,
                     solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora,
                     solicitacaoStatusAutorizazacao.Convenio.NumeroRegistroAns,
-                    ItemChoiceType.Esquema,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
             };
 
@@ -221,7 +221,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 dadosContratado = new ct_contratadoDados
                 {
                     Item = solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora,
-                    ItemElementName = ItemChoiceType1.CNPJ,
+                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                     nomeContratado = solicitacaoStatusAutorizazacao.ContratadoSolicitante.Nome
                 }
             };
@@ -311,20 +311,20 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             
             var cancelaGuiaWs = new cancelaGuiaWS();
             cancelaGuiaWs.cabecalho = Util.RetornaCabecalhoTransacao(
-                dm_tipoTransacao.CancelaGuia,
+                dm_tipoTransacao.CANCELA_GUIA,
                 cancelaGuia.NumeroSequencialTransacao,
                 cancelaGuia.ContratadoSolicitante.CodigoNaOperadora,
                 cancelaGuia.Convenio.NumeroRegistroAns,
-                ItemChoiceType.Esquema,
+                ItemChoiceType.codigoPrestadorNaOperadora,
                 true);
 
             cancelaGuiaWs.cancelaGuia = new ct_guiaCancelamento
             {
-                tipoGuia = dm_tipoGuia.SADT,
+                tipoGuia = dm_tipoGuia.Item1,
                 dadosPrestador = new ct_contratadoDados
                 {
                     Item = cancelaGuia.ContratadoSolicitante.CodigoNaOperadora,
-                    ItemElementName = ItemChoiceType1.CNPJ,
+                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                     nomeContratado = cancelaGuia.ContratadoSolicitante.Nome
                 },
                 numeroProtocolo = "",

@@ -34,7 +34,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             VerificaElegibilidadeVm result = new VerificaElegibilidadeVm();
             pedidoElegibilidadeWS tiss = new pedidoElegibilidadeWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.PedidoElegibilidadeWS, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
@@ -110,7 +110,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // separator depends on the server culture. For example, 1.5 becomes "1,5" under pt-BR.
             solicitacaoProcedimentoWS tiss = new solicitacaoProcedimentoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SolicitacaoProrrogacaoWS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns),
                 solicitacaoProcedimento = new ct_solicitacaoProcedimento
                 {
                     Item = new ctm_prorrogacaoSolicitacaoGuia

@@ -46,13 +46,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
 			var pedidoXml = new pedidoElegibilidadeWS
 			{
-				cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ElegibilidadeBeneficiario, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
+				cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
 				pedidoElegibilidade = new ct_elegibilidadeVerifica
 				{
 					dadosPrestador = new ct_contratadoDados
 					{
 						Item = contratadoConvenio.CodigoNaOperadora,
-						ItemElementName = ItemChoiceType1.CPF,
+						ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
 						nomeContratado = contratadoConvenio.Contratado.Nome
 					},
 					nomeBeneficiario = string.Empty,
@@ -108,7 +108,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 		public GuiaConsultaVm SolicitacaoConsulta(GuiaConsulta guiaConsulta)
 		{
 			var guiaSadt = new GuiaConsultaVm();
-			var solSadt = new solicitacaoProcedimentoWS { cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SolicitacaoDeProcedimentos, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns) };
+			var solSadt = new solicitacaoProcedimentoWS { cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns) };
 			var cabec = Util.RetornaCt_guiaCabecalho(guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, guiaConsulta.NumeroGuiaPrestador);
 			var dadosBenef = Util.RetornaCt_beneficiarioDados(guiaConsulta.BeneficiarioConvenio.NumeroCartao, guiaConsulta.Beneficiario.Nome, guiaConsulta.Beneficiario.NumeroCns, guiaConsulta.AtendimentoRn);
 			var dadosSolicitante =
@@ -184,7 +184,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 			var guiaSadt = new GuiaConsultaVm();
 			var solSadt = new solicitacaoStatusAutorizacaoWS
 			{
-				cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SolicitacaoStatusDeAutorizacao, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns),
+				cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns),
 				solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
 				{
 					identificacaoSolicitacao = new ct_guiaCabecalho
@@ -195,14 +195,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 					dadosBeneficiario = new ct_beneficiarioDados
 					{
 						numeroCarteira = guiaConsulta.BeneficiarioConvenio.NumeroCartao,
-						atendimentoRN = dm_simNao.Nao,
+						atendimentoRN = dm_simNao.N,
 						nomeBeneficiario = guiaConsulta.BeneficiarioConvenio.Beneficiario.Nome,
 						numeroCNS = guiaConsulta.BeneficiarioConvenio.Beneficiario.NumeroCns
 					},
 					dadosContratado = new ct_contratadoDados
 					{
 						Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-						ItemElementName = ItemChoiceType1.CPF,
+						ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
 						nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
 					}
 				}
@@ -257,15 +257,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
 			var gsadtCancela = new cancelaGuiaWS
 			{
-				cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CancelamentoDeAtendimentoDeGuia, guiaConsulta.SequencialTransacao,
+				cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaConsulta.SequencialTransacao,
 				guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns),
 				cancelaGuia = new ct_guiaCancelamento
 				{
-					tipoGuia = dm_tipoGuia.Consulta,
+					tipoGuia = dm_tipoGuia.Item1,
 					dadosPrestador = new ct_contratadoDados
 					{
 						Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-						ItemElementName = ItemChoiceType1.CPF,
+						ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
 						nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
 					},
 					numeroProtocolo = "",

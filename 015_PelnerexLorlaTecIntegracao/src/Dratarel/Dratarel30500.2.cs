@@ -17,13 +17,11 @@ using ctm_spsadtGuiaCabecalhoGuia = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV305
 using ctm_spsadtGuiaDadosExecutante = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtGuiaDadosExecutante;
 using ctm_spsadtGuiaDadosSolicitacao = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtGuiaDadosSolicitacao;
 using ctm_spsadtGuiaDadosSolicitante = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtGuiaDadosSolicitante;
-using ctm_spsadtGuiaProfissionalExecutante = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtGuiaProfissionalExecutante;
 using ctm_spsadtSolicitacaoGuia = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtSolicitacaoGuia;
 using ctm_spsadtSolicitacaoGuiaAnexoClinico = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtSolicitacaoGuiaAnexoClinico;
 using ctm_spsadtSolicitacaoGuiaDadosExecutante = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtSolicitacaoGuiaDadosExecutante;
 using ctm_spsadtSolicitacaoGuiaDadosSolicitante = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtSolicitacaoGuiaDadosSolicitante;
 using ctm_spsadtSolicitacaoGuiaProcedimentosSolicitados = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtSolicitacaoGuiaProcedimentosSolicitados;
-using ctm_spsadtSolicitacaoGuiaProfissionalSolicitante = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ctm_spsadtSolicitacaoGuiaProfissionalSolicitante;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
@@ -43,7 +41,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var envelope = new loteGuiasWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.Item, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias = new ctm_guiaLote { numeroLote = guiaConsulta.NumeroLote }
             };
 
@@ -278,7 +276,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var solicitacaoProcedimentosWS = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.Item, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
 
             ct_guiaCabecalho ct_guiaCabecalho = Util.RetornaCt_guiaCabecalho(contratadoConvenio.Convenio.RegistroAns, guiaSpSadt.NumeroGuiaPrestador);

@@ -24,11 +24,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var guiaSpSadtVm = new GuiaSpSadtVm();
             var solicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_STATUS_AUTORIZACAO,
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                     guiaSpSadt.SequencialTransacao,
                     guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
                     guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                    ItemChoiceType.cpfContratado,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
@@ -48,7 +48,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CPFContratado,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                     }
                 }
@@ -149,20 +149,20 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuiaWS = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_GUIA,
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA,
                     guiaSpSadt.SequencialTransacao,
                     contratado.CodigoNaOperadora,
                     contratado.Convenio.RegistroAns,
-                    ItemChoiceType.cpfContratado,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
 
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.S,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratado.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CPFContratado,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratado.Contratado.Nome
                     },
                     numeroProtocolo = "",
@@ -238,7 +238,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                   sequencialTransacao,
                   contratadoConvenioExecutante.CodigoNaOperadora,
                   contratadoConvenioExecutante.Convenio.RegistroAns,
-                  ItemChoiceType.cpfContratado,
+                  ItemChoiceType.codigoPrestadorNaOperadora,
                   true),
 
                 loteGuias = new ctm_guiaLote
@@ -280,7 +280,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guia.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CPFContratado,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guia.ContratadoConvenioSolicitante.Contratado.Nome
                         },
 
@@ -306,7 +306,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CPFContratado,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = contratadoConvenioExecutante.Contratado.Nome
                         },
                         CNES = contratadoConvenioExecutante.Contratado.Cnes

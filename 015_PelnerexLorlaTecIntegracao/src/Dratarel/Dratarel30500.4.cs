@@ -28,7 +28,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var loteGuiasWs = new loteGuiasWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao._1, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType._3),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote
                 {
                     numeroLote = numeroLote
@@ -63,7 +63,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoSolicitante = new ct_contratadoDados
                     {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1._1CodigoOperadora,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                     },
                     profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -86,7 +86,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ct_contratadoDados
                     {
                         Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1._1CodigoOperadora,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenioExecutante.Contratado.Nome
                     },
                     CNES = contratadoConvenioExecutante.Contratado.Cnes
@@ -106,12 +106,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 {
                     // The executing professional is sent as the only team member, with
                     // participation degree 00.
-                    grauPart = dm_grauPart._00,
+                    grauPart = dm_grauPart.Item00,
                     grauPartSpecified = true,
                     codProfissional = new ct_identEquipeSADTCodProfissional
                     {
                         Item = profissionalExecutante.GetContratadoConvenio(Convenio.RetornaIdConvenioDaldaren()).CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType4._1
+                        ItemElementName = ItemChoiceType4.codigoPrestadorNaOperadora
                     },
                     CBOS = Util.IntToEnumCbo(profissionalExecutante.GetProfissionalCbo().Cbo.Codigo),
                     UF = Util.IntToEnumUf(profissionalExecutante.UfConselho.Codigo),
@@ -230,7 +230,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var solicitacaoDemonstrativoRetorno = new solicitacaoDemonstrativoRetornoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao._11, "1", contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType._3),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoDemonstrativoRetorno = new ct_demonstrativoSolicitacao
                 {
                     Item = new ct_demonstrativoSolicitacaoDemonstrativoPagamento
@@ -238,7 +238,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         dadosPrestador = new ct_contratadoDados
                         {
                             Item = contratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1._1CodigoOperadora,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = contratadoConvenio.Contratado.Nome
                         },
                         dataSolicitacao = DateTime.Now,
@@ -246,7 +246,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         {
                             Item = dataPagamento
                         },
-                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item00
+                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item1
                     }
                 }
             };
@@ -298,7 +298,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = demonstrativoRetornoWs.cabecalho,
                 Item = new operadoraPrestador
                 {
-                    ItemElementName = ItemChoiceType3.demonstrativoRetorno,
+                    ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                     Item = demonstrativoRetornoWs.demonstrativoRetorno
                 },
                 epilogo = new epilogo

@@ -23,7 +23,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var soap = new solicitacaoProcedimentoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.TransacaoSolicitacaoGuia, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.identificacaoPrestador, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
 
             };
 
@@ -39,7 +39,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 dadosDoContratado = new ct_contratadoDados()
                 {
                     Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    ItemElementName = ItemChoiceType1.CNPJ,
+                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                     nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome
                 },
                 dadosProfissionalContratado = new ct_contratadoProfissionalDados()
@@ -177,11 +177,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuiaSoap = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.TransacaoCancelamento, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.identificacaoPrestador, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.Internacao,
-                    dadosPrestador = new ct_contratadoDados { Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, ItemElementName = ItemChoiceType1.CNPJ, nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome },
+                    tipoGuia = dm_tipoGuia.Item1,
+                    dadosPrestador = new ct_contratadoDados { Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome },
                     numeroProtocolo = "",
                     guiasCancelamento = new[]
                     {
@@ -237,7 +237,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var soap = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.TransacaoSolStatusAutorizacao, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.identificacaoPrestador, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -255,7 +255,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                     }
                 }

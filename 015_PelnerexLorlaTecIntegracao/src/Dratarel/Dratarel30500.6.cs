@@ -32,7 +32,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // Each operation in this class sends its own transaction type in the header: Item4
             // here, Item5 for the status query and Item7 for cancellation.
-            solicitacaoProcedimentoWS.cabecalho = TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.Item4, solicitacaoProcedimento.NumeroSequencialTransacao, solicitacaoProcedimento.ContratadoSolicitante.CodigoNaOperadora, solicitacaoProcedimento.Convenio.NumeroRegistroAns, ItemChoiceType.Item2, true);
+            solicitacaoProcedimentoWS.cabecalho = TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, solicitacaoProcedimento.NumeroSequencialTransacao, solicitacaoProcedimento.ContratadoSolicitante.CodigoNaOperadora, solicitacaoProcedimento.Convenio.NumeroRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true);
 
             var guiaCabecalho = TissV30500.Util.RetornaCt_guiaCabecalho(solicitacaoProcedimento.Convenio.NumeroRegistroAns, solicitacaoProcedimento.NumeroGuiaPrestador);
 
@@ -196,7 +196,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // RetornaCt_beneficiarioDados, and the newborn flag is converted by BoolToSimNao.
             var solicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS()
             {
-                cabecalho = TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.Item5, solicitacaoStatusAutorizazacao.NumeroSequencialTransacao, solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora, solicitacaoStatusAutorizazacao.Convenio.NumeroRegistroAns, ItemChoiceType.Item2, true),
+                cabecalho = TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, solicitacaoStatusAutorizazacao.NumeroSequencialTransacao, solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora, solicitacaoStatusAutorizazacao.Convenio.NumeroRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus()
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho()
@@ -214,7 +214,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados()
                     {
                         Item = solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.Item1,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = solicitacaoStatusAutorizazacao.ContratadoSolicitante.Nome
                     },
                 }
@@ -306,16 +306,16 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // the insurer's guide numbers.
             var cancelaGuiaWS = new cancelaGuiaWS
             {
-                cabecalho = TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.Item7, cancelaGuia.NumeroSequencialTransacao, cancelaGuia.ContratadoSolicitante.CodigoNaOperadora, cancelaGuia.Convenio.NumeroRegistroAns, ItemChoiceType.Item2, true),
+                cabecalho = TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, cancelaGuia.NumeroSequencialTransacao, cancelaGuia.ContratadoSolicitante.CodigoNaOperadora, cancelaGuia.Convenio.NumeroRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
 
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.Item0,
+                    tipoGuia = dm_tipoGuia.Item1,
 
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = cancelaGuia.ContratadoSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.Item1,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = cancelaGuia.ContratadoSolicitante.Nome
                     },
                     numeroProtocolo = "",

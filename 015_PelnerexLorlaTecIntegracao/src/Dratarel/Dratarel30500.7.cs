@@ -29,14 +29,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var result = new VerificaElegibilidadeVm();
             var elegibilidade = new pedidoElegibilidadeWS
             {
-                cabecalho = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ELEGIBILIDADE, 
-                sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.CNES, true),
+                cabecalho = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, 
+                sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     nomeBeneficiario = String.Empty,
@@ -107,7 +107,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                 guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.CNES, true),
+                guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoProcedimento = new ct_solicitacaoProcedimento
                 {
                     Item = new ctm_prorrogacaoSolicitacaoGuia()
@@ -123,7 +123,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         dadosContratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome
                         },
                         dadosProfissionalSolicitante = new ct_contratadoProfissionalDados

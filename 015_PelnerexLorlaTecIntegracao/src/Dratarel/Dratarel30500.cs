@@ -52,18 +52,18 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             pedidoElegibilidadeWS obj = new pedidoElegibilidadeWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.VERIFICACAO_ELEGIBILIDADE,
+                    dm_tipoTransacao.VERIFICA_ELEGIBILIDADE,
                     sequencialTransacao,
                     contratadoConvenio.CodigoNaOperadora,
                     contratadoConvenio.Convenio.RegistroAns,
-                     ItemChoiceType.CodigoPrestadorNaOperadora, true),
+                     ItemChoiceType.codigoPrestadorNaOperadora, true),
 
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados()
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     nomeBeneficiario = string.Empty,
@@ -147,7 +147,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 guiaConsulta.SequencialTransacao,
                 guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                 guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
-                ItemChoiceType.CodigoPrestadorNaOperadora, true);
+                ItemChoiceType.codigoPrestadorNaOperadora, true);
 
 
             var _cptGuiaCabecalho = Util.RetornaCt_guiaCabecalho(guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, guiaConsulta.NumeroGuiaPrestador);
@@ -261,11 +261,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var consultarGuiaXml = new solicitacaoStatusAutorizacaoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                dm_tipoTransacao.SOLICITACAO_STATUS_AUTORIZACAO,
+                dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                 guiaConsulta.SequencialTransacao,
                 guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                 guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
-                ItemChoiceType.CodigoPrestadorNaOperadora, true),
+                ItemChoiceType.codigoPrestadorNaOperadora, true),
 
 
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus()
@@ -279,7 +279,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados()
                     {
                         numeroCarteira = guiaConsulta.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.SIM,
+                        atendimentoRN = dm_simNao.S,
                         nomeBeneficiario = guiaConsulta.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaConsulta.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },
@@ -287,7 +287,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados()
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                     }
 
@@ -367,19 +367,19 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
            cancelaGuiaWS cancelarGuiaXml = new cancelaGuiaWS();
 
             cancelarGuiaXml.cabecalho = Util.RetornaCabecalhoTransacao(
-                dm_tipoTransacao.CANCELAMENTO_GUIAS,
+                dm_tipoTransacao.CANCELA_GUIA,
                 guiaConsulta.SequencialTransacao,
                guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                 guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
-                ItemChoiceType.CodigoPrestadorNaOperadora, true);
+                ItemChoiceType.codigoPrestadorNaOperadora, true);
 
             cancelarGuiaXml.cancelaGuia = new ct_guiaCancelamento()
                 {
-                    tipoGuia = dm_tipoGuia.CONSULTA,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados()
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                     },
                     numeroProtocolo = "",

@@ -57,13 +57,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new pedidoElegibilidadeWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     numeroCarteira = numeroCarteira,
                     validadeCarteira = DateTime.Now
@@ -120,7 +120,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaConsultaVm();
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var guia = Util.RetornaCt_guiaCabecalho(guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, guiaConsulta.NumeroGuiaPrestador);
             var beneficiario = Util.RetornaCt_beneficiarioDados(guiaConsulta.BeneficiarioConvenio.NumeroCartao, guiaConsulta.AtendimentoRn);
@@ -194,7 +194,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaConsultaVm();
             var xmlEnvio = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -210,7 +210,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     }
                 }
             };
@@ -263,13 +263,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     tipoCancelamento = new ct_guiaCancelamentoTipoCancelamento
                     {
@@ -278,7 +278,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                            {
                                // Every cancellation in this class sends this same tipoGuia value,
                                // whether the guide is a consultation, SP/SADT or hospital stay.
-                               tipoGuia = dm_tipoGuia.Item0,
+                               tipoGuia = dm_tipoGuia.Item1,
                                numeroGuiaPrestador = guiaConsulta.NumeroGuiaPrestador,
                                numeroGuiaOperadora = guiaConsulta.NumeroGuiaOperadora
                            }
@@ -324,7 +324,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V40100);
             var xmlEnvio = new loteGuiasWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.LOTEGUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias = new ctm_guiaLote
                 {
                     numeroLote = guiaConsulta.NumeroLote
@@ -370,7 +370,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                         },
                         nomeContratadoSolicitante = guiaConsulta.ContratadoConvenio.Contratado.Nome,
                         profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -393,7 +393,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                         },
                         CNES = guiaConsulta.ProfissionalExecutante.Cnes
                     },
@@ -417,7 +417,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codProfissional = new ct_identEquipeSADTCodProfissional
                         {
                             Item = guiaConsulta.ProfissionalExecutante.Cpf,
-                            ItemElementName = ItemChoiceType4.CPF
+                            ItemElementName = ItemChoiceType4.cpfContratado
                         },
                         CBOS = Util.IntToEnumCbo(guiaConsulta.CboProfissionalExecutante.Codigo),
                         UF = Util.IntToEnumUf(guiaConsulta.ProfissionalExecutante.UfConselho.Codigo),
@@ -470,7 +470,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ctm_consultaGuiaContratadoExecutante
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         CNES = guiaConsulta.ContratadoConvenio.Contratado.Cnes
                     },
                     profissionalExecutante = new ct_contratadoProfissionalDados
@@ -537,7 +537,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var contratadoConvenio = contratadoConvenioExecutante ?? guiaSpSadt.ContratadoConvenioSolicitante;
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var guia = Util.RetornaCt_guiaCabecalho(contratadoConvenio.Convenio.RegistroAns, guiaSpSadt.NumeroGuiaPrestador);
             var beneficiario = Util.RetornaCt_beneficiarioDados(guiaSpSadt.BeneficiarioConvenio.NumeroCartao, guiaSpSadt.AtendimentoRn);
@@ -644,7 +644,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaSpSadtVm();
             var xmlEnvio = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -660,7 +660,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     }
                 }
             };
@@ -724,16 +724,16 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 new cancelaGuiaWS
                 {
                     cabecalho =
-                        Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, guiaSpSadt.SequencialTransacao,
+                        Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaSpSadt.SequencialTransacao,
                             contratadoConvenioSolicitante.CodigoNaOperadora,
-                            contratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                            contratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                     cancelaGuia =
                         new ct_guiaCancelamento
                         {
                             dadosPrestador = new ct_contratadoDados
                             {
                                 Item = contratadoConvenioSolicitante.CodigoNaOperadora,
-                                ItemElementName = ItemChoiceType1.CNPJ
+                                ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                             },
                             tipoCancelamento =
                                 new ct_guiaCancelamentoTipoCancelamento
@@ -743,7 +743,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                         {
                                             new ct_guiaCancelamentoTipoCancelamentoTipoCancelamentoGuia
                                             {
-                                                tipoGuia = dm_tipoGuia.Item0,
+                                                tipoGuia = dm_tipoGuia.Item1,
                                                 numeroGuiaPrestador = guiaSpSadt.NumeroGuiaPrestador,
                                                 numeroGuiaOperadora = guiaSpSadt.NumeroGuiaOperadora
                                             }
@@ -789,7 +789,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaSpSadtVm();
             var xmlEnvio = new loteGuiasWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.LOTEGUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias = new ctm_guiaLote
                 {
                     numeroLote = numeroLote
@@ -822,7 +822,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                         },
                         nomeContratadoSolicitante = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome,
                         profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -845,7 +845,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                         },
                         CNES = contratadoConvenioExecutante.Contratado.Cnes
                     },
@@ -951,7 +951,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaSpSadtVm();
             var xmlEnvio = new loteGuiasWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.LOTEGUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias = new ctm_guiaLote
                 {
                     numeroLote = numeroLote
@@ -981,7 +981,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoSolicitante = new ct_contratadoDados
                     {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     nomeContratadoSolicitante = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome,
                     profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -1004,7 +1004,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ct_contratadoDados
                     {
                         Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     CNES = contratadoConvenioExecutante.Contratado.Cnes
                 },
@@ -1029,7 +1029,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codProfissional = new ct_identEquipeSADTCodProfissional
                         {
                             Item = profissionalExecutante.GetContratadoConvenio(Convenio.RetornaIdConvenioDaldaren()).CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType4.CNPJ
+                            ItemElementName = ItemChoiceType4.codigoPrestadorNaOperadora
                         },
                         CBOS = Util.IntToEnumCbo(profissionalExecutante.GetProfissionalCbo(null).Cbo.Codigo),
                         UF = Util.IntToEnumUf(profissionalExecutante.UfConselho.Codigo),
@@ -1139,7 +1139,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var xmlEnvio = new solicitacaoDemonstrativoRetornoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.DEMONSTRATIVODERETORNO, "1", contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoDemonstrativoRetorno = new ct_demonstrativoSolicitacao
                 {
                     Item = new ct_demonstrativoSolicitacaoDemonstrativoPagamento
@@ -1147,14 +1147,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         dadosPrestador = new ct_contratadoDados
                         {
                             Item = contratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         },
                         dataSolicitacao = DateTime.Now,
                         periodo = new ct_demonstrativoSolicitacaoDemonstrativoPagamentoPeriodo
                         {
                             Item = dataPagamento
                         },
-                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.D
+                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item1
                     }
                 }
             };
@@ -1202,7 +1202,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = xmlRetorno.cabecalho,
                 Item = new operadoraPrestador
                 {
-                    ItemElementName = ItemChoiceType3.mensagemTISS,
+                    ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                     Item = xmlRetorno.demonstrativoRetorno
                 },
                 epilogo = new epilogo
@@ -1222,7 +1222,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaInternacaoVm();
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var guia = new ctm_internacaoSolicitacaoGuia
             {
@@ -1234,7 +1234,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosDoContratado = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                     },
                     dadosProfissionalContratado = new ct_contratadoProfissionalDados
                     {
@@ -1341,20 +1341,20 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     tipoCancelamento = new ct_guiaCancelamentoTipoCancelamento
                     {
                         Items = new object[] {
                            new ct_guiaCancelamentoTipoCancelamentoTipoCancelamentoGuia
                            {
-                               tipoGuia = dm_tipoGuia.Item0,
+                               tipoGuia = dm_tipoGuia.Item1,
                                numeroGuiaPrestador = guiaInternacao.NumeroGuiaPrestador,
                                numeroGuiaOperadora = guiaInternacao.NumeroGuiaOperadora
                            }
@@ -1396,7 +1396,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaInternacaoVm();
             var xmlEnvio = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -1412,7 +1412,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     }
                 }
             };
@@ -1466,7 +1466,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new AutorizacaoProcedimentoVm();
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, solicitacaoProcedimento.NumeroSequencialTransacao, solicitacaoProcedimento.ContratadoSolicitante.CodigoNaOperadora, solicitacaoProcedimento.Convenio.NumeroRegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, solicitacaoProcedimento.NumeroSequencialTransacao, solicitacaoProcedimento.ContratadoSolicitante.CodigoNaOperadora, solicitacaoProcedimento.Convenio.NumeroRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var guia = Util.RetornaCt_guiaCabecalho(solicitacaoProcedimento.Convenio.NumeroRegistroAns, solicitacaoProcedimento.NumeroGuiaPrestador);
             var beneficiario = Util.RetornaCt_beneficiarioDados(solicitacaoProcedimento.Beneficiario.NumeroCartao, solicitacaoProcedimento.Beneficiario.AtendimentoRn);
@@ -1574,7 +1574,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, solicitacaoStatusAutorizazacao.NumeroSequencialTransacao, solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora, solicitacaoStatusAutorizazacao.Convenio.NumeroRegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, solicitacaoStatusAutorizazacao.NumeroSequencialTransacao, solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora, solicitacaoStatusAutorizazacao.Convenio.NumeroRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -1590,7 +1590,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     }
                 }
             };
@@ -1650,20 +1650,20 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new ReciboCancelaGuiaVm();
             var xmlEnvio = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, cancelaGuia.NumeroSequencialTransacao, cancelaGuia.ContratadoSolicitante.CodigoNaOperadora, cancelaGuia.Convenio.NumeroRegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, cancelaGuia.NumeroSequencialTransacao, cancelaGuia.ContratadoSolicitante.CodigoNaOperadora, cancelaGuia.Convenio.NumeroRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = cancelaGuia.ContratadoSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     tipoCancelamento = new ct_guiaCancelamentoTipoCancelamento
                     {
                         Items = new object[] {
                            new ct_guiaCancelamentoTipoCancelamentoTipoCancelamentoGuia
                            {
-                               tipoGuia = dm_tipoGuia.Item0,
+                               tipoGuia = dm_tipoGuia.Item1,
                                numeroGuiaPrestador = cancelaGuia.NumeroGuiaPrestador,
                                numeroGuiaOperadora = cancelaGuia.NumeroGuiaOperadora
                            }
@@ -1705,13 +1705,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new pedidoElegibilidadeWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     numeroCarteira = numeroCarteira,
                     validadeCarteira = DateTime.Now
@@ -1762,7 +1762,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaInternacaoVm();
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var prorrogacao = new ctm_prorrogacaoSolicitacaoGuia
             {
@@ -1776,7 +1776,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 dadosContratadoSolicitante = new ct_contratadoDados
                 {
                     Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    ItemElementName = ItemChoiceType1.CNPJ
+                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                 },
                 nomeContratadoSolicitante = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                 dadosProfissionalSolicitante = new ct_contratadoProfissionalDados
