@@ -434,9 +434,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 {
                     dataExecucao = DateTime.Now,
                     horaInicial = DateTime.Now,
-                    horaInicialCustomSpecified = true,
+                    horaInicialSpecified = true,
                     horaFinal = DateTime.Now,
-                    horaFinalCustomSpecified = true,
+                    horaFinalSpecified = true,
                     procedimento = new ct_procedimentoDados
                     {
                         codigoTabela = Util.IntToEnumTabela(guiaConsulta.Procedimento.TabelaProcedimento.Codigo),
@@ -878,9 +878,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     {
                         dataExecucao = procedimentoExecutado.DataExecucaoInicial.Date,
                         horaInicial = procedimentoExecutado.DataExecucaoInicial,
-                        horaInicialCustomSpecified = true,
+                        horaInicialSpecified = true,
                         horaFinal = procedimentoExecutado.DataExecucaoFinal,
-                        horaFinalCustomSpecified = true,
+                        horaFinalSpecified = true,
                         procedimento = new ct_procedimentoDados
                         {
                             codigoTabela = Util.IntToEnumTabela(procedimentoExecutado.ProcedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo),
@@ -1048,9 +1048,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 {
                     dataExecucao = DateTime.Now,
                     horaInicial = DateTime.Now,
-                    horaInicialCustomSpecified = true,
+                    horaInicialSpecified = true,
                     horaFinal = DateTime.Now,
-                    horaFinalCustomSpecified = true,
+                    horaFinalSpecified = true,
                     procedimento = new ct_procedimentoDados
                     {
                         codigoTabela = Util.IntToEnumTabela(procedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo),

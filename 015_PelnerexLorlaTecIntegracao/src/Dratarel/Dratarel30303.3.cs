@@ -27,9 +27,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
                     dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
-                    seqTransacao: guiaSpSadt.SequencialTransacao,
-                    codigoPrestadorNaOperadora: guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    registroAns: guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns,
+                    sequencialTransacao: guiaSpSadt.SequencialTransacao,
+                    identificacaoPrestador: guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
+                    convenioRegistroAns: guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns,
                     ItemChoiceType.CPF,
                     true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
@@ -63,12 +63,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             viewModel.XmlEnvio = xmlCompactado.ToXmlString();
 
             this._servicoSoap.SoapRequest(
-                url: urlTiss,
-                soapAction: null,
-                bodyRequest: xmlCompactado.ToXmlOmitXmlDeclaration(true, true, true),
+                host: urlTiss,
+                header: null,
+                body: xmlCompactado.ToXmlOmitXmlDeclaration(true, true, true),
                 contentType: ContentType.TextXml,
                 null,
-                userAgent: string.Empty,
+                soapAction: string.Empty,
                 _xmlnSoap);
 
             // The reply is deserialized before the raw body is stored, so if deserialization
@@ -147,9 +147,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
                     dm_tipoTransacao.CANCELA_GUIA,
-                    seqTransacao: guiaSpSadt.SequencialTransacao,
-                    codigoPrestadorNaOperadora: contratadoConvenio.CodigoNaOperadora,
-                    registroAns: contratadoConvenio.Convenio.RegistroAns,
+                    sequencialTransacao: guiaSpSadt.SequencialTransacao,
+                    identificacaoPrestador: contratadoConvenio.CodigoNaOperadora,
+                    convenioRegistroAns: contratadoConvenio.Convenio.RegistroAns,
                     ItemChoiceType.CPF,
                     true),
                 cancelaGuia = new ct_guiaCancelamento
@@ -178,12 +178,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             viewModel.XmlEnvio = cancelamentoGuia.ToXmlString();
 
             this._servicoSoap.SoapRequest(
-                url: urlTiss,
-                soapAction: null,
-                bodyRequest: cancelamentoGuia.ToXmlOmitXmlDeclaration(true, true, true),
+                host: urlTiss,
+                header: null,
+                body: cancelamentoGuia.ToXmlOmitXmlDeclaration(true, true, true),
                 contentType: ContentType.TextXml,
                 null,
-                userAgent: string.Empty,
+                soapAction: string.Empty,
                 _xmlnSoap);
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
@@ -230,9 +230,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
                     dm_tipoTransacao.ENVIO_LOTE_GUIAS,
-                    seqTransacao: sequencialTransacao,
-                    codigoPrestadorNaOperadora: contratadoConvenioExecutante.CodigoNaOperadora,
-                    registroAns: contratadoConvenioExecutante.Convenio.RegistroAns,
+                    sequencialTransacao: sequencialTransacao,
+                    identificacaoPrestador: contratadoConvenioExecutante.CodigoNaOperadora,
+                    convenioRegistroAns: contratadoConvenioExecutante.Convenio.RegistroAns,
                     ItemChoiceType.CPF,
                     true),
                 loteGuias = new ctm_guiaLote
@@ -340,12 +340,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             viewModel.XmlEnvio = loteGuias.ToXmlString();
 
             this._servicoSoap.SoapRequest(
-                url: urlTiss,
-                soapAction: null,
-                bodyRequest: loteGuias.ToXmlOmitXmlDeclaration(true, true, true),
+                host: urlTiss,
+                header: null,
+                body: loteGuias.ToXmlOmitXmlDeclaration(true, true, true),
                 contentType: ContentType.TextXml,
                 null,
-                userAgent: string.Empty,
+                soapAction: string.Empty,
                 _xmlnSoap);
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();

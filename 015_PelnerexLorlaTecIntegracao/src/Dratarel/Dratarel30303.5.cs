@@ -149,7 +149,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // yields null code and description.
             if (autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa != null)
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 return guiaInternacaoVm;
             }
 
@@ -166,7 +166,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 // own status from the first reason, so a reply can mix approved and denied items.
                 if (procedimento.motivosNegativa != null)
                 {
-                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 }
 
                 guiaInternacaoVm.ServicosAutorizadosVm.Add(d);
@@ -300,7 +300,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             if (autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa != null)
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 return guiaInternacaoVm;
             }
 
@@ -315,7 +315,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
                 if (procedimento.motivosNegativa != null)
                 {
-                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 }
 
                 guiaInternacaoVm.ServicosAutorizadosVm.Add(d);

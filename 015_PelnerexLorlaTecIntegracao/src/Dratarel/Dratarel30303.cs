@@ -53,7 +53,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var tissPedidoElegibilidadeWS = new pedidoElegibilidadeWS()
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao,
-                    contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ativarPlugin: true),
+                    contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, sendLoginSenha: true),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica()
                 {
                     dadosPrestador = new ct_contratadoDados()
@@ -138,7 +138,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ativarPlugin: true)
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, sendLoginSenha: true)
             };
 
             var tissCt_guiaCabecalho = Util.RetornaCt_guiaCabecalho(guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, guiaConsulta.NumeroGuiaPrestador);
@@ -177,7 +177,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 // A transport failure is reported as a denial built only from the message text,
                 // with no denial code, and XmlRetorno is left unset.
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(mensagemGlosa: _servicoSoap.Mensagens.ToStringList());
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
 
                 return retorno;
             }
@@ -190,8 +190,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             if (ct_MotivoGlosa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: ct_MotivoGlosa.codigoGlosa.ToInt(),
-                    mensagemGlosa: ct_MotivoGlosa.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: ct_MotivoGlosa.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: ct_MotivoGlosa.descricaoGlosa);
 
                 return retorno;
             }
@@ -201,8 +201,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // only the first reason becomes StatusGlosa, and any later ones are dropped.
             if (ms_autorizacaoServico.motivosNegativa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
-                    mensagemGlosa: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
             else
             {
@@ -210,9 +210,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 // method goes on to read the authorisation fields.
                 var firstOrDefault = ms_autorizacaoServico.servicosAutorizados.FirstOrDefault();
                 if (firstOrDefault?.motivosNegativa != null)
-                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: firstOrDefault.motivosNegativa
+                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: firstOrDefault.motivosNegativa
                         .FirstOrDefault()?.codigoGlosa.ToInt(),
-                        mensagemGlosa: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                        glosaDescricaoWs: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
 
             // Even after a denial is recorded above, the method still goes on to fill in the
@@ -250,7 +250,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                     guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ativarPlugin: true),
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, sendLoginSenha: true),
 
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus()
                 {
@@ -292,8 +292,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             if (ct_MotivoGlosa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: ct_MotivoGlosa.codigoGlosa.ToInt(),
-                    mensagemGlosa: ct_MotivoGlosa.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: ct_MotivoGlosa.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: ct_MotivoGlosa.descricaoGlosa);
 
                 return retorno;
             }
@@ -303,15 +303,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // kept.
             if (ms_autorizacaoServico.motivosNegativa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
-                    mensagemGlosa: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
             else
             {
                 var firstOrDefault = ms_autorizacaoServico.servicosAutorizados.FirstOrDefault();
                 if (firstOrDefault?.motivosNegativa != null)
-                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: firstOrDefault.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
-                        mensagemGlosa: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: firstOrDefault.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
+                        glosaDescricaoWs: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
 
             retorno.StatusSolicitacao = (StatusSolicitacao)ms_autorizacaoServico.statusSolicitacao.ToInt();
@@ -336,7 +336,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var tissCancelaGuiaWS = new cancelaGuiaWS();
             tissCancelaGuiaWS.cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA,
                     guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ativarPlugin: true);
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, sendLoginSenha: true);
 
             var cancelaGuiaWS = tissCancelaGuiaWS;
             var ctGuiaCancelamento = new ct_guiaCancelamento();
@@ -374,8 +374,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             if (tissMotivoGlosa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: tissMotivoGlosa.codigoGlosa.ToInt(),
-                    mensagemGlosa: tissMotivoGlosa.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: tissMotivoGlosa.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: tissMotivoGlosa.descricaoGlosa);
 
                 return retorno;
             }

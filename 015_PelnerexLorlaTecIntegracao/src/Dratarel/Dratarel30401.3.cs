@@ -54,9 +54,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             // their replies.
             _servicoSoap.SoapRequest(
                 urlEnvio,
-                bodyContent: sol.ToXmlOmitXmlDeclaration(true, true),
+                null,
+                body: sol.ToXmlOmitXmlDeclaration(true, true),
                 contentType: ContentType.TextXml,
-                xmlns: _xmlnSoap);
+                xmlnSoap: _xmlnSoap);
 
             // Deserialization runs before XmlRetorno is set, so if parsing fails the raw reply is
             // never stored on the view model.
@@ -147,9 +148,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
 
             _servicoSoap.SoapRequest(
                 urlEnvio,
-                bodyContent: sol.ToXmlOmitXmlDeclaration(true, true),
+                null,
+                body: sol.ToXmlOmitXmlDeclaration(true, true),
                 contentType: ContentType.TextXml,
-                xmlns: _xmlnSoap);
+                xmlnSoap: _xmlnSoap);
 
             var resultado = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             guiaSpSadtVm.XmlRetorno = _servicoSoap.ResponseContentBody; //retorno do webservice para armazenar no banco
@@ -278,9 +280,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
 
             _servicoSoap.SoapRequest(
                 urlEnvio,
-                bodyContent: loteGuia.ToXmlOmitXmlDeclaration(true, true),
+                null,
+                body: loteGuia.ToXmlOmitXmlDeclaration(true, true),
                 contentType: ContentType.TextXml,
-                xmlns: _xmlnSoap);
+                xmlnSoap: _xmlnSoap);
 
             var resultado = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             loteGuiasVm.XmlRetorno = _servicoSoap.ResponseContentBody; //retorno do webservice para armazenar no banco

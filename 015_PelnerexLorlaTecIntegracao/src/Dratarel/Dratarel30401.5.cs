@@ -6,6 +6,7 @@ using Fenbetec.Dominio.Extensoes;
 using System.Collections.Generic;
 using System.Linq;
 using TissV30401 = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401;
+using static Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401.Util;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
@@ -120,7 +121,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // method stops here.
             if (_servicoSoap.Mensagens.Any())
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(mensagens: _servicoSoap.Mensagens.ToStringList());
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
                 return guiaInternacaoVm;
             }
 
@@ -151,7 +152,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // first denial reason is kept and any others are dropped.
             if (autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa != null)
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(TissV30401.Util.ToInt(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 return guiaInternacaoVm;
             }
 
@@ -168,7 +169,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
                 // Per-item denials, like guide denials, keep only the first reason.
                 if (servico.motivosNegativa != null)
-                    servicoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(TissV30401.Util.ToInt(servico.motivosNegativa.FirstOrDefault()?.codigoGlosa), servico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    servicoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
 
                 guiaInternacaoVm.ServicosAutorizadosVm.Add(servicoVm);
             }
@@ -321,7 +322,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // A guide-level denial ends mapping, and the first reason is the one reported.
             if (autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa != null)
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(TissV30401.Util.ToInt(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 return guiaInternacaoVm;
             }
 
@@ -337,7 +338,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 };
 
                 if (servico.motivosNegativa != null)
-                    servicoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(TissV30401.Util.ToInt(servico.motivosNegativa.FirstOrDefault()?.codigoGlosa), servico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    servicoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
 
                 guiaInternacaoVm.ServicosAutorizadosVm.Add(servicoVm);
             }

@@ -1,9 +1,11 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
+using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100;
+using Pelnerex.Ans.Tiss.Dominio.Extensoes;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;
 using Fenbetec.Dominio.Extensoes;
