@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fenbetec.Dominio.ViewModels;
+using Pelnerex.LorlaTec.Dominio.Entidades;
+using Pelnerex.LorlaTec.Dominio.ObjetosValor;
+using Pelnerex.LorlaTec.Integracao.Dratarel;
+using Pelnerex.LorlaTec.Integracao.ViewModels;
+using Pelnerex.WebService.Dominio.Servicos;
+using Xunit;
+
+namespace Pelnerex.LorlaTec.Integracao.Tests
+{
+    /// <summary>The TISS adapters against the gateway's TISS apps 006-010 on ./run's host (eligibility touches no database).</summary>
+    [Collection("host")]
+    public class AdaptadoresTissTests
+    {
+        static readonly Dictionary<VersaoTiss, string> Apps = new Dictionary<VersaoTiss, string>
+        {
+            [VersaoTiss.V30201] = "WsTiss30201", [VersaoTiss.V30301] = "WsTiss30301", [VersaoTiss.V30302] = "WsTiss30302",
+            [VersaoTiss.V30303] = "WsTiss30303", [VersaoTiss.V30500] = "WsTiss30500",
+        };
+
+        static ContratadoConvenio Contratado(VersaoTiss versao, string urlWebServiceTiss) => new ContratadoConvenio
+        {
+            CodigoNaOperadora = "P1",
+            Contratado = new UsuarioMed { Nome = "Clinica Teste" },
+            Convenio = new Convenio
+            {
+                Nome = "Operadora Teste", RegistroAns = "123456", SistemaIntegracao = SistemaIntegracao.Dratarel,
+                VersaoTiss = versao, UrlWebServiceTiss = urlWebServiceTiss,
+            },
+        };
+
+        /// <summary>The adapter of the version, as ServicoIntegracaoTiss picks it (no glosa or database service on this path).</summary>
+        static VerificaElegibilidadeVm VerificaElegibilidade(VersaoTiss versao, string numeroCarteira, string url, List<Retorno> mensagens)
+        {
+            var contratado = Contratado(versao, url);
+            switch (versao)
+            {
+                case VersaoTiss.V30201: return new Dratarel30201(null, null).VerificaElegibilidade(numeroCarteira, "77", contratado, mensagens);
+                case VersaoTiss.V30301: return new Dratarel30301(null, new ServicoSoap()).VerificaElegibilidade(numeroCarteira, "77", contratado, mensagens);
+                case VersaoTiss.V30302: return new Dratarel30302(null, new ServicoSoap()).VerificaElegibilidade(numeroCarteira, "77", contratado, mensagens);
+                case VersaoTiss.V30303: return new Dratarel30303(null, new ServicoSoap()).VerificaElegibilidade(numeroCarteira, "77", contratado, mensagens);
+                case VersaoTiss.V30500: return new Dratarel30500(null, new ServicoSoap()).VerificaElegibilidade(numeroCarteira, "77", contratado, mensagens);
+                default: throw new ArgumentOutOfRangeException(nameof(versao));
+            }
+        }
+
+        [Theory]
+        [InlineData(VersaoTiss.V30201)]
+        [InlineData(VersaoTiss.V30301)]
+        [InlineData(VersaoTiss.V30302)]
+        [InlineData(VersaoTiss.V30303)]
+        [InlineData(VersaoTiss.V30500)]
+        public void VerificaElegibilidade_DevolveARespostaDoGateway(VersaoTiss versao)
+        {
+            var mensagens = new List<Retorno>();
+
+            var vm = VerificaElegibilidade(versao, "12345678901234567", $"{Host.Base}/{Apps[versao]}", mensagens);
+
+            Assert.Empty(mensagens.Select(m => m.Mensagem));
+            Assert.Equal("12345678901234567", vm.NumeroCarteira);
+            Assert.Null(vm.MotivosNegativa);
+            Assert.Contains("pedidoElegibilidadeWS", vm.XmlEnvio);
+            Assert.Contains("<numeroCarteira>12345678901234567</numeroCarteira>", vm.XmlEnvio);
+            Assert.Contains("respostaElegibilidadeWS", vm.XmlRetorno);
+            Assert.Contains("SITUACAO_ELEGIBILIDADE", vm.XmlRetorno);
+        }
+
+        /// <summary>The back office refuses a card that is not all digits; the refusal comes back as text, through the thin client and the raw envelope.</summary>
+        [Theory]
+        [InlineData(VersaoTiss.V30301)]
+        [InlineData(VersaoTiss.V30500)]
+        public void VerificaElegibilidade_CarteiraInvalida_MotivosNegativaTrazARecusa(VersaoTiss versao)
+        {
+            var mensagens = new List<Retorno>();
+
+            var vm = VerificaElegibilidade(versao, "12AB", $"{Host.Base}/{Apps[versao]}", mensagens);
+
+            Assert.Empty(mensagens.Select(m => m.Mensagem));
+            Assert.Contains("1001", vm.MotivosNegativa);
+            Assert.Contains("CARTEIRA", vm.MotivosNegativa);
+        }
+
+        [Fact]
+        public void VerificaElegibilidade30201_PortaFechada_FalhaVaiParaMensagens()
+        {
+            var mensagens = new List<Retorno>();
+
+            var vm = VerificaElegibilidade(VersaoTiss.V30201, "12345678901234567", "http://localhost:1/WsTiss30201", mensagens);
+
+            var mensagem = Assert.Single(mensagens).Mensagem;
+            Assert.Contains("Operadora Teste", mensagem);
+            Assert.Contains("pedidoElegibilidadeWS", vm.XmlEnvio);
+            Assert.Null(vm.XmlRetorno);
+        }
+    }
+}
