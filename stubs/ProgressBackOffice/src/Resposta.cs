@@ -38,6 +38,8 @@ namespace ProgressBackOffice
         {
             if (codigo == "SCS")
                 return RespostaPtu.Responder(xml);
+            if (RespostaIntegracao.Atende(codigo))
+                return RespostaIntegracao.Montar(xml, codigo);
             if (codigo == null || !Operacoes.TryGetValue(codigo, out var operacao))
                 throw new ArgumentException("Código de operação desconhecido: " + codigo);
             var pedido = XElement.Parse(xml);

@@ -214,8 +214,11 @@ namespace ProgressBackOffice
         private static string[] Beneficiario(string cartao, string cpf) =>
             Beneficiarios().FirstOrDefault(b => (cartao != null && b[1] == cartao) || (cpf != null && b[2] == cpf));
 
+        /// <summary>The folder of Beneficiarios.csv: the app's own (the PTU WSD stand-in points it at this one's).</summary>
+        public static string PastaDados = AppDomain.CurrentDomain.BaseDirectory;
+
         private static IEnumerable<string[]> Beneficiarios() =>
-            File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Beneficiarios.csv"), Encoding.UTF8)
+            File.ReadAllLines(Path.Combine(PastaDados, "Beneficiarios.csv"), Encoding.UTF8)
                 .Where(l => l.Length > 0 && l[0] != '#')
                 .Select(l => l.Split(';'));
 
