@@ -15,7 +15,7 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
         [Theory]
         [InlineData("http://www.w3.org/2003/05/soap-envelope", "application/soap+xml; charset=UTF-8; action=\"SolicitacaoPesquisa\"", null)]
         [InlineData("http://schemas.xmlsoap.org/soap/envelope/", "text/xml; charset=UTF-8", "SolicitacaoPesquisa")]
-        public void SoapRequest_TipoDeMidiaSegueAVersaoDoEnvelope(string xmlnSoap, string contentType, string soapActionHeader)
+        public async Task SoapRequest_TipoDeMidiaSegueAVersaoDoEnvelope(string xmlnSoap, string contentType, string soapActionHeader)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -41,7 +41,7 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
                 Assert.True(servico.SoapRequest($"http://127.0.0.1:{porta}/ws.asmx", null, "<pedido/>", ContentType.TextXml,
                     soapAction: "SolicitacaoPesquisa", xmlnSoap: xmlnSoap));
 
-                var (tipo, acao, envelope) = recebido.Result;
+                var (tipo, acao, envelope) = await recebido;
                 Assert.Equal(contentType, tipo);
                 Assert.Equal(soapActionHeader, acao);
                 Assert.Contains($"xmlns:soap=\"{xmlnSoap}\"", envelope);
