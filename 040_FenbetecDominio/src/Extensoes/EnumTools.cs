@@ -117,7 +117,7 @@ namespace Fenbetec.Dominio.Extensoes
         {
             if (source == null) return string.Empty;
 
-            var attribute = source.GetType().GetField(source.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), false).FirstOrDefault() as DescriptionAttribute;
+            var attribute = source.GetType().GetField(source.ToString())?.GetCustomAttributes(typeof(DescriptionAttribute), false).FirstOrDefault() as DescriptionAttribute;
             return attribute == null ? source.ToString() : attribute.Description;
         }
 

@@ -60,7 +60,7 @@ namespace Fenbetec.Dominio.Extensoes
 
         /// <summary>
         /// Writes XML without a declaration. By default it also drops the xsd and xsi namespace
-        /// declarations that XmlSerializer adds to the root.
+        /// declarations that XmlSerializer adds to the root (the xsi one only when nothing uses it).
         /// </summary>
         public static string ToXmlOmitXmlDeclaration<T>(this T input, bool indent = true, bool removeXsd = true,
             bool removeXsi = true)
@@ -83,9 +83,12 @@ namespace Fenbetec.Dominio.Extensoes
                 xmlSerializado = xmlSerializado.Replace(" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"", string.Empty);
             }
 
-            if (removeXsi)
+            // The xsi declaration stays while an element still uses the prefix (xsi:nil of a null nullable member),
+            // or the text would not parse.
+            var semXsi = xmlSerializado.Replace(" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"", string.Empty);
+            if (removeXsi && !semXsi.Contains("xsi:"))
             {
-                xmlSerializado = xmlSerializado.Replace(" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"", string.Empty);
+                xmlSerializado = semXsi;
             }
 
             return xmlSerializado;
