@@ -26,10 +26,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var xmlCompactado = new solicitacaoStatusAutorizacaoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.ConsultarSituaçãodeAutorização,
-                    seqTransacao: guiaSpSadt.SequencialTransacao,
-                    codigoPrestadorNaOperadora: guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    registroAns: guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns,
+                    dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
+                    sequencialTransacao: guiaSpSadt.SequencialTransacao,
+                    identificacaoPrestador: guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
+                    convenioRegistroAns: guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns,
                     ItemChoiceType.CPF,
                     true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
@@ -42,33 +42,33 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados
                     {
                         numeroCarteira = guiaSpSadt.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.Não,
+                        atendimentoRN = dm_simNao.N,
                         nomeBeneficiario = guiaSpSadt.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaSpSadt.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                     }
                 }
             };
 
             var urlTiss = guiaSpSadt.ContratadoConvenioSolicitante.Convenio
-                .RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.Versao30303);
+                .RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
 
             // The XML kept for display is serialized separately from the request body, which is
             // sent without the XML declaration.
             viewModel.XmlEnvio = xmlCompactado.ToXmlString();
 
             this._servicoSoap.SoapRequest(
-                url: urlTiss,
-                soapAction: null,
-                bodyRequest: xmlCompactado.ToXmlOmitXmlDeclaration(true, true, true),
+                host: urlTiss,
+                header: null,
+                body: xmlCompactado.ToXmlOmitXmlDeclaration(true, true, true),
                 contentType: ContentType.TextXml,
                 null,
-                userAgent: string.Empty,
+                soapAction: string.Empty,
                 _xmlnSoap);
 
             // The reply is deserialized before the raw body is stored, so if deserialization
@@ -146,19 +146,19 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var cancelamentoGuia = new cancelaGuiaWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.CancelarGuia,
-                    seqTransacao: guiaSpSadt.SequencialTransacao,
-                    codigoPrestadorNaOperadora: contratadoConvenio.CodigoNaOperadora,
-                    registroAns: contratadoConvenio.Convenio.RegistroAns,
+                    dm_tipoTransacao.CANCELA_GUIA,
+                    sequencialTransacao: guiaSpSadt.SequencialTransacao,
+                    identificacaoPrestador: contratadoConvenio.CodigoNaOperadora,
+                    convenioRegistroAns: contratadoConvenio.Convenio.RegistroAns,
                     ItemChoiceType.CPF,
                     true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.SP_SADT,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     numeroProtocolo = string.Empty,
@@ -173,17 +173,17 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlTiss = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.Versao30303);
+            var urlTiss = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
             viewModel.XmlEnvio = cancelamentoGuia.ToXmlString();
 
             this._servicoSoap.SoapRequest(
-                url: urlTiss,
-                soapAction: null,
-                bodyRequest: cancelamentoGuia.ToXmlOmitXmlDeclaration(true, true, true),
+                host: urlTiss,
+                header: null,
+                body: cancelamentoGuia.ToXmlOmitXmlDeclaration(true, true, true),
                 contentType: ContentType.TextXml,
                 null,
-                userAgent: string.Empty,
+                soapAction: string.Empty,
                 _xmlnSoap);
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
@@ -229,10 +229,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var loteGuias = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.EnviarLoteDeGuias,
-                    seqTransacao: sequencialTransacao,
-                    codigoPrestadorNaOperadora: contratadoConvenioExecutante.CodigoNaOperadora,
-                    registroAns: contratadoConvenioExecutante.Convenio.RegistroAns,
+                    dm_tipoTransacao.ENVIO_LOTE_GUIAS,
+                    sequencialTransacao: sequencialTransacao,
+                    identificacaoPrestador: contratadoConvenioExecutante.CodigoNaOperadora,
+                    convenioRegistroAns: contratadoConvenioExecutante.Convenio.RegistroAns,
                     ItemChoiceType.CPF,
                     true),
                 loteGuias = new ctm_guiaLote
@@ -270,7 +270,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guia.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guia.ContratadoConvenioSolicitante.Contratado.Nome,
                         },
                         profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -293,7 +293,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = contratadoConvenioExecutante.Contratado.Nome
                         },
                         CNES = contratadoConvenioExecutante.Contratado.Cnes
@@ -335,17 +335,17 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // All guides go into a single batch element, in the order of the input list.
             loteGuias.loteGuias.guiasTISS = new ctm_guiaLoteGuiasTISS { Items = lista.ToArray() };
-            var urlTiss = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.Versao30303);
+            var urlTiss = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30303);
 
             viewModel.XmlEnvio = loteGuias.ToXmlString();
 
             this._servicoSoap.SoapRequest(
-                url: urlTiss,
-                soapAction: null,
-                bodyRequest: loteGuias.ToXmlOmitXmlDeclaration(true, true, true),
+                host: urlTiss,
+                header: null,
+                body: loteGuias.ToXmlOmitXmlDeclaration(true, true, true),
                 contentType: ContentType.TextXml,
                 null,
-                userAgent: string.Empty,
+                soapAction: string.Empty,
                 _xmlnSoap);
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();

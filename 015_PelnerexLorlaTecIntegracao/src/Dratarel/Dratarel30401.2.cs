@@ -1,6 +1,5 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
-using Pelnerex.WebService.Dominio.Entidades;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Extensoes;
 using System;
@@ -18,13 +17,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
     /// Builds, sends and interprets the insurer's exchange messages in version 3.04.01. It relies
     /// on the glosa and SOAP services and on the SOAP namespace held in _xmlnSoap.
     /// </summary>
-    public class Dratarel30401
+    public partial class Dratarel30401
     {
-        private readonly Dominio.Servicos.ServicoGlosa _servicoGlosa;
-        private readonly Pelnerex.WebService.Dominio.Servicos.ServicoSoap _servicoSoap;
-        public IList<string> Mensagens { get; set; }
-        private string _xmlnSoap;
-
         /// <summary>
         /// Builds a batch holding one guide for the consultation, sends it to the insurer's batch
         /// endpoint and returns the sent and received XML. The result carries either a protocol
@@ -40,7 +34,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS,
                     guiaConsulta.SequencialTransacao,
                     guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoOrigem, true),
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias =
                     new ctm_guiaLote
                     {
@@ -91,7 +85,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                         },
                         profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -116,7 +110,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                         },
                         CNES = guiaConsulta.ProfissionalExecutante.Cnes
@@ -143,7 +137,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codProfissional = new ct_identEquipeSADTCodProfissional
                         {
                             Item = guiaConsulta.ProfissionalExecutante.Cpf,
-                            ItemElementName = ItemChoiceType4.CPF
+                            ItemElementName = ItemChoiceType4.cpfContratado
                         },
                         CBOS = Util.IntToEnumCbo(guiaConsulta.CboProfissionalExecutante.Codigo),
                         UF = Util.IntToEnumUf(guiaConsulta.ProfissionalExecutante.UfConselho.Codigo),
@@ -205,7 +199,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ctm_consultaGuiaContratadoExecutante
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome,
                         CNES = guiaConsulta.ContratadoConvenio.Contratado.Cnes
                     },
@@ -280,7 +274,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     guiaSpSadt.SequencialTransacao,
                     contratadoConvenio.CodigoNaOperadora,
-                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoOrigem, true)
+                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
 
             var cabecalho = Util.RetornaCt_guiaCabecalho(contratadoConvenio.Convenio.RegistroAns, guiaSpSadt.NumeroGuiaPrestador);

@@ -13,15 +13,8 @@ using ContentType = Pelnerex.WebService.Dominio.ObjetosValor.ContentType;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
-    public class Dratarel30401
+    public partial class Dratarel30401
     {
-		private readonly ServicoGlosa _servicoGlosa;
-		private readonly Pelnerex.WebService.Dominio.Servicos.ServicoSoap _servicoSoap;
-		private string _xmlnSoap;
-
-        public IList<string> Mensagens { get; set; }
-
-
         /// <summary>
         /// Sends one SP/SADT guide as a batch and maps the operator's receipt onto a view model:
         /// the protocol number, the operator guide number, the executed services, or a denial
@@ -68,7 +61,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                                         contratadoSolicitante = new ct_contratadoDados()
                                                                                 {
                                                                                     Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                                                                                    ItemElementName = ItemChoiceType1.cnpj,
+                                                                                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                                                                     nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome,
                                                                                 },
                                                         profissionalSolicitante = new ct_contratadoProfissionalDados()
@@ -91,7 +84,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                                        contratadoExecutante = new ct_contratadoDados()
                                                                               {
                                                                                   Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                                                                                  ItemElementName = ItemChoiceType1.cnpj,
+                                                                                  ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                                                                   nomeContratado = contratadoConvenioExecutante.Contratado.Nome,
                                                                               },
                                                        CNES = contratadoConvenioExecutante.Contratado.Cnes,
@@ -172,7 +165,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             protocoloRecebimento.GetDados(out ct_motivoGlosa motivoGlosa, out ct_protocoloRecebimento protocoloLote);
             if (motivoGlosa != null)
             {
-                retorno.StatusSolicitacao = StatusSolicitacao.SolicitadaGlosada;
+                retorno.StatusSolicitacao = StatusSolicitacao.Negado;
                 retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(motivoGlosa.codigoGlosa), motivoGlosa.descricaoGlosa);
                 return retorno;
             }
@@ -189,7 +182,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // not read.
                     if (guiaDados.glosaGuia != null)
                     {
-                        retorno.StatusSolicitacao = StatusSolicitacao.SolicitadaGlosada;
+                        retorno.StatusSolicitacao = StatusSolicitacao.Negado;
                         retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(guiaDados.glosaGuia[0].codigoGlosa), guiaDados.glosaGuia[0].descricaoGlosa);
                         return retorno;
                     }
@@ -197,7 +190,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // With several guides, status, operator guide number and date end up holding
                     // the values of the last non-null guide, while executed services build up
                     // across all of them.
-                    retorno.StatusSolicitacao = StatusSolicitacao.Ativa;
+                    retorno.StatusSolicitacao = StatusSolicitacao.Autorizado;
                     retorno.NumeroGuiaOperadora = guiaDados.numeroGuiaOperadora;
                     retorno.DataAutorizacao = guiaDados.dataRealizacao;
                     if (guiaDados.procedimentosRealizados != null)
@@ -231,7 +224,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var demonstrativoRetorno = new solicitacaoDemonstrativoRetornoWS
                                        {
                                            cabecalho = Util.RetornaCabecalhoTransacao(
-                                                       dm_tipoTransacao.SOLICITACAO_DEMONSTRATIVO_RETORNO, "1", 
+                                                       dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", 
                                                        contratadoConvenio.CodigoNaOperadora,
                                                        contratadoConvenio.Convenio.RegistroAns),
                                            solicitacaoDemonstrativoRetorno =
@@ -243,7 +236,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                                                   new ct_contratadoDados()
                                                                   {
                                                                       Item = contratadoConvenio.CodigoNaOperadora,
-                                                                      ItemElementName = ItemChoiceType1.cnpj,
+                                                                      ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                                                       nomeContratado = contratadoConvenio.Contratado.Nome
                                                                   },
                                                               dataSolicitacao = DateTime.Now,
@@ -251,7 +244,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                                                         {
                                                                             Item = dataPagamento
                                                                         },
-                                                              tipoDemonstrativo = dm_tipoDemonstrativoPagamento.DEMONSTRATIVO_DE_PAGAMENTO
+                                                              tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item1
                                                           }
                                                }
                                        };
@@ -293,7 +286,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                        cabecalho = retornoDemonstrativo.cabecalho,
                        Item = new operadoraPrestador()
                               {
-                                  ItemElementName = ItemChoiceType3.demonstrativoRetorno,
+                                  ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                                   Item = retornoDemonstrativo.demonstrativoRetorno
                               },
                        epilogo = new epilogo()

@@ -1,5 +1,6 @@
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS;
+using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss;
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;
@@ -11,12 +12,8 @@ using System.Linq;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
-    public class Dratarel30401
+    public partial class Dratarel30401
     {
-        private readonly ServicoSoap _servicoSoap;
-        private string _xmlnSoap;
-        public IList<string> Mensagens { get; set; }
-
         /// <summary>
         /// Builds an SP/SADT authorization request, posts it over SOAP and maps the insurer's
         /// answer. XmlEnvio is always set; XmlRetorno is set only when the call produced no
@@ -28,11 +25,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoProcedimentoWS = new solicitacaoProcedimentoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.SolicitacaoDeProcedimentos,
+                    dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     solicitacaoProcedimento.NumeroSequencialTransacao,
                     solicitacaoProcedimento.ContratadoSolicitante.CodigoNaOperadora,
                     solicitacaoProcedimento.Convenio.NumeroRegistroAns,
-                    ItemChoiceType.Esquema,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
             };
 
@@ -93,7 +90,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     CNES = solicitacaoProcedimento.ContratadoExecutante.Cnes
                 };
             }
-            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V303);
+            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
 
             ret.XmlEnvio = solicitacaoProcedimentoWS.ToXmlString();
 
@@ -199,11 +196,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.SolicitacaoStatusAutorizacao,
+                    dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                     solicitacaoStatusAutorizazacao.NumeroSequencialTransacao,
                     solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora,
                     solicitacaoStatusAutorizazacao.Convenio.NumeroRegistroAns,
-                    ItemChoiceType.Esquema,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
             };
 
@@ -224,12 +221,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 dadosContratado = new ct_contratadoDados
                 {
                     Item = solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora,
-                    ItemElementName = ItemChoiceType1.CNPJ,
+                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                     nomeContratado = solicitacaoStatusAutorizazacao.ContratadoSolicitante.Nome
                 }
             };
             
-            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V303);
+            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
             ret.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
 
             // Unlike SolicitacaoProcedimento, Mensagens is not checked after this call, so a
@@ -314,20 +311,20 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             
             var cancelaGuiaWs = new cancelaGuiaWS();
             cancelaGuiaWs.cabecalho = Util.RetornaCabecalhoTransacao(
-                dm_tipoTransacao.CancelaGuia,
+                dm_tipoTransacao.CANCELA_GUIA,
                 cancelaGuia.NumeroSequencialTransacao,
                 cancelaGuia.ContratadoSolicitante.CodigoNaOperadora,
                 cancelaGuia.Convenio.NumeroRegistroAns,
-                ItemChoiceType.Esquema,
+                ItemChoiceType.codigoPrestadorNaOperadora,
                 true);
 
             cancelaGuiaWs.cancelaGuia = new ct_guiaCancelamento
             {
-                tipoGuia = dm_tipoGuia.SADT,
+                tipoGuia = dm_tipoGuia.Item1,
                 dadosPrestador = new ct_contratadoDados
                 {
                     Item = cancelaGuia.ContratadoSolicitante.CodigoNaOperadora,
-                    ItemElementName = ItemChoiceType1.CNPJ,
+                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                     nomeContratado = cancelaGuia.ContratadoSolicitante.Nome
                 },
                 numeroProtocolo = "",
@@ -341,7 +338,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V303);
+            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
             ret.XmlEnvio = cancelaGuiaWs.ToXmlString();
 
             // As with the status query, service messages are not checked before the response body

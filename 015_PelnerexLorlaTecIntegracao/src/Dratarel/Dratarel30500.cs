@@ -2,8 +2,6 @@ using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
-using Pelnerex.Integracao.Dratarel.Dominio.Servicos;
-using Pelnerex.LorlaTec.Integracao.Extensions;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;
@@ -20,7 +18,7 @@ using System.Security.Cryptography.X509Certificates;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
-    public class Dratarel30500
+    public partial class Dratarel30500
     {
         /// <summary>
         /// ServicoGlosa maps denial codes and descriptions to a StatusGlosa. ServicoSoap holds the
@@ -54,18 +52,18 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             pedidoElegibilidadeWS obj = new pedidoElegibilidadeWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.VERIFICACAO_ELEGIBILIDADE,
+                    dm_tipoTransacao.VERIFICA_ELEGIBILIDADE,
                     sequencialTransacao,
                     contratadoConvenio.CodigoNaOperadora,
                     contratadoConvenio.Convenio.RegistroAns,
-                     ItemChoiceType.CodigoPrestadorNaOperadora, true),
+                     ItemChoiceType.codigoPrestadorNaOperadora, true),
 
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados()
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     nomeBeneficiario = string.Empty,
@@ -78,7 +76,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // is serialized separately without a declaration.
             _verificaElegibilidadeVm.XmlEnvio = obj.ToXmlString();
 
-            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v30500);
+            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30500);
 
             // Only this method checks the return value of SoapRequest. The other three ignore it
             // and read the response body whatever happened.
@@ -149,7 +147,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 guiaConsulta.SequencialTransacao,
                 guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                 guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
-                ItemChoiceType.CodigoPrestadorNaOperadora, true);
+                ItemChoiceType.codigoPrestadorNaOperadora, true);
 
 
             var _cptGuiaCabecalho = Util.RetornaCt_guiaCabecalho(guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, guiaConsulta.NumeroGuiaPrestador);
@@ -177,7 +175,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             resultado.XmlEnvio = solicitarAutorizacaoXml.ToXmlString();
 
 
-            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v30500);
+            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30500);
 
             _servicoSoap.SoapRequest(url,
                 null,
@@ -263,11 +261,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var consultarGuiaXml = new solicitacaoStatusAutorizacaoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
-                dm_tipoTransacao.SOLICITACAO_STATUS_AUTORIZACAO,
+                dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                 guiaConsulta.SequencialTransacao,
                 guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                 guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
-                ItemChoiceType.CodigoPrestadorNaOperadora, true),
+                ItemChoiceType.codigoPrestadorNaOperadora, true),
 
 
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus()
@@ -281,7 +279,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados()
                     {
                         numeroCarteira = guiaConsulta.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.SIM,
+                        atendimentoRN = dm_simNao.S,
                         nomeBeneficiario = guiaConsulta.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaConsulta.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },
@@ -289,7 +287,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados()
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                     }
 
@@ -300,7 +298,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             resultado.XmlEnvio = consultarGuiaXml.ToXmlString();
 
-            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v30500);
+            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30500);
 
 
 
@@ -369,19 +367,19 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
            cancelaGuiaWS cancelarGuiaXml = new cancelaGuiaWS();
 
             cancelarGuiaXml.cabecalho = Util.RetornaCabecalhoTransacao(
-                dm_tipoTransacao.CANCELAMENTO_GUIAS,
+                dm_tipoTransacao.CANCELA_GUIA,
                 guiaConsulta.SequencialTransacao,
                guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                 guiaConsulta.ContratadoConvenio.Convenio.RegistroAns,
-                ItemChoiceType.CodigoPrestadorNaOperadora, true);
+                ItemChoiceType.codigoPrestadorNaOperadora, true);
 
             cancelarGuiaXml.cancelaGuia = new ct_guiaCancelamento()
                 {
-                    tipoGuia = dm_tipoGuia.CONSULTA,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados()
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                     },
                     numeroProtocolo = "",
@@ -396,7 +394,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 };
 
 
-            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v30500);
+            string url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30500);
 
 
             // The target URL is resolved before serialization, and XmlEnvio records the same

@@ -1,9 +1,11 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
+using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100;
+using Pelnerex.Ans.Tiss.Dominio.Extensoes;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;
 using Fenbetec.Dominio.Extensoes;
@@ -57,13 +59,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new pedidoElegibilidadeWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     numeroCarteira = numeroCarteira,
                     validadeCarteira = DateTime.Now
@@ -71,7 +73,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v40100);
+            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V40100);
             // Only this call's bool result is tested. When it is false the error is added to the
             // caller's list and the returned model has XmlEnvio but no XmlRetorno.
             if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
@@ -120,7 +122,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaConsultaVm();
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var guia = Util.RetornaCt_guiaCabecalho(guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, guiaConsulta.NumeroGuiaPrestador);
             var beneficiario = Util.RetornaCt_beneficiarioDados(guiaConsulta.BeneficiarioConvenio.NumeroCartao, guiaConsulta.AtendimentoRn);
@@ -132,7 +134,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             // Failure here is detected by any message left on the SOAP service rather than by the
             // returned bool, so leftover messages from an earlier call on the same ServicoSoap
@@ -194,7 +196,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaConsultaVm();
             var xmlEnvio = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -210,14 +212,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     }
                 }
             };
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v40100);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             // The result of SoapRequest is not checked here; parsing goes on with whatever
             // ResponseContentBody holds after the call.
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -263,13 +265,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     tipoCancelamento = new ct_guiaCancelamentoTipoCancelamento
                     {
@@ -278,7 +280,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                            {
                                // Every cancellation in this class sends this same tipoGuia value,
                                // whether the guide is a consultation, SP/SADT or hospital stay.
-                               tipoGuia = dm_tipoGuia.Item0,
+                               tipoGuia = dm_tipoGuia.Item1,
                                numeroGuiaPrestador = guiaConsulta.NumeroGuiaPrestador,
                                numeroGuiaOperadora = guiaConsulta.NumeroGuiaOperadora
                            }
@@ -288,7 +290,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v40100);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             // The result of SoapRequest is not checked; the reply body is parsed as a cancellation
             // recibo directly.
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -321,10 +323,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         public GuiaConsultaVm LoteGuiaConsulta(GuiaConsulta guiaConsulta)
         {
             var retorno = new GuiaConsultaVm();
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.v40100);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V40100);
             var xmlEnvio = new loteGuiasWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.LOTEGUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias = new ctm_guiaLote
                 {
                     numeroLote = guiaConsulta.NumeroLote
@@ -370,7 +372,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                         },
                         nomeContratadoSolicitante = guiaConsulta.ContratadoConvenio.Contratado.Nome,
                         profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -393,7 +395,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                         },
                         CNES = guiaConsulta.ProfissionalExecutante.Cnes
                     },
@@ -417,7 +419,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codProfissional = new ct_identEquipeSADTCodProfissional
                         {
                             Item = guiaConsulta.ProfissionalExecutante.Cpf,
-                            ItemElementName = ItemChoiceType4.CPF
+                            ItemElementName = ItemChoiceType4.cpfContratado
                         },
                         CBOS = Util.IntToEnumCbo(guiaConsulta.CboProfissionalExecutante.Codigo),
                         UF = Util.IntToEnumUf(guiaConsulta.ProfissionalExecutante.UfConselho.Codigo),
@@ -470,7 +472,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ctm_consultaGuiaContratadoExecutante
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         CNES = guiaConsulta.ContratadoConvenio.Contratado.Cnes
                     },
                     profissionalExecutante = new ct_contratadoProfissionalDados
@@ -537,7 +539,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var contratadoConvenio = contratadoConvenioExecutante ?? guiaSpSadt.ContratadoConvenioSolicitante;
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var guia = Util.RetornaCt_guiaCabecalho(contratadoConvenio.Convenio.RegistroAns, guiaSpSadt.NumeroGuiaPrestador);
             var beneficiario = Util.RetornaCt_beneficiarioDados(guiaSpSadt.BeneficiarioConvenio.NumeroCartao, guiaSpSadt.AtendimentoRn);
@@ -586,7 +588,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // The endpoint always comes from the requesting contractor's convênio, even when an
             // executing contractor supplied the header and provider codes.
-            var url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             if (_servicoSoap.Mensagens.Any())
@@ -644,7 +646,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaSpSadtVm();
             var xmlEnvio = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -660,12 +662,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     }
                 }
             };
 
-            var url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v40100);
+            var url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
@@ -724,16 +726,16 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 new cancelaGuiaWS
                 {
                     cabecalho =
-                        Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, guiaSpSadt.SequencialTransacao,
+                        Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaSpSadt.SequencialTransacao,
                             contratadoConvenioSolicitante.CodigoNaOperadora,
-                            contratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                            contratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                     cancelaGuia =
                         new ct_guiaCancelamento
                         {
                             dadosPrestador = new ct_contratadoDados
                             {
                                 Item = contratadoConvenioSolicitante.CodigoNaOperadora,
-                                ItemElementName = ItemChoiceType1.CNPJ
+                                ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                             },
                             tipoCancelamento =
                                 new ct_guiaCancelamentoTipoCancelamento
@@ -743,7 +745,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                         {
                                             new ct_guiaCancelamentoTipoCancelamentoTipoCancelamentoGuia
                                             {
-                                                tipoGuia = dm_tipoGuia.Item0,
+                                                tipoGuia = dm_tipoGuia.Item1,
                                                 numeroGuiaPrestador = guiaSpSadt.NumeroGuiaPrestador,
                                                 numeroGuiaOperadora = guiaSpSadt.NumeroGuiaOperadora
                                             }
@@ -753,7 +755,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 };
 
             var url =
-                contratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v40100);
+                contratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
@@ -789,7 +791,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaSpSadtVm();
             var xmlEnvio = new loteGuiasWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.LOTEGUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias = new ctm_guiaLote
                 {
                     numeroLote = numeroLote
@@ -822,7 +824,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                         },
                         nomeContratadoSolicitante = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome,
                         profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -845,7 +847,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                         },
                         CNES = contratadoConvenioExecutante.Contratado.Cnes
                     },
@@ -890,7 +892,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Items = listGuias.ToArray()
             };
 
-            var url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.v40100);
+            var url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V40100);
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
@@ -951,7 +953,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaSpSadtVm();
             var xmlEnvio = new loteGuiasWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.LOTEGUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias = new ctm_guiaLote
                 {
                     numeroLote = numeroLote
@@ -981,7 +983,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoSolicitante = new ct_contratadoDados
                     {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     nomeContratadoSolicitante = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome,
                     profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -1004,7 +1006,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ct_contratadoDados
                     {
                         Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     CNES = contratadoConvenioExecutante.Contratado.Cnes
                 },
@@ -1029,7 +1031,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codProfissional = new ct_identEquipeSADTCodProfissional
                         {
                             Item = profissionalExecutante.GetContratadoConvenio(Convenio.RetornaIdConvenioDaldaren()).CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType4.CNPJ
+                            ItemElementName = ItemChoiceType4.codigoPrestadorNaOperadora
                         },
                         CBOS = Util.IntToEnumCbo(profissionalExecutante.GetProfissionalCbo(null).Cbo.Codigo),
                         UF = Util.IntToEnumUf(profissionalExecutante.UfConselho.Codigo),
@@ -1067,7 +1069,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.v40100);
+            var url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V40100);
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             // This overload throws InvalidOperationException with the transport messages when the
@@ -1085,7 +1087,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 // A glosa on the whole batch, or on any guide, is reported as NegadoBeneficiario,
                 // whatever the glosa code is.
-                retorno.StatusSolicitacao = StatusSolicitacao.NegadoBeneficiario;
+                retorno.StatusSolicitacao = StatusSolicitacao.Negado;
                 retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosa.codigoGlosa.ToInt(), glosa.descricaoGlosa);
                 return retorno;
             }
@@ -1099,7 +1101,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 {
                     if (guiaDados.glosaGuia != null)
                     {
-                        retorno.StatusSolicitacao = StatusSolicitacao.NegadoBeneficiario;
+                        retorno.StatusSolicitacao = StatusSolicitacao.Negado;
                         retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(guiaDados.glosaGuia[0].codigoGlosa.ToInt(), guiaDados.glosaGuia[0].descricaoGlosa);
                         return retorno;
                     }
@@ -1107,7 +1109,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // Each guide without a glosa overwrites the status, the operator guide number
                     // and the date. With several guides in the protocol, the last one processed
                     // decides these fields.
-                    retorno.StatusSolicitacao = StatusSolicitacao.AutorizadoTotalmente;
+                    retorno.StatusSolicitacao = StatusSolicitacao.Autorizado;
                     retorno.NumeroGuiaOperadora = guiaDados.numeroGuiaOperadora;
                     // The realization date of the guide is stored as the authorization date.
                     retorno.DataAutorizacao = guiaDados.dataRealizacao;
@@ -1139,7 +1141,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var xmlEnvio = new solicitacaoDemonstrativoRetornoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.DEMONSTRATIVODERETORNO, "1", contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoDemonstrativoRetorno = new ct_demonstrativoSolicitacao
                 {
                     Item = new ct_demonstrativoSolicitacaoDemonstrativoPagamento
@@ -1147,19 +1149,19 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         dadosPrestador = new ct_contratadoDados
                         {
                             Item = contratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         },
                         dataSolicitacao = DateTime.Now,
                         periodo = new ct_demonstrativoSolicitacaoDemonstrativoPagamentoPeriodo
                         {
                             Item = dataPagamento
                         },
-                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.D
+                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item1
                     }
                 }
             };
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.v40100);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V40100);
 
             // This call passes null where the other methods pass string.Empty, and it writes the
             // namespace literal instead of _xmlnSoap. The value of that literal is the same.
@@ -1185,7 +1187,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var xmlEnvio = Util.GetSolicitacaoDemonstrativoRetorno(contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, numeroTitulo);
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.v40100);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V40100);
 
             if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, null, @"http://www.w3.org/2003/05/soap-envelope"))
             {
@@ -1202,7 +1204,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = xmlRetorno.cabecalho,
                 Item = new operadoraPrestador
                 {
-                    ItemElementName = ItemChoiceType3.mensagemTISS,
+                    ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                     Item = xmlRetorno.demonstrativoRetorno
                 },
                 epilogo = new epilogo
@@ -1222,7 +1224,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaInternacaoVm();
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var guia = new ctm_internacaoSolicitacaoGuia
             {
@@ -1234,7 +1236,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosDoContratado = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                     },
                     dadosProfissionalContratado = new ct_contratadoProfissionalDados
                     {
@@ -1284,7 +1286,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Item = guia
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             if (_servicoSoap.Mensagens.Any())
@@ -1341,20 +1343,20 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     tipoCancelamento = new ct_guiaCancelamentoTipoCancelamento
                     {
                         Items = new object[] {
                            new ct_guiaCancelamentoTipoCancelamentoTipoCancelamentoGuia
                            {
-                               tipoGuia = dm_tipoGuia.Item0,
+                               tipoGuia = dm_tipoGuia.Item1,
                                numeroGuiaPrestador = guiaInternacao.NumeroGuiaPrestador,
                                numeroGuiaOperadora = guiaInternacao.NumeroGuiaOperadora
                            }
@@ -1363,7 +1365,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v40100);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
@@ -1396,7 +1398,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaInternacaoVm();
             var xmlEnvio = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -1412,12 +1414,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     }
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v40100);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
@@ -1466,7 +1468,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new AutorizacaoProcedimentoVm();
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, solicitacaoProcedimento.NumeroSequencialTransacao, solicitacaoProcedimento.ContratadoSolicitante.CodigoNaOperadora, solicitacaoProcedimento.Convenio.NumeroRegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, solicitacaoProcedimento.NumeroSequencialTransacao, solicitacaoProcedimento.ContratadoSolicitante.CodigoNaOperadora, solicitacaoProcedimento.Convenio.NumeroRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var guia = Util.RetornaCt_guiaCabecalho(solicitacaoProcedimento.Convenio.NumeroRegistroAns, solicitacaoProcedimento.NumeroGuiaPrestador);
             var beneficiario = Util.RetornaCt_beneficiarioDados(solicitacaoProcedimento.Beneficiario.NumeroCartao, solicitacaoProcedimento.Beneficiario.AtendimentoRn);
@@ -1511,7 +1513,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             }
 
-            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             if (_servicoSoap.Mensagens.Any())
@@ -1574,7 +1576,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOSTATUSAUTORIZACAO, solicitacaoStatusAutorizazacao.NumeroSequencialTransacao, solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora, solicitacaoStatusAutorizazacao.Convenio.NumeroRegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, solicitacaoStatusAutorizazacao.NumeroSequencialTransacao, solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora, solicitacaoStatusAutorizazacao.Convenio.NumeroRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -1590,12 +1592,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = solicitacaoStatusAutorizazacao.ContratadoSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     }
                 }
             };
 
-            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v40100);
+            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
@@ -1650,20 +1652,20 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new ReciboCancelaGuiaVm();
             var xmlEnvio = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAGUIA, cancelaGuia.NumeroSequencialTransacao, cancelaGuia.ContratadoSolicitante.CodigoNaOperadora, cancelaGuia.Convenio.NumeroRegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, cancelaGuia.NumeroSequencialTransacao, cancelaGuia.ContratadoSolicitante.CodigoNaOperadora, cancelaGuia.Convenio.NumeroRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = cancelaGuia.ContratadoSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     tipoCancelamento = new ct_guiaCancelamentoTipoCancelamento
                     {
                         Items = new object[] {
                            new ct_guiaCancelamentoTipoCancelamentoTipoCancelamentoGuia
                            {
-                               tipoGuia = dm_tipoGuia.Item0,
+                               tipoGuia = dm_tipoGuia.Item1,
                                numeroGuiaPrestador = cancelaGuia.NumeroGuiaPrestador,
                                numeroGuiaOperadora = cancelaGuia.NumeroGuiaOperadora
                            }
@@ -1672,7 +1674,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v40100);
+            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
@@ -1705,13 +1707,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var xmlEnvio = new pedidoElegibilidadeWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.hash, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                     },
                     numeroCarteira = numeroCarteira,
                     validadeCarteira = DateTime.Now
@@ -1719,7 +1721,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v40100);
+            string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V40100);
             if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
             {
                 mensagens.Add(new Exception("Erro na tentativa de integração com o convênio " + contratadoConvenio.Convenio.Nome + " - " + _servicoSoap.Mensagens.ToStringList()));
@@ -1762,7 +1764,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var retorno = new GuiaInternacaoVm();
             var xmlEnvio = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAOPROCEDIMENTO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.hash, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
             var prorrogacao = new ctm_prorrogacaoSolicitacaoGuia
             {
@@ -1776,7 +1778,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 dadosContratadoSolicitante = new ct_contratadoDados
                 {
                     Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    ItemElementName = ItemChoiceType1.CNPJ
+                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                 },
                 nomeContratadoSolicitante = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                 dadosProfissionalSolicitante = new ct_contratadoProfissionalDados
@@ -1810,7 +1812,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Item = prorrogacao
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v40100);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
             _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             if (_servicoSoap.Mensagens.Any())

@@ -224,10 +224,13 @@ namespace ProgressBackOffice
         private static string[] Beneficiario(string cartao, string cpf) =>
             Beneficiarios().FirstOrDefault(b => (cartao != null && b[1] == cartao) || (cpf != null && b[2] == cpf));
 
+        /// <summary>The folder of the csv files: the app's own (the PTU WSD stand-in points it at this one's).</summary>
+        public static string PastaDados = AppDomain.CurrentDomain.BaseDirectory;
+
         private static IEnumerable<string[]> Beneficiarios() => Linhas("Beneficiarios.csv");
 
         private static IEnumerable<string[]> Linhas(string arquivo) =>
-            File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, arquivo), Encoding.UTF8)
+            File.ReadAllLines(Path.Combine(PastaDados, arquivo), Encoding.UTF8)
                 .Where(l => l.Length > 0 && l[0] != '#')
                 .Select(l => l.Split(';'));
 
