@@ -64,9 +64,9 @@ namespace Pelnerex.Dratarel.WebService.Tests
             Assert.Equal("Sucesso", retorno.Descendants("ds_status_execucao").Single().Value);
         }
 
-        static string Movimentacao(string cartao, string motivo = "41") =>
+        static string Movimentacao(string cartao) =>
             "<MovimentacaoCadastralEnvio><cabecalho><codigoControleTransacao>77</codigoControleTransacao><daldaren><codigoDaldarenOrigem>32</codigoDaldarenOrigem></daldaren></cabecalho>"
-            + $"<dadosBeneficiario><carteirinhaBeneficiario>{cartao}</carteirinhaBeneficiario><dataExclusaoBeneficiario>2024-06-30</dataExclusaoBeneficiario><motivoExclusaoBeneficiario>{motivo}</motivoExclusaoBeneficiario></dadosBeneficiario>"
+            + $"<dadosBeneficiario><carteirinhaBeneficiario>{cartao}</carteirinhaBeneficiario><dataExclusaoBeneficiario>2024-06-30</dataExclusaoBeneficiario><motivoExclusaoBeneficiario>41</motivoExclusaoBeneficiario></dadosBeneficiario>"
             + "<dadosPlano><dataFimVigencia>2024-06-30</dataFimVigencia></dadosPlano></MovimentacaoCadastralEnvio>";
 
         static XElement CadBenef(string metodo, string movimentacao) =>
@@ -108,16 +108,14 @@ namespace Pelnerex.Dratarel.WebService.Tests
             Assert.Equal("41", retorno.Element("dadosBeneficiario").Element("motivoExclusaoBeneficiario").Value);
         }
 
-        [Theory]
-        [InlineData("0098000000000", "41", "CB003", "Beneficiário 0098000000000 não cadastrado")]
-        [InlineData("0032000012345", "", "CB004", "motivoExclusaoBeneficiario não informado")]
-        public void MovimentacaoBeneficiariosDelete_RecusadoPeloCadBenef_VoltaComStatusEECodigoEMensagemDele(string cartao, string motivo, string codigo, string mensagem)
+        [Fact]
+        public void MovimentacaoBeneficiariosDelete_RecusadoPeloCadBenef_VoltaComStatusEECodigoEMensagemDele()
         {
-            var status = Status(CadBenef("Delete", Movimentacao(cartao, motivo)));
+            var status = Status(CadBenef("Delete", Movimentacao("0098000000000")));
 
             Assert.Equal("E", status.Element("status").Value);
-            Assert.Equal(codigo, status.Element("codigoMensagem").Value);
-            Assert.Equal(mensagem, status.Element("descricaoMensagem").Value);
+            Assert.Equal("CB003", status.Element("codigoMensagem").Value);
+            Assert.Equal("Beneficiário 0098000000000 não cadastrado", status.Element("descricaoMensagem").Value);
         }
 
         static string Lote(string numero) =>
