@@ -1,4 +1,4 @@
-// Stand-in for the municipal NFS-e servers: checks the XML signatures of a message with
+// Stand-in for the municipal NFS-e servers and the SEFAZ NF-e web services (linked into stubs/SefazNfe): checks the XML signatures of a message with
 // System.Security.Cryptography.Xml, as the server does before taking it.
 using System.Linq;
 using System.Security.Cryptography.Xml;

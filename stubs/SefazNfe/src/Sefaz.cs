@@ -6,6 +6,7 @@
 // each infEvento's signature and records the cancellation (128 lote, 135 per event; 217 unknown NF-e, 222 other
 // protocol, 573 repeated event, 297 signature). What it authorised stays in memory while the host runs.
 using System;
+using NfseMunicipal;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
