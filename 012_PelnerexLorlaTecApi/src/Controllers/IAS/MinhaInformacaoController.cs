@@ -8,7 +8,6 @@ using System.Collections;
 using Fenbetec.Dominio.Servicos;
 using Newtonsoft.Json.Linq;
 using Fenbetec.Api.Auth;
-using Fenbetec.Util.Cryptographia;
 using System.Net.Http.Headers;
 using System.Web.Http;
 using Fenbetec.Util.Extensoes;

@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web;
 using Fenbetec.Dominio.Util;
-using Fenbetec.Dominio.Util.Serializacao;
 using Fenbetec.Api.Auth;
 using Fenbetec.Util.Extensoes;
 using Newtonsoft.Json.Linq;

@@ -10,7 +10,6 @@ using Fenbetec.Dominio.ViewModels;
 using Fenbetec.Auth.Dominio.Entidades;
 using Fenbetec.Api.Filters;
 using Fenbetec.Api.Auth;
-using Fenbetec.Util.Cryptographia;
 using System.Net.Http.Headers;
 using System.Web.Http;
 using Newtonsoft.Json.Linq;

@@ -1,7 +1,6 @@
 using Pelnerex.LorlaTec.Api.Controllers.IAS;
 using Fenbetec.Api.Auth;
 using Fenbetec.Dominio.Servicos;
-using Fenbetec.Util.Cryptographia;
 using Newtonsoft.Json.Linq;
 using System.Net.Http;
 

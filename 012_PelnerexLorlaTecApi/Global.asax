@@ -1,0 +1,1 @@
+<%@ Application Inherits="Pelnerex.LorlaTec.Api.Global" Language="C#" %>
