@@ -51,7 +51,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var verificaElegibilidadeVm = new VerificaElegibilidadeVm();
             var pedidoElegibilidadeWS = new pedidoElegibilidadeWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados { Item = contratadoConvenio.CodigoNaOperadora, ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = contratadoConvenio.Contratado.Nome },
@@ -63,7 +63,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // The outgoing XML is kept before sending, so it is available even when the call
             // fails.
             verificaElegibilidadeVm.XmlEnvio = pedidoElegibilidadeWS.ToXmlString();
-            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30302);
 
             // A failed request is reported through the caller's list as an internal server error,
             // and the view model goes back with only XmlEnvio filled in.
@@ -114,7 +114,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoProcedimentoWS = new solicitacaoProcedimentoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA)
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             // Builds the shared parts of a consultation guide request. The executing professional
@@ -132,7 +132,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             guiaConsultaVm.XmlEnvio = solicitacaoProcedimentoWS.ToXmlString();
 
-            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.Versao30302);
+            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30302);
 
             _servicoSoap.SoapRequest(urlConvenio, null, solicitacaoProcedimentoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
             // Whether the request failed is judged by the SOAP service's messages and not by the
@@ -196,8 +196,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var guiaConsultaVm = new GuiaConsultaVm();
             var solicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_STATUS_AUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho { registroANS = guiaConsulta.BeneficiarioConvenio.Convenio.RegistroAns, numeroGuiaPrestador = guiaConsulta.NumeroGuiaPrestador },
@@ -219,7 +219,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             guiaConsultaVm.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
 
-            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.Versao30302);
+            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30302);
 
             // The return value of the request is ignored here, and the response body is parsed
             // whether or not the call succeeded.
@@ -268,11 +268,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuiaWS = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_DE_GUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.G04,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
@@ -293,7 +293,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuia = cancelaGuiaWS;
             guiaConsultaVm.XmlEnvio = cancelaGuia.ToXmlString();
-            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.Versao30302);
+            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
             _servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
@@ -323,12 +323,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         public GuiaConsultaVm LoteGuiaConsulta(GuiaConsulta guiaConsulta)
         {
             var guiaConsultaVm = new GuiaConsultaVm();
-            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.Versao30302);
+            var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30302);
 
             var loteGuiasWS = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote { numeroLote = guiaConsulta.NumeroLote }
             };
 
@@ -420,7 +420,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codProfissional = new ct_identEquipeSADTCodProfissional
                         {
                             Item = guiaConsulta.ProfissionalExecutante.Cpf,
-                            ItemElementName = ItemChoiceType4.CPFContratado
+                            ItemElementName = ItemChoiceType4.cpfContratado
                         },
                         CBOS = Util.IntToEnumCbo(guiaConsulta.CboProfissionalExecutante.Codigo),
                         UF = Util.IntToEnumUf(guiaConsulta.ProfissionalExecutante.UfConselho.Codigo),
@@ -434,9 +434,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 {
                     dataExecucao = DateTime.Now,
                     horaInicial = DateTime.Now,
-                    horaInicialCustomSpecified = true,
+                    horaInicialSpecified = true,
                     horaFinal = DateTime.Now,
-                    horaFinalCustomSpecified = true,
+                    horaFinalSpecified = true,
                     procedimento = new ct_procedimentoDados
                     {
                         codigoTabela = Util.IntToEnumTabela(guiaConsulta.Procedimento.TabelaProcedimento.Codigo),
@@ -546,7 +546,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoProcedimentoWS = new solicitacaoProcedimentoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora,
-                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA)
+                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             var ctGuiaCabecalho = Util.RetornaCt_guiaCabecalho(contratadoConvenio.Convenio.RegistroAns, guiaSpSadt.NumeroGuiaPrestador);
@@ -602,7 +602,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // The URL comes from the requesting contract even when the header uses the executing
             // one.
-            var urlConvenio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.Versao30302);
+            var urlConvenio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30302);
 
             guiaSpSadtVm.XmlEnvio = solicitacaoProcedimentoWS.ToXmlString();
             // Failure is detected through Mensagens below, not through the return value.
@@ -666,8 +666,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var guiaSpSadtVm = new GuiaSpSadtVm();
             var solicitacaoStatusAutorizacaoWs = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
+                    guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -691,7 +691,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlConvenio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.Versao30302);
+            var urlConvenio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30302);
 
             guiaSpSadtVm.XmlEnvio = solicitacaoStatusAutorizacaoWs.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -753,10 +753,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuiaWs = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_DE_GUIA, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.G04,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
@@ -776,7 +776,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             var cancelaGuia = cancelaGuiaWs;
-            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
             guiaSpSadtVm.XmlEnvio = cancelaGuia.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -808,7 +808,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var loteGuiasWs = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora,
-                    contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                    contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote { numeroLote = numeroLote }
             };
 
@@ -878,9 +878,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     {
                         dataExecucao = procedimentoExecutado.DataExecucaoInicial.Date,
                         horaInicial = procedimentoExecutado.DataExecucaoInicial,
-                        horaInicialCustomSpecified = true,
+                        horaInicialSpecified = true,
                         horaFinal = procedimentoExecutado.DataExecucaoFinal,
-                        horaFinalCustomSpecified = true,
+                        horaFinalSpecified = true,
                         procedimento = new ct_procedimentoDados
                         {
                             codigoTabela = Util.IntToEnumTabela(procedimentoExecutado.ProcedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo),
@@ -902,7 +902,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Items = listaItemsSPSADT.ToArray()
             };
 
-            var urlConvenio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30302);
             guiaSpSadtVm.XmlEnvio = loteGuiasWs.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, loteGuiasWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
@@ -962,7 +962,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var loteGuiasWs = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora,
-                    contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                    contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 loteGuias = new ctm_guiaLote { numeroLote = numeroLote }
             };
 
@@ -1048,9 +1048,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 {
                     dataExecucao = DateTime.Now,
                     horaInicial = DateTime.Now,
-                    horaInicialCustomSpecified = true,
+                    horaInicialSpecified = true,
                     horaFinal = DateTime.Now,
-                    horaFinalCustomSpecified = true,
+                    horaFinalSpecified = true,
                     procedimento = new ct_procedimentoDados
                     {
                         codigoTabela = Util.IntToEnumTabela(procedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo),
@@ -1071,7 +1071,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlConvenio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30302);
             guiaSpSadtVm.XmlEnvio = loteGuiasWs.ToXmlString();
 
             // This overload throws when the request fails, with the SOAP messages as the text. The
@@ -1089,7 +1089,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 // A denial in the batch receipt is reported as a cancelled request and not just as
                 // a denial, so callers can tell it apart from an authorised batch.
-                guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Cancelada;
+                guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.SolicitacaoCancelada;
                 guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaObj.codigoGlosa.ToInt(), glosaObj.descricaoGlosa);
                 return guiaSpSadtVm;
             }
@@ -1105,14 +1105,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 {
                     if (itemArrayStatus.glosaGuia != null)
                     {
-                        guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Cancelada;
+                        guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.SolicitacaoCancelada;
                         guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(itemArrayStatus.glosaGuia[0].codigoGlosa.ToInt(), itemArrayStatus.glosaGuia[0].descricaoGlosa);
                         return guiaSpSadtVm;
                     }
 
                     // A guide with no denial counts as authorised, and its realisation date is
                     // stored as the authorisation date.
-                    guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Autorizada;
+                    guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Autorizado;
                     guiaSpSadtVm.NumeroGuiaOperadora = itemArrayStatus.numeroGuiaOperadora;
                     guiaSpSadtVm.DataAutorizacao = itemArrayStatus.dataRealizacao;
 
@@ -1143,8 +1143,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var solicitacaoDemonstrativoRetornoWs = new solicitacaoDemonstrativoRetornoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_DEMONSTRATIVO_RETORNO, "1", contratadoConvenio.CodigoNaOperadora,
-                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoConvenio.CodigoNaOperadora,
+                    contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoDemonstrativoRetorno = new ct_demonstrativoSolicitacao
                 {
                     Item = new ct_demonstrativoSolicitacaoDemonstrativoPagamento
@@ -1165,7 +1165,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V30302);
 
             // Unlike the other calls, null is passed where the others pass an empty string. On
             // failure, the SOAP messages are exposed through Mensagens and null is returned.
@@ -1186,7 +1186,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var solicitacaoDemonstrativoRetornoWs =
                 Util.GetSolicitacaoDemonstrativoRetorno(contratadoConvenio.Contratado.Nome, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, numeroTitulo);
 
-            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.Versao30302);
+            var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(VersaoTiss.V30302);
 
             if (!_servicoSoap.SoapRequest(urlConvenio, null, solicitacaoDemonstrativoRetornoWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, null, _xmlnSoap))
             {
@@ -1202,7 +1202,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = mensagemTiss.cabecalho,
                 Item = new operadoraPrestador
                 {
-                    ItemElementName = ItemChoiceType3.demonstrativoRetorno,
+                    ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                     Item = mensagemTiss.demonstrativoRetorno
                 },
                 epilogo = new epilogo
@@ -1225,7 +1225,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                    ItemChoiceType.TIPOOPERADORA)
+                    ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             var ctmInternacaoSolicitacaoGuia = new ctm_internacaoSolicitacaoGuia
@@ -1291,7 +1291,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 Item = ctmInternacaoSolicitacaoGuia
             };
 
-            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.Versao30302);
+            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30302);
 
             guiaInternacaoVm.XmlEnvio = solicitacaoProcedimentoWS.ToXmlString();
             // Failure is judged through Mensagens below.
@@ -1358,11 +1358,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuiaWS = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_DE_GUIA, guiaInternacao.SequencialTransacao,
-                    guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaInternacao.SequencialTransacao,
+                    guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.G04,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
@@ -1382,7 +1382,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             var cancelaGuia = cancelaGuiaWS;
-            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.Versao30302);
+            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
             guiaInternacaoVm.XmlEnvio = cancelaGuia.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
@@ -1413,8 +1413,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var solicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.TIPOOPERADORA),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
+                    guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -1438,7 +1438,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.Versao30302);
+            var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30302);
 
             guiaInternacaoVm.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
             _servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);

@@ -40,7 +40,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         Item = profissionalExecutante
                             .GetContratadoConvenio(Convenio
                                 .RetornaIdConvenioDaldaren()).CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType4.COOPERADO
+                        ItemElementName = ItemChoiceType4.codigoPrestadorNaOperadora
                     },
                     CBOS = Ans.Tiss.Dominio.Entidades.TissV30303.Util.IntToEnumCbo(
                         (int) profissionalExecutante.GetProfissionalCbo().Cbo.Codigo),
@@ -134,7 +134,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                     {
                                         Item =
                                             guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                                        ItemElementName = ItemChoiceType1.CNES,
+                                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                         nomeContratado =
                                             guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                                     },
@@ -173,7 +173,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                     contratadoExecutante = new ct_contratadoDados
                                     {
                                         Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                                        ItemElementName = ItemChoiceType1.CNES,
+                                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                                         nomeContratado = contratadoConvenioExecutante.Contratado.Nome
                                     },
                                     CNES = contratadoConvenioExecutante.Contratado.Cnes
@@ -200,7 +200,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // sent. The body actually posted omits the declaration.
             var xmlEnvio = loteGuiasWs.ToXmlString();
             var metodoWebService = contratadoConvenioExecutante.Convenio
-                .RetornaUrlTissLoteGuias(VersaoTiss.Versao30303);
+                .RetornaUrlTissLoteGuias(VersaoTiss.V30303);
 
             // Any SOAP failure stops the whole operation with the service messages. The caller
             // receives no partial view model in that case.
@@ -226,7 +226,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // unset.
             if (mensagemErro != null)
             {
-                guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Glosado;
+                guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Negado;
                 // The insurer's denial code text is converted to an int and mapped, together with
                 // its description, to a local denial status.
                 guiaSpSadtVm.StatusGlosa =
@@ -246,7 +246,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     // procedures already collected from earlier guides in the loop.
                     if (guiaDado.glosaGuia != null)
                     {
-                        guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Glosado;
+                        guiaSpSadtVm.StatusSolicitacao = StatusSolicitacao.Negado;
                         guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(
                             guiaDado.glosaGuia[0].codigoGlosa.ToInt(),
                             guiaDado.glosaGuia[0].descricaoGlosa);
@@ -292,7 +292,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var solicitacaoDemonstrativoRetornoWs = new solicitacaoDemonstrativoRetornoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_DEMONSTRATIVO_RETORNO,
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO,
                     "1",
                     contratadoConvenio.CodigoNaOperadora,
                     contratadoConvenio.Convenio.RegistroAns),
@@ -303,7 +303,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         dadosPrestador = new ContratadoDados
                         {
                             Item = contratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNES,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = contratadoConvenio.Contratado.Nome
                         },
                         dataSolicitacao = DateTime.Now,
@@ -311,7 +311,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         {
                             Item = dataPagamento
                         },
-                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item00
+                        tipoDemonstrativo = dm_tipoDemonstrativoPagamento.Item1
                     }
                 }
             };
@@ -320,7 +320,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
            
             var metodoWebService = 
                 contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(
-                    VersaoTiss.Versao30303);
+                    VersaoTiss.V30303);
           
             // This request uses the SOAP 1.2 envelope namespace explicitly, unlike the guide
             // batch, which uses _xmlnSoap.
@@ -353,7 +353,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var metodoWebService =
                 contratadoConvenio.Convenio.RetornaUrlTissSolicitacaoDemonstrativoRetorno(
-                    VersaoTiss.Versao30303);
+                    VersaoTiss.V30303);
 
             if (!_servicoSoap.SoapRequest(metodoWebService, null, xmlEnvio,
                 ContentType.TextXml, null, null,
@@ -372,7 +372,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 cabecalho = loteDemonstrativoRetorno.cabecalho,
                 Item = new operadoraPrestador
                 {
-                    ItemElementName = ItemChoiceType3.demonstrativoRetorno,
+                    ItemElementName = ItemChoiceType3.demonstrativosRetorno,
                     Item = loteDemonstrativoRetorno.demonstrativoRetorno
                 },
                 epilogo = new epilogo

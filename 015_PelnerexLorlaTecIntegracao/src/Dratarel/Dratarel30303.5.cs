@@ -3,7 +3,6 @@ using Pelnerex.Dratarel.Integracao;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.Servicos;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
-using Pelnerex.WebService.Dominio.Entidades;
 using Pelnerex.WebService.Dominio.Servicos;
 using Fenbetec.Dominio.Extensoes;
 using System.Collections.Generic;
@@ -30,7 +29,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // three operations.
             var Solicitacao = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_INTERNACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.registroANS, true)
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
 
             var ctm_solicitacaoLote = new ctm_internacaoSolicitacaoGuia
@@ -74,8 +73,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 tipoInternacao = Util.TipoInternacaoParse((int)guiaInternacao.TipoInternacao),
                 regimeInternacao = Util.RegimenternacaoParse((int)guiaInternacao.RegimeInternacao),
                 qtDiariasSolicitadas = guiaInternacao.QuantidadeDiariaSolicitada.ToString(),
-                indicadorOPME = dm_simNao.Item1,
-                indicadorQuimio = dm_simNao.Item1,
+                indicadorOPME = dm_simNao.N,
+                indicadorQuimio = dm_simNao.N,
                 indicacaoClinica = guiaInternacao.IndicacaoClinica,
 
             };
@@ -106,7 +105,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // Each operation takes its endpoint from the plan for version T30303, so the URL and
             // the schema version must agree.
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.T30303);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
 
             guiaInternacaoVm.XmlEnvio = Solicitacao.ToXmlString();
 
@@ -150,7 +149,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // yields null code and description.
             if (autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa != null)
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 return guiaInternacaoVm;
             }
 
@@ -167,7 +166,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 // own status from the first reason, so a reply can mix approved and denied items.
                 if (procedimento.motivosNegativa != null)
                 {
-                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 }
 
                 guiaInternacaoVm.ServicosAutorizadosVm.Add(d);
@@ -185,11 +184,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelamento = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_GUIAS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.registroANS, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
 
                 cancelaGuia = new ct_guiaCancelamento()
                 {
-                    tipoGuia = dm_tipoGuia.Internacao,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
@@ -208,7 +207,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.T30303);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
             guiaInternacaoVm.XmlEnvio = cancelamento.ToXmlString();
 
@@ -250,7 +249,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var solicitacaoStatusAutorizacao = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_SITUACAO_GUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.registroANS, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -261,7 +260,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados
                     {
                         numeroCarteira = guiaInternacao.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.Item1,
+                        atendimentoRN = dm_simNao.N,
                         nomeBeneficiario = guiaInternacao.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaInternacao.BeneficiarioConvenio.Beneficiario.NumeroCns,
                     },
@@ -274,7 +273,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.T30303);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
 
             guiaInternacaoVm.XmlEnvio = solicitacaoStatusAutorizacao.ToXmlString();
 
@@ -301,7 +300,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             if (autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa != null)
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 return guiaInternacaoVm;
             }
 
@@ -316,7 +315,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
                 if (procedimento.motivosNegativa != null)
                 {
-                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Util.ToInt(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 }
 
                 guiaInternacaoVm.ServicosAutorizadosVm.Add(d);

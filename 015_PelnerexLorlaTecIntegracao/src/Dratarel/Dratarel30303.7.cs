@@ -8,7 +8,6 @@ using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss;
-using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.Bases;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;
@@ -31,13 +30,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var req = new pedidoElegibilidadeWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.REQELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     nomeBeneficiario = string.Empty,
@@ -102,7 +101,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var reqPrincipal = new solicitacaoProcedimentoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLPRORROGACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
                     guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns)
             };
 
@@ -122,7 +121,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             solicitacaoGuiaAdicional.dadosContratadoSolicitante = new ct_contratadoDados
             {
                 Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                ItemElementName = ItemChoiceType1.CNPJ,
+                ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                 nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome
             };
 

@@ -22,7 +22,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
     /// after each request, so the calls depend on one another's shared state and should not run
     /// concurrently.
     /// </summary>
-    public class Dratarel30303
+    public partial class Dratarel30303
     {
         private readonly ServicoGlosa _servicoGlosa;
         private readonly ServicoSoap _servicoSoap;
@@ -52,8 +52,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var tissPedidoElegibilidadeWS = new pedidoElegibilidadeWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ELEGIBILIDADE, sequencialTransacao,
-                    contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ativarPlugin: true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao,
+                    contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, sendLoginSenha: true),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica()
                 {
                     dadosPrestador = new ct_contratadoDados()
@@ -72,7 +72,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // request fails.
             retorno.XmlEnvio = tissPedidoElegibilidadeWS.ToXmlString();
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.v30303);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30303);
 
             // The body is sent without an XML declaration. The last argument, 100000, is the same
             // limit used for every call in this class.
@@ -138,7 +138,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                     guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ativarPlugin: true)
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, sendLoginSenha: true)
             };
 
             var tissCt_guiaCabecalho = Util.RetornaCt_guiaCabecalho(guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, guiaConsulta.NumeroGuiaPrestador);
@@ -164,7 +164,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = tissSolicitacaoProcedimentoWS.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.v30303);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
 
             _servicoSoap
                 .SoapRequest(url, null, tissSolicitacaoProcedimentoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml,
@@ -177,7 +177,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 // A transport failure is reported as a denial built only from the message text,
                 // with no denial code, and XmlRetorno is left unset.
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(mensagemGlosa: _servicoSoap.Mensagens.ToStringList());
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
 
                 return retorno;
             }
@@ -190,8 +190,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             if (ct_MotivoGlosa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: ct_MotivoGlosa.codigoGlosa.ToInt(),
-                    mensagemGlosa: ct_MotivoGlosa.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: ct_MotivoGlosa.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: ct_MotivoGlosa.descricaoGlosa);
 
                 return retorno;
             }
@@ -201,8 +201,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // only the first reason becomes StatusGlosa, and any later ones are dropped.
             if (ms_autorizacaoServico.motivosNegativa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
-                    mensagemGlosa: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
             else
             {
@@ -210,9 +210,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 // method goes on to read the authorisation fields.
                 var firstOrDefault = ms_autorizacaoServico.servicosAutorizados.FirstOrDefault();
                 if (firstOrDefault?.motivosNegativa != null)
-                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: firstOrDefault.motivosNegativa
+                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: firstOrDefault.motivosNegativa
                         .FirstOrDefault()?.codigoGlosa.ToInt(),
-                        mensagemGlosa: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                        glosaDescricaoWs: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
 
             // Even after a denial is recorded above, the method still goes on to fill in the
@@ -248,9 +248,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var tissSolicitacaoStatusAutorizacaoWS = new solicitacaoStatusAutorizacaoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_TISS,
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
                     guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ativarPlugin: true),
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, sendLoginSenha: true),
 
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus()
                 {
@@ -262,7 +262,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados()
                     {
                         numeroCarteira = guiaConsulta.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.Nao,
+                        atendimentoRN = dm_simNao.N,
                         nomeBeneficiario = guiaConsulta.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaConsulta.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },
@@ -277,7 +277,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = tissSolicitacaoStatusAutorizacaoWS.ToXmlString();
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.v30303);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
 
             // Nothing checks whether this request succeeded, so the response body read below is
             // deserialised whatever happened on the wire.
@@ -292,8 +292,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             if (ct_MotivoGlosa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: ct_MotivoGlosa.codigoGlosa.ToInt(),
-                    mensagemGlosa: ct_MotivoGlosa.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: ct_MotivoGlosa.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: ct_MotivoGlosa.descricaoGlosa);
 
                 return retorno;
             }
@@ -303,15 +303,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // kept.
             if (ms_autorizacaoServico.motivosNegativa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
-                    mensagemGlosa: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: ms_autorizacaoServico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
             else
             {
                 var firstOrDefault = ms_autorizacaoServico.servicosAutorizados.FirstOrDefault();
                 if (firstOrDefault?.motivosNegativa != null)
-                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: firstOrDefault.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
-                        mensagemGlosa: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: firstOrDefault.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
+                        glosaDescricaoWs: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
 
             retorno.StatusSolicitacao = (StatusSolicitacao)ms_autorizacaoServico.statusSolicitacao.ToInt();
@@ -334,13 +334,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             #region CancelaGuiaV30303
 
             var tissCancelaGuiaWS = new cancelaGuiaWS();
-            tissCancelaGuiaWS.cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELAMENTO_GUIA_TISS,
+            tissCancelaGuiaWS.cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA,
                     guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, ativarPlugin: true);
+                    guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, sendLoginSenha: true);
 
             var cancelaGuiaWS = tissCancelaGuiaWS;
             var ctGuiaCancelamento = new ct_guiaCancelamento();
-            ctGuiaCancelamento.tipoGuia = dm_tipoGuia.CONSULTA;
+            ctGuiaCancelamento.tipoGuia = dm_tipoGuia.Item1;
             ctGuiaCancelamento.dadosPrestador = new ct_contratadoDados() { Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora, ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome };
             // The protocol number is sent empty, so cancellation is identified only by the guide
             // numbers below.
@@ -357,7 +357,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var tissCancelaGuiaWSAtual = tissCancelaGuiaWS;
 
-            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.v30303);
+            var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
             retorno.XmlEnvio = tissCancelaGuiaWSAtual.ToXmlString();
 
@@ -374,8 +374,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             if (tissMotivoGlosa != null)
             {
-                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(codigoGlosa: tissMotivoGlosa.codigoGlosa.ToInt(),
-                    mensagemGlosa: tissMotivoGlosa.descricaoGlosa);
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: tissMotivoGlosa.codigoGlosa.ToInt(),
+                    glosaDescricaoWs: tissMotivoGlosa.descricaoGlosa);
 
                 return retorno;
             }

@@ -23,7 +23,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             var guiaSpSadtVm = new GuiaSpSadtVm();
 
             var sol = new solicitacaoStatusAutorizacaoWS {
-                cabecalho = RetornaCabecalhoTransacao((dm_tipoTransacao)(int)Dratarel.eTipoTransacao.SolicitacaoStatusAutorizacao, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaSpSadt.SequencialTransacao, guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus {
                     identificacaoSolicitacao = new ct_guiaCabecalho {
                         registroANS = guiaSpSadt.BeneficiarioConvenio.Convenio.RegistroAns,
@@ -37,13 +37,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                     },
                     dadosContratado = new ct_contratadoDados {
                         Item = guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaSpSadt.ContratadoConvenioSolicitante.Contratado.Nome
                     }
                 }
             };
 
-            var urlEnvio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V304_01_00);
+            var urlEnvio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30401);
 
             // The stored copy is built separately from the body that is sent, and the two
             // serializations can differ, for example in the XML declaration.
@@ -54,9 +54,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             // their replies.
             _servicoSoap.SoapRequest(
                 urlEnvio,
-                bodyContent: sol.ToXmlOmitXmlDeclaration(true, true),
+                null,
+                body: sol.ToXmlOmitXmlDeclaration(true, true),
                 contentType: ContentType.TextXml,
-                xmlns: _xmlnSoap);
+                xmlnSoap: _xmlnSoap);
 
             // Deserialization runs before XmlRetorno is set, so if parsing fails the raw reply is
             // never stored on the view model.
@@ -124,12 +125,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             // The header identifies the sender by the chosen contractor's operator code and its
             // insurer's ANS registry. This must be the same contractor as in dadosPrestador.
             var sol = new cancelaGuiaWS {
-                cabecalho = RetornaCabecalhoTransacao((dm_tipoTransacao) (int) Dratarel.eTipoTransacao.CancelamentoGuia, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaSpSadt.SequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento {
-                    tipoGuia = dm_tipoGuia.sp_SADT,
+                    tipoGuia = dm_tipoGuia.Item1,
                     dadosPrestador = new ct_contratadoDados {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     numeroProtocolo = "",
@@ -142,14 +143,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                 }
             };
 
-            var urlEnvio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V304_01_00);
+            var urlEnvio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30401);
             guiaSpSadtVm.XmlEnvio = sol.ToXmlString(); //envio apenas para armazenar no banco
 
             _servicoSoap.SoapRequest(
                 urlEnvio,
-                bodyContent: sol.ToXmlOmitXmlDeclaration(true, true),
+                null,
+                body: sol.ToXmlOmitXmlDeclaration(true, true),
                 contentType: ContentType.TextXml,
-                xmlns: _xmlnSoap);
+                xmlnSoap: _xmlnSoap);
 
             var resultado = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             guiaSpSadtVm.XmlRetorno = _servicoSoap.ResponseContentBody; //retorno do webservice para armazenar no banco
@@ -182,7 +184,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
             var loteGuiasVm = new GuiaSpSadtVm();
 
             var loteGuia = new loteGuiasWS {
-                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.idDestino, true),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.ENVIO_LOTE_GUIAS, sequencialTransacao, contratadoConvenioExecutante.CodigoNaOperadora, contratadoConvenioExecutante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 loteGuias = new ctm_guiaLote {
                     numeroLote = numeroLote
                 }
@@ -212,7 +214,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                     dadosSolicitante = new ctm_spsadtGuiaDadosSolicitante {
                         contratadoSolicitante = new ct_contratadoDados {
                             Item = guia.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guia.ContratadoConvenioSolicitante.Contratado.Nome
                         },
                         profissionalSolicitante = new ct_contratadoProfissionalDados {
@@ -231,7 +233,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                     dadosExecutante = new ctm_spsadtGuiaDadosExecutante {
                         contratadoExecutante = new ct_contratadoDados {
                             Item = contratadoConvenioExecutante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = contratadoConvenioExecutante.Contratado.Nome
                         },
                         CNES = contratadoConvenioExecutante.Contratado.Cnes
@@ -273,14 +275,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                 Items = spsadtGuias.ToArray()
             };
 
-            var urlEnvio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V304_01_00);
+            var urlEnvio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30401);
             loteGuiasVm.XmlEnvio = loteGuia.ToXmlString(); //envio apenas para armazenar no banco
 
             _servicoSoap.SoapRequest(
                 urlEnvio,
-                bodyContent: loteGuia.ToXmlOmitXmlDeclaration(true, true),
+                null,
+                body: loteGuia.ToXmlOmitXmlDeclaration(true, true),
                 contentType: ContentType.TextXml,
-                xmlns: _xmlnSoap);
+                xmlnSoap: _xmlnSoap);
 
             var resultado = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             loteGuiasVm.XmlRetorno = _servicoSoap.ResponseContentBody; //retorno do webservice para armazenar no banco

@@ -1,12 +1,12 @@
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
-using Pelnerex.LorlaTec.Integracao.ViewModels.BeneficiarioVm;
 using Pelnerex.WebService.Dominio.Servicos;
 using Fenbetec.Dominio.Extensoes;
 using System.Collections.Generic;
 using System.Linq;
 using TissV30401 = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401;
+using static Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401.Util;
 
 namespace Pelnerex.LorlaTec.Integracao.Dratarel
 {
@@ -31,7 +31,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 guiaInternacao.SequencialTransacao,
                 guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
                 guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                TissV30401.ItemChoiceType.ANS)
+                TissV30401.ItemChoiceType.codigoPrestadorNaOperadora)
             };
 
             // The admission request mirrors the guide: beneficiary, requesting provider and
@@ -51,7 +51,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosDoContratado = new TissV30401.ct_contratadoDados()
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = TissV30401.ItemChoiceType1.CNPJ,
+                        ItemElementName = TissV30401.ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                     },
                     dadosProfissionalContratado = new TissV30401.ct_contratadoProfissionalDados()
@@ -76,8 +76,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     tipoInternacao = TissV30401.Util.TipoInternacaoParse((int)guiaInternacao.TipoInternacao),
                     regimeInternacao = TissV30401.Util.RegimenternacaoParse((int)guiaInternacao.RegimeInternacao),
                     qtDiariasSolicitadas = guiaInternacao.QuantidadeDiariaSolicitada.ToString(),
-                    indicadorOPME = TissV30401.dm_simNao.Item1,
-                    indicadorQuimio = TissV30401.dm_simNao.Item1,
+                    indicadorOPME = TissV30401.dm_simNao.N,
+                    indicadorQuimio = TissV30401.dm_simNao.N,
                     indicacaoClinica = guiaInternacao.IndicacaoClinica
                 },
                 dataSolicitacao = guiaInternacao.DataSolicitacao,
@@ -121,7 +121,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // method stops here.
             if (_servicoSoap.Mensagens.Any())
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(mensagens: _servicoSoap.Mensagens.ToStringList());
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
                 return guiaInternacaoVm;
             }
 
@@ -152,7 +152,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // first denial reason is kept and any others are dropped.
             if (autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa != null)
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(TissV30401.Util.ToInt(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 return guiaInternacaoVm;
             }
 
@@ -169,7 +169,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
                 // Per-item denials, like guide denials, keep only the first reason.
                 if (servico.motivosNegativa != null)
-                    servicoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(TissV30401.Util.ToInt(servico.motivosNegativa.FirstOrDefault()?.codigoGlosa), servico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    servicoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
 
                 guiaInternacaoVm.ServicosAutorizadosVm.Add(servicoVm);
             }
@@ -193,15 +193,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 guiaInternacao.SequencialTransacao,
                 guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
                 guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                TissV30401.ItemChoiceType.ANS),
+                TissV30401.ItemChoiceType.codigoPrestadorNaOperadora),
 
                 cancelaGuia = new TissV30401.ct_guiaCancelamento()
                 {
-                    tipoGuia = TissV30401.dm_tipoGuia.Item0,
+                    tipoGuia = TissV30401.dm_tipoGuia.Item1,
                     dadosPrestador = new TissV30401.ct_contratadoDados()
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = TissV30401.ItemChoiceType1.CNPJ,
+                        ItemElementName = TissV30401.ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                     },
                     numeroProtocolo = "",
@@ -267,7 +267,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 guiaInternacao.SequencialTransacao,
                 guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
                 guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                TissV30401.ItemChoiceType.ANS),
+                TissV30401.ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusAutorizacao = new TissV30401.ct_autorizacaoSolicitaStatus()
                 {
                     identificacaoSolicitacao = new TissV30401.ct_guiaCabecalho()
@@ -278,14 +278,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new TissV30401.ct_beneficiarioDados()
                     {
                         numeroCarteira = guiaInternacao.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = TissV30401.dm_simNao.Item1,
+                        atendimentoRN = TissV30401.dm_simNao.N,
                         nomeBeneficiario = guiaInternacao.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaInternacao.BeneficiarioConvenio.Beneficiario.NumeroCns,
                     },
                     dadosContratado = new TissV30401.ct_contratadoDados()
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = TissV30401.ItemChoiceType1.CNPJ,
+                        ItemElementName = TissV30401.ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                     }
                 }
@@ -322,7 +322,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // A guide-level denial ends mapping, and the first reason is the one reported.
             if (autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa != null)
             {
-                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(TissV30401.Util.ToInt(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoInternacao.autorizacaoDosServicos.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 return guiaInternacaoVm;
             }
 
@@ -338,7 +338,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 };
 
                 if (servico.motivosNegativa != null)
-                    servicoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(TissV30401.Util.ToInt(servico.motivosNegativa.FirstOrDefault()?.codigoGlosa), servico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    servicoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servico.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servico.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
 
                 guiaInternacaoVm.ServicosAutorizadosVm.Add(servicoVm);
             }

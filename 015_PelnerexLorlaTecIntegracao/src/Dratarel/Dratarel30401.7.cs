@@ -34,7 +34,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             VerificaElegibilidadeVm result = new VerificaElegibilidadeVm();
             pedidoElegibilidadeWS tiss = new pedidoElegibilidadeWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.PedidoElegibilidadeWS, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
@@ -52,7 +52,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // declaration left out.
             result.XmlEnvio = tiss.ToXmlString();
 
-            string urlTiss = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.Versao030303);
+            string urlTiss = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30303);
             // If the SOAP call fails, the error is added to mensagens with the insurer's name and
             // the transport messages, and the result returns holding only XmlEnvio.
             if (!_servicoSoap.SoapRequest(urlTiss, null, tiss.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap, null, 100000))
@@ -110,7 +110,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // separator depends on the server culture. For example, 1.5 becomes "1,5" under pt-BR.
             solicitacaoProcedimentoWS tiss = new solicitacaoProcedimentoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SolicitacaoProrrogacaoWS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns),
                 solicitacaoProcedimento = new ct_solicitacaoProcedimento
                 {
                     Item = new ctm_prorrogacaoSolicitacaoGuia
@@ -164,7 +164,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             result.XmlEnvio = tiss.ToXmlString();
 
-            string urlTiss = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.Versao030401);
+            string urlTiss = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30401);
             // The boolean result is not used here. Failure is detected through
             // _servicoSoap.Mensagens below, and any leftover message counts as a failure.
             _servicoSoap.SoapRequest(urlTiss, null, tiss.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap, null, 100000);

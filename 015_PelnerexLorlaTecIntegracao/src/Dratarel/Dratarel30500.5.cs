@@ -1,18 +1,12 @@
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Interfaces.Repositorios;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
-using Pelnerex.LorlaTec.Integracao.Dominio.Configuracoes;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
-using Pelnerex.LorlaTec.Integracao.Web.ConvenioWs.Configuracoes;
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500;
-using Pelnerex.Ans.Tiss.Dominio.Ferramentas;
 using Pelnerex.WebService.Dominio.Servicos;
-using Fenbetec.Atributos;
 using Fenbetec.Dominio.Extensoes;
 using System.Collections.Generic;
 using System.Linq;
-using Pelnerex.Dratarel.Integracao.ConvenioWs.Configuracoes;
 using System.Globalization;
 using Pelnerex.WebService.Dominio.ObjetosValor;
 
@@ -29,7 +23,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var soap = new solicitacaoProcedimentoWS()
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.TransacaoSolicitacaoGuia, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.identificacaoPrestador, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
 
             };
 
@@ -45,7 +39,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 dadosDoContratado = new ct_contratadoDados()
                 {
                     Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                    ItemElementName = ItemChoiceType1.CNPJ,
+                    ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                     nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome
                 },
                 dadosProfissionalContratado = new ct_contratadoProfissionalDados()
@@ -101,7 +95,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             soap.solicitacaoProcedimento = new ct_solicitacaoProcedimento() { Item = solicitacaoGuiaInternacao };
 
             var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio
-                .RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.VersaoTiss30500);
+                .RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30500);
 
             // The outgoing XML is stored before the call, so it is kept even when the request
             // fails or the answer cannot be read.
@@ -183,11 +177,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var cancelaGuiaSoap = new cancelaGuiaWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.TransacaoCancelamento, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.identificacaoPrestador, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
-                    tipoGuia = dm_tipoGuia.Internacao,
-                    dadosPrestador = new ct_contratadoDados { Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, ItemElementName = ItemChoiceType1.CNPJ, nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome },
+                    tipoGuia = dm_tipoGuia.Item1,
+                    dadosPrestador = new ct_contratadoDados { Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome },
                     numeroProtocolo = "",
                     guiasCancelamento = new[]
                     {
@@ -202,7 +196,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
             var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio
-                .RetornaUrlTissCancelaGuia(VersaoTiss.VersaoTiss30500);
+                .RetornaUrlTissCancelaGuia(VersaoTiss.V30500);
 
             guiaInternacaoVm.XmlEnvio = cancelaGuiaSoap.ToXmlString();
 
@@ -243,7 +237,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var soap = new solicitacaoStatusAutorizacaoWS
             {
-                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.TransacaoSolStatusAutorizacao, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.identificacaoPrestador, true),
+                cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
                     identificacaoSolicitacao = new ct_guiaCabecalho
@@ -261,14 +255,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosContratado = new ct_contratadoDados
                     {
                         Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome,
                     }
                 }
             };
 
             var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio
-                .RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.VersaoTiss30500);
+                .RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30500);
 
             guiaInternacaoVm.XmlEnvio = soap.ToXmlString();
 

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using Pelnerex.LorlaTec.Dominio.Entidades;
-using Pelnerex.LorlaTec.Dominio.Extensoes;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.Servicos;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
@@ -30,14 +29,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var result = new VerificaElegibilidadeVm();
             var elegibilidade = new pedidoElegibilidadeWS
             {
-                cabecalho = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.ELEGIBILIDADE, 
-                sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.CNES, true),
+                cabecalho = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.VERIFICA_ELEGIBILIDADE, 
+                sequencialTransacao, contratadoConvenio.CodigoNaOperadora, contratadoConvenio.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 pedidoElegibilidade = new ct_elegibilidadeVerifica
                 {
                     dadosPrestador = new ct_contratadoDados
                     {
                         Item = contratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.CNPJ,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = contratadoConvenio.Contratado.Nome
                     },
                     nomeBeneficiario = String.Empty,
@@ -50,7 +49,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // separately and omits it.
             result.XmlEnvio = elegibilidade.ToXmlString();
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.IdentificadorPadrao30303);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30303);
             if (!_servicoSoap.SoapRequest(url, null, elegibilidade.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml,
                     null, String.Empty, _xmlnSoap, null, 100000))
             {
@@ -108,7 +107,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 cabecalho = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS,
                 guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.CNES, true),
+                guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true),
                 solicitacaoProcedimento = new ct_solicitacaoProcedimento
                 {
                     Item = new ctm_prorrogacaoSolicitacaoGuia()
@@ -124,7 +123,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         dadosContratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora,
-                            ItemElementName = ItemChoiceType1.CNPJ,
+                            ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guiaInternacao.ContratadoConvenioSolicitante.Contratado.Nome
                         },
                         dadosProfissionalSolicitante = new ct_contratadoProfissionalDados
@@ -156,7 +155,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.IdentificadorPadrao30500);
+            var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30500);
             // The sent XML is stored before the call, so it is present even when the request
             // fails.
             resultado.XmlEnvio = prorrogacaoInternacao.ToXmlString();
