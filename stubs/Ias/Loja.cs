@@ -1,7 +1,7 @@
 // Stand-in for the IAS sign-in service (an outside server): the in-memory store, loaded from the data file
 // (Ias.json): one list of JSON objects per entity (AppDeploy, Contrato, Perfil, Permissao, Usuario, UsuarioPerfil,
-// Favorito) and "Recusas", the {Nome, Acao} pairs AcaoPermitida refuses (empty: all allowed). Writes change only
-// the memory of this process.
+// Favorito) and "Recusas", the {Nome, Acao} pairs AcaoPermitida refuses (empty: all allowed); keys starting with "_"
+// are notes. Writes change only the memory of this process.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +33,8 @@ namespace Ias.StandIn
             var raiz = JsonNode.Parse(File.ReadAllText(arquivo))!.AsObject();
             foreach (var (nome, valor) in raiz)
             {
+                if (nome.StartsWith("_"))
+                    continue;
                 if (nome.Equals("Recusas", StringComparison.OrdinalIgnoreCase))
                 {
                     foreach (var recusa in valor!.AsArray())
