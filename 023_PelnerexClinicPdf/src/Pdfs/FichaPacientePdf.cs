@@ -161,13 +161,13 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             if (ultimoAtendimento != null)
             {
                 // Draws a grey bar from x 35 to 560 and y 717 to 729 behind the section title.
-                _cb.SetColorFill(iTextSharp.text.BaseColor.LIGHT_GRAY);
+                _cb.SetColorFill(iTextSharp.text.BaseColor.LightGray);
                 _cb.MoveTo(35, 717);
                 _cb.LineTo(560, 717);
                 _cb.LineTo(560, 729);
                 _cb.LineTo(35, 729);
                 _cb.Fill();
-                _cb.SetColorFill(iTextSharp.text.BaseColor.BLACK);
+                _cb.SetColorFill(iTextSharp.text.BaseColor.Black);
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(iTextSharp.text.FontFactory.GetFont("Helvetica-Bold").BaseFont, 9);
@@ -238,9 +238,8 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             {
                 if (ultimoAtendimento.Exames.Any(x => !x.Cancelado))
                 {
-                    // Each procedure moves y down by only 13 while drawing two lines 13 apart, so
-                    // the description of one procedure falls on the same line as the next one's
-                    // label.
+                    // Each procedure takes two lines 13 apart, its label and then its
+                    // description, and moves y down past both.
                     foreach (var atendimentoExame in ultimoAtendimento.Exames.Where(x => !x.Cancelado))
                     {
                         y -= 13;
@@ -253,7 +252,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
                         _cb.BeginText();
                         _cb.SetFontAndSize(iTextSharp.text.FontFactory.GetFont("Helvetica").BaseFont, 9);
-                        _cb.SetTextMatrix(40, y - 13);
+                        _cb.SetTextMatrix(40, y -= 13);
                         _cb.ShowText($"{atendimentoExame.Exame.Descricao.Truncate(92)}");
                         _cb.EndText();
                     }
@@ -263,7 +262,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             #endregion
 
             #region Traços de linhas
-            _cb.SetColorFill(iTextSharp.text.BaseColor.BLACK);
+            _cb.SetColorFill(iTextSharp.text.BaseColor.Black);
             // Ruled lines start 60 below y and repeat every 15 pt while above 30; for example with
             // y 690 and no procedures they run from 630 down to 45. There is no page break, so a
             // long list of procedures can run off the page.
