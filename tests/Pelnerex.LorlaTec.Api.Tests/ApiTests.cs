@@ -14,9 +14,9 @@ namespace Pelnerex.LorlaTec.Api.Tests
             // 012 answers only once Startup ran to its end: RegistrarApp threw otherwise
             Assert.Equal(200, Host.Envia(HttpMethod.Get, "api/UsuarioPerfil/1", Host.Token()).Status);
 
-            Assert.Equal(false, Host.Sql("select deveatualizarsecret from parametro where ativo"));
-            Assert.Equal(false, Host.Sql("select devedescobrirpermissoes from parametro where ativo"));
-            Assert.Equal(true, Host.Sql("select ultimaalteracao > criadoem from parametro where ativo"));
+            Assert.Equal(false, Host.Sql("select deveatualizarsecret from parametro where apptoken = @p0", Host.AppToken));
+            Assert.Equal(false, Host.Sql("select devedescobrirpermissoes from parametro where apptoken = @p0", Host.AppToken));
+            Assert.Equal(true, Host.Sql("select ultimaalteracao > criadoem from parametro where apptoken = @p0", Host.AppToken));
         }
 
         [Fact]
