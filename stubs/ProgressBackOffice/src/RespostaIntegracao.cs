@@ -1,7 +1,7 @@
 // Stand-in for the back office ("Progress"), not the real one: the replies of the integration web service 003
 // (beneficiary, company and provider data), built from the request 003 sends (a 002 view model). The reply's
 // elements carry no namespace: 003 sets its own on them. What the back office knows is in the files beside the app:
-// Beneficiarios.csv (cards, CPF), Empresas.csv (contractors), Prestadores.csv (providers), Guias.csv (guides).
+// Beneficiarios.csv (cards, CPF), Empresas.csv (contractors), PrestadoresIntegracao.csv (providers), Guias.csv (guides).
 // Its rules: a beneficiary's monthly fee goes by age (up to 18: 150.00, 19-38: 250.00, 39-58: 400.00, 59 on:
 // 700.00), a company's is the sum of its beneficiaries'; titles fall due on day 10 (number yyyyMM and the card's last
 // 6 digits, or the company code); a provider is paid on day 20 (title P, yyyyMM and its code), its paid guides less
@@ -331,7 +331,7 @@ namespace ProgressBackOffice
         static string[] Empresa(string cnpj, string codigo) =>
             Empresas().FirstOrDefault(e => (cnpj != null && e[1] == new string(cnpj.Where(char.IsDigit).ToArray())) || (codigo != null && e[0] == codigo));
 
-        static string[] Prestador(string codigo) => Arquivo("Prestadores.csv").FirstOrDefault(p => p[0] == codigo);
+        static string[] Prestador(string codigo) => Arquivo("PrestadoresIntegracao.csv").FirstOrDefault(p => p[0] == codigo);
 
         static IEnumerable<string[]> Beneficiarios() => Arquivo("Beneficiarios.csv");
 

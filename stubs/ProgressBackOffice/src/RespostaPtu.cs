@@ -224,7 +224,7 @@ namespace ProgressBackOffice
         private static string[] Beneficiario(string cartao, string cpf) =>
             Beneficiarios().FirstOrDefault(b => (cartao != null && b[1] == cartao) || (cpf != null && b[2] == cpf));
 
-        /// <summary>The folder of Beneficiarios.csv: the app's own (the PTU WSD stand-in points it at this one's).</summary>
+        /// <summary>The folder of the csv files: the app's own (the PTU WSD stand-in points it at this one's).</summary>
         public static string PastaDados = AppDomain.CurrentDomain.BaseDirectory;
 
         private static IEnumerable<string[]> Beneficiarios() => Linhas("Beneficiarios.csv");
