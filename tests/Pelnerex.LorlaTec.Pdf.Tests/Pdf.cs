@@ -78,11 +78,11 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         }
 
         /// <summary>
-        /// When VER_PDF names a folder, keeps the PDF there to be looked at.
+        /// When PELNEREX_PDF_OUT names a folder, keeps the PDF there to be looked at.
         /// </summary>
         public static void Guardar(string nome, byte[] pdf)
         {
-            var pasta = Environment.GetEnvironmentVariable("VER_PDF");
+            var pasta = Environment.GetEnvironmentVariable("PELNEREX_PDF_OUT");
             if (!string.IsNullOrEmpty(pasta))
             {
                 Directory.CreateDirectory(pasta);
