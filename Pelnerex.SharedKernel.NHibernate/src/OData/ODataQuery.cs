@@ -1,13 +1,21 @@
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.OData;
+using Microsoft.AspNetCore.OData.Extensions;
+using Microsoft.AspNetCore.OData.Query;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.OData.Edm;
+using Microsoft.OData.ModelBuilder;
+using Microsoft.OData.UriParser;
 using NHibernate.Linq;
 using Pelnerex.SharedKernel.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Helpers;
 using Pelnerex.SharedKernel.Domain.OData;
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -17,33 +25,35 @@ namespace Pelnerex.SharedKernel.NHibernate.OData
 {
     /// <summary>
     /// Runs an OData query string on an NHibernate IQueryable: $filter (after MetaphoneHelper unless
-    /// metaphone=false), $orderby, $skip/$top (none when all), $count; then $select/$expand on the
-    /// loaded page. The result is {"@odata.count": n, "value": [...]}, the count only with $count=true.
-    /// Navigations are written only when expanded.
+    /// metaphone=false), $orderby, $skip/$top (none when all), $count through Microsoft.AspNetCore.OData's
+    /// ODataQueryOptions; then $select/$expand on the loaded page. The result is
+    /// {"@odata.count": n, "value": [...]}, the count only with $count=true. Navigations are written
+    /// only when expanded.
     /// </summary>
     public static class ODataQuery
     {
+        private static readonly ConcurrentDictionary<Type, (IEdmModel Model, IServiceProvider Services)> Models = new();
+
         public static async Task<JsonElement> Execute<T>(IQueryable<T> query, string odata, bool all = false)
         {
             var parts = new ODataParts(odata ?? string.Empty);
+            var filter = parts.Metaphone && !string.IsNullOrWhiteSpace(parts.Filter) ? MetaphoneHelper.ParseOData<T>(parts.Filter) : parts.Filter;
 
-            if (!string.IsNullOrWhiteSpace(parts.Filter))
-            {
-                var filter = parts.Metaphone ? MetaphoneHelper.ParseOData<T>(parts.Filter) : parts.Filter;
-                query = query.Where(ODataFilter.Parse<T>(filter));
-            }
-
-            long? count = parts.Count ? await query.LongCountAsync() : null;
-
-            query = OrderBy(query, parts.OrderBy);
-
+            // $filter, $count, $orderby, $skip/$top by the package's ODataQueryOptions on the NHibernate IQueryable
+            var (model, services) = Models.GetOrAdd(typeof(T), type => Build(type));
+            var queryString = new Dictionary<string, string> { ["$filter"] = filter, ["$orderby"] = parts.OrderBy, ["$count"] = parts.Count ? "true" : null };
             if (!all)
             {
-                if (int.TryParse(parts.Skip, out var skip) && skip > 0)
-                    query = query.Skip(skip);
-                if (int.TryParse(parts.Top, out var top))
-                    query = query.Take(top);
+                queryString["$skip"] = parts.Skip;
+                queryString["$top"] = parts.Top;
             }
+            var httpContext = new DefaultHttpContext();
+            httpContext.Request.QueryString = QueryString.Create(queryString.Where(q => !string.IsNullOrWhiteSpace(q.Value)));
+            httpContext.ODataFeature().Services = services;
+            var queryOptions = new ODataQueryOptions<T>(new ODataQueryContext(model, typeof(T), null), httpContext.Request);
+            var settings = new ODataQuerySettings { HandleNullPropagation = HandleNullPropagationOption.False };
+            query = (IQueryable<T>)queryOptions.ApplyTo(query, settings);
+            var count = parts.Count ? httpContext.ODataFeature().TotalCount : null;
 
             var list = await query.ToListAsync();
 
@@ -68,25 +78,19 @@ namespace Pelnerex.SharedKernel.NHibernate.OData
             return document.RootElement.Clone();
         }
 
-        private static IQueryable<T> OrderBy<T>(IQueryable<T> query, string orderBy)
+        /// <summary>
+        /// The EDM of a mapped type (camelCase names, as the callers write them) and the services the
+        /// query options read: names matched case-insensitively, enum members as plain strings.
+        /// </summary>
+        private static (IEdmModel, IServiceProvider) Build(Type type)
         {
-            var parameter = Expression.Parameter(typeof(T), "x");
-            var first = true;
-            var items = Split(orderBy).ToList();
-            // stable pages: by Id when no order is asked
-            if (items.Count == 0 && typeof(T).GetProperty("Id") != null)
-                items.Add("Id");
-            foreach (var item in items)
-            {
-                var words = item.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                var member = ODataFilter.Path(parameter, words[0]);
-                var descending = words.Length > 1 && words[1].Equals("desc", StringComparison.OrdinalIgnoreCase);
-                var method = (first ? "OrderBy" : "ThenBy") + (descending ? "Descending" : "");
-                query = query.Provider.CreateQuery<T>(Expression.Call(typeof(Queryable), method, new[] { typeof(T), member.Type },
-                    query.Expression, Expression.Quote(Expression.Lambda(member, parameter))));
-                first = false;
-            }
-            return query;
+            var builder = new ODataConventionModelBuilder();
+            builder.EnableLowerCamelCase();
+            builder.AddEntityType(type);
+            var model = builder.GetEdmModel();
+            var options = new ODataOptions().AddRouteComponents("", model,
+                services => services.AddSingleton<ODataUriResolver>(new StringAsEnumResolver { EnableCaseInsensitive = true }));
+            return (model, options.GetRouteServices(""));
         }
 
         private static IEnumerable<string> Split(string list) =>
