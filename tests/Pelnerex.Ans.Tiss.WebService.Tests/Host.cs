@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -8,66 +7,16 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500;
+using Pelnerex.Tests;
 
 namespace Pelnerex.Ans.Tiss.WebService.Tests
 {
-    // Uses the host that already answers (.ci/run starts one for all the tests); else starts it with the project's
-    // start script (./run --background, ports from PELNEREX_PORT and PELNEREX_FASTCGI_PORT) and stops it with ./run --stop.
-    public sealed class Host : IDisposable
+    /// <summary>The web host of ./run with 019 and its file-exchange stand-in, shared by the tests.</summary>
+    public sealed class Host : HostRun
     {
-        public static readonly string Raiz = AcharRaiz(AppDomain.CurrentDomain.BaseDirectory);
-
-        private readonly bool iniciou;
-
-        public Host()
+        public Host() : base("AnsTissWebService30500")
         {
-            if (Responde())
-            {
-                return;
-            }
-            iniciou = true;
-            if (Executar("--background") != 0)
-            {
-                throw new InvalidOperationException("./run --background failed; see .run/test-host.log");
-            }
         }
-
-        public void Dispose()
-        {
-            if (iniciou)
-            {
-                Executar("--stop");
-            }
-        }
-
-        private static bool Responde()
-        {
-            try
-            {
-                using (var cliente = new WebClient())
-                {
-                    cliente.DownloadString($"http://127.0.0.1:{Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080"}/");
-                }
-                return true;
-            }
-            catch (WebException e)
-            {
-                return e.Response is HttpWebResponse r && (int)r.StatusCode != 502;
-            }
-        }
-
-        private static int Executar(string argumento)
-        {
-            var processo = Process.Start(new ProcessStartInfo("bash", $"-c \"mkdir -p .run && ./run {argumento} >> .run/test-host.log 2>&1\"")
-            {
-                WorkingDirectory = Raiz, UseShellExecute = false
-            });
-            processo.WaitForExit();
-            return processo.ExitCode;
-        }
-
-        private static string AcharRaiz(string pasta) =>
-            File.Exists(Path.Combine(pasta, "run")) ? pasta : AcharRaiz(Path.GetDirectoryName(pasta.TrimEnd('/')));
     }
 
     // SOAP client of 019's three pages on the host: posts the request in a SOAP envelope and reads the reply element;
@@ -81,7 +30,7 @@ namespace Pelnerex.Ans.Tiss.WebService.Tests
 
         public ClienteTiss(string pagina)
         {
-            url = $"http://127.0.0.1:{Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080"}/AnsTissWebService30500/{pagina}.asmx";
+            url = $"http://127.0.0.1:{HostRun.Porta}/AnsTissWebService30500/{pagina}.asmx";
         }
 
         public reciboCancelaGuiaWS Cancela(cancelaGuiaWS pedido) => Enviar<reciboCancelaGuiaWS>(pedido);

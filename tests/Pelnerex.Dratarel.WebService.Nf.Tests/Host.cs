@@ -1,40 +1,19 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Xml.Linq;
+using Pelnerex.Tests;
 
 namespace Pelnerex.Dratarel.WebService.Nf.Tests
 {
-    /// <summary>The web host of ./run (--background, stopped with --stop), shared by the tests; one already running is used.</summary>
-    public sealed class Host : IDisposable
+    /// <summary>The web host of ./run with 003 and the NF-e and NFS-e stand-ins, shared by the tests.</summary>
+    public sealed class Host : HostRun
     {
-        public static readonly string Porta = Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080";
         static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
-        private readonly string raiz;
-        private readonly bool iniciado;
 
-        public Host()
+        public Host() : base("WebService", "SefazNfe", "NfseMunicipal")
         {
-            raiz = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(raiz, "Pelnerex.sln")))
-                raiz = Path.GetDirectoryName(raiz.TrimEnd('/'));
-            if (Responde()) return; // a host already started (./run --background) is used and left running
-            iniciado = true;
-            var saida = Run("--background");
-            if (!saida.Contains("/WebService/") || !saida.Contains("/SefazNfe/") || !saida.Contains("/NfseMunicipal/"))
-                throw new InvalidOperationException("./run did not serve 003 and the NF stand-ins:\n" + saida);
-        }
-
-        private static bool Responde()
-        {
-            using (var cliente = new HttpClient())
-            {
-                try { return cliente.GetAsync($"http://127.0.0.1:{Porta}/WebService/WebServiceNfse.asmx?wsdl").Result.IsSuccessStatusCode; }
-                catch (AggregateException) { return false; }
-            }
         }
 
         /// <summary>
@@ -57,26 +36,6 @@ namespace Pelnerex.Dratarel.WebService.Nf.Tests
                     throw new SoapFalha(falha.Element("faultstring")?.Value);
                 return body.Descendants(n + (metodo + "Result")).Single().Value;
             }
-        }
-
-        private string Run(string argumento)
-        {
-            var inicio = new ProcessStartInfo("bash", "./run " + argumento)
-            {
-                WorkingDirectory = raiz, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true,
-            };
-            using (var processo = Process.Start(inicio))
-            {
-                var erro = processo.StandardError.ReadToEndAsync();
-                var saida = processo.StandardOutput.ReadToEnd();
-                processo.WaitForExit();
-                return saida + erro.Result;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (iniciado) Run("--stop");
         }
     }
 

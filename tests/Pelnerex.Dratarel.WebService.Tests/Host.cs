@@ -1,41 +1,20 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Xml.Linq;
+using Pelnerex.Tests;
 using Xunit;
 
 namespace Pelnerex.Dratarel.WebService.Tests
 {
-    /// <summary>The web host of ./run (--background, stopped with --stop), shared by the tests; one already running is used.</summary>
-    public sealed class Host : IDisposable
+    /// <summary>The web host of ./run with 003 and the stand-ins of its outside servers, shared by the tests.</summary>
+    public sealed class Host : HostRun
     {
-        public static readonly string Porta = Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080";
         static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
-        private readonly string raiz;
-        private readonly bool iniciado;
 
-        public Host()
+        public Host() : base("WebService", "ProgressBackOffice", "PtuWsd", "PtuBatch", "SisPac", "CadBenef")
         {
-            raiz = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(raiz, "Pelnerex.sln")))
-                raiz = Path.GetDirectoryName(raiz.TrimEnd('/'));
-            if (Responde()) return; // a host already started (./run --background) is used and left running
-            iniciado = true;
-            var saida = Run("--background");
-            if (!saida.Contains("/WebService/") || !saida.Contains("/PtuWsd/") || !saida.Contains("/CadBenef/"))
-                throw new InvalidOperationException("./run did not serve 003 and its stand-ins:\n" + saida);
-        }
-
-        private static bool Responde()
-        {
-            using (var cliente = new HttpClient())
-            {
-                try { return cliente.GetAsync($"http://127.0.0.1:{Porta}/WebService/WebServicePtu.asmx?wsdl").Result.IsSuccessStatusCode; }
-                catch (AggregateException) { return false; }
-            }
         }
 
         /// <summary>Posts the element as a SOAP 1.1 request to /WebService/&lt;pagina&gt;.asmx; returns the Body's element.</summary>
@@ -59,26 +38,6 @@ namespace Pelnerex.Dratarel.WebService.Tests
             var resposta = Postar(pagina, ns + "/" + metodo, pedido.ToString());
             Assert.Equal(metodo + "Response", resposta.Name.LocalName);
             return resposta.Value;
-        }
-
-        private string Run(string argumento)
-        {
-            var inicio = new ProcessStartInfo("bash", "./run " + argumento)
-            {
-                WorkingDirectory = raiz, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true,
-            };
-            using (var processo = Process.Start(inicio))
-            {
-                var erro = processo.StandardError.ReadToEndAsync();
-                var saida = processo.StandardOutput.ReadToEnd();
-                processo.WaitForExit();
-                return saida + erro.Result;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (iniciado) Run("--stop");
         }
     }
 

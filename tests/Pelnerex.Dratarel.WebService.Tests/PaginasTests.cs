@@ -3,6 +3,7 @@ using System.Net.Http;
 using System.Xml.Linq;
 using Xunit;
 using static Pelnerex.Dratarel.WebService.Tests.Host;
+using static Pelnerex.Tests.HostRun;
 
 namespace Pelnerex.Dratarel.WebService.Tests
 {

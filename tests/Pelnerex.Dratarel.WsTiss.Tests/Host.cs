@@ -1,41 +1,26 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Xml.Linq;
+using Pelnerex.Tests;
 using Xunit;
 
 namespace Pelnerex.Dratarel.WsTiss.Tests
 {
-    /// <summary>The host of ./run (ports from PELNEREX_PORT / PELNEREX_FASTCGI_PORT), started once for the collection.</summary>
-    public sealed class Host : IDisposable
+    /// <summary>The web host of ./run with the TISS apps 006-011, the back office and its folder watcher, shared by the tests.</summary>
+    public sealed class Host : HostRun
     {
         public static readonly XNamespace Tiss = "http://www.ans.gov.br/padroes/tiss/schemas";
         static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
 
-        public static readonly string Raiz = Enumerable.Repeat(0, 8).Aggregate(AppDomain.CurrentDomain.BaseDirectory,
-            (d, _) => File.Exists(Path.Combine(d, "Pelnerex.sln")) ? d : Path.GetDirectoryName(d.TrimEnd('/')));
-
-        public Host() => Run("--background");
-
-        public void Dispose() => Run("--stop");
-
-        static void Run(string argumento)
+        public Host() : base("WsTiss30201", "WsTiss30301", "WsTiss30302", "WsTiss30303", "WsTiss30500", "WsTiss40001", "ProgressBackOffice")
         {
-            var info = new ProcessStartInfo("bash", "run " + argumento) { WorkingDirectory = Raiz, UseShellExecute = false, RedirectStandardOutput = true };
-            using (var p = Process.Start(info))
-            {
-                var saida = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                Assert.True(p.ExitCode == 0, saida);
-            }
         }
 
         /// <summary>Posts the element as a SOAP request; returns the reply element of the Body (or its Fault).</summary>
         public static XElement Postar(string caminho, string elemento)
         {
-            var porta = Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080";
             using (var cliente = new WebClient())
             {
                 cliente.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
@@ -43,7 +28,7 @@ namespace Pelnerex.Dratarel.WsTiss.Tests
                 string resposta;
                 try
                 {
-                    resposta = cliente.UploadString($"http://127.0.0.1:{porta}/{caminho}",
+                    resposta = cliente.UploadString($"http://127.0.0.1:{Porta}/{caminho}",
                         $"<soap:Envelope xmlns:soap=\"{Soap}\"><soap:Body>{elemento}</soap:Body></soap:Envelope>");
                 }
                 catch (WebException ex) when (ex.Response != null)

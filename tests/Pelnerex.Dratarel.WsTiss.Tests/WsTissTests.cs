@@ -7,6 +7,7 @@ using Fenbetec.Dominio.Extensoes;
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303;
 using Xunit;
 using static Pelnerex.Dratarel.WsTiss.Tests.Host;
+using static Pelnerex.Tests.HostRun;
 
 namespace Pelnerex.Dratarel.WsTiss.Tests
 {

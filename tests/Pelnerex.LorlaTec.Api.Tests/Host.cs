@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -8,6 +7,7 @@ using Fenbetec.Auth.Dominio.ViewModels;
 using Fenbetec.Util.Server;
 using Newtonsoft.Json.Linq;
 using Npgsql;
+using Pelnerex.Tests;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,56 +15,16 @@ using Xunit;
 namespace Pelnerex.LorlaTec.Api.Tests
 {
     /// <summary>
-    /// 012 at /LorlaTecApi/ on the host answering on PELNEREX_PORT, else on one this fixture starts with ./run --background
-    /// (and stops with ./run --stop); its database is the one 012's Web.config names.
+    /// 012 at /LorlaTecApi/ on the web host of ./run, shared by the tests; its database is the one 012's Web.config names.
     /// </summary>
-    public sealed class Host : IDisposable
+    public sealed class Host : HostRun
     {
         public const string AppToken = "fenbetec-app";
 
-        public static readonly string Raiz = Enumerable.Repeat(0, 8).Aggregate(AppDomain.CurrentDomain.BaseDirectory,
-            (d, _) => File.Exists(Path.Combine(d, "Pelnerex.sln")) ? d : Path.GetDirectoryName(d.TrimEnd('/')));
+        public static readonly string Url = $"http://127.0.0.1:{Porta}/LorlaTecApi/";
 
-        public static readonly string Url = $"http://127.0.0.1:{Environment.GetEnvironmentVariable("PELNEREX_PORT") ?? "8080"}/LorlaTecApi/";
-
-        private readonly bool _iniciado;
-
-        public Host()
+        public Host() : base("LorlaTecApi", "Ias")
         {
-            if (!Responde())
-            {
-                Run("--background");
-                _iniciado = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (_iniciado) Run("--stop");
-        }
-
-        private static bool Responde()
-        {
-            try
-            {
-                using (var cliente = new HttpClient { Timeout = TimeSpan.FromSeconds(5) })
-                    return (int)cliente.GetAsync(Url).Result.StatusCode < 502;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-        }
-
-        private static void Run(string argumento)
-        {
-            var info = new ProcessStartInfo("bash", "run " + argumento) { WorkingDirectory = Raiz, UseShellExecute = false, RedirectStandardOutput = true };
-            using (var p = Process.Start(info))
-            {
-                var saida = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                Assert.True(p.ExitCode == 0, saida);
-            }
         }
 
         /// <summary>The first value of a query on the database of 012's Web.config; values as @p0, @p1...</summary>

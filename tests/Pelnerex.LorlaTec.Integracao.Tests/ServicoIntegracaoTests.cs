@@ -15,7 +15,7 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
         [Fact]
         public void PesquisaBeneficiario_PorCartao_DevolveOsBeneficiariosDo003()
         {
-            Assert.True(Host.Responde("WebService/WebServiceBeneficiario.asmx"), "./run does not serve 003 (/WebService/)");
+            Assert.True(Host.Responde("WebService/WebServiceBeneficiario.asmx?wsdl"), "./run does not serve 003 (/WebService/)");
             var convenio = new Convenio
             {
                 Nome = "Operadora Teste", RegistroAns = "123456", SistemaIntegracao = SistemaIntegracao.Dratarel,
