@@ -323,8 +323,7 @@ namespace ProgressBackOffice
             return idade <= 18 ? 150m : idade <= 38 ? 250m : idade <= 58 ? 400m : 700m;
         }
 
-        static string[] Beneficiario(string cartao, string cpf) =>
-            Beneficiarios().FirstOrDefault(b => (cartao != null && b[1] == cartao) || (cpf != null && b[2] == cpf));
+        static string[] Beneficiario(string cartao, string cpf) => RespostaPtu.Beneficiario(cartao, cpf);
 
         static IEnumerable<string[]> DaEmpresa(string[] empresa) => Beneficiarios().Where(b => b[0] == empresa[3]);
 
@@ -333,15 +332,12 @@ namespace ProgressBackOffice
 
         static string[] Prestador(string codigo) => Arquivo("PrestadoresIntegracao.csv").FirstOrDefault(p => p[0] == codigo);
 
-        static IEnumerable<string[]> Beneficiarios() => Arquivo("Beneficiarios.csv");
+        static IEnumerable<string[]> Beneficiarios() => RespostaPtu.Beneficiarios();
 
         static IEnumerable<string[]> Empresas() => Arquivo("Empresas.csv");
 
         static IEnumerable<string[]> Guias() => Arquivo("Guias.csv");
 
-        static IEnumerable<string[]> Arquivo(string nome) =>
-            File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, nome), Encoding.UTF8)
-                .Where(l => l.Length > 0 && l[0] != '#')
-                .Select(l => l.Split(';'));
+        static IEnumerable<string[]> Arquivo(string nome) => RespostaPtu.Linhas(nome);
     }
 }

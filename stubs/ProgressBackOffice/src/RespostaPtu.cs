@@ -221,15 +221,15 @@ namespace ProgressBackOffice
             return string.IsNullOrEmpty(valor) ? null : valor;
         }
 
-        private static string[] Beneficiario(string cartao, string cpf) =>
+        internal static string[] Beneficiario(string cartao, string cpf) =>
             Beneficiarios().FirstOrDefault(b => (cartao != null && b[1] == cartao) || (cpf != null && b[2] == cpf));
 
         /// <summary>The folder of the csv files: the app's own (the PTU WSD stand-in points it at this one's).</summary>
         public static string PastaDados = AppDomain.CurrentDomain.BaseDirectory;
 
-        private static IEnumerable<string[]> Beneficiarios() => Linhas("Beneficiarios.csv");
+        internal static IEnumerable<string[]> Beneficiarios() => Linhas("Beneficiarios.csv");
 
-        private static IEnumerable<string[]> Linhas(string arquivo) =>
+        internal static IEnumerable<string[]> Linhas(string arquivo) =>
             File.ReadAllLines(Path.Combine(PastaDados, arquivo), Encoding.UTF8)
                 .Where(l => l.Length > 0 && l[0] != '#')
                 .Select(l => l.Split(';'));
