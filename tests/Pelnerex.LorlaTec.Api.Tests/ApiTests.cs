@@ -79,6 +79,26 @@ namespace Pelnerex.LorlaTec.Api.Tests
             Assert.Equal("Bruno Lima", (string)usuario["Nome"]);
         }
 
+        [Fact]
+        public void Patch_de_um_campo_no_IAS_muda_so_esse_campo()
+        {
+            var id = (long)Host.Json(HttpMethod.Post, "api/Usuario",
+                "{\"Nome\": \"Carla Dias\", \"Login\": \"carla@exemplo.com.br\", \"CelularNumero\": \"11912345678\"}")["id"];
+            try
+            {
+                Host.Json(new HttpMethod("PATCH"), "api/Usuario", "{\"Id\": " + id + ", \"Nome\": \"Carla Dias Neto\"}");
+
+                var usuario = Host.Json(HttpMethod.Get, "api/Usuario/" + id);
+                Assert.Equal("Carla Dias Neto", (string)usuario["nome"]);
+                Assert.Equal("carla@exemplo.com.br", (string)usuario["login"]);
+                Assert.Equal("11912345678", (string)usuario["celularNumero"]);
+            }
+            finally
+            {
+                Host.Json(HttpMethod.Delete, "api/Usuario/" + id);
+            }
+        }
+
         [Theory]
         [InlineData("api/Perfil/99", "Perfil 99")]
         [InlineData("api/AuthOld/GetUsuario?id=99", "Usuario 99")]
