@@ -21,6 +21,7 @@ namespace Pelnerex.Dratarel.WsTiss.Tests
         };
 
         // operation, request, its code, reply, and an element of the reply with the value built from the request
+        // (the status request asks for guide 999, which the back office never authorized: glosa 1307)
         static readonly (string Op, string Pedido, string Tipo, string Resposta, string Campo, string Valor)[] Operacoes =
         {
             ("tissCancelaGuia", "cancelaGuiaWS", "CANCELA_GUIA", "reciboCancelaGuiaWS", "numeroGuiaPrestador", "555"),
@@ -28,7 +29,7 @@ namespace Pelnerex.Dratarel.WsTiss.Tests
             ("tissLoteGuias", "loteGuiasWS", "ENVIO_LOTE_GUIAS", "protocoloRecebimentoWS", "numeroProtocolo", "900000000042"),
             ("tissSolicitacaoDemonstrativoRetorno", "solicitacaoDemonstrativoRetornoWS", "SOLIC_DEMONSTRATIVO_RETORNO", "demonstrativoRetornoWS", "protocoloSolicitacaoDemonstrativo", "900000000077"),
             ("tissSolicitacaoProcedimento", "solicitacaoProcedimentoWS", "SOLICITACAO_PROCEDIMENTOS", "autorizacaoProcedimentoWS", "numeroGuiaPrestador", "555"),
-            ("tissSolicitacaoStatusAutorizacao", "solicitacaoStatusAutorizacaoWS", "SOLICITA_STATUS_AUTORIZACAO", "situacaoAutorizacaoWS", "numeroGuiaPrestador", "555"),
+            ("tissSolicitacaoStatusAutorizacao", "solicitacaoStatusAutorizacaoWS", "SOLICITA_STATUS_AUTORIZACAO", "situacaoAutorizacaoWS", "codigoGlosa", "1307"),
             ("tissSolicitacaoStatusProtocolo", "solicitacaoStatusProtocoloWS", "SOLIC_STATUS_PROTOCOLO", "situacaoProtocoloWS", "numeroLote", "42"),
             ("tissVerificaElegibilidade", "pedidoElegibilidadeWS", "VERIFICA_ELEGIBILIDADE", "respostaElegibilidadeWS", "respostaSolicitacao", "S"),
             ("tissComunicacaoBeneficiario", "comunicacaoBeneficiarioWS", "COMUNICACAO_BENEFICIARIO", "reciboComunicacaoWS", "numeroCarteira", "12345678901234567"),

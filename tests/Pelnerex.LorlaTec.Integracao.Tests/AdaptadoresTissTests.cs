@@ -83,6 +83,40 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
             Assert.Contains("CARTEIRA", vm.MotivosNegativa);
         }
 
+        /// <summary>The back office authorizes the consultation and remembers the guide: its status gives the same operator number.</summary>
+        [Fact]
+        public void SolicitacaoConsulta30303_Autorizada_StatusDaGuiaDevolveOMesmoNumeroDaOperadora()
+        {
+            var contratado = Contratado(VersaoTiss.V30303, $"{Host.Base}/WsTiss30303");
+            var beneficiario = new Beneficiario { Nome = "Maria da Silva" };
+            var numeroGuia = DateTime.Now.ToString("yyyyMMddHHmmssfff");
+            var guia = new GuiaConsulta
+            {
+                NumeroGuiaPrestador = numeroGuia, SequencialTransacao = "77", ContratadoConvenio = contratado, Beneficiario = beneficiario,
+                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Beneficiario = beneficiario, Convenio = contratado.Convenio },
+                ProfissionalExecutante = new Profissional
+                {
+                    Nome = "Ana Souza", ConselhoProfissional = new ConselhoProfissional { Codigo = 6 }, NumeroConselhoProfissional = "12345",
+                    UfConselho = new Uf { Codigo = 35 },
+                },
+                CboProfissionalExecutante = new Cbo { Codigo = 225125 },
+                Procedimento = new Procedimento { TabelaProcedimento = new TabelaProcedimento { Codigo = 22 }, Codigo = "10101012", Descricao = "CONSULTA EM CONSULTORIO" },
+            };
+            guia.AddAtendimento(CaraterAtendimento.Eletiva);
+            var dratarel = new Dratarel30303(null, new ServicoSoap());
+
+            var solicitacao = dratarel.SolicitacaoConsulta(guia);
+            var status = dratarel.StatusAutorizacaoGuiaConsulta(guia);
+
+            // the stand-in's operator number: 9 and the last 11 digits of the provider's guide number
+            var numeroOperadora = "9" + numeroGuia.Substring(numeroGuia.Length - 11);
+            Assert.Equal(StatusSolicitacao.Autorizado, solicitacao.StatusSolicitacao);
+            Assert.Equal(numeroOperadora, solicitacao.NumeroGuiaOperadora);
+            Assert.Contains("<codigoProcedimento>10101012</codigoProcedimento>", solicitacao.XmlRetorno);
+            Assert.Equal(StatusSolicitacao.Autorizado, status.StatusSolicitacao);
+            Assert.Equal(numeroOperadora, status.NumeroGuiaOperadora);
+        }
+
         [Fact]
         public void VerificaElegibilidade30201_PortaFechada_FalhaVaiParaMensagens()
         {

@@ -2,7 +2,9 @@
 // is sent. One entry per code in Operacoes (the request's root element and the function that answers it); TISS
 // replies are the reply element in http://www.ans.gov.br/padroes/tiss/schemas: the request's cabecalho with
 // origem/destino swapped and the reply's transaction type, a body built from the request's keys, and a hash.
+// Authorizations are remembered in memory (per process), so a status request lists what was authorized.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -114,14 +116,30 @@ namespace ProgressBackOffice
                 E("tipoDemonstrativo", analise ? "2" : Valor(p, "tipoDemonstrativo")), E("dataSituacaoDemonstrativo", Hoje()), E("situacaoDemonstrativo", "2")));
         }
 
+        /// <summary>Os serviços (procedimento e quantidade) de cada guia autorizada, por prestador (origem) e numeroGuiaPrestador; em memória, por processo.</summary>
+        static readonly ConcurrentDictionary<string, List<(XElement Procedimento, string Quantidade)>> Autorizadas =
+            new ConcurrentDictionary<string, List<(XElement, string)>>();
+
+        /// <summary>A solicitação autoriza cada procedimento pedido e guarda a guia; o status lista os serviços de uma guia guardada
+        /// e nega com a glosa 1307 a que não foi autorizada aqui.</summary>
         static object Autorizacao(string nome, XElement p)
         {
             var guia = Valor(p, "numeroGuiaPrestador");
+            var chave = p.Element(Ans + "cabecalho").Element(Ans + "origem").Value + "/" + guia;
+            if (nome == "autorizacaoProcedimento")
+                Autorizadas[chave] = p.Descendants(Ans + "procedimento").Where(d => d.Parent.Element(Ans + "quantidadeSolicitada") != null)
+                    .Select(d => (new XElement(d), d.Parent.Element(Ans + "quantidadeSolicitada").Value)).ToList();
+            var autorizada = Autorizadas.TryGetValue(chave, out var servicos);
+            var v30500 = string.CompareOrdinal(Versao(p), "3.05.00") >= 0;
             return E(nome, E("autorizacaoServico",
-                E("dadosAutorizacao", E("numeroGuiaPrestador", guia), E("numeroGuiaOperadora", Protocolo(guia)), E("dataAutorizacao", Hoje()),
-                    E("senha", Protocolo(Sequencial(p)))),
-                string.CompareOrdinal(Versao(p), "3.05.00") >= 0 ? E("tipoEtapaAutorizacao", "1") : null,
-                Copia(p, "dadosBeneficiario"), E("statusSolicitacao", "1")));
+                E("dadosAutorizacao", E("numeroGuiaPrestador", guia), autorizada ? new[] { E("numeroGuiaOperadora", Protocolo(guia)), E("dataAutorizacao", Hoje()),
+                    E("senha", Protocolo(Sequencial(p))) } : null),
+                v30500 ? E("tipoEtapaAutorizacao", "1") : null,
+                Copia(p, "dadosBeneficiario"), E("statusSolicitacao", autorizada ? "1" : "3"),
+                autorizada ? null : E("motivosNegativa", string.CompareOrdinal(Versao(p), "4") >= 0 ? E("codigoGlosa", "1307")
+                    : E("motivoNegativa", E("codigoGlosa", "1307"), E("descricaoGlosa", "NUMERO DA GUIA INVALIDO"))),
+                servicos?.Count > 0 ? E("servicosAutorizados", servicos.Select((s, i) => E("servicoAutorizado", v30500 ? E("sequencialItem", i + 1) : null,
+                    new XElement(s.Procedimento), E("quantidadeSolicitada", s.Quantidade), E("quantidadeAutorizada", s.Quantidade)))) : null));
         }
 
         static object StatusProtocolo(XElement p)
