@@ -1,5 +1,6 @@
 using Fenbetec.Dominio.Extensoes;
 using Pelnerex.Dratarel.Integracao.ViewModels.Integracao;
+using Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.ProcedimentoSemExecucao;
 using Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Ir;
 using Xunit;
 
@@ -19,6 +20,17 @@ namespace Pelnerex.Dratarel.Integracao.Tests
             var erro = Assert.IsType<Erro>(resposta.Item);
             Assert.Contains("1020", erro.DescricaoCompleta());
             Assert.Contains("Contrato inexistente", erro.DescricaoCompleta());
+        }
+
+        [Fact]
+        public void RespostaGuiasComAtendimentoRNSim_IndicaAtendimentoAoRecemNascido()
+        {
+            var dados = "<RespostaGuias><autorizacaoServicos><autorizacaoServico><dadosBeneficiario><numeroCarteira>0032000012345</numeroCarteira>"
+                      + "<atendimentoRN>S</atendimentoRN></dadosBeneficiario></autorizacaoServico></autorizacaoServicos></RespostaGuias>";
+
+            var resposta = dados.SetNamespaces("http://operadora.example/integracao/schemas", true).XmlToObject<RespostaProcedimentoSemExecucao>();
+
+            Assert.True(resposta.AutorizacaoServicos.AutorizacaoServico[0].DadosBeneficiario.RetornaAtendimentoRN());
         }
     }
 }

@@ -141,9 +141,9 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.Proced
         public string numeroCNS { get; set; }
 
         /// <summary>
-        /// Returns true when the flag is anything but "S" in any case; throws when AtendimentoRN is
+        /// Returns true when the flag is "S" in any case; throws when AtendimentoRN is
         /// missing.
         /// </summary>
-        public bool RetornaAtendimentoRN() => AtendimentoRN.ToUpper() != "S";
+        public bool RetornaAtendimentoRN() => AtendimentoRN.ToUpper() == "S";
     }
 }
