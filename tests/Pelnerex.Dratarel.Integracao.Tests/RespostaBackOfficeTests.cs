@@ -1,6 +1,7 @@
 using Fenbetec.Dominio.Extensoes;
 using Pelnerex.Dratarel.Integracao.ViewModels.Integracao;
 using Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Beneficiario.ProcedimentoSemExecucao;
+using Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Boleto;
 using Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Ir;
 using Xunit;
 
@@ -31,6 +32,17 @@ namespace Pelnerex.Dratarel.Integracao.Tests
             var resposta = dados.SetNamespaces("http://operadora.example/integracao/schemas", true).XmlToObject<RespostaProcedimentoSemExecucao>();
 
             Assert.True(resposta.AutorizacaoServicos.AutorizacaoServico[0].DadosBeneficiario.RetornaAtendimentoRN());
+        }
+
+        [Fact]
+        public void RespostaBoletoSemDataVencimentoOriginal_ReescritaComo003_LevaAsOutrasDatas()
+        {
+            var dados = "<RespostaBoleto><Boleto><DadosBoleto><DataVencimento>2024-05-20</DataVencimento></DadosBoleto></Boleto></RespostaBoleto>";
+
+            var xml = dados.SetNamespaces("http://operadora.example/integracao/schemas", true).XmlToObject<RespostaBoleto>().ToXmlString();
+
+            Assert.Contains("<DataVencimento>2024/05/20</DataVencimento>", xml);
+            Assert.DoesNotContain("DataVencimentoOriginal", xml);
         }
     }
 }

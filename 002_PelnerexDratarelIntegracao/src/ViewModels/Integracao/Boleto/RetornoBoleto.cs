@@ -56,16 +56,16 @@ namespace Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Boleto
         public string CodigoCedente { get; set; }
         public string LocalPagamento { get; set; }
         /// <summary>
-        /// These date getters swap every hyphen for a slash and throw NullReferenceException when
+        /// These date getters swap every hyphen for a slash and return null when
         /// the element was missing, since the backing field stays null.
         /// </summary>
-        public string DataVencimentoOriginal { get => dataVencimentoOriginal.Replace("-", "/"); set => dataVencimentoOriginal = value; }
-        public string DataVencimento { get => dataVencimento.Replace("-", "/"); set => dataVencimento = value; }
-        public string DataDocumento { get => dataDocumento.Replace("-", "/"); set => dataDocumento = value; }
+        public string DataVencimentoOriginal { get => dataVencimentoOriginal?.Replace("-", "/"); set => dataVencimentoOriginal = value; }
+        public string DataVencimento { get => dataVencimento?.Replace("-", "/"); set => dataVencimento = value; }
+        public string DataDocumento { get => dataDocumento?.Replace("-", "/"); set => dataDocumento = value; }
         public string NumeroDocumento { get; set; }
         public string EspecieDocumento { get; set; }
         public string Aceite { get; set; }
-        public string DataProcessamento { get => dataProcessamento.Replace("-", "/"); set => dataProcessamento = value; }
+        public string DataProcessamento { get => dataProcessamento?.Replace("-", "/"); set => dataProcessamento = value; }
         public string NossoNumero { get; set; }
         public string Carteira { get; set; }
         public string ValorDocumento { get; set; }
