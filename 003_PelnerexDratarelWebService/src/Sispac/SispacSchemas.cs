@@ -131,8 +131,9 @@ namespace Pelnerex.Dratarel.WebService.Sispac
         public string ds_item { get; set; }
         public decimal? qt_servico { get; set; }
         /// <summary>
-        /// Binds only to an element whose name contains the accented letter exactly as written.
+        /// Binds to the tp_composicao key of the reply, spelled as in the detail items.
         /// </summary>
+        [Newtonsoft.Json.JsonProperty("tp_composicao")]
         public int? tp_composicão { get; set; }
         public int? tp_tabela { get; set; }
         public int? unidade_medida { get; set; }
