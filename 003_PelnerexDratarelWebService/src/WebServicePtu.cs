@@ -1006,8 +1006,8 @@ namespace Pelnerex.Dratarel.WebService
                 var consulta = XmlTools.XmlToObject<Consulta>(consultaPacoteXml);
 
                 var urlAutenticacao = ConfigurationManager.AppSettings["sisPacUrlAutenticacao"];
-                var username = HttpUtility.UrlEncode(ConfigurationManager.AppSettings["sisPacUsername"]);
-                var password = HttpUtility.UrlEncode(ConfigurationManager.AppSettings["sisPacPassword"]);
+                var username = ConfigurationManager.AppSettings["sisPacUsername"];
+                var password = ConfigurationManager.AppSettings["sisPacPassword"];
 
                 var request = new HttpRequestMessage { RequestUri = new Uri(urlAutenticacao), Method = HttpMethod.Post };
 

@@ -1,5 +1,5 @@
 // Stand-in for the SisPac package server, not the real one. POST /SisPac/auth with JSON {grant_type "password",
-// username, password} (the user of its Web.config; the caller URL-encodes both) answers access_token, token_type,
+// username, password} (the user of its Web.config) answers access_token, token_type,
 // expires_in and a Set-Cookie SISPACSESSION; a wrong user gets 401 {"error"}. POST /SisPac/pacotes/consulta with
 // that bearer token and cookie and the JSON filters (cd_uni_ori, cd_pacote, cd_item, tp_tabela, tp_acomodacao,
 // st_pacote, cd_espec, tp_pacote, tp_internacao, cd_prest, cd_cpf_cnpj; offset, limit 20) answers {total, rows,
@@ -46,8 +46,8 @@ namespace SisPac
 
         private static void Autenticar(HttpContext context, JObject pedido)
         {
-            var usuario = HttpUtility.UrlDecode((string)pedido["username"] ?? "");
-            var senha = HttpUtility.UrlDecode((string)pedido["password"] ?? "");
+            var usuario = (string)pedido["username"] ?? "";
+            var senha = (string)pedido["password"] ?? "";
             if ((string)pedido["grant_type"] != "password" || usuario != ConfigurationManager.AppSettings["usuario"]
                 || senha != ConfigurationManager.AppSettings["senha"])
             {
