@@ -92,7 +92,7 @@ namespace Pelnerex.Lorlatec.Aws
             await s3Client.DeleteObjectAsync(RepositoryComplete(repository, contract, user), keyName);
         }
 
-        public async Task<long> GetSizeContract(string keyId, string keyAccess, string repository, string contract) => await GetSizeDirectory(keyId, keyAccess, repository, contract);
+        public async Task<long> GetSizeContract(string keyId, string keyAccess, string repository, string contract) => await GetSizeDirectory(keyId, keyAccess, repository, GetDirectory(contract));
 
         public async Task<long> GetSizeContractUser(string keyId, string keyAccess, string repository, string contract, string user) => await GetSizeDirectory(keyId, keyAccess, repository, GetDirectory(contract, user));
 
@@ -114,8 +114,8 @@ namespace Pelnerex.Lorlatec.Aws
 
 
         /// <summary>
-        /// The prefix has no trailing slash, so contract "ab" also counts keys under "abc" or
-        /// "ab2".
+        /// The prefix is closed with a slash, so contract "ab" counts only keys under "ab/", not
+        /// "abc" or "ab2".
         /// </summary>
         private static async Task<long> GetSizeDirectory(string keyId, string keyAccess, string repository, string prefix)
         {
@@ -124,7 +124,7 @@ namespace Pelnerex.Lorlatec.Aws
             var request = new ListObjectsRequest
             {
                 BucketName = repository,
-                Prefix = prefix
+                Prefix = prefix + "/"
             };
 
             long total = 0;
