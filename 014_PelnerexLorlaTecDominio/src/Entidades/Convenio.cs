@@ -345,12 +345,14 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
         }
 
         /// <summary>
-        /// Age is computed from calendar years only, so a person whose birthday hasn't come yet
-        /// this year counts one year older. Both limits are inclusive.
+        /// Age is computed in whole years, counting a year only once the birthday has passed.
+        /// Both limits are inclusive.
         /// </summary>
         public bool IdadeBiometriaForaLimites(DateTime dataNascimento)
         {
             int idade = DateTime.Now.Year - dataNascimento.Year;
+            if (DateTime.Now.Date < dataNascimento.Date.AddYears(idade))
+                idade--;
             return idade < IdadeBiometriaMinima || idade > IdadeBiometriaMaxima;
         }
 
