@@ -27,6 +27,7 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
         {
             get
             {
+                SetStatusEstoque(_statusEstoque);
                 return _statusEstoque;
             }
             set
@@ -38,7 +39,7 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
 
         /// <summary>
         /// The incoming value is ignored; status is derived from QuantidadeAtual and
-        /// QuantidadeMinima at assignment time.
+        /// QuantidadeMinima whenever the status is assigned or read.
         /// </summary>
         private void SetStatusEstoque(StatusEstoque value)
         {

@@ -23,12 +23,12 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
         [Obrigatorio]
         public StatusEstoque StatusEstoque
         {
-            get { return _statusEstoque; }
+            get { SetStatusEstoque(_statusEstoque); return _statusEstoque; }
             set 
             { 
                 _statusEstoque = value; 
                 // The assigned value is discarded and the status is recomputed from the
-                // quantities. Set both quantities before assigning the status.
+                // quantities, here and whenever the status is read.
                 SetStatusEstoque(value);
             }
         }
