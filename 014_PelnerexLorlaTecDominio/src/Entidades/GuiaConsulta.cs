@@ -249,6 +249,6 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
         /// Picks the earliest visit by DataAtendimento, leaving out return visits. Gives null when
         /// every visit is a return visit or the list is empty.
         /// </summary>
-        public Atendimento GetPrimeiroAtendimento() => Atendimentos.OrderBy(x => x.DataAtendimento).FirstOrDefault(x => x.Retorno == false);
+        public Atendimento GetPrimeiroAtendimento() => Atendimentos?.OrderBy(x => x.DataAtendimento).FirstOrDefault(x => x.Retorno == false);
     }
 }
