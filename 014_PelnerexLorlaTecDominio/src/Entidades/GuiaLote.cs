@@ -65,7 +65,7 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
         /// </summary>
         private void SetGlosas(IList<GlosaGuiaLote> value)
         {
-            TemGlosa = value.Any();
+            TemGlosa = value != null && value.Any();
         }
 
         /// <summary>
