@@ -442,11 +442,11 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
         public List<ProcedimentoSolicitado> ProcedimentosDisponiveisParaExecucao(int tabelaCodigo, string procedimentoCodigo)
         {
             var items = new List<ProcedimentoSolicitado>();
-            // Keeps items of an active form with no glosa status object, matching both the
+            // Keeps items of an active form that have no glosa, matching both the
             // procedure code and the table code. Validity dates are not considered.
             var disponiveis = ProcedimentosSolicitados.Where(x => 
                              x.GuiaSpSadt.StatusGuia.Ativa &&
-                             x.StatusGlosa == null &&
+                             x.TemGlosa == false &&
                              x.Procedimento.Codigo == procedimentoCodigo &&
                              x.Procedimento.TabelaProcedimento.Codigo == tabelaCodigo
                          );
