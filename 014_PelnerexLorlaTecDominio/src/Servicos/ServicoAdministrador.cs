@@ -60,6 +60,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         public Administrador Retorna(long id, Token token)
         {
             var entidade = Retorna(id);
+            if (entidade == null)
+                return null;
             IList<Retorno> mensagens;
 
             var h = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
@@ -119,7 +121,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 entidade.CelularNumero,
                 entidade.Login,
                 entidade.Senha,
-                Perfis = new JArray(JObject.FromObject(new { Id = perfil }))
+                Perfis = new JArray(JObject.FromObject(new { Id = perfil?["id"] }))
             });
 
             using (var tran = Repositorio.AbrirSessao())
@@ -246,7 +248,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         repLogEntidade.Inclui(logSync);
                     
                     repAdministrador.Exclui(entity);
-                    tran.CommitaTransacao();
+                    tran.Flush();
                     
                     IList<Retorno> mensagens;
                     var h = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
@@ -260,6 +262,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         return null;
                     }
 
+                    tran.CommitaTransacao();
                     return entity;
                 }
 
@@ -268,7 +271,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     tran.RollBackTransacao();
                     Mensagens.Add((ex.InnerException != null && ex.InnerException.Message.ToUpper().Contains("FK")) ?
                         new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") :
-                        ex.InnerException, HttpStatusCode.InternalServerError);
+                        (ex.InnerException ?? ex), HttpStatusCode.InternalServerError);
                     return null;
                 }
             }
