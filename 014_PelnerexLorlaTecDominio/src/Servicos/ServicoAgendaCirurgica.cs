@@ -318,6 +318,10 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 x.SalaCirurgica.Status == StatusSalaCirurgica.Ativo && 
                 x.DataPrevistaFim >= DateTime.Now
             ).FirstOrDefault();
+            if (agendaCirurgica == null)
+            {
+                return new List<CirurgiaViewModel>();
+            }
             agendaCirurgica.DataPrevistaFim = agendaCirurgica.DataPrevistaFim.AddMinutes(15);
             AgendaCirurgica entidade = Merge(agendaCirurgica, loginUsuario);
             return new List<CirurgiaViewModel>
@@ -334,6 +338,10 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 x.SalaCirurgica.Status == StatusSalaCirurgica.Ativo && 
                 x.DataPrevistaFim >= DateTime.Now
             ).FirstOrDefault();
+            if (agendaCirurgica == null)
+            {
+                return null;
+            }
             agendaCirurgica.DataPrevistaFim = agendaCirurgica.DataPrevistaFim.AddMinutes(-15);
             AgendaCirurgica entidade = Merge(agendaCirurgica, loginUsuario);
             if(entidade.DataPrevistaFim <= DateTime.Now)
@@ -492,13 +500,13 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             switch (key)
                             {
                                 case "MANHÃ":
-                                    categoria.Value["MANHÃ"].SetValue(relatorioCirurgias.Count(x => x.PeriodoDia == PeriodoDia.Manha && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["MANHÃ"].SetValue(relatorioCirurgias.Count(x => x.PeriodoDia == PeriodoDia.Manha && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "TARDE":
-                                    categoria.Value["TARDE"].SetValue(relatorioCirurgias.Count(x => x.PeriodoDia == PeriodoDia.Tarde && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["TARDE"].SetValue(relatorioCirurgias.Count(x => x.PeriodoDia == PeriodoDia.Tarde && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "NOITE":
-                                    categoria.Value["NOITE"].SetValue(relatorioCirurgias.Count(x => x.PeriodoDia == PeriodoDia.Noite && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["NOITE"].SetValue(relatorioCirurgias.Count(x => x.PeriodoDia == PeriodoDia.Noite && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                             }
                         }
@@ -510,16 +518,16 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             switch (key)
                             {
                                 case "ABULATORIAL":
-                                    categoria.Value["ABULATORIAL"].SetValue(relatorioCirurgias.Count(x => x.CaraterCirurgia == CaraterCirurgia.Ambulatorial && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["ABULATORIAL"].SetValue(relatorioCirurgias.Count(x => x.CaraterCirurgia == CaraterCirurgia.Ambulatorial && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "INTERNADO":
-                                    categoria.Value["INTERNADO"].SetValue(relatorioCirurgias.Count(x => x.CaraterCirurgia == CaraterCirurgia.Internado && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["INTERNADO"].SetValue(relatorioCirurgias.Count(x => x.CaraterCirurgia == CaraterCirurgia.Internado && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "ELETIVA":
-                                    categoria.Value["ELETIVA"].SetValue(relatorioCirurgias.Count(x => x.CaraterCirurgia == CaraterCirurgia.Eletiva && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["ELETIVA"].SetValue(relatorioCirurgias.Count(x => x.CaraterCirurgia == CaraterCirurgia.Eletiva && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "URGÊNCIA":
-                                    categoria.Value["URGÊNCIA"].SetValue(relatorioCirurgias.Count(x => x.CaraterCirurgia == CaraterCirurgia.Urgencia && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["URGÊNCIA"].SetValue(relatorioCirurgias.Count(x => x.CaraterCirurgia == CaraterCirurgia.Urgencia && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                             }
                         }
@@ -531,16 +539,16 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             switch (key)
                             {
                                 case "LIMPA":
-                                    categoria.Value["LIMPA"].SetValue(relatorioCirurgias.Count(x => x.TipoCirurgia == TipoCirurgia.Limpa && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["LIMPA"].SetValue(relatorioCirurgias.Count(x => x.TipoCirurgia == TipoCirurgia.Limpa && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "CONTAMINADA":
-                                    categoria.Value["CONTAMINADA"].SetValue(relatorioCirurgias.Count(x => x.TipoCirurgia == TipoCirurgia.Contaminada && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["CONTAMINADA"].SetValue(relatorioCirurgias.Count(x => x.TipoCirurgia == TipoCirurgia.Contaminada && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "POTENC. CONTAMINADA":
-                                    categoria.Value["POTENC. CONTAMINADA"].SetValue(relatorioCirurgias.Count(x => x.TipoCirurgia == TipoCirurgia.PotencialmenteContaminada && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["POTENC. CONTAMINADA"].SetValue(relatorioCirurgias.Count(x => x.TipoCirurgia == TipoCirurgia.PotencialmenteContaminada && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "INFECTADA":
-                                    categoria.Value["INFECTADA"].SetValue(relatorioCirurgias.Count(x => x.TipoCirurgia == TipoCirurgia.Infectada && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["INFECTADA"].SetValue(relatorioCirurgias.Count(x => x.TipoCirurgia == TipoCirurgia.Infectada && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                             }
                         }
@@ -552,25 +560,25 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             switch (key)
                             {
                                 case "ANESTESIA GERAL":
-                                    categoria.Value["ANESTESIA GERAL"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Geral && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["ANESTESIA GERAL"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Geral && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "RAQUE":
-                                    categoria.Value["RAQUE"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Raque && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["RAQUE"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Raque && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "PERIDURAL":
-                                    categoria.Value["PERIDURAL"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Peridural && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["PERIDURAL"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Peridural && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "INALATÓRIA":
-                                    categoria.Value["INALATÓRIA"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Inalatoria && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["INALATÓRIA"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Inalatoria && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "LOCAL":
-                                    categoria.Value["LOCAL"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Local && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["LOCAL"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Local && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "SEDAÇÃO":
-                                    categoria.Value["SEDAÇÃO"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Sedacao && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["SEDAÇÃO"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Sedacao && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "BLOQUEIO":
-                                    categoria.Value["BLOQUEIO"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Bloqueio && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["BLOQUEIO"].SetValue(relatorioCirurgias.Count(x => x.TipoAnestesia == TipoAnestesia.Bloqueio && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                             }
                         }
@@ -582,16 +590,16 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             switch (key)
                             {
                                 case "PORTE 1":
-                                    categoria.Value["PORTE 1"].SetValue(relatorioCirurgias.Count(x => x.PorteCirurgia == PorteCirurgia.Porte1 && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["PORTE 1"].SetValue(relatorioCirurgias.Count(x => x.PorteCirurgia == PorteCirurgia.Porte1 && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "PORTE 2":
-                                    categoria.Value["PORTE 2"].SetValue(relatorioCirurgias.Count(x => x.PorteCirurgia == PorteCirurgia.Porte2 && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["PORTE 2"].SetValue(relatorioCirurgias.Count(x => x.PorteCirurgia == PorteCirurgia.Porte2 && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "PORTE 3":
-                                    categoria.Value["PORTE 3"].SetValue(relatorioCirurgias.Count(x => x.PorteCirurgia == PorteCirurgia.Porte3 && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["PORTE 3"].SetValue(relatorioCirurgias.Count(x => x.PorteCirurgia == PorteCirurgia.Porte3 && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "PORTE 4":
-                                    categoria.Value["PORTE 4"].SetValue(relatorioCirurgias.Count(x => x.PorteCirurgia == PorteCirurgia.Porte4 && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["PORTE 4"].SetValue(relatorioCirurgias.Count(x => x.PorteCirurgia == PorteCirurgia.Porte4 && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                             }
                         }
@@ -603,22 +611,22 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             switch (key)
                             {
                                 case "MOTIVO MÉDICO":
-                                    categoria.Value["MOTIVO MÉDICO"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.MotivoMedico && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["MOTIVO MÉDICO"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.MotivoMedico && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "FALTA DE MATERIAL":
-                                    categoria.Value["FALTA DE MATERIAL"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.FaltaMaterial && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["FALTA DE MATERIAL"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.FaltaMaterial && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "MATERIAL CONTAMINADO":
-                                    categoria.Value["MATERIAL CONTAMINADO"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.MaterialContaminado && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["MATERIAL CONTAMINADO"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.MaterialContaminado && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "AUSÊNCIA DO PACIENTE":
-                                    categoria.Value["AUSÊNCIA DO PACIENTE"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.AusenciaPaciente && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["AUSÊNCIA DO PACIENTE"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.AusenciaPaciente && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "FALTA DE LEITO":
-                                    categoria.Value["FALTA DE LEITO"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.FaltaLeito && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["FALTA DE LEITO"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.FaltaLeito && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                                 case "EXCESSO DE CIRURGIA":
-                                    categoria.Value["EXCESSO DE CIRURGIA"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.ExcessoCirurgia && x.DataPrevistaInicio.Day == current.Day), index);
+                                    categoria.Value["EXCESSO DE CIRURGIA"].SetValue(relatorioCirurgiasCanceladas.Count(x => x.MotivoCancelamentoCirurgia == MotivoCancelamentoCirurgia.ExcessoCirurgia && x.DataPrevistaInicio.Date == current.Date), index);
                                     break;
                             }
                         }
