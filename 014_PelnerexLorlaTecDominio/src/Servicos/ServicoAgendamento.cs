@@ -90,14 +90,14 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 {
                     // HoraFinal itself is offered when it lands exactly on a step: 08:00 to 09:00
                     // every 30 minutes yields 08:00, 08:30 and 09:00. An IntervaloTempo of zero or
-                    // less never moves HoraInicial past HoraFinal, so this loop never ends.
-                    while (dia.HoraInicial <= dia.HoraFinal)
+                    // less never moves the slot time past HoraFinal, so this loop never ends.
+                    var horaAtual = dia.HoraInicial;
+                    while (horaAtual <= dia.HoraFinal)
                     {
-                        var horario = new DateTime(data.Year, data.Month, data.Day, dia.HoraInicial.Hour, dia.HoraInicial.Minute, dia.HoraInicial.Second);
+                        var horario = new DateTime(data.Year, data.Month, data.Day, horaAtual.Hour, horaAtual.Minute, horaAtual.Second);
                         retorno.Add(horario);
-                        // This advances HoraInicial on the loaded day entity itself, so the object
-                        // ends the call holding a moved start time.
-                        dia.HoraInicial = dia.HoraInicial.AddMinutes(intervalo);
+                        // This advances a local copy, so the loaded day entity keeps its start time.
+                        horaAtual = horaAtual.AddMinutes(intervalo);
                     }
                 }
 

@@ -74,17 +74,18 @@ namespace Pelnerex.Clinic.Domain.Services
 
                     foreach (var item in podesAtendarNestaDisponibildiade)
                     {
-                        // Each pass advances HoraInicial on the loaded day entry by the interval.
-                        // A slot is kept only while its start is before HoraFinal, so 08:00–18:00
-                        // at 30 minutes gives 20 slots, the last at 17:30.
-                        while (item.HoraInicial < item.HoraFinal)
+                        // Each pass advances a local copy of HoraInicial by the interval, so the
+                        // loaded day entry keeps its start. A slot is kept only while its start is
+                        // before HoraFinal, so 08:00–18:00 at 30 minutes gives 20 slots, the last at 17:30.
+                        var horaAtual = item.HoraInicial;
+                        while (horaAtual < item.HoraFinal)
                         {
                             // Only the time of day is taken from HoraInicial; the date comes from
                             // data, whatever date HoraInicial was stored with.
-                            var horarioDisponivel = new DateTime(data.Year, data.Month, data.Day, item.HoraInicial.Hour, item.HoraInicial.Minute, item.HoraInicial.Second);
+                            var horarioDisponivel = new DateTime(data.Year, data.Month, data.Day, horaAtual.Hour, horaAtual.Minute, horaAtual.Second);
                             horasDisponiveisMedico.Add(horarioDisponivel);
 
-                            item.HoraInicial = item.HoraInicial.AddMinutes(intervalo);
+                            horaAtual = horaAtual.AddMinutes(intervalo);
                         }
                     }
 
