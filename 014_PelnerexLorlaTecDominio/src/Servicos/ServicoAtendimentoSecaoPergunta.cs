@@ -111,8 +111,10 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 return false;
             }
 
-            await _iFileStorage.DeleteFile(awsKeyId, awsKeyAccess, awsBucket, token.ContratoId.ToString(), null, atendimentoSecaoPergunta.Descricao);
-            return Exclui(atendimentoSecaoPergunta.Id, token.Login) != null;
+            var excluido = Exclui(atendimentoSecaoPergunta.Id, token.Login) != null;
+            if (excluido)
+                await _iFileStorage.DeleteFile(awsKeyId, awsKeyAccess, awsBucket, token.ContratoId.ToString(), null, atendimentoSecaoPergunta.Descricao);
+            return excluido;
         }
 
         public async Task<AnexoProntuarioViewModel> RetornaAnexo(long atendimentoSecaoPerguntaId, Token token)
