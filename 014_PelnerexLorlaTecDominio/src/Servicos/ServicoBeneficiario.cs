@@ -159,8 +159,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     }
 
                     // A card number must be unique per plan across all beneficiaries. A null card
-                    // number also takes part in this query.
-                    if (_servicoBeneficiarioConvenio.Consulta(x => x.Convenio.Id == beneficiarioConvenio.Convenio.Id
+                    // number is not checked.
+                    if (beneficiarioConvenio.NumeroCartao != null
+                        && _servicoBeneficiarioConvenio.Consulta(x => x.Convenio.Id == beneficiarioConvenio.Convenio.Id
                                                                 && x.NumeroCartao == beneficiarioConvenio.NumeroCartao
                                                                 && x.Id != beneficiarioConvenio.Id).Count > 0)
                     {
@@ -716,19 +717,18 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 beneficiario.ComplementoEndereco = item.Complemento;
             }
 
-            // Only "f" or "feminino", in any case, maps to Feminino. Anything else, including a
-            // missing value, becomes Masculino.
+            // Only "f" or "feminino", in any case, maps to Feminino, and "m" or "masculino" to
+            // Masculino. Anything else, including a missing value, keeps the stored value.
             if (item.Sexo?.ToLower() == "f" || item.Sexo?.ToLower() == "feminino")
             {
                 beneficiario.Sexo = Dominio.ObjetosValor.Sexo.Feminino;
             }
-            else
+            else if (item.Sexo?.ToLower() == "m" || item.Sexo?.ToLower() == "masculino")
             {
                 beneficiario.Sexo = Dominio.ObjetosValor.Sexo.Masculino;
             }
 
-            // Unlike the other fields, an unrecognized or missing marital status clears the stored
-            // value.
+            // An unrecognized or missing marital status keeps the stored value.
             switch (item.EstadoCivil?.ToLower())
             {
                 case "solteiro":
@@ -750,9 +750,6 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 case "união estável":
                 case "uniao estavel":
                     beneficiario.EstadoCivil = Dominio.ObjetosValor.EstadoCivil.UniaoEstavel;
-                    break;
-                default:
-                    beneficiario.EstadoCivil = null;
                     break;
             }
 
