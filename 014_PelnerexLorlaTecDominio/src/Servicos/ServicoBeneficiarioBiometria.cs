@@ -45,9 +45,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         {
             var valido = true;
 
-            // The condition on type and active flag reads the entity being saved, not the stored
-            // rows, and the count must exceed 1 before it fails.
-            if (Consulta(x => x.Beneficiario.Id == entidade.Beneficiario.Id && entidade.TipoBiometria == TipoBiometria.ImpressaoDigital && entidade.Ativa && x.Id != entidade.Id).Count > 1)
+            // An active fingerprint fails when another active fingerprint is already stored.
+            if (entidade.TipoBiometria == TipoBiometria.ImpressaoDigital && entidade.Ativa && Consulta(x => x.Beneficiario.Id == entidade.Beneficiario.Id && x.TipoBiometria == TipoBiometria.ImpressaoDigital && x.Ativa && x.Id != entidade.Id).Count > 0)
             {
                 Mensagens.Add(entidade.GetPropertyName(x => x.TipoBiometria).FromPascalToCamelCase(), "Não podem haver mais de uma impressão digital para um Beneficiário!");
 
@@ -346,8 +345,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             var lastBeneficiarioBiometria = GetLastBeneficiarioBiometria(beneficiario.Id, TipoBiometria.ReconhecimentoFacial);
 
 
-            // A beneficiary with no active face biometric makes this dereference a null result.
-            if (lastBeneficiarioBiometria.CriadoEm.Age() > idadeIntervaloMesesDaUltimaBiometria)
+            // A beneficiary with no active face biometric gets no new face here.
+            if (lastBeneficiarioBiometria != null && lastBeneficiarioBiometria.CriadoEm.Age() > idadeIntervaloMesesDaUltimaBiometria)
             {
                 var beneficiarioBiometria = new BeneficiarioBiometria()
                 {
