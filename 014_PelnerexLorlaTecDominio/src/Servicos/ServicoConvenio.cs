@@ -44,7 +44,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             // Name uniqueness ignores case, and the entity's own Id is excluded so saving an
             // unchanged record does not clash with itself.
-            if (Consulta(x => x.Nome.ToUpper() == entidade.Nome.ToUpper() && x.Id != entidade.Id).Count > 0)
+            if (!string.IsNullOrWhiteSpace(entidade.Nome) && Consulta(x => x.Nome.ToUpper() == entidade.Nome.ToUpper() && x.Id != entidade.Id).Count > 0)
             {
                 Mensagens.Add(entidade.GetPropertyName(x => x.Nome).FromPascalToCamelCase(), $"Nome do Convênio já cadastrado!");
                 retorno = false;
@@ -69,26 +69,6 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 {
                     Mensagens.Add(entidade.GetPropertyName(x => x.BiometriaGrupoFacial).FromPascalToCamelCase(), $"Grupo de Biometria Facial é obrigatório!");
                     retorno = false;
-                }
-                else if (!entidade.BiometriaGrupoFacialCadastrado)
-                {
-                    // Credentials and endpoint are read from current parameters on each call, so a
-                    // parameter change takes effect without a restart.
-                    var apiKey1 = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceSubscriptionKey1");
-                    var apiKey2 = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceSubscriptionKey2");
-                    var apiUrl = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceApiRoot");
-                    _servicoCognitiveFace.Config(apiKey1, apiKey2, apiUrl);
-
-                    if (_servicoCognitiveFace.CreateLargePersonGroup(entidade.BiometriaGrupoFacial, entidade.BiometriaGrupoFacial, null))
-                    {
-                        entidade.BiometriaGrupoFacialCadastrado = true;
-                    }
-                    else
-                    {
-                        // The face service's own messages are passed on under the group field.
-                        Mensagens.Add(entidade.GetPropertyName(x => x.BiometriaGrupoFacial).FromPascalToCamelCase(), _servicoCognitiveFace.Mensagens.ToStringList());
-                        retorno = false;
-                    }
                 }
             }
 
@@ -125,6 +105,28 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             // The postal code is stored without its mask even when validation fails.
             entidade.Cep = entidade.Cep.RemoveMascara();
+
+            // The remote facial group is created only after every other check has passed.
+            if (retorno && entidade.TipoBiometria == TipoBiometria.ReconhecimentoFacial && !entidade.BiometriaGrupoFacialCadastrado)
+            {
+                // Credentials and endpoint are read from current parameters on each call, so a
+                // parameter change takes effect without a restart.
+                var apiKey1 = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceSubscriptionKey1");
+                var apiKey2 = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceSubscriptionKey2");
+                var apiUrl = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceApiRoot");
+                _servicoCognitiveFace.Config(apiKey1, apiKey2, apiUrl);
+
+                if (_servicoCognitiveFace.CreateLargePersonGroup(entidade.BiometriaGrupoFacial, entidade.BiometriaGrupoFacial, null))
+                {
+                    entidade.BiometriaGrupoFacialCadastrado = true;
+                }
+                else
+                {
+                    // The face service's own messages are passed on under the group field.
+                    Mensagens.Add(entidade.GetPropertyName(x => x.BiometriaGrupoFacial).FromPascalToCamelCase(), _servicoCognitiveFace.Mensagens.ToStringList());
+                    retorno = false;
+                }
+            }
 
             return retorno;
         }
