@@ -295,7 +295,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 // Only confirmed bookings in active rooms with a planned start after the current
                 // time are considered.
                 var uniqueAgendaCirurgica = ctx.GetRepositorioConsulta<AgendaCirurgica>().Consulta()
-                    .OrderBy(x => x.SalaCirurgica)
+                    .OrderBy(x => x.DataPrevistaInicio)
                     .Where(x => x.DataPrevistaInicio > DateTime.Now
                                 && x.SalaCirurgica != null
                                 && x.SalaCirurgica.Status == StatusSalaCirurgica.Ativo
@@ -357,11 +357,12 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             var resultado = new Dictionary<string, int>();
 
+            var inicioMesAtual = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             var cirurgias = _servicoAgendaCirurgica
                 .Consulta(x =>
                 x.StatusAgendaCirurgica != StatusAgendaCirurgica.Cancelada &&
                 _servicoSalaCirurgica.Consulta().Contains(x.SalaCirurgica) &&
-                x.DataPrevistaInicio.Month >= DateTime.Now.Month )
+                x.DataPrevistaInicio >= inicioMesAtual )
                 .OrderBy(x => x.SalaCirurgica.Nome)
                 .GroupBy(x => x.SalaCirurgica);
 
@@ -460,9 +461,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         {
             _servicoAgendaCirurgica.AtualizarStatusCirurgias();
 
-            // Only completed surgeries whose planned start falls in the current month number are
-            // counted; the year is not checked.
-            var cirurgias = _servicoAgendaCirurgica.Consulta(x => x.StatusAgendaCirurgica == StatusAgendaCirurgica.Concluida && x.DataPrevistaInicio.Month == DateTime.Now.Month);
+            // Only completed surgeries whose planned start falls in the current month of the
+            // current year are counted.
+            var cirurgias = _servicoAgendaCirurgica.Consulta(x => x.StatusAgendaCirurgica == StatusAgendaCirurgica.Concluida && x.DataPrevistaInicio.Month == DateTime.Now.Month && x.DataPrevistaInicio.Year == DateTime.Now.Year);
 
             int masculino = 0;
             int feminino = 0;
@@ -494,7 +495,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             // This uses the same completed, current-month filter as the sex breakdown, so both
             // charts cover the same set of surgeries.
-            var cirurgias = _servicoAgendaCirurgica.Consulta(x => x.StatusAgendaCirurgica == StatusAgendaCirurgica.Concluida && x.DataPrevistaInicio.Month == DateTime.Now.Month);
+            var cirurgias = _servicoAgendaCirurgica.Consulta(x => x.StatusAgendaCirurgica == StatusAgendaCirurgica.Concluida && x.DataPrevistaInicio.Month == DateTime.Now.Month && x.DataPrevistaInicio.Year == DateTime.Now.Year);
 
             int manha = 0;
             int tarde = 0;
