@@ -296,6 +296,16 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     return false;
                 }
 
+                if (atendimentoClinica.Faturamento != null
+                    || atendimentoClinica.StatusAtendimentoClinica == StatusAtendimentoClinica.Cancelado
+                    || atendimentoClinica.Convenio.Id != convenio.Id
+                    || atendimentoClinica.ContratadoExecutante == null
+                    || atendimentoClinica.ContratadoExecutante.Id != contratado.Id)
+                {
+                    this.Mensagens.Add(new Exception("Atendimento não disponível para faturamento!"), HttpStatusCode.InternalServerError);
+                    return false;
+                }
+
                 // For particular billing with a Profissional executor and no requester, the
                 // executor becomes the requester. The first registered CBO is used, and at least
                 // one is required.
