@@ -164,8 +164,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 // DataExecucaoInicial, so the start date and start time always come from the same
                 // value.
                 var listProcedimentoExecutado = new List<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ct_procedimentoExecutadoSadt>();
-                // The quantity is formatted with the current thread culture. The same 1.5 becomes
-                // "1.5" or "1,5" depending on the server culture.
+                // The quantity is formatted with the invariant culture, so 1.5 is always written
+                // as "1.5" whatever the server culture.
                 foreach (var item in guiaSpSadt.ProcedimentosExecutados)
                 {
                     listProcedimentoExecutado.Add(new Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.ct_procedimentoExecutadoSadt
@@ -179,7 +179,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             descricaoProcedimento = item.ProcedimentoSolicitado.Procedimento.Descricao,
                             codigoTabela = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303.Util.IntToEnumTabela(item.ProcedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo)
                         },
-                        quantidadeExecutada = item.QuantidadeExecutada.ToString(CultureInfo.CurrentCulture),
+                        quantidadeExecutada = item.QuantidadeExecutada.ToString(CultureInfo.InvariantCulture),
                         valorUnitario = item.ValorUnitario,
                         valorTotal = item.ValorTotal
                     });
@@ -287,8 +287,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         indicacaoAcidente = Ans.Tiss.Dominio.Entidades.TissV30302.Util.IndicacaoAcidenteParse((int)guiaSpSadt.IndicacaoAcidente)
                     }
                 };
-                // Rows mirror the executed procedures one to one. The quantity text depends on the
-                // current culture.
+                // Rows mirror the executed procedures one to one. The quantity text uses the
+                // invariant culture.
                 var listProcedimentoExecutado = new List<Ans.Tiss.Dominio.Entidades.TissV30302.ct_procedimentoExecutadoSadt>();
                 foreach (var item in guiaSpSadt.ProcedimentosExecutados)
                 {
@@ -303,7 +303,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             descricaoProcedimento = item.ProcedimentoSolicitado.Procedimento.Descricao,
                             codigoTabela = Ans.Tiss.Dominio.Entidades.TissV30302.Util.IntToEnumTabela(item.ProcedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo)
                         },
-                        quantidadeExecutada = item.QuantidadeExecutada.ToString(CultureInfo.CurrentCulture),
+                        quantidadeExecutada = item.QuantidadeExecutada.ToString(CultureInfo.InvariantCulture),
                         valorUnitario = item.ValorUnitario,
                         valorTotal = item.ValorTotal
                     });
@@ -422,7 +422,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             descricaoProcedimento = item.ProcedimentoSolicitado.Procedimento.Descricao,
                             codigoTabela = Ans.Tiss.Dominio.Entidades.TissV30301.Util.IntToEnumTabela(item.ProcedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo)
                         },
-                        quantidadeExecutada = item.QuantidadeExecutada.ToString(CultureInfo.CurrentCulture),
+                        quantidadeExecutada = item.QuantidadeExecutada.ToString(CultureInfo.InvariantCulture),
                         valorUnitario = item.ValorUnitario,
                         valorTotal = item.ValorTotal
                     });
@@ -526,7 +526,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     }
                 };
                 // The output rows keep the order of ProcedimentosExecutados. The quantity is
-                // formatted with the current culture.
+                // formatted with the invariant culture.
                 var listProcedimentoExecutado = new List<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.ct_procedimentoExecutadoSadt>();
                 foreach (var item in guiaSpSadt.ProcedimentosExecutados)
                 {
@@ -541,7 +541,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             descricaoProcedimento = item.ProcedimentoSolicitado.Procedimento.Descricao,
                             codigoTabela = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201.Util.IntToEnumTabela(item.ProcedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo)
                         },
-                        quantidadeExecutada = item.QuantidadeExecutada.ToString(CultureInfo.CurrentCulture),
+                        quantidadeExecutada = item.QuantidadeExecutada.ToString(CultureInfo.InvariantCulture),
                         valorUnitario = item.ValorUnitario,
                         valorTotal = item.ValorTotal
                     });
