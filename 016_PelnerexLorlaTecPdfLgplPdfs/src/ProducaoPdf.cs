@@ -101,7 +101,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     // The logo for every page comes from the first item's plan; the other items
                     // are assumed to belong to the same plan.
                     var beneficiarioConvenio = producao.FirstOrDefault();
-                    PrintCabecalho(beneficiarioConvenio?.BeneficiarioConvenio.Convenio, filtroText, titulo);
+                    PrintCabecalho(beneficiarioConvenio?.BeneficiarioConvenio?.Convenio, filtroText, titulo);
 
                     var listaProducoesPagina = producao.Skip(posInicio).Take(24);
                     // Resetting to zero makes NovaLinha place the headings at the top of each
@@ -226,7 +226,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 _cb.SetTextMatrix(125, _posYInicioAtual - alturaTabela);
                 _cb.ShowText(producoes.NumeroGuiaOperadora ?? string.Empty);
                 _cb.SetTextMatrix(175, _posYInicioAtual - alturaTabela);
-                _cb.ShowText((producoes.BeneficiarioConvenio.NumeroCartao + " " + producoes.BeneficiarioConvenio.Beneficiario.Nome).Truncate(45));
+                _cb.ShowText((producoes.BeneficiarioConvenio?.NumeroCartao + " " + producoes.BeneficiarioConvenio?.Beneficiario.Nome).Truncate(45));
                 _cb.SetTextMatrix(380, _posYInicioAtual - alturaTabela);
                 _cb.ShowText((producoes.Procedimento.Codigo + " " + producoes.Procedimento.Descricao).Truncate(93));
                 _cb.SetTextMatrix(710, _posYInicioAtual - alturaTabela);

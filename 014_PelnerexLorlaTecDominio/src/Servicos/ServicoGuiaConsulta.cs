@@ -262,14 +262,16 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             if (EstaNoPeriodoDeRetorno(guiaConsulta, out var guiaConsultaRetorno))
             {
                 // A return adds a visit to the existing form and saves that form. The new
-                // guiaConsulta is never persisted, and the caller's out parameter still points to
-                // that unsaved object, not to the form that was changed.
+                // guiaConsulta is never persisted; the caller's out parameter is set to the form
+                // that was changed.
                 guiaConsultaRetorno.AddAtendimento(entidade.CaraterAtendimento, true);
 
                 if (!Altera(guiaConsultaRetorno, usuarioLogin))
                 {
                     return false;
                 }
+
+                guiaConsulta = guiaConsultaRetorno;
 
                 Mensagens.Add(new Exception("Novo atendimento, Beneficiário em Retorno!"), System.Net.HttpStatusCode.InternalServerError);
                 return true;
@@ -736,19 +738,18 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     StatusIntegracao = consulta.StatusGuia.StatusIntegracao
                 }).ToList();
 
-            // Any value not in OrdemRelatorio keeps the database query order. Ordering by
-            // beneficiary name or card reads BeneficiarioConvenio, which can be null for forms
-            // saved without a plan.
+            // Any value not in OrdemRelatorio keeps the database query order. Forms saved without
+            // a plan have no BeneficiarioConvenio and sort first by beneficiary name or card.
             switch ((OrdemRelatorio)ordemRelatorio)
             {
                 case OrdemRelatorio.DataExecucao:
                     dados = dados.OrderBy(x => x.DataExecucao).ToList();
                     break;
                 case OrdemRelatorio.NomeBeneficiario:
-                    dados = dados.OrderBy(x => x.BeneficiarioConvenio.Beneficiario.Nome).ToList();
+                    dados = dados.OrderBy(x => x.BeneficiarioConvenio?.Beneficiario?.Nome).ToList();
                     break;
                 case OrdemRelatorio.NumeroCartao:
-                    dados = dados.OrderBy(x => x.BeneficiarioConvenio.NumeroCartao).ToList();
+                    dados = dados.OrderBy(x => x.BeneficiarioConvenio?.NumeroCartao).ToList();
                     break;
                 case OrdemRelatorio.NumeroGuiaOperadora:
                     dados = dados.OrderBy(x => x.NumeroGuiaOperadora).ToList();
