@@ -434,9 +434,11 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 return true;
             }
 
-            // The result of Altera is not checked, so the success message is added even when the
-            // save fails.
-            Altera(guiaInternacao, loginUsuario);
+            // The success message is added only when the save succeeds.
+            if (!Altera(guiaInternacao, loginUsuario))
+            {
+                return false;
+            }
             Mensagens.Add("Procedimento atualizado com sucesso");
 
             return true;
