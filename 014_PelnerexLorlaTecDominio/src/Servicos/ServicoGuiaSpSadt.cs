@@ -269,8 +269,12 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         return false;
                     }
 
-                    // This still runs after the guide was deleted above, so an emptied guide is
-                    // both deleted and then saved.
+                    if (guia.ProcedimentosSolicitados.Count == 0)
+                    {
+                        continue;
+                    }
+
+                    // This runs only when the guide still has procedures, so it is saved again.
                     if (guia.NumeroGuiaPrestador == null)
                     {
                         guia.NumeroGuiaPrestador = _servicoSequence.GetNextNumeroGuiaPrestador();
@@ -864,11 +868,11 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     break;
 
                 case OrdemRelatorio.NomeBeneficiario:
-                    execucoesViewModel = execucoesViewModel.OrderBy(x => x.BeneficiarioConvenio.Beneficiario.Nome).ToList();
+                    execucoesViewModel = execucoesViewModel.OrderBy(x => x.BeneficiarioConvenio?.Beneficiario?.Nome).ToList();
                     break;
 
                 case OrdemRelatorio.NumeroCartao:
-                    execucoesViewModel = execucoesViewModel.OrderBy(x => x.BeneficiarioConvenio.NumeroCartao).ToList();
+                    execucoesViewModel = execucoesViewModel.OrderBy(x => x.BeneficiarioConvenio?.NumeroCartao).ToList();
                     break;
 
                 case OrdemRelatorio.NumeroGuiaOperadora:
@@ -1031,9 +1035,11 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     #endregion
                 }
 
-                // The include result is not checked, so a failed include still goes on to adjust
-                // the origin guide.
-                Inclui(guiaSpSadt, token.Login);
+                // A failed include skips this authorization, so the origin guide is left as it is.
+                if (!Inclui(guiaSpSadt, token.Login))
+                {
+                    continue;
+                }
 
                 #region < Altera >
                 // When the authorization derives from an earlier insurer guide, whatever remained
