@@ -428,6 +428,35 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         }
                     }
                 }
+                else
+                {
+                    if (responsavel.PodeImprimirAssinatura &&
+                        responsavel.AssinaturaUsuarioMed.UsuarioMed.Login != loginUsuario)
+                    {
+                        var usuarioMed = _servicoUsuarioMed.RetornaPorLogin(loginUsuario);
+
+                        switch (usuarioMed.Tipo)
+                        {
+                            case "Administrador":
+                                break;
+
+                            case "Secretaria":
+                                var contratado = _servicoContratadoSecretaria.Consulta(x => x.Contratado.Id == responsavel.AssinaturaUsuarioMed.UsuarioMed.Id && x.Secretaria.Id == usuarioMed.Id);
+
+                                if (contratado.Count == 0)
+                                {
+                                    Mensagens.Add(new Exception("Somente a secretária do responsável ou o responsável pelo laudo pode liberar a assinatura"), HttpStatusCode.InternalServerError);
+                                    return null;
+                                }
+
+                                break;
+
+                            default:
+                                Mensagens.Add(new Exception("Somente o responsável pelo laudo pode liberar a assinatura"), HttpStatusCode.InternalServerError);
+                                return null;
+                        }
+                    }
+                }
             }
 
             if (Retorna(entidade.Id) == null)
