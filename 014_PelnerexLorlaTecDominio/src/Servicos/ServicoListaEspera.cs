@@ -21,7 +21,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         {
             if (entidade.Beneficiario != null)
             {
-                if (Consulta(x => x.Beneficiario.Id == entidade.Beneficiario.Id && x.UsuarioMed.Id == entidade.UsuarioMed.Id).Count > 0)
+                if (Consulta(x => x.Id != entidade.Id && x.Beneficiario.Id == entidade.Beneficiario.Id && x.UsuarioMed.Id == entidade.UsuarioMed.Id).Count > 0)
                 {
                     Mensagens.Add("O beneficiário já está na lista de espera para esse contratado");
                     return false;
