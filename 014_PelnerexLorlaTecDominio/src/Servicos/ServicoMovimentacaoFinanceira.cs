@@ -320,9 +320,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                             x.Conta.Id == entidade.Conta.Id &&
                             x.DataPagamento != null &&
                             x.DataPagamento > dataInicial).OrderBy(x => x.DataPagamento).ToList();
-                        // Here the chain is rebuilt only when at least two paid entries already
-                        // exist in the window.
-                        if (lista.Count() > 1)
+                        // Here the chain is rebuilt when at least one paid entry already exists
+                        // in the window.
+                        if (lista.Count() >= 1)
                         {
                             if (entidade.DataPagamento < lista[0].DataPagamento)
                                 entidade.Saldo = lista[0].Saldo;
@@ -596,7 +596,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             }
 
             // The newest entries come first by Id.
-            return movimentacaoFinanceiras.OrderByDescending(x => x.Id).ToList();
+            return movimentacaoFinanceiras.GroupBy(x => x.Id).Select(g => g.First()).OrderByDescending(x => x.Id).ToList();
         }
     }
 }
