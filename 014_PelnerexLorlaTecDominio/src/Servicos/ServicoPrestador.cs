@@ -136,7 +136,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         public Prestador Retorna(long id, Token token)
         {
             Prestador prestador = Retorna(id);
-            if (prestador.UsuarioId != 0)
+            if (prestador != null && prestador.UsuarioId != 0)
             {
                 var headers = new WebHeaderCollection
                 {
@@ -412,10 +412,10 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         repositorioLog.Inclui(log);
 
                     repositorio.Exclui(entidade);
+                    repositorioSessao.Flush();
 
-                    // The local delete is committed before the remote call. A failure to delete
-                    // the auth account does not bring the provider back.
-                    repositorioSessao.CommitaTransacao();
+                    // The local delete is committed only after the remote call, so a failure to
+                    // delete the auth account brings the provider back.
 
                     if (entidade.UsuarioId != 0)
                     {
@@ -434,6 +434,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         }
                     }
 
+                    repositorioSessao.CommitaTransacao();
                     return entidade;
                 }
                 catch (Exception exception)
@@ -441,8 +442,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     repositorioSessao.RollBackTransacao();
                     // Database errors whose inner message contains "FK" are treated as the record
                     // still being referenced and get a readable message. Any other error reports
-                    // only the inner exception.
-                    Mensagens.Add(exception.InnerException != null && exception.InnerException.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : exception.InnerException);
+                    // the inner exception, or the exception itself when there is none.
+                    Mensagens.Add(exception.InnerException != null && exception.InnerException.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : exception.InnerException ?? exception);
                     return null;
                 }
             }

@@ -90,7 +90,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             var profissional = Retorna(id);
             // Phone and deactivation date are overwritten with the auth service values, so a
             // linked user shows the remote data.
-            if (profissional.UsuarioId != 0)
+            if (profissional != null && profissional.UsuarioId != 0)
             {
                 var header = new WebHeaderCollection
                 {
@@ -365,11 +365,10 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     repositorioLogServico.Inclui(logServico);
 
                 repositorioEntidade.Exclui(registro);
+                sessao.Flush();
 
-                // The local delete and log are committed before the remote user is deleted, so a
-                // remote failure cannot undo the local delete.
-                sessao.CommitaTransacao();
-
+                // The local delete and log are committed only after the remote user is deleted, so a
+                // remote failure rolls back the local delete.
                 if (registro.UsuarioId != 0)
                 {
                     var header = new WebHeaderCollection
@@ -388,14 +387,16 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     }
                 }
 
+                sessao.CommitaTransacao();
+
                 return registro;
             }
             catch (Exception ex)
             {
                 sessao.RollBackTransacao();
                 // An inner message containing "FK" becomes a message saying the record is in use;
-                // otherwise the inner exception is reported.
-                Mensagens.Add(ex.InnerException != null && ex.InnerException.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : ex.InnerException, HttpStatusCode.InternalServerError);
+                // otherwise the inner exception, or the exception itself when there is none, is reported.
+                Mensagens.Add(ex.InnerException != null && ex.InnerException.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : ex.InnerException ?? ex, HttpStatusCode.InternalServerError);
                 return null;
             }
         }
