@@ -45,6 +45,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             retorno = _servicoUsuarioMedSecaoProntuario.Consulta(x => x.UsuarioMed.Id == usuarioMed.Id);
             if (retorno == null || retorno.Any() == false)
             {
+                retorno = retorno ?? new List<UsuarioMedSecaoProntuario>();
                 GerarProntuarioConfiguracaoDefault(usuarioMed, usuarioLogin, retorno);
             }
 
