@@ -78,7 +78,16 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     // Email is sent only after the commit, so a failed send never undoes the saved
                     // ticket, and its result does not change the true returned here.
                     if (enviaEmailSolicitante || enviaEmailResponsavel)
-                        EnvioEmail(entidade, loginUsuario, enviaEmailSolicitante, enviaEmailResponsavel);
+                    {
+                        try
+                        {
+                            EnvioEmail(entidade, loginUsuario, enviaEmailSolicitante, enviaEmailResponsavel);
+                        }
+                        catch (Exception exEmail)
+                        {
+                            Mensagens.Add(exEmail);
+                        }
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -486,10 +495,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             protocolo.Responsavel = protocolo.UnidadeAtendimento.Convenio.LoginResponsavelPadraoProtocolo;
 
             // The first four digits of the card must match the operator code; a card shorter than
-            // four characters makes Substring throw here, because the length check in Valida runs
-            // later.
+            // four characters is rejected here, because the length check in Valida runs later.
             if (!string.IsNullOrWhiteSpace(protocolo.NumeroCartaoBeneficiario))
-                if (protocolo.NumeroCartaoBeneficiario.Substring(0, 4) != protocolo.UnidadeAtendimento.Convenio.CodigoDaOperadora)
+                if (protocolo.NumeroCartaoBeneficiario.Length < 4 || protocolo.NumeroCartaoBeneficiario.Substring(0, 4) != protocolo.UnidadeAtendimento.Convenio.CodigoDaOperadora)
                 {
                     Mensagens.Add(
                         entidade: protocolo.GetPropertyName(x => x.NumeroCartaoBeneficiario).FromPascalToCamelCase(),
