@@ -75,6 +75,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         public Secretaria Retorna(long id, Token token)
         {
             Secretaria entidade = base.Retorna(id);
+            if (entidade == null) { return null; }
             IList<Retorno> retorno;
             WebHeaderCollection headers = new WebHeaderCollection()
             {
@@ -279,9 +280,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         }
 
         /// <summary>
-        /// The local delete is committed before the remote delete. If the remote call fails, the
-        /// RollBackTransacao below runs after the commit, so the local row stays deleted while null
-        /// is returned.
+        /// The local delete is committed only after the remote delete succeeds. If the remote call
+        /// fails, the RollBackTransacao below undoes the local delete and null is returned.
         /// </summary>
         public Secretaria Exclui(long id, Token token)
         {
@@ -314,8 +314,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         repositorioLog.Inclui(log);
                     }
                     repositorio.Exclui(excluida);
-
-                    sessao.CommitaTransacao();
+                    sessao.Flush();
 
                     IList<Retorno> retorno;
                     WebHeaderCollection headers = new WebHeaderCollection()
@@ -332,15 +331,16 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         return null;
                     }
 
+                    sessao.CommitaTransacao();
                     return excluida;
                 }
                 catch (Exception ex)
                 {
                     sessao.RollBackTransacao();
                     // An inner message containing "FK" is treated as the row still being in use.
-                    // Otherwise only the inner exception is added, which is null when there is
+                    // Otherwise the inner exception is added, or the exception itself when there is
                     // none.
-                    this.Mensagens.Add((ex.InnerException != null && ex.InnerException.Message.ToUpper().Contains("FK")) ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : ex.InnerException, System.Net.HttpStatusCode.InternalServerError);                   
+                    this.Mensagens.Add((ex.InnerException != null && ex.InnerException.Message.ToUpper().Contains("FK")) ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : ex.InnerException ?? ex, System.Net.HttpStatusCode.InternalServerError);                   
                     return null;
                 }
             }
