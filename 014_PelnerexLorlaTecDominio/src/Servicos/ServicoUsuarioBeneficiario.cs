@@ -230,6 +230,10 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         public UsuarioBeneficiario Retorna(long id, Token token)
         {
             var ret = base.Retorna(id);
+            if (ret is null)
+            {
+                return null;
+            }
 
             var headers = new WebHeaderCollection{
                 {"Token", token.TokenString},
@@ -447,7 +451,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     }
 
                     repositorio.Exclui(retorno);
-                    sessao.CommitaTransacao();
+                    sessao.Flush();
 
                     var headers = new WebHeaderCollection{
                         {"Token", token.TokenString},
@@ -461,6 +465,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         return null;
                     }
 
+                    sessao.CommitaTransacao();
                     return retorno;
                 }
                 catch (Exception ex)
@@ -469,7 +474,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     Mensagens.Add((ex.InnerException != null
                         && ex.InnerException.Message.ToUpper().Contains("FK")
                             ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!")
-                            : ex.InnerException), HttpStatusCode.InternalServerError);
+                            : ex.InnerException ?? ex), HttpStatusCode.InternalServerError);
                     return null;
                 }
             }
@@ -526,6 +531,11 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         public IList<Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Boleto.BoletoAberto> ConsultaBoletosAbertos(long usuarioId)
         {
             var usuarioBeneficiario = Consulta(x => x.UsuarioId == usuarioId).FirstOrDefault();
+            if (usuarioBeneficiario is null)
+            {
+                Mensagens.Add("Usuário não encontrado");
+                return new List<Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Boleto.BoletoAberto>();
+            }
             var convenioDaldaren = _servicoConvenio.RetornaConvenioDaldaren();
             return _servicoIntegracao.ConsultaBoletosAbertos(usuarioBeneficiario.NumeroCartao, null, string.Empty, convenioDaldaren);
         }
