@@ -66,6 +66,11 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         {
             // Carries the remote user id, which is used to look the user up in the auth service.
             var entidade = base.Retorna(id);
+            if (entidade == null)
+            {
+                Mensagens.Add(new Exception("Registro não existe!"), HttpStatusCode.InternalServerError);
+                return null;
+            }
 
             IList<Retorno> mens;
             WebHeaderCollection headercol = new WebHeaderCollection{
@@ -258,8 +263,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         logEntidade.Inclui(log);
                     }
                     repoEntidade.Exclui(usuarioEmpresa);
-                    // The local commit happens before the remote delete is attempted.
-                    sessao.CommitaTransacao();
+                    sessao.Flush();
+                    // The local commit happens only after the remote delete succeeds.
 
                     IList<Retorno> mens;
                     WebHeaderCollection headercol = new WebHeaderCollection{
@@ -268,9 +273,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     // The remote id comes from the entity loaded before the transaction, not from
                     // usuarioEmpresa; both are read by the same id.
                     var result = _proxy.Delete<JObject>($"{_urlAuth}/api/AuthOld/DeleteUsuario/{entidade.UsuarioId}", TipoRequisicaoProxy.Token, TipoRetornoProxy.Json, out mens, headercol);
-                    // The local delete was already committed above, so this rollback does not
-                    // restore the row; a failed remote delete leaves the auth user in place with
-                    // no local account.
+                    // The local delete is not yet committed, so a failed remote delete rolls it
+                    // back and the local account is kept.
                     if (result == null)
                     {
                         sessao.RollBackTransacao();
@@ -278,15 +282,16 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         return null;
                     }
 
+                    sessao.CommitaTransacao();
                     return usuarioEmpresa;
                 }
                 catch (Exception ex)
                 {
                     sessao.RollBackTransacao();
                     // A message containing "FK" is taken to mean the row is still referenced and
-                    // is turned into a readable message; otherwise the inner exception is passed
-                    // on as is.
-                    Mensagens.Add(ex.InnerException != null && ex.InnerException.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : ex.InnerException, HttpStatusCode.InternalServerError);
+                    // is turned into a readable message; otherwise the inner exception, or the
+                    // exception itself when there is none, is passed on as is.
+                    Mensagens.Add(ex.InnerException != null && ex.InnerException.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : ex.InnerException ?? ex, HttpStatusCode.InternalServerError);
                     return null;
                 }
             }
