@@ -98,6 +98,10 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         public UsuarioOperadora Retorna(long id, Token token)
         {
             var entidade = Retorna(id);
+            if (entidade == null)
+            {
+                return null;
+            }
 
             var headersAux = new WebHeaderCollection
                              {
@@ -296,9 +300,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         public UsuarioOperadora Exclui(long id, Token token)
         {
             Mensagens.Clear();
-            // Retorna returning null would throw here on user.Login, outside the try block.
             var user = Retorna(id);
-            var validaDeleteUsuario = _servicoProtocolo.Consulta(x => x.Responsavel == user.Login).Any();
+            var validaDeleteUsuario = user != null && _servicoProtocolo.Consulta(x => x.Responsavel == user.Login).Any();
             if (validaDeleteUsuario)
             {
                 Mensagens.Add(new Exception("Não é possível excluir! Exitem protocolos relacionados com o usuário."), HttpStatusCode.InternalServerError);
@@ -327,9 +330,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         rep_log.Inclui(eventoLog);
 
                     repositorio.Exclui(entidade);
-                    // Local delete commits before the remote delete, so the rollback below cannot
-                    // restore the local row if the remote call fails.
-                    sessao.CommitaTransacao();
+                    sessao.Flush();
+                    // Local delete commits only after the remote delete, so the rollback below
+                    // restores the local row if the remote call fails.
 
                     var headersAux = new WebHeaderCollection
                                      {
@@ -348,6 +351,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         return null;
                     }
 
+                    sessao.CommitaTransacao();
                     return entidade;
                 }
                 catch (Exception e)
@@ -355,7 +359,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     sessao.RollBackTransacao();
                     // Inner exceptions mentioning FK are reported as the record being in use;
                     // others are passed through as is.
-                    this.Mensagens.Add(e.InnerException != null && e.InnerException.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : e.InnerException,
+                    this.Mensagens.Add(e.InnerException != null && e.InnerException.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : e.InnerException ?? e,
                         HttpStatusCode.InternalServerError);
                     return null;
                 }
