@@ -45,13 +45,14 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 return false;
             }
 
-            // A new entry is compared only with the highest-Id existing period for the same
+            // A new entry is compared only with the latest-ending existing period for the same
             // insurer and procedure, and must start after that one ends.
             if (entidade.Id == 0)
             {
                 var valoracaoExistente = Consulta(x => x.Convenio == entidade.Convenio &&
                                                         x.Procedimento == entidade.Procedimento,
                                                   x => x.Id, TipoOrdenacao.Decrescente)
+                                        .OrderByDescending(x => x.DataFim)
                                         .FirstOrDefault();
                 
                 if (valoracaoExistente != null && entidade.DataInicio < valoracaoExistente.DataFim)
@@ -80,9 +81,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         Mensagens.Add("Já existe valoração para o procedimento nesse período para esse convênio");
                         return false;
                     }
-                    // Any other period ending after this start is also a clash, so an edited
-                    // period can only sit after all the others, never before one.
-                    if (entidade.DataInicio < valoracao.DataFim)
+                    // A period lying wholly inside this one is also a clash.
+                    if (entidade.DataInicio < valoracao.DataInicio && entidade.DataFim > valoracao.DataFim)
                     {
                         Mensagens.Add("Já existe valoração para o procedimento nesse período para esse convênio");
                         return false;
@@ -136,8 +136,8 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         }
 
         /// <summary>
-        /// Returns true as soon as one active exam already has its own Valor, without checking the
-        /// exams after it; an exam without an execution date fails at once.
+        /// An active exam that already has its own Valor needs no period; an exam without an
+        /// execution date fails at once.
         /// </summary>
         public bool AllExamesTemValoracao(AtendimentoClinica atendimentoClinica)
         {
@@ -148,7 +148,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     return false;
 
                 if (atendimentoClinicaExame.Valor.HasValue)
-                    return true;
+                    continue;
 
                 var valoracao = RetornaValoracao(atendimentoClinica.Convenio, atendimentoClinicaExame.Exame, atendimentoClinicaExame.DataExecucao);
 
