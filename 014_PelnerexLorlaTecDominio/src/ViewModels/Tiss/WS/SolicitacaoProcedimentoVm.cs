@@ -116,19 +116,19 @@ namespace Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS
                 ProcedimentosSolicitados.Add(procedimentoSolicitadoVm);
             }
 
-            ContratadoConvenio contratadoExecutante;
+            ContratadoConvenio contratadoExecutante = null;
             // The executant's contract lookup depends on its concrete type; any type other than
             // Profissional is cast to Prestador.
             if (atendimentoClinica.ContratadoExecutante is Profissional)
             {
                 contratadoExecutante = (atendimentoClinica.ContratadoExecutante as Profissional).GetContratadoConvenio(atendimentoClinica.BeneficiarioConvenio.Convenio.Id);
             }
-            else
+            else if (atendimentoClinica.ContratadoExecutante != null)
             {
                 contratadoExecutante = (atendimentoClinica.ContratadoExecutante as Prestador).GetContratadoConvenio(atendimentoClinica.BeneficiarioConvenio.Convenio.Id);
             }
             // Unlike the requester, the executant gets no Cnpj or Cpf.
-            ContratadoExecutante = new ContratadoVm()
+            ContratadoExecutante = contratadoExecutante == null ? null : new ContratadoVm()
             {
                 Nome = contratadoExecutante.Contratado.Nome,
                 CodigoNaOperadora = contratadoExecutante.CodigoNaOperadora,
