@@ -221,12 +221,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30302);
 
-            // The return value of the request is ignored here, and the response body is parsed
-            // whether or not the call succeeded.
-            _servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            // A failed request is reported as a denial status, and the response body is parsed
+            // only when the call succeeded.
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaConsultaVm;
+            }
 
-            // A failed call leaves whatever ResponseContentBody holds, possibly the body of an
-            // earlier request.
             var responseAutorizacao = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             guiaConsultaVm.XmlRetorno = _servicoSoap.ResponseContentBody;
             
@@ -295,9 +297,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             guiaConsultaVm.XmlEnvio = cancelaGuia.ToXmlString();
             var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
-            _servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaConsultaVm;
+            }
 
-            // The response is parsed even after a failed request.
             var reciboCancelaGuiaWs = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             guiaConsultaVm.XmlRetorno = _servicoSoap.ResponseContentBody;
             reciboCancelaGuiaWs.GetDados(out ct_motivoGlosa motivo, out ct_guiaCancelamentoRecibo reciboObj);
@@ -514,10 +519,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 };
             }
 
-            // The outgoing XML is stored before the call. The batch response parsing below ignores
-            // the return value of SoapRequest.
+            // The outgoing XML is stored before the call.
             guiaConsultaVm.XmlEnvio = loteGuiasWS.ToXmlString();
-            _servicoSoap.SoapRequest(urlConvenio, null, loteGuiasWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, loteGuiasWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaConsultaVm;
+            }
 
             var protocoloRecebimentoWs = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             guiaConsultaVm.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -564,7 +572,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                     descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                 },
-                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                quantidadeSolicitada = Convert.ToInt32(procedimentoSolicitado.QuantidadeSolicitada).ToString(CultureInfo.InvariantCulture)
             }).ToList();
 
             solicitacaoProcedimentoWS.solicitacaoProcedimento = new ct_solicitacaoProcedimento
@@ -694,9 +702,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var urlConvenio = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30302);
 
             guiaSpSadtVm.XmlEnvio = solicitacaoStatusAutorizacaoWs.ToXmlString();
-            _servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaSpSadtVm;
+            }
 
-            // The response is parsed even after a failed request.
             var responseAutorizacao = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             guiaSpSadtVm.XmlRetorno = _servicoSoap.ResponseContentBody;
             responseAutorizacao.GetDadosAutorizacaoServico(out ct_motivoGlosa motivo, out ctm_autorizacaoServico autorizacaoObj);
@@ -779,7 +790,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
             guiaSpSadtVm.XmlEnvio = cancelaGuia.ToXmlString();
-            _servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaSpSadtVm;
+            }
 
             var reciboCancelaGuiaWs = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             guiaSpSadtVm.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -904,7 +919,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var urlConvenio = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30302);
             guiaSpSadtVm.XmlEnvio = loteGuiasWs.ToXmlString();
-            _servicoSoap.SoapRequest(urlConvenio, null, loteGuiasWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, loteGuiasWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaSpSadtVm;
+            }
 
             var protocoloRecebimentoWs = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             guiaSpSadtVm.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -1385,7 +1404,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
             guiaInternacaoVm.XmlEnvio = cancelaGuia.ToXmlString();
-            _servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaInternacaoVm;
+            }
 
             var reciboCancelaGuiaWs = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             guiaInternacaoVm.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -1441,7 +1464,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30302);
 
             guiaInternacaoVm.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
-            _servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, solicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaInternacaoVm;
+            }
 
             var responseStatus = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
 
