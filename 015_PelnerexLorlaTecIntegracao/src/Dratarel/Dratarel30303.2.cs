@@ -229,8 +229,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // identical.
             _servicoSoap.SoapRequest(urlIntegracao, null, loteGuiaConsulta.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, String.Empty, _xmlnSoap);
 
-            // Unlike SolicitacaoGuiaSpSadt, this method does not check _servicoSoap.Mensagens
-            // first, so a failed call reaches deserialization of whatever body came back.
+            // As in SolicitacaoGuiaSpSadt, transport or SOAP errors stop here with the collected
+            // messages as the denial text.
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaConsultaVm;
+            }
+
             protocoloRecebimentoWS xmlCabecalho = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             guiaConsultaVm.XmlRetorno = _servicoSoap.ResponseContentBody;
 
