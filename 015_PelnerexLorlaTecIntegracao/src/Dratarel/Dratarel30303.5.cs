@@ -213,8 +213,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             _servicoSoap.SoapRequest(url, null, cancelamento.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
-            // Unlike the other two operations, Mensagens is not checked here before parsing the
+            // As in the other two operations, Mensagens is checked here before parsing the
             // response body.
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaInternacaoVm;
+            }
+
             var reciboCancelaGuia = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
 
             guiaInternacaoVm.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -278,6 +284,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             guiaInternacaoVm.XmlEnvio = solicitacaoStatusAutorizacao.ToXmlString();
 
             _servicoSoap.SoapRequest(url, null, solicitacaoStatusAutorizacao.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaInternacaoVm;
+            }
 
             var rootSolicitacao = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
 
