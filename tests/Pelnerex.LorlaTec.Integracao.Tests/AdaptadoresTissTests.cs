@@ -4,6 +4,7 @@ using System.Linq;
 using Fenbetec.Dominio.ViewModels;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
+using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS;
 using Pelnerex.LorlaTec.Integracao.Dratarel;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
 using Pelnerex.WebService.Dominio.Servicos;
@@ -128,6 +129,24 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
             Assert.Contains("Operadora Teste", mensagem);
             Assert.Contains("pedidoElegibilidadeWS", vm.XmlEnvio);
             Assert.Null(vm.XmlRetorno);
+        }
+
+        /// <summary>A cancellation that cannot reach the operator comes back with the transport error as its glosa text.</summary>
+        [Fact]
+        public void CancelaGuia30303_PortaFechada_FalhaVaiParaStatusGlosa()
+        {
+            var convenio = Contratado(VersaoTiss.V30303, "http://localhost:1/WsTiss30303").Convenio;
+            var atendimento = new AtendimentoClinica
+            {
+                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Convenio = convenio },
+                ProfissionalSolicitante = new Profissional("Ana Souza", "P1", convenio), NumeroGuiaPrestador = "123", NumeroGuiaOperadora = "9123",
+            };
+
+            var recibo = new Dratarel30303(null, new ServicoSoap()).CancelaGuia(new CancelaGuiaVm(atendimento, "77", "teste"));
+
+            Assert.Contains("cancelaGuiaWS", recibo.XmlEnvio);
+            Assert.Null(recibo.XmlRetorno);
+            Assert.False(string.IsNullOrWhiteSpace(recibo.StatusGlosa?.GlosaDescricaoWs));
         }
     }
 }

@@ -168,9 +168,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         }
 
         /// <summary>
-        /// Asks the insurer for the current state of a guide already requested. Unlike
-        /// SolicitacaoProcedimento it does not check _servicoSoap.Mensagens, so a transport failure
-        /// surfaces while parsing the reply.
+        /// Asks the insurer for the current state of a guide already requested. As in
+        /// SolicitacaoProcedimento, a transport failure returns only the service messages.
         /// </summary>
         public SituacaoAutorizacaoVm SolicitacaoStatusAutorizacao(SolicitacaoStatusAutorizacaoVm solicitacaoStatusAutorizazacao)
         {
@@ -213,6 +212,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = Fenbetec.Dominio.Extensoes.XmlTools.ToXmlString(solicitacaoStatusAutorizacao);
             _servicoSoap.SoapRequest(urlTiss, null, Fenbetec.Dominio.Extensoes.XmlTools.ToXmlOmitXmlDeclaration(solicitacaoStatusAutorizacao), WebService.Dominio.ObjetosValor.ContentType.TextXml, null, string.Empty, _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                retorno.StatusGlosa = new StatusGlosa
+                {
+                    GlosaDescricaoWs = _servicoSoap.Mensagens.ToStringList()
+                };
+                return retorno;
+            }
 
             var autorizacaoProcedimento = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -322,6 +330,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = Fenbetec.Dominio.Extensoes.XmlTools.ToXmlString(solicitacaoStatusAutorizacao);
             _servicoSoap.SoapRequest(urlTiss, null, Fenbetec.Dominio.Extensoes.XmlTools.ToXmlOmitXmlDeclaration(solicitacaoStatusAutorizacao), WebService.Dominio.ObjetosValor.ContentType.TextXml, null, string.Empty, _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                retorno.StatusGlosa = new StatusGlosa
+                {
+                    GlosaDescricaoWs = _servicoSoap.Mensagens.ToStringList()
+                };
+                return retorno;
+            }
 
             var autorizacaoProcedimento = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
