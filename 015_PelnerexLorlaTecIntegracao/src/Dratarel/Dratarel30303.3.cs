@@ -71,6 +71,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 soapAction: string.Empty,
                 _xmlnSoap);
 
+            if (_servicoSoap.Mensagens.Any())
+            {
+                viewModel.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return viewModel;
+            }
+
             // The reply is deserialized before the raw body is stored, so if deserialization
             // throws, XmlRetorno stays unset.
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
@@ -185,6 +191,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 null,
                 soapAction: string.Empty,
                 _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                viewModel.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return viewModel;
+            }
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             viewModel.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -347,6 +359,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 null,
                 soapAction: string.Empty,
                 _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                viewModel.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return viewModel;
+            }
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             viewModel.XmlRetorno = _servicoSoap.ResponseContentBody;

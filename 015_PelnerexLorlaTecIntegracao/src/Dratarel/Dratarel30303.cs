@@ -279,10 +279,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
 
-            // Nothing checks whether this request succeeded, so the response body read below is
-            // deserialised whatever happened on the wire.
-            _servicoSoap.SoapRequest(url, null, tissSolicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml,
-                null, string.Empty, _xmlnSoap, null, 100000);
+            // A failed request is reported as a denial built from the collected messages, and the
+            // response body is not read.
+            if (!_servicoSoap.SoapRequest(url, null, tissSolicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml,
+                null, string.Empty, _xmlnSoap, null, 100000))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+
+                return retorno;
+            }
 
             var retornoStatusAutorizacao = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
 
@@ -361,10 +366,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = tissCancelaGuiaWSAtual.ToXmlString();
 
-            // As in the status query, the result of the request is not checked before the response
+            // As in the status query, a failed request is reported as a denial before the response
             // is read.
-            _servicoSoap.SoapRequest(url, null, tissCancelaGuiaWSAtual.ToXmlOmitXmlDeclaration(), ContentType.TextXml,
-                null, string.Empty, _xmlnSoap, null, 100000);
+            if (!_servicoSoap.SoapRequest(url, null, tissCancelaGuiaWSAtual.ToXmlOmitXmlDeclaration(), ContentType.TextXml,
+                null, string.Empty, _xmlnSoap, null, 100000))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+
+                return retorno;
+            }
 
             var tissRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
 
