@@ -239,6 +239,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // separately without the XML declaration, so it can be embedded in the SOAP envelope.
             guiaConsultaVm.XmlEnvio = loteGuiasWs.ToXmlString();
             _servicoSoap.SoapRequest(url, null, loteGuiasWs.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, String.Empty, _xmlnSoap);
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaConsultaVm;
+            }
             // The response is deserialized before XmlRetorno is stored, so the raw body is not
             // kept on the result if deserialization throws.
             var protocoloRecebimentoWs = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
