@@ -59,6 +59,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                 contentType: ContentType.TextXml,
                 xmlnSoap: _xmlnSoap);
 
+            if (_servicoSoap.Mensagens.Any()) {
+                guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaSpSadtVm;
+            }
+
             // Deserialization runs before XmlRetorno is set, so if parsing fails the raw reply is
             // never stored on the view model.
             var resultado = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
@@ -152,6 +157,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                 body: sol.ToXmlOmitXmlDeclaration(true, true),
                 contentType: ContentType.TextXml,
                 xmlnSoap: _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any()) {
+                guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaSpSadtVm;
+            }
 
             var resultado = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             guiaSpSadtVm.XmlRetorno = _servicoSoap.ResponseContentBody; //retorno do webservice para armazenar no banco
@@ -284,6 +294,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                 body: loteGuia.ToXmlOmitXmlDeclaration(true, true),
                 contentType: ContentType.TextXml,
                 xmlnSoap: _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any()) {
+                loteGuiasVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return loteGuiasVm;
+            }
 
             var resultado = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             loteGuiasVm.XmlRetorno = _servicoSoap.ResponseContentBody; //retorno do webservice para armazenar no banco

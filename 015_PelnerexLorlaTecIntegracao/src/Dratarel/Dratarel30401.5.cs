@@ -223,8 +223,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             guiaInternacaoVm.XmlEnvio = xmlCancelaGuia.ToXmlString();
             _servicoSoap.SoapRequest(urlSolicitacaoProcedimento, null, xmlCancelaGuia.ToXmlOmitXmlDeclaration(), Pelnerex.WebService.Dominio.ObjetosValor.ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
-            // The SOAP message list is not checked here, so a failed call reaches parsing of the
-            // response body.
+            // Messages from the SOAP service mean transport or envelope failure, so they are turned
+            // into a denial status before the response body is parsed.
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaInternacaoVm;
+            }
+
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<TissV30401.reciboCancelaGuiaWS>();
             guiaInternacaoVm.XmlRetorno = _servicoSoap.ResponseContentBody;
 
@@ -298,8 +304,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             guiaInternacaoVm.XmlEnvio = xmlsolicitacaoStatusAutorizacao.ToXmlString();
             _servicoSoap.SoapRequest(urlSolicitacaoProcedimento, null, xmlsolicitacaoStatusAutorizacao.ToXmlOmitXmlDeclaration(), Pelnerex.WebService.Dominio.ObjetosValor.ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
-            // As with cancellation, SOAP-level messages are not checked before the response is
+            // As with cancellation, SOAP-level messages are checked before the response is
             // deserialized.
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaInternacaoVm;
+            }
+
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<TissV30401.situacaoAutorizacaoWS>();
             guiaInternacaoVm.XmlRetorno = _servicoSoap.ResponseContentBody;
             // The status reply reuses the admission authorization structure, so the mapping below

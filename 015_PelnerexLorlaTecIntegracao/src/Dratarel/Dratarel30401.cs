@@ -213,8 +213,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 			var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30401);
 			_servicoSoap.SoapRequest(url, null, solSadt.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
-			// This method does not check the request result or the SOAP messages, so a failed call
-			// goes straight to deserialization.
+			// As in SolicitacaoConsulta, any message left in the SOAP service after the call is
+			// turned into a denial status before the response body is parsed.
+			if (_servicoSoap.Mensagens.Any())
+			{
+				guiaSadt.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+				return guiaSadt;
+			}
+
 			var autorizacao = XmlTools.XmlToObject<situacaoAutorizacaoWS>(_servicoSoap.ResponseContentBody);
 			guiaSadt.XmlRetorno = _servicoSoap.ResponseContentBody;
 
@@ -286,8 +292,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 			guiaSadtCancela.XmlEnvio = gsadtCancela.ToXmlString();
 			_servicoSoap.SoapRequest(urlsolSadt, null, gsadtCancela.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
-			// As with the status query, the request outcome is not checked before the response
-			// body is parsed.
+			// As with the status query, SOAP messages are checked before the response body is
+			// parsed.
+			if (_servicoSoap.Mensagens.Any())
+			{
+				guiaSadtCancela.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+				return guiaSadtCancela;
+			}
+
 			var reciboCancelaSadt = XmlTools.XmlToObject<reciboCancelaGuiaWS>(_servicoSoap.ResponseContentBody);
 			guiaSadtCancela.XmlRetorno = _servicoSoap.ResponseContentBody;
 
