@@ -474,7 +474,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                     descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                 },
-                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture),
+                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture),
             }).ToList();
 
             solicitacaoProcedimentoWS.solicitacaoProcedimento = new ct_solicitacaoProcedimento

@@ -291,7 +291,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                     descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                 },
-                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
             }).ToList();
 
             solicitacaoProcedimentoRequest.solicitacaoProcedimento = new ct_solicitacaoProcedimento

@@ -94,7 +94,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                     descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                 },
-                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
             }).ToArray();
 
             // The admission request is placed in the Item choice of the generic procedure request.

@@ -41,7 +41,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                     descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                 },
-                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(System.Globalization.CultureInfo.CurrentCulture)
+                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(System.Globalization.CultureInfo.InvariantCulture)
             }).ToList();
 
             solicitacaoProcedimentoWs.solicitacaoProcedimento = new ct_solicitacaoProcedimento

@@ -150,7 +150,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     descricaoProcedimento = x.Procedimento.Descricao,
                     codigoProcedimento = x.Procedimento.Codigo
                 },
-                quantidadeSolicitada = x.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                quantidadeSolicitada = x.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
             }).ToArray();
 
             solicitacaoGuiaAdicional.observacao = guiaInternacao.Observacao;

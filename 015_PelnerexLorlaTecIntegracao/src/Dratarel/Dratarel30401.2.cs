@@ -303,7 +303,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                         descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                     },
-                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
                 }).ToList();
 
             solicitacaoProcedimentoWs.solicitacaoProcedimento = new ct_solicitacaoProcedimento

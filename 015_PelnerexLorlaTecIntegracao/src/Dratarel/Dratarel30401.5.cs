@@ -95,7 +95,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                         descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao,
                     },
-                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(),
+                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(System.Globalization.CultureInfo.InvariantCulture),
                 }).ToArray()
             };
 

@@ -58,7 +58,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                             codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                             descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                         },
-                        quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                        quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
                     })
                 .ToList();
 
@@ -229,12 +229,21 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
             ret.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
 
-            // Unlike SolicitacaoProcedimento, Mensagens is not checked after this call, so a
-            // failed request goes on to parse whatever ResponseContentBody holds.
+            // As in SolicitacaoProcedimento, any message left by the SOAP call is reported as the
+            // denial description and no response body is parsed.
             _servicoSoap.SoapRequest(url, null,
                 solicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(true, true, true),
                 contentType: ContentType.TextXml,
                 xmlnSoap: _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                ret.StatusGlosa = new StatusGlosa
+                {
+                    GlosaDescricaoWs = _servicoSoap.Mensagens.ToStringList()
+                };
+                return ret;
+            }
 
             var situacaoAutorizacaoWs = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             ret.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -341,12 +350,21 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
             ret.XmlEnvio = cancelaGuiaWs.ToXmlString();
 
-            // As with the status query, service messages are not checked before the response body
+            // As with the status query, service messages are checked before the response body
             // is parsed.
             _servicoSoap.SoapRequest(url, null,
                 cancelaGuiaWs.ToXmlOmitXmlDeclaration(true, true, true),
                 contentType: ContentType.TextXml,
                 xmlnSoap: _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                ret.StatusGlosa = new StatusGlosa
+                {
+                    GlosaDescricaoWs = _servicoSoap.Mensagens.ToStringList()
+                };
+                return ret;
+            }
             
             var reciboCancelaGuiaWs = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             ret.XmlRetorno = _servicoSoap.ResponseContentBody;

@@ -106,8 +106,6 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             GuiaInternacaoVm result = new GuiaInternacaoVm();
 
-            // quantidadeSolicitada is formatted with CultureInfo.CurrentCulture, so the decimal
-            // separator depends on the server culture. For example, 1.5 becomes "1,5" under pt-BR.
             solicitacaoProcedimentoWS tiss = new solicitacaoProcedimentoWS()
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns),
@@ -152,7 +150,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                 codigoProcedimento = x.Procedimento.Codigo,
                                 descricaoProcedimento = x.Procedimento.Descricao,
                             },
-                            quantidadeSolicitada = x.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture),
+                            quantidadeSolicitada = x.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture),
                         }).ToArray(),
                         observacao = guiaInternacao.Observacao,
                         dataSolicitacao = guiaInternacao.DataSolicitacao,

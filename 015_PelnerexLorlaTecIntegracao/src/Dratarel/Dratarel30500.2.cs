@@ -296,7 +296,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                         descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                     },
-                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
                 }).ToList();
 
             // The request date is always the moment of sending. The clinical annex and the

@@ -88,7 +88,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                         descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                     },
-                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
                 }).ToArray();
 
             // The admission request travels as the choice item of the generic procedure request.

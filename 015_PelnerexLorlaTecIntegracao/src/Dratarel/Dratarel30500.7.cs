@@ -147,7 +147,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                 codigoProcedimento = x.Procedimento.Codigo,
                                 descricaoProcedimento = x.Procedimento.Descricao
                             },
-                            quantidadeSolicitada = x.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                            quantidadeSolicitada = x.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
                         }).ToArray(),
                         observacao = guiaInternacao.Observacao,
                         dataSolicitacao = guiaInternacao.DataSolicitacao

@@ -552,7 +552,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                     descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                 },
-                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
             }).ToList();
             xmlEnvio.solicitacaoProcedimento = new ct_solicitacaoProcedimento
             {
@@ -1278,7 +1278,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                         descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                     },
-                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                    quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
                 }).ToArray()
             };
             xmlEnvio.solicitacaoProcedimento = new ct_solicitacaoProcedimento
@@ -1481,7 +1481,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                     descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                 },
-                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                quantidadeSolicitada = procedimentoSolicitado.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
             }).ToList();
             xmlEnvio.solicitacaoProcedimento = new ct_solicitacaoProcedimento
             {
@@ -1802,7 +1802,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         codigoProcedimento = x.Procedimento.Codigo,
                         descricaoProcedimento = x.Procedimento.Descricao
                     },
-                    quantidadeSolicitada = x.QuantidadeSolicitada.ToString(CultureInfo.CurrentCulture)
+                    quantidadeSolicitada = x.QuantidadeSolicitada.ToString(CultureInfo.InvariantCulture)
                 }).ToArray(),
                 observacao = guiaInternacao.Observacao,
                 dataSolicitacao = guiaInternacao.DataSolicitacao
