@@ -148,5 +148,33 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
             Assert.Null(recibo.XmlRetorno);
             Assert.False(string.IsNullOrWhiteSpace(recibo.StatusGlosa?.GlosaDescricaoWs));
         }
+
+        /// <summary>The consultation batch names the executing provider by its code at the operator, as the header does, not as a CPF.</summary>
+        [Fact]
+        public void LoteGuiaConsulta30500_ContratadoExecutanteVaiPeloCodigoNaOperadora()
+        {
+            var contratado = Contratado(VersaoTiss.V30500, $"{Host.Base}/WsTiss30500");
+            var beneficiario = new Beneficiario { Nome = "Maria da Silva" };
+            var guia = new GuiaConsulta
+            {
+                NumeroGuiaPrestador = DateTime.Now.ToString("yyyyMMddHHmmssfff"), NumeroLote = "1", SequencialTransacao = "77",
+                ContratadoConvenio = contratado, Beneficiario = beneficiario,
+                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Beneficiario = beneficiario, Convenio = contratado.Convenio },
+                ProfissionalExecutante = new Profissional
+                {
+                    Nome = "Ana Souza", ConselhoProfissional = new ConselhoProfissional { Codigo = 6 }, NumeroConselhoProfissional = "12345",
+                    UfConselho = new Uf { Codigo = 35 },
+                },
+                CboProfissionalExecutante = new Cbo { Codigo = 225125 },
+                Procedimento = new Procedimento { TabelaProcedimento = new TabelaProcedimento { Codigo = 22 }, Codigo = "10101012" },
+            };
+
+            var lote = new Dratarel30500(null, new ServicoSoap()).LoteGuiaConsulta(guia);
+
+            var executante = System.Xml.Linq.XElement.Parse(lote.XmlEnvio).Descendants().Single(e => e.Name.LocalName == "contratadoExecutante");
+            Assert.Equal("codigoPrestadorNaOperadora", executante.Elements().First().Name.LocalName);
+            Assert.Equal("P1", executante.Elements().First().Value);
+            Assert.NotNull(lote.NumeroProtocolo);
+        }
     }
 }

@@ -82,14 +82,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 };
 
                 // Requesting and executing party both use the same contracted party code, tagged
-                // as a CPF, so the guide reports the provider as requesting and executing the
-                // consultation.
+                // as the provider's code at the operator, so the guide reports the provider as
+                // requesting and executing the consultation.
                 ctm_SpsadtGuiaRequest.dadosSolicitante = new ctm_spsadtGuiaDadosSolicitante
                 {
                     contratadoSolicitante = new ct_contratadoDados
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.cpfContratado,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                     },
                     profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -112,7 +112,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ct_contratadoDados
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.cpfContratado,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                     },
                     CNES = ((UsuarioMed)guiaConsulta.ProfissionalExecutante).Cnes
@@ -194,7 +194,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ctm_consultaGuiaContratadoExecutante
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = ItemChoiceType1.cpfContratado,
+                        ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome,
                         CNES = guiaConsulta.ContratadoConvenio.Contratado.Cnes
                     },

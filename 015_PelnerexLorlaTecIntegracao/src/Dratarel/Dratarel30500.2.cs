@@ -92,7 +92,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoSolicitante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ItemChoiceType1.cpfContratado,
+                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                         },
                         profissionalSolicitante = new ct_contratadoProfissionalDados
@@ -115,7 +115,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         contratadoExecutante = new ct_contratadoDados
                         {
                             Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ItemChoiceType1.cpfContratado,
+                            ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ItemChoiceType1.codigoPrestadorNaOperadora,
                             nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome
                         },
                         CNES = guiaConsulta.ProfissionalExecutante.Cnes
@@ -199,7 +199,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     contratadoExecutante = new ctm_consultaGuiaContratadoExecutante
                     {
                         Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
-                        ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ItemChoiceType1.cpfContratado,
+                        ItemElementName = Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.ItemChoiceType1.codigoPrestadorNaOperadora,
                         nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome,
                         CNES = guiaConsulta.ContratadoConvenio.Contratado.Cnes
                     },
@@ -236,8 +236,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             guiaConsultaVm.XmlEnvio = envelope.ToXmlString();
             _servicoSoap.SoapRequest(urlTissLoteGuias, null, envelope.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
-            // The body is parsed as a receipt protocol without first checking
-            // _servicoSoap.Mensagens, unlike SolicitacaoGuiaSpSadt.
+            // Transport or SOAP messages end the call before the body is parsed, as in
+            // SolicitacaoGuiaSpSadt.
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+
+                return guiaConsultaVm;
+            }
+
             var protocoloRecebido = XmlTools.XmlToObject<protocoloRecebimentoWS>(_servicoSoap.ResponseContentBody);
             guiaConsultaVm.XmlRetorno = _servicoSoap.ResponseContentBody;
 
