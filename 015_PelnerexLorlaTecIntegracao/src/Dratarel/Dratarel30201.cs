@@ -780,7 +780,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                             codigoProcedimento = procedimentoExecutado.ProcedimentoSolicitado.Procedimento.Codigo,
                             descricaoProcedimento = procedimentoExecutado.ProcedimentoSolicitado.Procedimento.Descricao
                         },
-                        quantidadeExecutada = procedimentoExecutado.QuantidadeExecutada.ToString(CultureInfo.CurrentCulture)
+                        quantidadeExecutada = procedimentoExecutado.QuantidadeExecutada.ToString(CultureInfo.InvariantCulture)
                     });
                 }
 

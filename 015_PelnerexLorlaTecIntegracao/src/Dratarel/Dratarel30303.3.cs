@@ -337,7 +337,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                             codigoProcedimento = procedimentoExecutado.ProcedimentoSolicitado.Procedimento.Codigo,
                             descricaoProcedimento = procedimentoExecutado.ProcedimentoSolicitado.Procedimento.Descricao
                         },
-                        quantidadeExecutada = procedimentoExecutado.QuantidadeExecutada.ToString(System.Globalization.CultureInfo.CurrentCulture),
+                        quantidadeExecutada = procedimentoExecutado.QuantidadeExecutada.ToString(System.Globalization.CultureInfo.InvariantCulture),
                     });
                 }
 

@@ -271,7 +271,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                             codigoProcedimento = pe.ProcedimentoSolicitado.Procedimento.Codigo,
                             descricaoProcedimento = pe.ProcedimentoSolicitado.Procedimento.Descricao
                         },
-                        quantidadeExecutada = pe.QuantidadeExecutada.ToString(CultureInfo.CurrentCulture)
+                        quantidadeExecutada = pe.QuantidadeExecutada.ToString(CultureInfo.InvariantCulture)
                     });
                 }
 

@@ -339,7 +339,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                             codigoProcedimento = p.ProcedimentoSolicitado.Procedimento.Codigo,
                             descricaoProcedimento = p.ProcedimentoSolicitado.Procedimento.Descricao
                         },
-                        quantidadeExecutada = p.QuantidadeExecutada.ToString(CultureInfo.CurrentCulture)
+                        quantidadeExecutada = p.QuantidadeExecutada.ToString(CultureInfo.InvariantCulture)
                     });
                 }
 

@@ -878,7 +878,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                             codigoProcedimento = procedimentoSolicitado.ProcedimentoSolicitado.Procedimento.Codigo,
                             descricaoProcedimento = procedimentoSolicitado.ProcedimentoSolicitado.Procedimento.Descricao
                         },
-                        quantidadeExecutada = procedimentoSolicitado.QuantidadeExecutada.ToString(CultureInfo.CurrentCulture)
+                        quantidadeExecutada = procedimentoSolicitado.QuantidadeExecutada.ToString(CultureInfo.InvariantCulture)
                     });
                 }
 
