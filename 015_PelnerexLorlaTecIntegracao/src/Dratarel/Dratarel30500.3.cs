@@ -72,6 +72,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             string.Empty,
             _xmlnSoap);
 
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaSpSadtVm;
+            }
+
             // The reply is parsed before it is stored, so an unparseable body throws and
             // XmlRetorno is left empty.
             var situacaoAutorizacaoWS = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
@@ -189,6 +195,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             null,
             string.Empty,
             _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaSpSadtVm;
+            }
 
             var reciboCancelaGuiaWS = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
 
@@ -364,6 +376,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 null,
                 string.Empty,
                 _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaSpSadtVm;
+            }
 
             var protocoloRecebimentoWS = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             guiaSpSadtVm.XmlRetorno = _servicoSoap.ResponseContentBody;

@@ -202,8 +202,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             _servicoSoap.SoapRequest(url, null, cancelaGuiaSoap.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap, null, 100000);
 
-            // Unlike the admission request, Mensagens is not checked here. The response body is
-            // parsed directly.
+            // As in the admission request, Mensagens is checked before the response body is
+            // parsed.
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaInternacaoVm;
+            }
+
             var respostaCancelaGuia = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
 
             guiaInternacaoVm.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -267,6 +273,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             guiaInternacaoVm.XmlEnvio = soap.ToXmlString();
 
             _servicoSoap.SoapRequest(url, null, soap.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap, null, 100000);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return guiaInternacaoVm;
+            }
 
             var respostaAs = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
 

@@ -78,8 +78,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             string url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30500);
 
-            // Only this method checks the return value of SoapRequest. The other three ignore it
-            // and read the response body whatever happened.
+            // Only this method checks the return value of SoapRequest; the other three check the
+            // messages that ServicoSoap collected.
             if (!_servicoSoap.SoapRequest(url,
                                 null,
                                 obj.ToXmlOmitXmlDeclaration(true, true, true),
@@ -311,8 +311,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 null,
                 string.Empty, _xmlnSoap, null, 100000);
 
-            // No failure check comes before this point, so the body of a failed request is
-            // deserialized as if it were a valid response.
+            // As in SolicitacaoConsulta, a transport failure is reported as a denial status with
+            // no code, and XmlRetorno stays unset.
+            if (_servicoSoap.Mensagens.Any())
+            {
+                resultado.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return resultado;
+            }
+
             var gerenciarSituacaoAutorizacaoTiss = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             resultado.XmlRetorno = _servicoSoap.ResponseContentBody;
 
@@ -408,8 +414,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 null,
                 string.Empty, _xmlnSoap, null, 100000);
 
-            // No failure check comes before this point. A failed request is deserialized and read
-            // in the same way as a successful one.
+            // As in SolicitacaoConsulta, a transport failure is reported as a denial status with
+            // no code, and XmlRetorno stays unset.
+            if (_servicoSoap.Mensagens.Any())
+            {
+                resultado.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return resultado;
+            }
+
             var encaminhaTissRecibo = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             resultado.XmlRetorno = _servicoSoap.ResponseContentBody;
 
