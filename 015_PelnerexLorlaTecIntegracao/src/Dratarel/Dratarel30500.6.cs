@@ -222,9 +222,18 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var urlServico = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
             retorno.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
 
-            // Unlike SolicitacaoProcedimento, this method parses the reply body directly after
-            // sending, without first looking at _servicoSoap.Mensagens.
+            // As in SolicitacaoProcedimento, transport or SOAP messages end the call before the
+            // reply body is parsed.
             _servicoSoap.SoapRequest(urlServico, null, solicitacaoStatusAutorizacaoWS.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+
+            if (_servicoSoap.Mensagens.Any())
+            {
+                retorno.StatusGlosa = new StatusGlosa()
+                {
+                    GlosaDescricaoWs = _servicoSoap.Mensagens.ToStringList()
+                };
+                return retorno;
+            }
 
             var situacaoAutorizacao = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -338,8 +347,16 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
 
 
-            // The reply is parsed directly after sending, without first looking at
-            // _servicoSoap.Mensagens.
+            // Transport or SOAP messages end the call before the reply is parsed.
+            if (_servicoSoap.Mensagens.Any())
+            {
+                retorno.StatusGlosa = new StatusGlosa()
+                {
+                    GlosaDescricaoWs = _servicoSoap.Mensagens.ToStringList()
+                };
+                return retorno;
+            }
+
             var reciboCancelaGuia = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
 
