@@ -220,9 +220,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
             var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
-            // The result of SoapRequest is not checked here; parsing goes on with whatever
-            // ResponseContentBody holds after the call.
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            // A failed SoapRequest ends the call with the transport messages as a glosa; otherwise
+            // parsing goes on with whatever ResponseContentBody holds after the call.
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return retorno;
+            }
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -291,9 +295,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
             var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
-            // The result of SoapRequest is not checked; the reply body is parsed as a cancellation
-            // recibo directly.
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            // A failed SoapRequest ends the call with the transport messages as a glosa; otherwise
+            // the reply body is parsed as a cancellation recibo directly.
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return retorno;
+            }
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -506,9 +514,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
-            // The result of SoapRequest is not checked; the body is parsed as a receipt protocol
-            // directly.
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            // A failed SoapRequest ends the call with the transport messages as a glosa; otherwise
+            // the body is parsed as a receipt protocol directly.
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return retorno;
+            }
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -669,7 +681,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var url = guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return retorno;
+            }
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
             xmlRetorno.GetDadosAutorizacaoServico(out ct_motivoGlosa glosa, out ctm_autorizacaoServico autorizacaoServico);
@@ -757,7 +773,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var url =
                 contratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return retorno;
+            }
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -896,9 +916,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
 
-            // The result of SoapRequest is not checked; the body is parsed as a receipt protocol
-            // directly.
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            // A failed SoapRequest ends the call with the transport messages as a glosa; otherwise
+            // the body is parsed as a receipt protocol directly.
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return retorno;
+            }
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<protocoloRecebimentoWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
             xmlRetorno.GetDados(out ct_motivoGlosa glosa, out ct_protocoloRecebimento retornoRecebimento);
@@ -1367,7 +1391,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return retorno;
+            }
 
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
@@ -1421,7 +1449,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+                return retorno;
+            }
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
             xmlRetorno.GetDadosAutorizacaoInternacao(out ct_motivoGlosa glosa, out ctm_autorizacaoInternacao autorizacaoInternacao);
@@ -1599,7 +1631,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = new StatusGlosa { GlosaDescricaoWs = _servicoSoap.Mensagens.ToStringList() };
+                return retorno;
+            }
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
             xmlRetorno.GetDadosAutorizacaoServico(out ct_motivoGlosa glosa, out ctm_autorizacaoServico autorizacaoServico);
@@ -1676,7 +1712,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V40100);
             retorno.XmlEnvio = xmlEnvio.ToXmlString();
-            _servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            if (!_servicoSoap.SoapRequest(url, null, xmlEnvio.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            {
+                retorno.StatusGlosa = new StatusGlosa { GlosaDescricaoWs = _servicoSoap.Mensagens.ToStringList() };
+                return retorno;
+            }
             var xmlRetorno = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
             xmlRetorno.GetDados(out ct_motivoGlosa glosa, out ct_guiaCancelamentoRecibo guiaCancelamento);
