@@ -9,15 +9,19 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 {
     /// <summary>
     /// Builds the occupational health certificate as a single A4 page drawn at absolute
-    /// coordinates. All drawing state is held in static fields, so two calls running at the same
-    /// time would write into each other's document.
+    /// coordinates. All drawing state is held in thread-static fields, so two calls running at the
+    /// same time on different threads each write into their own document.
     /// </summary>
     class AtestadoSaudeOcupacionalPdf
     {
 
+        [ThreadStatic]
         private static Document _doc;
+        [ThreadStatic]
         private static MemoryStream _output;
+        [ThreadStatic]
         private static PdfContentByte _cb;
+        [ThreadStatic]
         private static ColumnText _ct;
 
         /// <summary>
