@@ -11,8 +11,7 @@ using Fenbetec.Dominio.Servicos;
 namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 {
     /// <summary>
-    /// _doc and _cb are static, so constructing another instance replaces the document of any
-    /// earlier one; finish GerarPdf before creating the next.
+    /// _doc and _cb belong to each instance, so every instance builds its own document.
     /// </summary>
     internal class ComprovanteProcedimentoGuiaPdf
     {
@@ -26,9 +25,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         private int _posXFimObjectoAnterior;
 
         private int _posYInicioAtual;
-        private static Document _doc;
+        private Document _doc;
         private readonly MemoryStream _output;
-        private static PdfContentByte _cb;
+        private PdfContentByte _cb;
         private readonly IList<string> _mensagens;
 
         public ComprovanteProcedimentoGuiaPdf()
