@@ -12,17 +12,22 @@ using Fenbetec.Dominio.Servicos;
 namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs;
 
 /// <summary>
-/// Builds the usage report. All state is static, so concurrent calls would overwrite each other's
-/// document and stream.
+/// Builds the usage report. The drawing state is static but held per thread, so concurrent calls
+/// each work on their own document and stream.
 /// </summary>
 internal class DadosUtilizacaoPdf
 {
     #region Atributos
 
+    [ThreadStatic]
     public static int posY;
+    [ThreadStatic]
     public static Document _doc;
+    [ThreadStatic]
     private static MemoryStream _output;
+    [ThreadStatic]
     public static ColumnText _ct;
+    [ThreadStatic]
     public static PdfContentByte _cb;
 
     public static IList<string> Mensagens;
