@@ -18,17 +18,17 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
        /// </summary>
        public class DemonstrativoCobrancaPdf
         {
-            static Document _doc;
-            static MemoryStream _output;
-            static PdfContentByte _cb;
-            static ColumnText _ct;
+            [ThreadStatic] static Document _doc;
+            [ThreadStatic] static MemoryStream _output;
+            [ThreadStatic] static PdfContentByte _cb;
+            [ThreadStatic] static ColumnText _ct;
              
             /// <summary>
             /// Top cursor position, in points, for a fresh landscape A4 page. It is used both at
             /// start-up and after every page break.
             /// </summary>
             const int AlturaMax = 570;
-            static int _altura;
+            [ThreadStatic] static int _altura;
 
             /// <summary>
             /// Vertical text cursor. Every assignment checks for the bottom margin. Once the value
@@ -57,8 +57,8 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 }
             }
 
-            static DadosCobranca _dadosCobranca;
-            static Convenio _convenio;
+            [ThreadStatic] static DadosCobranca _dadosCobranca;
+            [ThreadStatic] static Convenio _convenio;
             
             /// <summary>
             /// Output order is header, invoices, totals, then members. Each step continues from the
