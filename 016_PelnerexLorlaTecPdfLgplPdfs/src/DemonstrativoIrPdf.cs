@@ -301,9 +301,10 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             // row is at 500 and the tenth at 320.
             int y = 520;
             // The layout depends on whether a company user was passed, not on the beneficiary
-            // list. With no company and a null list, the foreach throws.
+            // list. With no company and a null list, no rows are drawn.
             if (empresa == null)
             {
+                if (demonstrativoIr.Beneficiarios != null)
                 foreach (var item in demonstrativoIr.Beneficiarios)
                 {
                     y -= 20;
