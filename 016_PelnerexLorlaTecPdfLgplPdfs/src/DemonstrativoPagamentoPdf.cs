@@ -59,16 +59,16 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     // totals and only the summary slice changes.
                     Report(contratadoConvenio, demonstrativoPagamento?[0]);
                     // Pagination depends on DadosResumo advancing _skip by 8 per page; with 20
-                    // summary rows, pages start at 0, 8 and 16, and the loop stops once _skip
-                    // reaches 24. The count is taken on raw rows, not on grouped rows.
-                    if (_skip <= demonstrativoPagamento?[0].pagamentos[0].dadosResumo.Length - 1)
+                    // grouped summary rows, pages start at 0, 8 and 16, and the loop stops once _skip
+                    // reaches 24. The count is taken on grouped rows, as DadosResumo pages them.
+                    if (_skip <= demonstrativoPagamento?[0].pagamentos[0].dadosResumo.GroupBy(x => new { x.dataProtocolo, x.numeroProtocolo, x.numeroLote }).Count() - 1)
                     {
                         // Resetting to 0 makes the next NovaLinha start again at the top of the
                         // new page.
                         _posYInicioAtual = 0;
                         _doc.NewPage();
                     }
-                } while (_skip <= demonstrativoPagamento?[0].pagamentos[0].dadosResumo.Length - 1);
+                } while (_skip <= demonstrativoPagamento?[0].pagamentos[0].dadosResumo.GroupBy(x => new { x.dataProtocolo, x.numeroProtocolo, x.numeroLote }).Count() - 1);
 
                 _doc.Close();
                 pdfByteArray = _output.ToArray();
