@@ -10,12 +10,13 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 {
     /// <summary>
-    /// All layout state and the document live in static fields, so GerarPdf is not reentrant: two
-    /// concurrent calls would share _doc, _output and _cb and interleave their output.
+    /// All layout state and the document live in static fields, so GerarPdf is synchronized:
+    /// concurrent calls run one at a time instead of sharing _doc, _output and _cb.
     /// </summary>
     internal class EnvioLotePdf
     {
@@ -31,6 +32,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         private static MemoryStream _output;
         private static PdfContentByte _cb;
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static byte[] GerarPdf(EnvioLote envioLote, IList<GlosaGuiaLote> glosasGuia, IList<GuiaLote> guias, Convenio convenio) 
         {
             try
@@ -69,7 +71,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 NovoCampo(300, "Prestador", envioLote.Contratado.Nome ?? "");
                 NovoCampo(150, "Nº Lote", envioLote.NumeroLote ?? "");
                 NovoCampo(150, "Nº Protocolo", envioLote.NumeroProtocolo ?? "");
-                NovoCampo(200, "Data Inclusão", envioLote.CriadoEm?.ToString() ?? null);
+                NovoCampo(200, "Data Inclusão", envioLote.CriadoEm?.ToString() ?? "");
 
                 NovaLinha();
 
