@@ -314,7 +314,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             // Section heading, centred across the full 595-point page width with its top edge at
             // Altura+10.
             _ct.SetSimpleColumn(new Phrase(new Chunk("CONSULTAS", FontFactory.GetFont("Courier-Bold", 9, Font.NORMAL))),
-                0, Altura + 10, 595, 50, 15f, Element.ALIGN_CENTER);
+                0, Altura + 10, 595, 10, 15f, Element.ALIGN_CENTER);
             _ct.Go();
 
             Altura = Altura - 15;
@@ -439,7 +439,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             }
 
             _ct.SetSimpleColumn(new Phrase(new Chunk(tipo, FontFactory.GetFont("Courier-Bold", 9, Font.NORMAL))), 0,
-                Altura + 10, 595, 50, 15f, Element.ALIGN_CENTER);
+                Altura + 10, 595, 10, 15f, Element.ALIGN_CENTER);
             _ct.Go();
 
             Altura = Altura - 15;
