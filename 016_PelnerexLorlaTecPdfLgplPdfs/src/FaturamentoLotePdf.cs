@@ -10,15 +10,15 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
     public class FaturamentoLotePdf
     {
         /// <summary>
-        /// All drawing state is static and is rebuilt on every GerarPdf call. Concurrent calls
-        /// share these fields and would interleave output, so calls must not overlap.
+        /// All drawing state is static per thread and is rebuilt on every GerarPdf call. Each
+        /// thread has its own copy of these fields, so concurrent calls do not share state.
         /// </summary>
-        private static Document _doc;
-        private static MemoryStream _output;
-        private static PdfWriter _writer;
-        private static PdfContentByte _cb;
-        private static ColumnText _ct;
-        private static int _altura;
+        [ThreadStatic] private static Document _doc;
+        [ThreadStatic] private static MemoryStream _output;
+        [ThreadStatic] private static PdfWriter _writer;
+        [ThreadStatic] private static PdfContentByte _cb;
+        [ThreadStatic] private static ColumnText _ct;
+        [ThreadStatic] private static int _altura;
 
         /// <summary>
         /// Returns the bytes of a finished PDF. Any exception in layout or data access is turned
