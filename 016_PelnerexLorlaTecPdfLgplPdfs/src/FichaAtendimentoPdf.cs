@@ -10,8 +10,8 @@ using System.Linq;
 namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 {
     /// <summary>
-    /// Builds the visit intake sheet as a single page, drawn mostly with absolute coordinates on
-    /// the direct content layer.
+    /// Builds the visit intake sheet, drawn mostly with absolute coordinates on the direct content
+    /// layer, starting a new page when item rows reach the bottom margin.
     /// </summary>
     public class FichaAtendimentoPdf
     {
@@ -232,11 +232,11 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 cb.BeginText();
                 cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 9);
                 cb.SetTextMatrix(380, 690);
-                // long.Parse throws on spaces, dashes or other non-digit text, and that sends the
-                // whole sheet to the error document. Parsing also drops leading zeros. For
+                // Non-digit characters are removed before parsing, and a value with no digits
+                // prints as empty. Parsing also drops leading zeros. For
                 // example, "1133334444" prints as " (11) 3333 - 4444", including the leading space
                 // from the format string.
-                cb.ShowText(atendimento.Beneficiario.TelefoneResidencial != null ? string.Format("{0: (##) #### - ####}", long.Parse(atendimento.Beneficiario.TelefoneResidencial)) : string.Empty);
+                cb.ShowText(!string.IsNullOrEmpty(atendimento.Beneficiario.TelefoneResidencial.RemoveMascara()) ? string.Format("{0: (##) #### - ####}", long.Parse(atendimento.Beneficiario.TelefoneResidencial.RemoveMascara())) : string.Empty);
                 cb.EndText();
 
                 cb.MoveTo(560, 685);
@@ -255,7 +255,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 cb.SetTextMatrix(475, 690);
                 // Same parsing rule as the home phone, with a five-digit middle group. For
                 // example, "11987654321" prints as " (11) 98765 - 4321".
-                cb.ShowText(atendimento.Beneficiario.TelefoneCelular != null ? string.Format("{0: (##) ##### - ####}", long.Parse(atendimento.Beneficiario.TelefoneCelular)) : string.Empty);
+                cb.ShowText(!string.IsNullOrEmpty(atendimento.Beneficiario.TelefoneCelular.RemoveMascara()) ? string.Format("{0: (##) ##### - ####}", long.Parse(atendimento.Beneficiario.TelefoneCelular.RemoveMascara())) : string.Empty);
                 cb.EndText();
 
                 cb.SetColorFill(BaseColor.LightGray);
@@ -369,10 +369,15 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     yPos += 13;
 
                     // Rows are drawn at absolute coordinates from yPos, so every active item adds
-                    // 25 points of downward travel on the single page.
+                    // 25 points of downward travel, continuing on a new page below the bottom margin.
                     foreach (var exame in atendimento.Exames.Where(x => x.Cancelado == false))
                     {
                         yPos -= 25;
+                        if (yPos - 17 < doc.Bottom)
+                        {
+                            doc.NewPage();
+                            yPos = (int)doc.Top;
+                        }
                         cb.MoveTo(35, yPos - 3);
                         cb.LineTo(490, yPos - 3);
                         cb.LineTo(490, yPos - 17);
@@ -438,6 +443,11 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     foreach (var despesa in atendimento.Despesas.Where(x => x.Cancelado == false))
                     {
                         yPos -= 25;
+                        if (yPos - 17 < doc.Bottom)
+                        {
+                            doc.NewPage();
+                            yPos = (int)doc.Top;
+                        }
                         cb.MoveTo(35, yPos - 3);
                         cb.LineTo(490, yPos - 3);
                         cb.LineTo(490, yPos - 17);
@@ -483,9 +493,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             }
             catch (Exception ex)
             {
-                // Any exception raised anywhere above lands here, including the empty-visit check,
-                // a non-numeric phone and a null patient or provider. The caller then gets a
-                // standalone error PDF from PdfUtil, and the partly built sheet is discarded.
+                // Any exception raised anywhere above lands here, including the empty-visit check
+                // and a null patient or provider. The caller then gets a standalone error PDF from
+                // PdfUtil, and the partly built sheet is discarded.
                 return PdfUtil.GerarPdf(ex);
             }
         }

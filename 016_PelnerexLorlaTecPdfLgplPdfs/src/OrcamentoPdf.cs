@@ -123,16 +123,17 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             _cb.EndText();
 
             string telefone;
-            if (orcamento.Beneficiario.CelularNumero != null)
+            var celular = orcamento.Beneficiario.CelularNumero.RemoveMascara();
+            if (!string.IsNullOrEmpty(celular))
             {
                 // Numbers of 9 or more digits get a five-digit block after the area code, shorter
                 // ones a four-digit block. For example, "11987654321" becomes "(11) 98765-4321".
-                // Convert.ToInt64 throws on any non-digit character, so the stored number must
-                // contain digits only.
-                if (orcamento.Beneficiario.CelularNumero.Length >= 9)
-                    telefone = string.Format("{0:(##) #####-####}", System.Convert.ToInt64(orcamento.Beneficiario.CelularNumero));
+                // Non-digit characters are removed first, and a number with no digits prints as
+                // empty.
+                if (celular.Length >= 9)
+                    telefone = string.Format("{0:(##) #####-####}", System.Convert.ToInt64(celular));
                 else
-                    telefone = string.Format("{0:(##) ####-####}", System.Convert.ToInt64(orcamento.Beneficiario.CelularNumero));
+                    telefone = string.Format("{0:(##) ####-####}", System.Convert.ToInt64(celular));
             }
             else
             {

@@ -40,6 +40,23 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         }
 
         [Fact]
+        public void GerarFichaAtendimentoPdf_com_telefone_com_mascara_e_30_exames_continua_na_pagina_seguinte()
+        {
+            var atendimento = Amostras.AtendimentoClinica();
+            atendimento.Beneficiario.AddContato(TipoContato.TelefoneResidencial, "(19) 3333-0000");
+            for (var i = 1; i < 30; i++)
+            {
+                atendimento.Exames.Add(new AtendimentoClinicaExame { AtendimentoClinica = atendimento, Exame = new Exame { Sinonimo = "EXAME" + i }, QuantidadeSolicitada = 1 });
+            }
+
+            var pdf = _servico.GerarFichaAtendimentoPdf(atendimento);
+
+            Pdf.Mostra(pdf, Amostras.NomeBeneficiario, "3333 - 0000");
+            Assert.Equal(2, Pdf.Paginas(pdf));
+            Assert.Contains("EXAME29", Pdf.Conteudo(pdf, 2));
+        }
+
+        [Fact]
         public void GerarEtiquetaPdf_mostra_a_etiqueta()
         {
             var pdf = _servico.GerarEtiquetaPdf(Amostras.AtendimentoClinica(), 1);
