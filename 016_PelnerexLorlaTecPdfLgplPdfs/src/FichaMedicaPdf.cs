@@ -18,9 +18,13 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         /// These fields hold the state of the document being built. GerarPdf assigns them again on
         /// every call, and every drawing method below reads them rather than taking parameters.
         /// </summary>
+        [ThreadStatic]
         static Document _doc;
+        [ThreadStatic]
         static MemoryStream _output;
+        [ThreadStatic]
         static PdfContentByte _cb;
+        [ThreadStatic]
         static ColumnText _ct;
 
 
