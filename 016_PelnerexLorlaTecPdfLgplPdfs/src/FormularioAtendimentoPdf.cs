@@ -9,7 +9,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 {
     class FormularioAtendimentoPdf
     {
+        [ThreadStatic]
         private static int _posY;
+        [ThreadStatic]
         private static PdfContentByte _cb;
 
         /// <summary>
@@ -40,6 +42,12 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 
                 foreach (var id in ids)
                 {
+                    if (_posY < 200)
+                    {
+                        document.NewPage();
+                        _posY = 880;
+                    }
+
                     // Skips the separator before the first entry and once _posY has dropped below
                     // 200. Each entry uses 80 + 30 + 30 + 30 = 170 points, so the second separator
                     // check sees 880 - 170 = 710 and draws the dash at 680.

@@ -88,6 +88,16 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         }
 
         [Fact]
+        public void GerarFormularioAtendimentoPdf_poe_o_sexto_atendimento_na_segunda_pagina()
+        {
+            var pdf = _servico.GerarFormularioAtendimentoPdf(new List<long> { 1001, 1002, 1003, 1004, 1005, 1006 });
+
+            Pdf.Mostra(pdf, "1005");
+            Assert.Equal(2, Pdf.Paginas(pdf));
+            Assert.Contains("1006", Pdf.Conteudo(pdf, 2));
+        }
+
+        [Fact]
         public void GerarImpressaoProntuariosPdf_mostra_cada_tipo_de_resposta()
         {
             var atendimento = Amostras.AtendimentoClinica();
