@@ -231,9 +231,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             NovoCampo(270, "67 - Assinatura do Beneficiário ou Responsável", "");
             NovoCampo(270, "68 - Assinatura do Contratado", "");
 
-            // The expense pages are added after this form page, so they appear after it in the
-            // document.
-            if (guiaSpSadt.AtendimentoClinica?.Despesas.Count > 0)
+            // The expense pages are added after the last form page, so they appear after it in
+            // the document.
+            if (pagina == quantPaginas && guiaSpSadt.AtendimentoClinica?.Despesas.Count > 0)
             {
                 GuiaDespesa(guiaSpSadt);
             }
@@ -589,6 +589,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             {
                 acrescentar += 10;
 
+                _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont("Helvetica").BaseFont, 7);
 
                 _cb.SetTextMatrix(20, posYTxt - acrescentar - 1);
@@ -609,6 +610,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 _cb.ShowText(equipe.Profissional.UfConselho.Sigla);
                 _cb.SetTextMatrix(780, posYTxt - acrescentar - 1);
                 _cb.ShowText(equipe.Cbo.Codigo.ToString());
+                _cb.EndText();
 
                 _cb.SetColorStroke(BaseColor.Gray);
                 _cb.MoveTo(13f, posYTxt - acrescentar - 3);
@@ -722,14 +724,17 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     }
                     else
                     {
+                        _cb.ClosePathStroke();
                         acrescentar = acrescentar + 2;
                         _posXFimObjectoAnterior = _posXFimObjectoAnterior + 165;
                     }
 
                     // The two-digit "10" is shifted 2 points left so it lines up with the single
                     // digits above it.
+                    _cb.BeginText();
                     _cb.SetTextMatrix(_posXFimObjectoAnterior - (acrescentar == 10 ? 2 : 0), posYTxt - alturaDivisoria - 1);
                     _cb.ShowText(acrescentar + " - ");
+                    _cb.EndText();
                     _cb.MoveTo(_posXFimObjectoAnterior+10, posYTxt - alturaDivisoria - 3);
                     _cb.LineTo(_posXFimObjectoAnterior+58, posYTxt - alturaDivisoria - 3);
 
@@ -737,7 +742,8 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     _cb.LineTo(_posXFimObjectoAnterior + 150, posYTxt - alturaDivisoria - 3);
                 }
 
-                // All segments of a row are collected and stroked once here. The outer loop of
+                // Each column's segments are stroked before the next column; the last column's
+                // segments are stroked here. The outer loop of
                 // ProcedimentosEmSerie also reuses the X cursor, so it is reset to 0 afterwards
                 // for NovoCampo.
                 _cb.ClosePathStroke();

@@ -73,6 +73,24 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         }
 
         [Fact]
+        public void GerarGuiaSpSadtPdf_de_seis_procedimentos_poe_as_despesas_uma_vez_apos_a_ultima_pagina()
+        {
+            var guia = Amostras.GuiaSpSadt();
+            for (var i = 2; i <= 6; i++)
+            {
+                guia.ProcedimentosSolicitados.Add(new ProcedimentoSolicitado { GuiaSpSadt = guia, Procedimento = Amostras.Procedimento(), QuantidadeSolicitada = 1, ItemSequencialGuiaSpSadt = i });
+            }
+            guia.AtendimentoClinica = Amostras.AtendimentoClinica();
+            guia.AtendimentoClinica.Despesas.Add(new AtendimentoClinicaDespesa { AtendimentoClinica = guia.AtendimentoClinica, Despesa = new Despesa { Descricao = "SERINGATESTE" }, Quantidade = 1 });
+
+            Assert.True(_servico.GerarGuiaSpSadtPdf(guia, new List<EquipeSadt>(), new List<JustificativaProcedimento>(), out var pdf));
+
+            Assert.Equal(3, Pdf.Paginas(pdf));
+            Assert.DoesNotContain("GUIA DE OUTRAS DESPESAS", Pdf.Conteudo(pdf, 2));
+            Assert.Contains("GUIA DE OUTRAS DESPESAS", Pdf.Conteudo(pdf, 3));
+        }
+
+        [Fact]
         public void GerarAutorizacaoGuiaSpSadtPdf_mostra_beneficiario_e_procedimentos_autorizados()
         {
             Assert.True(_servico.GerarAutorizacaoGuiaSpSadtPdf(Amostras.GuiaSpSadt(), out var pdf));
