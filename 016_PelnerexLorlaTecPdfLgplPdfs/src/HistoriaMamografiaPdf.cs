@@ -18,13 +18,13 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
     internal class HistoriaMamografiaPdf
     {
         /// <summary>
-        /// Static state shared by every call, so two forms generated at the same time would write
-        /// into each other's document and stream.
+        /// Static state kept per thread, so two forms generated at the same time each use their
+        /// own document and stream.
         /// </summary>
-        private static Document _doc;
-        private static MemoryStream _output;
-        private static PdfContentByte _cb;
-        private static ColumnText _ct;
+        [ThreadStatic] private static Document _doc;
+        [ThreadStatic] private static MemoryStream _output;
+        [ThreadStatic] private static PdfContentByte _cb;
+        [ThreadStatic] private static ColumnText _ct;
 
         public static byte[] GerarPdf(AtendimentoSecaoProntuario secao)
         {
