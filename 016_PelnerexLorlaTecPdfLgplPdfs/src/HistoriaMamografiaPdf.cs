@@ -100,8 +100,8 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             _cb.EndText();
 
             // Date answers are stored as text. Convert.ToDateTime parses them with the current
-            // culture and throws on text it cannot read. A null answer prints as blank.
-            var campoDum = secao.Perguntas[0].Resposta != null
+            // culture and throws on text it cannot read. A null or blank answer prints as blank.
+            var campoDum = !string.IsNullOrWhiteSpace(secao.Perguntas[0].Resposta)
                 ? Convert.ToDateTime(secao.Perguntas[0].Resposta).ToString("dd/MM/yyyy")
                 : string.Empty;
 
@@ -289,7 +289,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             _cb.Rectangle(95, 523, 367, 18);
             _cb.Stroke();
 
-            var campoQuandoPuncao = secao.Perguntas[10].Resposta != null
+            var campoQuandoPuncao = !string.IsNullOrWhiteSpace(secao.Perguntas[10].Resposta)
                 ? Convert.ToDateTime(secao.Perguntas[10].Resposta).ToString("dd/MM/yyyy")
                 : string.Empty;
 
@@ -357,7 +357,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             _cb.Rectangle(95, 390, 367, 18);
             _cb.Stroke();
 
-            var campoQuandoCore = secao.Perguntas[14].Resposta != null
+            var campoQuandoCore = !string.IsNullOrWhiteSpace(secao.Perguntas[14].Resposta)
                 ? Convert.ToDateTime(secao.Perguntas[14].Resposta).ToString("dd/MM/yyyy")
                 : string.Empty;
 
@@ -462,7 +462,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             _cb.ShowText("Quando");
             _cb.EndText();
 
-            var campoData = secao.Perguntas[18].Resposta != null
+            var campoData = !string.IsNullOrWhiteSpace(secao.Perguntas[18].Resposta)
                 ? Convert.ToDateTime(secao.Perguntas[18].Resposta).ToString("dd/MM/yyyy")
                 : string.Empty;
 

@@ -45,6 +45,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         /// </summary>
         private static int _altura = 815;
         private static int _posicaoInicial=17;
+        private static readonly object _bloqueio = new object();
 
         public ImpressaoProntuariosPdf()
         {
@@ -52,6 +53,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 
         public static byte[] GerarPdf(List<AtendimentoSecaoProntuario> prontuarios, AtendimentoClinica atendimento)
         {
+            lock (_bloqueio)
             try
             {
                 _doc = new Document(PageSize.A4, 30, 30, 50, 30);
@@ -114,9 +116,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 foreach (var prontuarioPergunta in prontuario.Perguntas)
                 {
                     // Page breaks are checked only once, before each question. A question that
-                    // takes many rows, such as checkboxes with more than six options, can still
+                    // takes many rows, such as checkboxes with more than five options, can still
                     // run below the bottom margin.
-                    if (_altura < 50)
+                    if (_altura < 80)
                     {
                         _doc.NewPage();
                         _altura = 815;
@@ -171,7 +173,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                         _cb.BeginText();
                         _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7);
                         _cb.SetTextMatrix(15, _altura);
-                        _cb.ShowText(prontuarioPergunta.Resposta != null ? Convert.ToDateTime(prontuarioPergunta.Resposta).ToString("dd/MM/yyyy") : string.Empty);
+                        _cb.ShowText(!string.IsNullOrWhiteSpace(prontuarioPergunta.Resposta) ? Convert.ToDateTime(prontuarioPergunta.Resposta).ToString("dd/MM/yyyy") : string.Empty);
                         _cb.EndText();
                     }
 
@@ -183,19 +185,18 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 
                         _posicaoInicial = 17;
 
-                        // Options are placed 120 pt apart starting at x=17. Option 6 starts a
-                        // second row 30 pt lower, and anything after that keeps going right:
-                        // option 10 lands at x = 17 + 4*120 = 497. The labels for options 0 to 5
-                        // run from x=12 to x=612, so the last one starts past the right edge.
+                        // Options are placed 120 pt apart starting at x=17, five per row. Every
+                        // fifth option starts a new row 30 pt lower, so no option starts past
+                        // x = 17 + 4*120 = 497.
                         for (int i = 0; i != coleoes.Length; i++)
                         {
-                            if (i == 6)
+                            if (i != 0 && i % 5 == 0)
                             {
                                 _altura -= 30;
                                 _posicaoInicial = 17;
                             }
 
-                            if (i != 0 && i != 6)
+                            if (i % 5 != 0)
                             {
                                 _posicaoInicial += 120;
                             }
@@ -228,13 +229,13 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 
                         for (var i = 0; i != listaMulticheck.Count; i++)
                         {
-                            if (i == 6)
+                            if (i != 0 && i % 5 == 0)
                             {
                                 _altura -= 30;
                                 _posicaoInicial = 17;
                             }
 
-                            if (i != 0 && i != 6)
+                            if (i % 5 != 0)
                             {
                                 _posicaoInicial += 120;
                             }
@@ -282,13 +283,13 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 
                         for (var i = 0; i != valores.Length; i++)
                         {
-                            if (i == 6)
+                            if (i != 0 && i % 5 == 0)
                             {
                                 _altura -= 30;
                                 _posicaoInicial = 17;
                             }
 
-                            if (i != 0 && i != 6)
+                            if (i % 5 != 0)
                             {
                                 _posicaoInicial += 120;
                             }

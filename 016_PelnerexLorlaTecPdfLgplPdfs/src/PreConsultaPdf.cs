@@ -732,9 +732,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             _cb.ShowText("Você já teve problemas de mama? " + secao.Perguntas[63].Resposta.Truncate(30));
             _cb.EndText();
 
-            // This line is skipped entirely when the answer is null. A non-null value must be
-            // parseable by Convert.ToDateTime under the current culture, or generation throws.
-            if (secao.Perguntas[64].Resposta != null)
+            // This line is skipped entirely when the answer is null or blank. Any other value must
+            // be parseable by Convert.ToDateTime under the current culture, or generation throws.
+            if (!string.IsNullOrWhiteSpace(secao.Perguntas[64].Resposta))
             {
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7);

@@ -119,6 +119,19 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         }
 
         [Fact]
+        public void GerarImpressaoProntuariosPdf_data_sem_resposta_fica_em_branco()
+        {
+            var atendimento = Amostras.AtendimentoClinica();
+            var secao = new AtendimentoSecaoProntuario { AtendimentoClinica = atendimento, Descricao = "ANAMNESE", Perguntas = new List<AtendimentoSecaoPergunta>() };
+            secao.Perguntas.Add(new AtendimentoSecaoPergunta { AtendimentoSecaoProntuario = secao, Descricao = "PDATA", TipoRespostaProntuario = TipoRespostaProntuario.Data, Resposta = "" });
+            secao.Perguntas.Add(new AtendimentoSecaoPergunta { AtendimentoSecaoProntuario = secao, Descricao = "PCURTO", TipoRespostaProntuario = TipoRespostaProntuario.TextoCurto, Resposta = "CURTOTESTE" });
+
+            var pdf = _servico.GerarImpressaoProntuariosPdf(new List<AtendimentoSecaoProntuario> { secao }, atendimento);
+
+            Pdf.Mostra(pdf, "PDATA", "CURTOTESTE");
+        }
+
+        [Fact]
         public void GerarHistoriaMamografiaPdf_mostra_a_paciente()
         {
             var pdf = _servico.GerarHistoriaMamografiaPdf(Amostras.Secao(0, 10, 14, 18));
