@@ -23,12 +23,16 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         private static int posY = 530;
 
         /// <summary>
-        /// All drawing state is static and reset on each call, so two documents generated at the
-        /// same time would overwrite each other's state.
+        /// All drawing state is static per thread and reset on each call, so two documents generated
+        /// at the same time on different threads keep separate state.
         /// </summary>
+        [ThreadStatic]
         private static Document _doc;
+        [ThreadStatic]
         private static MemoryStream _output;
+        [ThreadStatic]
         private static PdfContentByte _cb;
+        [ThreadStatic]
         private static ColumnText _ct;
 
         public static byte[] GerarPdf(JustificativaProcedimento justificativaprocedimento)
