@@ -11,6 +11,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 {
     internal class CirurgiasPdf
     {
+        private static readonly object _sync = new object();
         private static Document _doc;
         private static MemoryStream _output;
         private static PdfContentByte _cb;
@@ -22,12 +23,13 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         private const int AlturaMax = 580;
 
         /// <summary>
-        /// Every field is static and reset here, so two calls must never overlap. dados must
+        /// Every field is static and reset here, so calls are serialized. dados must
         /// contain a "TOTAIS" key or the summary loop throws; "MOTIVO DE CANCELAMENTO" rows print
         /// under their own heading, other keys print as detail groups.
         /// </summary>
         public static byte[] GerarPdf(Dictionary<string, Dictionary<string, int[]>> dados, DateTime inicio, DateTime fim)
         {
+            lock (_sync)
             try
             {
                 _inicio = inicio;

@@ -16,6 +16,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
     /// </summary>
     internal class MovimentacaoFinanceiraPdf
     {
+        private static readonly object _sync = new object();
         private static Document _doc;
         private static MemoryStream _output;
         private static PdfContentByte _cb;
@@ -30,13 +31,14 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         private static int _altura;
         private static int _numberPages;
         /// <summary>
-        /// Static and shared, like the rest of the drawing state, so concurrent calls are not
-        /// supported.
+        /// Static and shared, like the rest of the drawing state, so calls to GerarPdf are
+        /// serialized.
         /// </summary>
         private static decimal soma;
 
         public static byte[] GerarPdf(List<MovimentacaoFinanceira> movimentacaoFinanceira, DateTime inicioMovimentacao, DateTime fimMovimentacao, string titulo)
         {
+            lock (_sync)
             try
             {
                 _titulo = titulo;
