@@ -12,13 +12,13 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
     class OrcamentoPdf
     {
         /// <summary>
-        /// These static fields hold the state of one document. GerarPdf reassigns all of them
+        /// These static fields hold the state of one document per thread. GerarPdf reassigns all of them
         /// before drawing, and the helper methods read them instead of taking parameters.
         /// </summary>
-        static Document _doc;
-        static MemoryStream _output;
-        static PdfContentByte _cb;
-        static string _nomeApp;
+        [System.ThreadStatic] static Document _doc;
+        [System.ThreadStatic] static MemoryStream _output;
+        [System.ThreadStatic] static PdfContentByte _cb;
+        [System.ThreadStatic] static string _nomeApp;
 
         public static byte[] GerarPdf(Orcamento orcamento, long appDeployId)
         {
