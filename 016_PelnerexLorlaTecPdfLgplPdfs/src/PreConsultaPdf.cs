@@ -20,10 +20,10 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         /// These fields are static and are reassigned on every call to GerarPdf. All drawing
         /// helpers share them during one generation.
         /// </summary>
-        private static Document _doc;
-        private static MemoryStream _output;
-        private static PdfContentByte _cb;
-        private static ColumnText _ct;
+        [ThreadStatic] private static Document _doc;
+        [ThreadStatic] private static MemoryStream _output;
+        [ThreadStatic] private static PdfContentByte _cb;
+        [ThreadStatic] private static ColumnText _ct;
         /// <summary>
         /// Returns the finished PDF bytes. The helpers run in the order below. Since every shape
         /// sits at a fixed position, the order only matters where shapes overlap. Conteudo runs
