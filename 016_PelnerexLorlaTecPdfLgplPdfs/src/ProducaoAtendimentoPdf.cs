@@ -17,10 +17,12 @@ using Fenbetec.Dominio.Extensoes;
 public class ProducaoAtendimentoPdf 
 {
     /// <summary>
-    /// Static fields hold the drawing surface of the document being built, so two concurrent calls
-    /// to GerarPdf would overwrite each other's writer.
+    /// Thread-static fields hold the drawing surface of the document being built, so each thread
+    /// calling GerarPdf keeps its own writer.
     /// </summary>
+    [ThreadStatic]
     private static PdfContentByte _cb;
+    [ThreadStatic]
     private static ColumnText _ct;
 
     /// <summary>
