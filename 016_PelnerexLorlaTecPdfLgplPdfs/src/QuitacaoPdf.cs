@@ -14,14 +14,14 @@ using iTextSharp.text.pdf;
 namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 {
     /// <summary>
-    /// The document, content byte and service fields are static, so two instances generating at the
-    /// same time would draw into each other's document.
+    /// The document and content byte fields belong to each instance, so separate instances can
+    /// generate at the same time without drawing into each other's document.
     /// </summary>
     internal class QuitacaoPdf
     {
-        private static Document _doc;
+        private Document _doc;
         private MemoryStream _output;
-        private static PdfContentByte _cb;
+        private PdfContentByte _cb;
         private ColumnText _ct;
         private readonly IList<string> _mensagens;
         private readonly IServicoPdf _servicoPdf;
@@ -78,7 +78,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         /// <summary>
         /// Portrait A4 is 595 x 842 points, so y = 800 is near the top of the page.
         /// </summary>
-        private static void Cabecalho(Convenio convenio, int ano)
+        private void Cabecalho(Convenio convenio, int ano)
         {
             var pathImg = ServicoParametro.ParametrosAtuais.RetornaValor("ApiMapPath");
             if (!String.IsNullOrWhiteSpace(pathImg))
