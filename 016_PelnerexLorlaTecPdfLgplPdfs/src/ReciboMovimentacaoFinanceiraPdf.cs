@@ -20,9 +20,13 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         /// These fields are shared by the helper methods and are reassigned at the start of every
         /// GerarPdf call.
         /// </summary>
+        [ThreadStatic]
         private static Document _doc;
+        [ThreadStatic]
         private static MemoryStream _output;
+        [ThreadStatic]
         private static PdfContentByte _cb;
+        [ThreadStatic]
         private static bool _primeiraVia;
 
         /// <summary>
@@ -221,15 +225,15 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 9);
             _cb.SetTextMatrix(430, _primeiraVia ? 705 : 302);
-            _cb.ShowText("CPF:");
+            _cb.ShowText((movimentacaoFinanceira.Pessoa.CpfCnpj ?? string.Empty).Length > 11 ? "CNPJ:" : "CPF:");
             _cb.EndText();
 
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 9);
             _cb.SetTextMatrix(460, _primeiraVia ? 705 : 302);
-            // The payer's document always gets the CPF mask. A null string converts to 0 and
-            // prints as "000.000.000-00".
-            _cb.ShowText(Convert.ToInt64(movimentacaoFinanceira.Pessoa.CpfCnpj).ToString(@"000\.000\.000\-00"));
+            // The payer's document gets the CNPJ mask when it has more than eleven digits and the
+            // CPF mask otherwise. A null string converts to 0 and prints as "000.000.000-00".
+            _cb.ShowText(Convert.ToInt64(movimentacaoFinanceira.Pessoa.CpfCnpj).ToString((movimentacaoFinanceira.Pessoa.CpfCnpj ?? string.Empty).Length > 11 ? @"00\.000\.000\/0000\-00" : @"000\.000\.000\-00"));
             _cb.EndText();
             
             _cb.BeginText();
