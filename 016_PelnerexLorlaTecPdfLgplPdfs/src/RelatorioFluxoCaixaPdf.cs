@@ -21,6 +21,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         private static ColumnText _ct;
         private static int _posYInicioAtual;
         private static string _titulo;
+        private static readonly object _lock = new object();
 
         private static int _numberPages = 0;
 
@@ -64,7 +65,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 
         public static byte[] GerarPdf(List<FluxoCaixaViewModel> fluxoCaixa, string tipoData)
         {
-
+            lock (_lock)
             try
             {
                 // Any value above 15 returns before touching _doc, so this is safe before the
@@ -102,7 +103,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 quantDespesa = fluxoCaixa.Sum(x => x.QuantidadeDespesas);
                 // The closing balance comes from the last element, so the list is expected in
                 // chronological order. The period text below relies on the same order.
-                saldo = fluxoCaixa.LastOrDefault().ValorFinal;
+                saldo = fluxoCaixa.LastOrDefault()?.ValorFinal ?? 0;
 
                 _cb.SetRgbColorFill(210, 210, 210);
                 _cb.MoveTo(0, Altura + 17);
@@ -120,8 +121,8 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier-Bold").BaseFont, 7);
                 _cb.SetTextMatrix(posX, Altura);
                 _cb.ShowText("PERÍODO");
-                var dataInicial = fluxoCaixa.FirstOrDefault().DataMovimentacao;
-                var dataFinal = fluxoCaixa.LastOrDefault().DataMovimentacao;
+                var dataInicial = fluxoCaixa.FirstOrDefault()?.DataMovimentacao;
+                var dataFinal = fluxoCaixa.LastOrDefault()?.DataMovimentacao;
                 // Both dates are written exactly as the view model already formats them.
                 var periodo = $"{dataInicial} á {dataFinal}";
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier").BaseFont, 7);
@@ -142,7 +143,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 _cb.SetTextMatrix(posX + 70, Altura - 10);
                 // "C" formats with the current thread culture, so the currency symbol and
                 // separators follow the process culture.
-                _cb.ShowText(primeiro.ValorInicial.ToString("C"));
+                _cb.ShowText((primeiro?.ValorInicial ?? 0).ToString("C"));
                 _cb.EndText();
 
                 posX += 100;

@@ -69,5 +69,13 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
 
             Pdf.Mostra(pdf, "12/03/2024", "13/03/2024", "1 de 1");
         }
+
+        [Fact]
+        public void GerarRelatorioFluxoCaixaPdf_de_periodo_sem_movimento_mostra_o_resumo_zerado()
+        {
+            var pdf = _servico.GerarRelatorioFluxoCaixaPdf(new List<FluxoCaixaViewModel>(), "Vencimento");
+
+            Pdf.Mostra(pdf, "SALDO INICIAL", "1 de 1");
+        }
     }
 }
