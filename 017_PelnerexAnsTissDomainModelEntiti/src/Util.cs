@@ -10,13 +10,13 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
             string convenioRegistroAns,
             string numeroProtocolo)
         {
-            // The header uses SOLIC_DEMONSTRATIVO_RETORNO as its transaction type and a fixed
-            // sequence "1", while the body is a status-protocol request.
+            // The header uses SOLIC_STATUS_PROTOCOLO as its transaction type and a fixed
+            // sequence "1", and the body is a status-protocol request.
             solicitacaoStatusProtocoloWS source =
                 new solicitacaoStatusProtocoloWS()
                 {
                     cabecalho =
-                        GetCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1",
+                        GetCabecalhoTransacao(dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO, "1",
                             contratadoCodigoNaOperadora,
                             convenioRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                     solicitacaoStatusProtocolo = new ct_protocoloSolicitacaoStatus()

@@ -53,6 +53,13 @@ namespace Pelnerex.Ans.Tiss.Tests
             Assert.True(xml.IndexOf("dataRegistroTransacao>", StringComparison.Ordinal) < xml.IndexOf("horaRegistroTransacao>", StringComparison.Ordinal), versao);
         }
 
+        [Theory]
+        [MemberData(nameof(Versoes))]
+        public void Solicitacao_de_status_do_protocolo_declara_a_transacao_SOLIC_STATUS_PROTOCOLO(string versao)
+        {
+            Assert.Contains("<tipoTransacao>SOLIC_STATUS_PROTOCOLO</tipoTransacao>", Serializa(Mensagens[versao]()));
+        }
+
         [Fact]
         public void GetDados_da_resposta_de_autorizacao_3_05_00_lida_de_volta_da_a_autorizacao_de_servico()
         {
