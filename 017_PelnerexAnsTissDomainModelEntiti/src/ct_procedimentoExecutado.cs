@@ -73,15 +73,15 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
         [XmlElement(DataType = "string", ElementName = "horaInicial")]
         public string horaInicialString
         {
-            get { return horaInicialField.ToString("HH:mm:sszzz"); }
-            set { horaInicialField = DateTime.Parse(value); }
+            get { return horaInicialFieldSpecified ? horaInicialField.ToString("HH:mm:sszzz") : null; }
+            set { horaInicialField = DateTime.Parse(value); horaInicialFieldSpecified = true; }
         }
 
         [XmlElement(DataType = "string", ElementName = "horaFinal")]
         public string horaFinalString
         {
-            get { return horaFinalField.ToString("HH:mm:sszzz"); }
-            set { horaFinalField = DateTime.Parse(value); }
+            get { return horaFinalFieldSpecified ? horaFinalField.ToString("HH:mm:sszzz") : null; }
+            set { horaFinalField = DateTime.Parse(value); horaFinalFieldSpecified = true; }
         }
 
         [System.Xml.Serialization.XmlIgnoreAttribute()]
