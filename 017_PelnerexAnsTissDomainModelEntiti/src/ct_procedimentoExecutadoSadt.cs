@@ -66,11 +66,12 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500 {
         {
             get
             {
-                return horaInicialField.ToString("HH:mm:sszzz");
+                return horaInicialFieldSpecified ? horaInicialField.ToString("HH:mm:sszzz") : null;
             }
             set
             {
                 horaInicialField = System.DateTime.Parse(value);
+                horaInicialFieldSpecified = true;
             }
         }
 
@@ -79,11 +80,12 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500 {
         {
             get
             {
-                return horaFinalField.ToString("HH:mm:sszzz");
+                return horaFinalFieldSpecified ? horaFinalField.ToString("HH:mm:sszzz") : null;
             }
             set
             {
                 horaFinalField = System.DateTime.Parse(value);
+                horaFinalFieldSpecified = true;
             }
         }
 

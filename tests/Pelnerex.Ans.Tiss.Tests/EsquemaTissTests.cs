@@ -61,6 +61,18 @@ namespace Pelnerex.Ans.Tiss.Tests
         }
 
         [Fact]
+        public void Procedimento_executado_sem_hora_sai_sem_hora_e_a_hora_lida_volta()
+        {
+            var xml = Serializa(new V30500Model.ct_procedimentoExecutado()) + Serializa(new V30500Model.ct_procedimentoExecutadoSadt());
+            Assert.DoesNotContain("<horaInicial", xml);
+            Assert.DoesNotContain("<horaFinal", xml);
+
+            var comHora = Serializa(new V30500Model.ct_procedimentoExecutadoSadt { horaInicial = DateTime.Today.AddHours(10), horaInicialSpecified = true });
+            Assert.Contains(">10:00:00", comHora);
+            Assert.Equal(comHora, Serializa(Le<V30500Model.ct_procedimentoExecutadoSadt>(comHora)));
+        }
+
+        [Fact]
         public void GetDados_da_resposta_de_autorizacao_3_05_00_lida_de_volta_da_a_autorizacao_de_servico()
         {
             var resposta = new Ent.TissV30500.autorizacaoProcedimentoWS
@@ -77,6 +89,8 @@ namespace Pelnerex.Ans.Tiss.Tests
             Assert.Null(glosa);
             Assert.Equal("autorizado", autorizacao.observacao);
         }
+
+        private static T Le<T>(string xml) => (T)new XmlSerializer(typeof(T)).Deserialize(new StringReader(xml));
 
         private static string Serializa(object mensagem)
         {
