@@ -325,7 +325,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                 return true;
             }
 
-            var itemsCtDadosGuias = ctProtocoloRecebimento?.detalheProtocolo.dadosGuiasProtocolo.Items;
+            var itemsCtDadosGuias = ctProtocoloRecebimento?.detalheProtocolo?.dadosGuiasProtocolo?.Items;
             // Null-conditional: missing items compare as null and fail here, and only the first
             // item's type is checked.
             if (itemsCtDadosGuias?[0].GetType() != typeof(ct_guiaDados))

@@ -278,7 +278,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
 
             // A null or empty claim list in the reply fails here, since the type check then
             // compares null.
-            if (ctProtocoloRecebimento?.detalheProtocolo.dadosGuiasProtocolo.Items?[0].GetType() != typeof(ct_guiaDados))
+            if (ctProtocoloRecebimento?.detalheProtocolo?.dadosGuiasProtocolo?.Items?.FirstOrDefault()?.GetType() != typeof(ct_guiaDados))
             {
                 Mensagens.Add("Não foi encontrado 'ct_guiaDados'");
                 return false;

@@ -287,7 +287,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
 
             // A null or empty claim list in the reply fails here, because the type check then
             // compares null.
-            if (ctProtocoloRecebimento?.detalheProtocolo.dadosGuiasProtocolo.Items?[0].GetType() != typeof(ct_guiaDados))
+            if (ctProtocoloRecebimento?.detalheProtocolo?.dadosGuiasProtocolo?.Items?[0].GetType() != typeof(ct_guiaDados))
             {
                 Mensagens.Add("Não foi encontrado 'ct_guiaDados'");
                 return false;

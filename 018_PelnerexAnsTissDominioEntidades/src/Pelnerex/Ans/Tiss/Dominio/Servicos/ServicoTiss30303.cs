@@ -285,7 +285,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
             }
 
             // Deve ter Nº da Guia Operadora para cada Guia informada
-            var items = item1?.detalheProtocolo.dadosGuiasProtocolo.Items;
+            var items = item1?.detalheProtocolo?.dadosGuiasProtocolo?.Items;
             if (items?[0].GetType() != typeof(ct_guiaDados))
             {
                 Mensagens.Add($"Não foi encontrado 'ct_guiaDados'");

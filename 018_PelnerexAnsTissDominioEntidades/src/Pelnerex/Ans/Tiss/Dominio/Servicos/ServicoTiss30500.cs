@@ -272,7 +272,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                 return true;
             }
 
-            var dadosGuiasProtocoloItems = protocoloRecebimento?.detalheProtocolo.dadosGuiasProtocolo.Items;
+            var dadosGuiasProtocoloItems = protocoloRecebimento?.detalheProtocolo?.dadosGuiasProtocolo?.Items;
             if (dadosGuiasProtocoloItems?[0].GetType() != typeof(ct_guiaDados))
             {
                 Mensagens.Add("Não foi encontrado 'ct_guiaDados'");

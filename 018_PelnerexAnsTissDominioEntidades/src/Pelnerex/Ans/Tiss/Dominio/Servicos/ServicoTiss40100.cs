@@ -276,7 +276,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                 return true;
             }
 
-            var dadosGuiasProtocoloItems = protocoloRecebimento?.detalheProtocolo.dadosGuiasProtocolo.Items;
+            var dadosGuiasProtocoloItems = protocoloRecebimento?.detalheProtocolo?.dadosGuiasProtocolo?.Items;
             // Only the first item's type is checked; a null list also fails here.
             if (dadosGuiasProtocoloItems?[0].GetType() != typeof(ct_guiaDados))
             {
