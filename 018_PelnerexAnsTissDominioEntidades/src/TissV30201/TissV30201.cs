@@ -307,7 +307,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201 {
                 return true;
             }
 
-            var procedimento = situacaoGuia?.servicosAutorizados.FirstOrDefault(x => Util.ToInt(x.procedimento.codigoTabela) == tabelaCodigo && x.procedimento.codigoProcedimento == procedimentoCodigo);
+            var procedimento = situacaoGuia?.servicosAutorizados?.FirstOrDefault(x => Util.ToInt(x.procedimento.codigoTabela) == tabelaCodigo && x.procedimento.codigoProcedimento == procedimentoCodigo);
             motivoGlosa = procedimento?.motivosNegativa?.FirstOrDefault();
 
             return motivoGlosa != null;
