@@ -16,7 +16,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
             solicitacaoStatusProtocoloWS retorno = new solicitacaoStatusProtocoloWS
             {
                 cabecalho = RetornaCabecalhoTransacao(
-                                                        dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO,
+                                                        dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO,
                                                         "1",
                                                         contratadoCodigoNaOperadora,
                                                         convenioRegistroAns,
