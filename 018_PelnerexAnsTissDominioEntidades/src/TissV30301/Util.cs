@@ -27,7 +27,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30301
         {
             return new solicitacaoStatusProtocoloWS()
             {
-                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoCodigoNaOperadora, convenioRegistroAns),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO, "1", contratadoCodigoNaOperadora, convenioRegistroAns),
                 solicitacaoStatusProtocolo = new ct_protocoloSolicitacaoStatus()
                 {
                     numeroProtocolo = numeroProtocolo,
