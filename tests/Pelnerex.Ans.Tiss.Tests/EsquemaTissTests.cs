@@ -60,6 +60,31 @@ namespace Pelnerex.Ans.Tiss.Tests
             Assert.Contains("<tipoTransacao>SOLIC_STATUS_PROTOCOLO</tipoTransacao>", Serializa(Mensagens[versao]()));
         }
 
+        private static readonly Dictionary<string, Func<string, bool>> TemGlosa = new Dictionary<string, Func<string, bool>>
+        {
+            { "30201", xml => Le<Ent.TissV30201.situacaoAutorizacaoWS>(xml).TemGlosa(22, "10101012", out _) },
+            { "30301", xml => Le<Ent.TissV30301.situacaoAutorizacaoWS>(xml).TemGlosa(22, "10101012", out _) },
+            { "30302", xml => Le<Ent.TissV30302.situacaoAutorizacaoWS>(xml).TemGlosa(22, "10101012", out _) },
+            { "30401", xml => Le<Ent.TissV30401.situacaoAutorizacaoWS>(xml).TemGlosa(22, "10101012", out _) },
+            { "40001", xml => Le<Ent.TissV40001.situacaoAutorizacaoWS>(xml).TemGlosa(22, "10101012", out _) },
+            { "40100", xml => Le<Ent.TissV40100.situacaoAutorizacaoWS>(xml).TemGlosa(22, "10101012", out _) },
+        };
+
+        public static IEnumerable<object[]> VersoesTemGlosa => TemGlosa.Keys.Select(v => new object[] { v });
+
+        [Theory]
+        [MemberData(nameof(VersoesTemGlosa))]
+        public void Autorizacao_sem_negativas_nao_tem_glosa(string versao)
+        {
+            const string servicos = "<servicosAutorizados><servicoAutorizado><procedimento><codigoTabela>22</codigoTabela>" +
+                                    "<codigoProcedimento>10101012</codigoProcedimento></procedimento></servicoAutorizado></servicosAutorizados>";
+            Func<string, string> resposta = conteudo => "<situacaoAutorizacaoWS xmlns=\"http://www.ans.gov.br/padroes/tiss/schemas\"><situacaoAutorizacao>" +
+                                                        $"<autorizacaoServico>{conteudo}</autorizacaoServico></situacaoAutorizacao></situacaoAutorizacaoWS>";
+
+            Assert.False(TemGlosa[versao](resposta(servicos)));
+            Assert.False(TemGlosa[versao](resposta("")));
+        }
+
         [Fact]
         public void Procedimento_executado_sem_hora_sai_sem_hora_e_a_hora_lida_volta()
         {

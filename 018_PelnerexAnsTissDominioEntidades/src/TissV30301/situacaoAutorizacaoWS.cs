@@ -61,7 +61,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30301
             // 2. Verifica se existe mensagem de negativa em algum serviço, dentro de uma autorizacao de serviço
             // =============================================================================================
             var motivoEmProcedimento =
-                autorizacaoServico?.servicosAutorizados.FirstOrDefault(x => x.procedimento.codigoTabela.ToInt() == tabelaCodigo && x.procedimento.codigoProcedimento == procedimentoCodigo);
+                autorizacaoServico?.servicosAutorizados?.FirstOrDefault(x => x.procedimento.codigoTabela.ToInt() == tabelaCodigo && x.procedimento.codigoProcedimento == procedimentoCodigo);
             motivoGlosa =
                 motivoEmProcedimento?.motivosNegativa?.FirstOrDefault();
 
