@@ -14,7 +14,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30302
         public static solicitacaoStatusProtocoloWS GetSolicitacaoStatusProtocolo(string contratadoNome,string contratadoCodigoNaOperadora ,string convenioRegistroAns, string numeroProtocolo)
         {
             var solicitacaoStatusProtocolo = new solicitacaoStatusProtocoloWS();
-            solicitacaoStatusProtocolo.cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoCodigoNaOperadora, convenioRegistroAns);
+            solicitacaoStatusProtocolo.cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO, "1", contratadoCodigoNaOperadora, convenioRegistroAns);
 
             solicitacaoStatusProtocolo.solicitacaoStatusProtocolo = new ct_protocoloSolicitacaoStatus
             {
