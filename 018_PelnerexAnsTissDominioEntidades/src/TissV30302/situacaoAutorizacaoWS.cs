@@ -60,10 +60,10 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30302
             }
 
             var proced = autorizacaoServico?.servicosAutorizados
-                                           .FirstOrDefault(x => x.procedimento.codigoTabela.ToInt() == tabelaCodigo &&
+                                           ?.FirstOrDefault(x => x.procedimento.codigoTabela.ToInt() == tabelaCodigo &&
                                                                 x.procedimento.codigoProcedimento == procedimentoCodigo);
 
-            motivoGlosa = proced?.motivosNegativa.FirstOrDefault();
+            motivoGlosa = proced?.motivosNegativa?.FirstOrDefault();
             return motivoGlosa != null;
         }
 
