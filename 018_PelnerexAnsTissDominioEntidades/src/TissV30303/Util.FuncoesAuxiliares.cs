@@ -24,7 +24,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303
             var result = new solicitacaoStatusProtocoloWS
             {
                 cabecalho = RetornaCabecalhoTransacao(
-                    dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO,
+                    dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO,
                     "1",
                     contratadoCodigoNaOperadora,
                     convenioRegistroAns,
