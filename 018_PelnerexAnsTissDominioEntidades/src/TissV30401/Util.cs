@@ -12,7 +12,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401
         {
             return new solicitacaoStatusProtocoloWS
             {
-                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO,
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO,
                                                     "1", contratadoCodigoNaOperadora, convenioRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusProtocolo = new ct_protocoloSolicitacaoStatus
                 {
