@@ -54,8 +54,8 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401 {
             }
 
             // tenta encontra o motivo para o procedimento informado
-            var procedimentoNegado = autorizacaoServico?.servicosAutorizados.FirstOrDefault(x => Util.ToInt(x.procedimento.codigoTabela) == tabelaCodigo && x.procedimento.codigoProcedimento == procedimentoCodigo);
-            motivoGlosa = procedimentoNegado?.motivosNegativa.FirstOrDefault();
+            var procedimentoNegado = autorizacaoServico?.servicosAutorizados?.FirstOrDefault(x => Util.ToInt(x.procedimento.codigoTabela) == tabelaCodigo && x.procedimento.codigoProcedimento == procedimentoCodigo);
+            motivoGlosa = procedimentoNegado?.motivosNegativa?.FirstOrDefault();
             return motivoGlosa != null;
         }
 
