@@ -6,12 +6,12 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500 {
     public static class Util {
 
         /// <summary>
-        /// The header carries dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO with sequence "1".
+        /// The header carries dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO with sequence "1".
         /// contratadoCodigoNaOperadora is used both as the header origin and as dadosPrestador.
         /// </summary>
         public static solicitacaoStatusProtocoloWS GetSolicitacaoStatusProtocolo(string contratadoNome, string contratadoCodigoNaOperadora, string convenioRegistroAns, string numeroProtocolo) {
             return new solicitacaoStatusProtocoloWS {
-                cabecalho = RetornaCabecalhoTransacao(tipoTransacao: dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, sequencialTransacao: "1", identificacaoPrestador: contratadoCodigoNaOperadora, convenioRegistroAns: convenioRegistroAns, tipoIdentificacaoPrestador: ItemChoiceType.codigoPrestadorNaOperadora),
+                cabecalho = RetornaCabecalhoTransacao(tipoTransacao: dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO, sequencialTransacao: "1", identificacaoPrestador: contratadoCodigoNaOperadora, convenioRegistroAns: convenioRegistroAns, tipoIdentificacaoPrestador: ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusProtocolo = new ct_protocoloSolicitacaoStatus {
                     numeroProtocolo = numeroProtocolo,
                     dadosPrestador = new ct_contratadoDados {
