@@ -13,7 +13,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001
         public static solicitacaoStatusProtocoloWS GetSolicitacaoStatusProtocolo(string contratadoCodigoNaOperadora, string convenioRegistroAns, string numeroProtocolo)
         {
             var ssp = new solicitacaoStatusProtocoloWS();
-            ssp.cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoCodigoNaOperadora, convenioRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora);
+            ssp.cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO, "1", contratadoCodigoNaOperadora, convenioRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora);
             ssp.solicitacaoStatusProtocolo = new ct_protocoloSolicitacaoStatus()
             {
                 numeroProtocolo = numeroProtocolo,
