@@ -44,8 +44,8 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001 {
                 return true;
             }
 
-            var servico = servicoAutorizado?.servicosAutorizados.FirstOrDefault(x => Util.ToInt(x.procedimento.codigoTabela)==tabelaCodigo && x.procedimento.codigoProcedimento == procedimentoCodigo);
-            motivoGlosa = servico?.motivosNegativa.FirstOrDefault();
+            var servico = servicoAutorizado?.servicosAutorizados?.FirstOrDefault(x => Util.ToInt(x.procedimento.codigoTabela)==tabelaCodigo && x.procedimento.codigoProcedimento == procedimentoCodigo);
+            motivoGlosa = servico?.motivosNegativa?.FirstOrDefault();
             return motivoGlosa!= null;
         }
 
