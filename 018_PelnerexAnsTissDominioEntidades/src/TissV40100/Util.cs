@@ -10,14 +10,14 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
         #region CasoDeUso
 
         /// <summary>
-        /// The header uses the demonstrativo request type with sequence "1", and the same provider
+        /// The header uses the protocol status request type with sequence "1", and the same provider
         /// code identifies both the origin and dadosPrestador.
         /// </summary>
         public static solicitacaoStatusProtocoloWS GetSolicitacaoStatusProtocolo(string contratadoCodigoNaOperadora, string convenioRegistroAns, string numeroProtocolo)
         {
             return new solicitacaoStatusProtocoloWS
             {
-                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoCodigoNaOperadora, convenioRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
+                cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO, "1", contratadoCodigoNaOperadora, convenioRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
                 solicitacaoStatusProtocolo = new ct_protocoloSolicitacaoStatus()
                 {
                     numeroProtocolo = numeroProtocolo,
