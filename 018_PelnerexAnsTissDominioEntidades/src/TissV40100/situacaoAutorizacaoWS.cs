@@ -64,10 +64,10 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
             }
 
             // Erros nos procedimentos
-            var ctProcedimentoAutorizado = ctmAutorizacaoServico?.servicosAutorizados.FirstOrDefault(x =>
+            var ctProcedimentoAutorizado = ctmAutorizacaoServico?.servicosAutorizados?.FirstOrDefault(x =>
                 Util.ToInt(x.procedimento.codigoTabela) == tabelaCodigo &&
                 x.procedimento.codigoProcedimento == procedimentoCodigo);
-            motivoGlosa = ctProcedimentoAutorizado?.motivosNegativa.FirstOrDefault();
+            motivoGlosa = ctProcedimentoAutorizado?.motivosNegativa?.FirstOrDefault();
 
             return motivoGlosa != null;
         }
