@@ -134,7 +134,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                         },
                         destino = new cabecalhoTransacaoDestino()
                         {
-                            Item = new ct_prestadorIdentificacao() { Item = prestador?.Item, ItemElementName = prestador.ItemElementName }
+                            Item = new ct_prestadorIdentificacao() { Item = prestador?.Item, ItemElementName = (prestador?.ItemElementName).GetValueOrDefault() }
                         },
                         Padrao = loteGuiasWS.cabecalho.Padrao
                     },

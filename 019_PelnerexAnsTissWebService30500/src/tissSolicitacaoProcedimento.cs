@@ -133,7 +133,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                     },
                     destino = new cabecalhoTransacaoDestino()
                     {
-                        Item = new ct_prestadorIdentificacao() { Item = prestador?.Item, ItemElementName = prestador.ItemElementName }
+                        Item = new ct_prestadorIdentificacao() { Item = prestador?.Item, ItemElementName = (prestador?.ItemElementName).GetValueOrDefault() }
                     },
                     Padrao = solicitacaoProcedimentoWS.cabecalho.Padrao
                 },

@@ -19,6 +19,17 @@ namespace Pelnerex.Ans.Tiss.WebService.Tests
         }
 
         [Fact]
+        public void Cancelamento_com_origem_registroANS_devolve_o_recibo()
+        {
+            var pedido = Pedidos.Cancelamento("106");
+            pedido.cabecalho.origem.Item = "999999";
+
+            var recibo = new ClienteTiss("tissCancelaGuia").Cancela(pedido);
+
+            Assert.Equal("555", ((ct_guiaCancelamentoRecibo)recibo.reciboCancelaGuia.Item).guiasCanceladas.Single().numeroGuiaPrestador);
+        }
+
+        [Fact]
         public void Lote_de_uma_consulta_devolve_o_protocolo_com_o_numero_da_operadora()
         {
             var protocolo = new ClienteTiss("tissLoteGuias").Lote(Pedidos.Lote("102"));
