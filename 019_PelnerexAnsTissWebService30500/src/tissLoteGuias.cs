@@ -93,7 +93,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                     {
                         dadosPrestador = new ct_contratadoDados()
                         {
-                            ItemElementName = ItemChoiceType1.cnpjContratado,
+                            ItemElementName = ((ct_contratadoDados)ctm_ConsultaGuia.contratadoExecutante).ItemElementName,
                             Item = ctm_ConsultaGuia?.contratadoExecutante.Item,
                             nomeContratado = ((ct_contratadoDados)ctm_ConsultaGuia.contratadoExecutante).nomeContratado
                         },

@@ -52,6 +52,16 @@ namespace Pelnerex.Ans.Tiss.WebService.Tests
         }
 
         [Fact]
+        public void Lote_aceito_devolve_o_prestador_com_a_identificacao_do_pedido()
+        {
+            Responder("ENVIO_LOTE_GUIAS-123-204.txt", "0;;;OP555;555;1");
+
+            var protocolo = Assert.IsType<ct_protocoloRecebimento>(new tissLoteGuias().tissLoteGuias_Operation(Pedidos.Lote("204")).recebimentoLote.Item);
+            Assert.Equal(ItemChoiceType1.codigoPrestadorNaOperadora, protocolo.dadosPrestador.ItemElementName);
+            Assert.Equal("123", protocolo.dadosPrestador.Item);
+        }
+
+        [Fact]
         public void Solicitacao_glosada_da_status_negado_com_motivos_de_negativa()
         {
             var retorno = Responder("SOLICITACAO_PROCEDIMENTOS-123-203.txt", "1;1801;PROCEDIMENTO INVALIDO;;555;");
