@@ -794,7 +794,7 @@ namespace Pelnerex.Clinic.Domain.Services
             {
                 if (!string.IsNullOrEmpty(odataParts.Filter))
                 {
-                    odataParts.Filter += " and ";
+                    odataParts.Filter = "(" + odataParts.Filter + ") and ";
                 }
                 odataParts.Filter += $"(agendaProfissional eq null or agendaProfissional/profissional/usuarioId eq {usuarioPerfilAuth.UsuarioAuth.Id})";
 
@@ -916,7 +916,7 @@ namespace Pelnerex.Clinic.Domain.Services
             // callbacks with the same state add no log entries.
             if (updated)
             {
-                UpdateWithoutValidations(agenda);
+                await UpdateWithoutValidations(agenda);
             }
         }
 
