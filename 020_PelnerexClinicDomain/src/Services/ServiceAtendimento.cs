@@ -83,14 +83,14 @@ namespace Pelnerex.Clinic.Domain.Services
 
         /// <summary>
         /// Adds the date of the last finalized visit with the same professional and the video call
-        /// id of the linked schedule entry. The code reads AgendaId.Value, so it expects every
-        /// appointment loaded here to have a schedule entry.
+        /// id of the linked schedule entry, when the appointment has one.
         /// </summary>
         public override async Task<Atendimento> Get(long id)
         {
             var atendimento = await base.Get(id);
             atendimento.UltimoAtendimento = await GetUltimoAtendimentoBeneficiario(atendimento.ContratadoExecutante.Id, atendimento.Beneficiario.Id);
 
+            if (atendimento.AgendaId.HasValue)
             using (var session = HelperRepository.OpenSession(Connection))
             {
                 var repoAgenda = session.GetRepository<Agenda>();
