@@ -20,7 +20,7 @@ namespace Pelnerex.Clinic.Domain.Services
             DateTime dataInicio = new DateTime(4, DateTime.Now.Month, DateTime.Now.Day);
             // The window is today plus 15 days, e.g. 20 June gives 20 June to 5 July. A window
             // that starts in late December runs into year 5, while birthdays stay in year 4, so
-            // early-January birthdays fall outside it.
+            // each birthday is also tried one year later.
             DateTime dataFim = dataInicio.AddDays(15);
             var ret = new List<Beneficiario>();
 
@@ -33,8 +33,10 @@ namespace Pelnerex.Clinic.Domain.Services
                 // query relies on the store's translation of that access.
                 var list = await repo.List(
                 repo.Query.Where(x =>
-                x.DataNascimento.Value.Month >= dataInicio.Month
-                && x.DataNascimento.Value.Month <= dataFim.Month
+                (x.DataNascimento.Value.Month >= dataInicio.Month
+                && x.DataNascimento.Value.Month <= dataFim.Month)
+                || (dataFim.Month < dataInicio.Month
+                && (x.DataNascimento.Value.Month >= dataInicio.Month || x.DataNascimento.Value.Month <= dataFim.Month))
                 ).Select(x => new Beneficiario
                 {
                     Id = x.Id,
@@ -60,14 +62,14 @@ namespace Pelnerex.Clinic.Domain.Services
                     var ani = new DateTime(4, item.DataNascimento.Value.Month, item.DataNascimento.Value.Day);
 
                     // Both ends are inclusive, so the window spans 16 calendar days.
-                    if (ani >= dataInicio && ani <= dataFim)
+                    if ((ani >= dataInicio && ani <= dataFim) || (ani.AddYears(1) >= dataInicio && ani.AddYears(1) <= dataFim))
                     {
                         ret.Add(item);
                     }
                 }
 
                 //Ordena
-                ret = ret.OrderBy(x => x.DataNascimento.Value.Month).
+                ret = ret.OrderBy(x => (x.DataNascimento.Value.Month + 12 - dataInicio.Month) % 12).
                         ThenBy(x => x.DataNascimento.Value.Day).Take(15).ToList();
             }
 
@@ -75,8 +77,8 @@ namespace Pelnerex.Clinic.Domain.Services
 
         }
         /// <summary>
-        /// Categories get one label per Inativo group, but Series holds a single value, the total
-        /// of all patients, not a count per category.
+        /// Categories get one label per Inativo group, and Series holds the count of each group in
+        /// the same order.
         /// </summary>
         public async Task<ChartCategoriesDto> BeneficiarioPorStatusChart()
         {
@@ -98,10 +100,7 @@ namespace Pelnerex.Clinic.Domain.Services
                         else
                             return "Inativos";
                     }).ToList(),
-                    Series = new List<decimal?>
-                    {
-                        list.Sum(x => x.Item2)
-                    }
+                    Series = list.Select(x => (decimal?)x.Item2).ToList()
                 };
             }
         }
@@ -258,16 +257,15 @@ namespace Pelnerex.Clinic.Domain.Services
 
                 // Each tuple holds the later bound first and the earlier bound second, so the
                 // calls below pass (earlier, later). For example, on 1 Jan 2030, opt1 covers
-                // births from 1 Jan 2013 to 1 Jan 2019. The ages in between, such as just under
-                // 11, or between 17 and 18, match no bucket and are dropped. Whether the edges are
-                // inclusive depends on IsBetweenDateTime.
-                var opt1 = Tuple.Create((DateTime)DateTime.Now.AddYears(-11), (DateTime)DateTime.Now.AddYears(-17));
-                var opt2 = Tuple.Create((DateTime)DateTime.Now.AddYears(-18), (DateTime)DateTime.Now.AddYears(-25));
-                var opt3 = Tuple.Create((DateTime)DateTime.Now.AddYears(-26), (DateTime)DateTime.Now.AddYears(-39));
-                var opt4 = Tuple.Create((DateTime)DateTime.Now.AddYears(-40), (DateTime)DateTime.Now.AddYears(-59));
-                // The second bound is 197 years ahead, so it leaves the "over 60" bucket open at
-                // the young end. Any birth date on or before now minus 60 years falls in it.
-                var opt5 = Tuple.Create((DateTime)DateTime.Now.AddYears(-60), (DateTime)DateTime.Now.AddYears(197));
+                // births from 1 Jan 2012 to 1 Jan 2019. Ages under 11 match no bucket and are
+                // dropped. Whether the edges are inclusive depends on IsBetweenDateTime.
+                var opt1 = Tuple.Create((DateTime)DateTime.Now.AddYears(-11), (DateTime)DateTime.Now.AddYears(-18));
+                var opt2 = Tuple.Create((DateTime)DateTime.Now.AddYears(-18), (DateTime)DateTime.Now.AddYears(-26));
+                var opt3 = Tuple.Create((DateTime)DateTime.Now.AddYears(-26), (DateTime)DateTime.Now.AddYears(-40));
+                var opt4 = Tuple.Create((DateTime)DateTime.Now.AddYears(-40), (DateTime)DateTime.Now.AddYears(-60));
+                // The second bound is 197 years back, so the "over 60" bucket covers any birth
+                // date from then up to now minus 60 years.
+                var opt5 = Tuple.Create((DateTime)DateTime.Now.AddYears(-60), (DateTime)DateTime.Now.AddYears(-197));
                 foreach (var item in list2)
                 {
                     // Each bucket's category and zero value are added together, so categorias and
@@ -359,11 +357,11 @@ namespace Pelnerex.Clinic.Domain.Services
             {
 
                 var repo = helper.GetQueryRepository<Beneficiario>();
-                // The dictionary is keyed by patient name, so two patients with the same name make
-                // ToDictionaryAsync throw.
+                // The dictionary is keyed by patient id, so patients who share a name stay
+                // separate.
                 var list = await repo.Query.
-                    Select(x => new { Nome = x.Nome, Convenios = x.Convenios.Select(x => x.Convenio.Nome) })
-                    .ToDictionaryAsync(x => x.Nome, x => x.Convenios);
+                    Select(x => new { Id = x.Id, Nome = x.Nome, Convenios = x.Convenios.Select(x => x.Convenio.Nome) })
+                    .ToDictionaryAsync(x => x.Id, x => x.Convenios);
 
                 var categorias = new List<string>();
                 var series = new List<decimal?>();
@@ -468,8 +466,11 @@ namespace Pelnerex.Clinic.Domain.Services
                 foreach (var item in pacientes)
                 {
 
-                    // Only the first plan in Convenios counts. First() throws when a patient has
-                    // no plan.
+                    // Only the first plan in Convenios counts. Patients with no plan are skipped.
+                    if (!item.Convenios.Any())
+                    {
+                        continue;
+                    }
                     if (!categorias.Contains(item.Convenios.First().Convenio.Nome))
                     {
                         categorias.Add(item.Convenios.First().Convenio.Nome);
@@ -612,7 +613,7 @@ namespace Pelnerex.Clinic.Domain.Services
 
                 var repo = helper.GetQueryRepository<Beneficiario>();
                 var benficiariosDetalhados = (await repo.Query.Where(
-                    x => x.Email != null && x.Email != string.Empty && listaEmails.Contains(x.Email)
+                    x => x.Email != null && x.Email != string.Empty && listaEmails.Contains(x.Email.ToLower())
                 ).Select(x => new
                 {
                     Email = x.Email,
@@ -655,7 +656,7 @@ namespace Pelnerex.Clinic.Domain.Services
 
                 var repo = helper.GetQueryRepository<Beneficiario>();
                 var benficiariosDetalhados = (await repo.Query.Where(
-                    x => x.Email != null && x.Email != string.Empty && listaEmails.Contains(x.Email)
+                    x => x.Email != null && x.Email != string.Empty && listaEmails.Contains(x.Email.ToLower())
                 ).Select(x => new
                 {
                     Email = x.Email,
@@ -701,9 +702,14 @@ namespace Pelnerex.Clinic.Domain.Services
             {
 
                 var repoImp = helper.GetQueryRepository<RelatorioImportacao>();
-                // If no report is in the period, FirstOrDefaultAsync returns null and ToDictionary
-                // throws.
-                var listaEmails = (await repoImp.Query.Where(x => x.DataRelatorio >= inicio && x.DataRelatorio <= fim).Select(x => x.MediaPropensaoAgendamento).FirstOrDefaultAsync()).ToDictionary(x => x.Key, x => x.Value);
+                // If no report is in the period, FirstOrDefaultAsync returns null and an empty
+                // chart is returned.
+                var media = await repoImp.Query.Where(x => x.DataRelatorio >= inicio && x.DataRelatorio <= fim).Select(x => x.MediaPropensaoAgendamento).FirstOrDefaultAsync();
+                if (media == null)
+                {
+                    return new ChartCategoriesDto { Categories = new List<string>(), Series = new List<decimal?>() };
+                }
+                var listaEmails = media.ToDictionary(x => x.Key, x => x.Value);
 
                 var repo = helper.GetQueryRepository<Beneficiario>();
                 // This query is not run yet. It runs once per dictionary entry inside the loop.
@@ -752,9 +758,14 @@ namespace Pelnerex.Clinic.Domain.Services
                 var repo = helper.GetQueryRepository<Beneficiario>();
 
                 // This reads the first report in the period, and so does rel below. If none
-                // exists, this throws, and so would rel.Itens.
-                var listaEmails = (await repoImp.Query.Where(x => x.DataRelatorio >= inicio && x.DataRelatorio <= fim).
-                Select(x => x.MediaPropensaoAgendamento).FirstOrDefaultAsync()).ToDictionary(x => x.Key, x => x.Value);
+                // exists, an empty chart is returned.
+                var media = await repoImp.Query.Where(x => x.DataRelatorio >= inicio && x.DataRelatorio <= fim).
+                Select(x => x.MediaPropensaoAgendamento).FirstOrDefaultAsync();
+                if (media == null)
+                {
+                    return new ChartCategoriesDto { Categories = categorias, Series2 = series1, Series3 = series2, Series4 = series3, Series5 = series4 };
+                }
+                var listaEmails = media.ToDictionary(x => x.Key, x => x.Value);
                 var rel = await repoImp.Query.Where(x => x.DataRelatorio >= inicio && x.DataRelatorio <= fim)
                     .Select(x => new
                     {
@@ -776,9 +787,8 @@ namespace Pelnerex.Clinic.Domain.Services
 
                 foreach (var item in rel.Itens)
                 {
-                    // item.Email is not lower-cased here, but the keys are, so emails with
-                    // capitals never match and are skipped.
-                    var info = beneficiarios.FirstOrDefault(x => x.Item1 == item.Email)?.Item2;
+                    // item.Email is lower-cased here so it matches the lower-cased keys.
+                    var info = beneficiarios.FirstOrDefault(x => x.Item1 == item.Email.ToLower())?.Item2;
                     if (info == null)
                     {
                         continue;
