@@ -114,13 +114,12 @@ namespace Pelnerex.Clinic.Domain.Services
                 var countTotalConvenio = convenioTotal.Count();
 
                 countTotal += countTotalConvenio;
+                chartDtoTotal.Data.Add(countTotalConvenio);
 
                 chartDto.Categorias.Add($"{startDate.Month}/{startDate.Year}");
 
             }
-            // Data receives one value: the sum of the counts for all months in the range, not a
-            // value per month.
-            chartDtoTotal.Data.Add(countTotal);
+            // Data receives one value per month in the range, matching Categorias.
             chartDto.Series.Add(chartDtoTotal);
             return chartDto;
         }
@@ -161,14 +160,13 @@ namespace Pelnerex.Clinic.Domain.Services
 
                 countTotal += countTotalConvenio;
                 countParticular += countParticularConvenio;
+                chartDtoTotal.Data.Add(countTotalConvenio);
+                chartDtoParticular.Data.Add(countParticularConvenio);
 
                 chartDto.Categorias.Add($"{startDate.Month}/{startDate.Year}");
 
             }
-            // Each series holds one value summed over the range, while Categorias holds one label
-            // per month.
-            chartDtoTotal.Data.Add(countTotal);
-            chartDtoParticular.Data.Add(countParticular);
+            // Each series holds one value per month, matching the labels in Categorias.
             chartDto.Series.Add(chartDtoTotal);
             chartDto.Series.Add(chartDtoParticular);
 
@@ -196,8 +194,8 @@ namespace Pelnerex.Clinic.Domain.Services
            var aniversariantes = from o in _serviceAgenda.Queryable()
                     where contratadosIds.Contains( o.ContratadoId)
                     join d in _serviceAgenda.DbContext.Set<Beneficiario>() on o.PacienteId equals d.BeneficiarioId
-                    where ((d.DataNascimento.Value.Month >= 1 && d.DataNascimento.Value.Day >= 1)
-                             && (d.DataNascimento.Value.Month <= 3 && d.DataNascimento.Value.Day <= 10))
+                    where (d.DataNascimento.Value.Month == DateTime.Now.Month
+                             && d.DataNascimento.Value.Day == DateTime.Now.Day)
                     select d;
 
             // The join yields one row per appointment, so grouping by BeneficiarioId keeps a
