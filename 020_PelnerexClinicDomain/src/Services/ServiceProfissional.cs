@@ -61,7 +61,7 @@ public class ServiceProfissional : ServiceUsuarioClinic<Profissional>
     public async Task<List<Profissional>> GetAll()
     {
         var usuarioPerfilAuth = await _serviceUsuarioClinic.GetCurrentUsuarioPerfil();
-        var repository = HelperRepository.OpenSession(Connection);
+        using var repository = HelperRepository.OpenSession(Connection);
         repository.GetRepository<Profissional>();
         IList<Profissional> profissionais;
 
@@ -116,6 +116,9 @@ public class ServiceProfissional : ServiceUsuarioClinic<Profissional>
                         .Where(x => x.Secretaria.UsuarioId == usuarioPerfilAuth.UsuarioAuth.Id).Select(x =>
                             new Profissional() { Id = x.Contratado.Id })))
                         .ToList();
+
+                    if (profissionaisVinculados.Count == 0)
+                        filterAppend += " and id eq 0";
 
                     for (var i = 0; i < profissionaisVinculados.Count; i++)
                     {
