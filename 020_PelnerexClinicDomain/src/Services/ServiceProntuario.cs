@@ -91,10 +91,12 @@ namespace Pelnerex.Clinic.Domain.Services
 
         public void SetConnection(Token token)
         {
-            // Only these two services get the token; the Prestador and Profissional services used
-            // for saving are not given it here.
+            // Every service used here, including the Prestador and Profissional services used
+            // for saving, is given the token.
             _serviceUsuarioClinic.SetConnection(token);
             _serviceUsuarioClinicSecaoProntuario.SetConnection(token);
+            _servicoPrestador.SetConnection(token);
+            _serviceProfissional.SetConnection(token);
         }
     }
 }
