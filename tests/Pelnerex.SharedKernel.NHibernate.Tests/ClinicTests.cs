@@ -158,6 +158,30 @@ namespace Pelnerex.SharedKernel.NHibernate.Tests
         }
 
         [Fact]
+        public async Task ServiceProfissionalGetOdata_ASecretarySeesOnlyLinkedProfessionals()
+        {
+            var vinculado = new Profissional { Nome = "VINCULO PROFISSIONAL UM" };
+            var secretaria = new Secretaria { Nome = "VINCULO SECRETARIA", Login = "vinculo@clinic.test", Senha = DatabaseFixture.Senha };
+            await Kernel.Get<ServiceUsuarioClinic<Profissional>>().Insert(vinculado);
+            await Kernel.Get<ServiceUsuarioClinic<Profissional>>().Insert(new Profissional { Nome = "VINCULO PROFISSIONAL DOIS" });
+            await Kernel.Get<ServiceSecretaria>().Insert(secretaria);
+            var token = await _fixture.TokenProvider.GetToken();
+            token.UsuarioAuthId = secretaria.UsuarioId;
+            token.UsuarioPerfilAuthId = (long)_fixture.Scalar("sktest_auth", "select Id from UsuarioPerfilAuth where UsuarioAuth_Id = @p0", secretaria.UsuarioId);
+            var service = Kernel.Get<ServiceProfissional>();
+            service.SetConnection(token);
+            string[] Nomes(JsonElement result) => result.GetProperty("value").EnumerateArray().Select(p => p.GetProperty("nome").GetString()).ToArray();
+
+            var semVinculo = await service.GetOdata("$filter=startswith(nome,'VINCULO ')");
+            using (var session = new HelperRepository().OpenSession(_fixture.TenantConnection))
+                await session.GetRepository<ContratadoSecretaria>().Insert(new ContratadoSecretaria { Contratado = vinculado, Secretaria = secretaria });
+            var comVinculo = await service.GetOdata("$filter=startswith(nome,'VINCULO ') or nome eq 'NINGUEM'");
+
+            Assert.Empty(Nomes(semVinculo));
+            Assert.Equal(new[] { "VINCULO PROFISSIONAL UM" }, Nomes(comVinculo));
+        }
+
+        [Fact]
         public async Task RepositoryGetOdata_MatchesANameSpelledDifferentlyThroughItsMetaphone()
         {
             using (var session = new HelperRepository().OpenSession(_fixture.TenantConnection))

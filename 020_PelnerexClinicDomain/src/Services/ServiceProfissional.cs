@@ -143,6 +143,8 @@ public class ServiceProfissional : ServiceUsuarioClinic<Profissional>
                 break;
         }
 
+        if (!string.IsNullOrWhiteSpace(parts.Filter))
+            parts.Filter = "(" + parts.Filter + ")";
         parts.Filter += filterAppend;
         odata        =  parts.ToQueryString();
         return  await base.GetOdata(odata, all);

@@ -65,9 +65,11 @@ public class ServiceSecretaria : ServiceUsuarioClinic<SecretariaModel>
         // returns only secretary users even though the underlying user listing is shared.
         var odataParts = new ODataParts(odata);
         // With an empty filter the condition is joined with a space, otherwise with "and"; e.g.
-        // "nome eq 'Ana'" becomes "nome eq 'Ana' and tipo eq 'Secretaria'".
+        // "nome eq 'Ana'" becomes "(nome eq 'Ana') and tipo eq 'Secretaria'".
         var concat = string.IsNullOrWhiteSpace(odataParts.Filter) ? " " : " and ";
         concat += "tipo eq 'Secretaria'";
+        if (!string.IsNullOrWhiteSpace(odataParts.Filter))
+            odataParts.Filter = "(" + odataParts.Filter + ")";
         odataParts.Filter += concat;
         // Rebuilds the query string so paging, ordering and select options from the original
         // request are kept.

@@ -82,7 +82,7 @@ namespace Pelnerex.SharedKernel.Domain.Services
         {
             // App tokens are limited to their own contract. contratoAuthId is ANDed onto any
             // caller filter, or becomes the filter when none is given. For example, with
-            // ContratoAuthId 7, "ativo eq true" becomes "ativo eq true and contratoAuthId eq 7".
+            // ContratoAuthId 7, "ativo eq true" becomes "(ativo eq true) and contratoAuthId eq 7".
             if (Token.IsAppToken(AppSettings))
             {
                 var filterAppToken = $"contratoAuthId eq {Token.ContratoAuthId}";
@@ -94,7 +94,7 @@ namespace Pelnerex.SharedKernel.Domain.Services
                 }
                 else
                 {
-                    oDataParts.Filter += $" and {filterAppToken}";
+                    oDataParts.Filter = $"({oDataParts.Filter}) and {filterAppToken}";
                 }
 
                 odata = oDataParts.ToQueryString();
