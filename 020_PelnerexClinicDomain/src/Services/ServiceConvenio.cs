@@ -37,6 +37,8 @@ namespace Pelnerex.Clinic.Domain.Services
             // The tenant is found by its access link rather than by the caller's token, so this
             // works before the caller holds a tenant token.
             var contratoAuth = await _serviceContratoAuth.Get(x => x.TokenUrl == tokenUrl);
+            if (contratoAuth == null)
+                return null;
 
             // A token is built from the tenant's database and domain assembly only to resolve that
             // tenant's connection, not the caller's.

@@ -171,6 +171,8 @@ public class ServiceProfissional : ServiceUsuarioClinic<Profissional>
     public async Task<IList<AgendaProfissional>> GetProfissionaisByContrato(string tokenUrl)
     {
         var contrato = await _serviceContratoAuth.Get(x => x.TokenUrl == tokenUrl);
+        if (contrato == null)
+            return null;
         var token    = new Token
         {
             Context = contrato.DataBase,

@@ -34,6 +34,8 @@ namespace Pelnerex.Clinic.Domain.Services
             // Uses the contract whose TokenUrl equals the given value; its database and app
             // assembly pick which customer's connection is opened.
             ContratoAuth contrato = await _serviceContratoAuth.Get(x => x.TokenUrl == tokenUrl);
+            if (contrato == null)
+                return null;
 
             // Builds a token only to resolve a connection, so the query runs against the
             // contract's database instead of this service's own Connection.

@@ -43,6 +43,8 @@ namespace Pelnerex.Clinic.Domain.Services
             if (!string.IsNullOrWhiteSpace(tokenUrl))
             {
                 var contrato = await _serviceContratoAuth.Get(x => x.TokenUrl == tokenUrl);
+                if (contrato == null)
+                    return null;
                 var tokenProvider = new Token
                 {
                     Context = contrato.DataBase,
