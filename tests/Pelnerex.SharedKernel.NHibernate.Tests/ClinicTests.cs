@@ -182,6 +182,20 @@ namespace Pelnerex.SharedKernel.NHibernate.Tests
         }
 
         [Fact]
+        public async Task UsuarioClinicUpdate_ANewLoginGetsTheProfileOfItsType()
+        {
+            var inserido = new Profissional { Nome = "PROFISSIONAL SEM LOGIN" };
+            await Kernel.Get<ServiceUsuarioClinic<Profissional>>().Insert(inserido);
+            var profissional = await Kernel.Get<ServiceUsuarioClinic<Profissional>>().Get(inserido.Id);
+            profissional.Login = "sem.login@clinic.test";
+            profissional.Senha = DatabaseFixture.Senha;
+
+            await Kernel.Get<ServiceUsuarioClinic<Profissional>>().Update(profissional);
+
+            Assert.Equal("Profissional", _fixture.Scalar("sktest_auth", "select p.Nome from UsuarioPerfilAuth u join PerfilAuth p on p.Id = u.PerfilAuth_Id where u.UsuarioAuth_Id = @p0", profissional.UsuarioId));
+        }
+
+        [Fact]
         public async Task RepositoryGetOdata_MatchesANameSpelledDifferentlyThroughItsMetaphone()
         {
             using (var session = new HelperRepository().OpenSession(_fixture.TenantConnection))

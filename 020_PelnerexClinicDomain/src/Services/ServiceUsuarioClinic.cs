@@ -168,6 +168,7 @@ namespace Pelnerex.Clinic.Domain.Services
 
             using var sessaoRepositoryAuth = HelperRepository.OpenSession(TokenProvider.GetConnectionAuth());
             var usuarioAuthRepository = sessaoRepositoryAuth.GetRepository<UsuarioAuth>();
+            var usuarioPerfilAuthRepository = sessaoRepositoryAuth.GetRepository<UsuarioPerfilAuth>();
             var logEntidadeRepositoryAuth = sessaoRepositoryAuth.GetRepository<LogEntidade>();
             try
             {
@@ -186,6 +187,15 @@ namespace Pelnerex.Clinic.Domain.Services
                     {
                         await usuarioAuthRepository.Insert(usuarioAuth);
                         log = GeraLog(usuarioAuth, Token?.Login, TipoLog.Insert);
+
+                        var usuarioPerfilAuth = new UsuarioPerfilAuth(usuarioAuth, entity.PerfilAuth);
+                        await usuarioPerfilAuthRepository.Insert(usuarioPerfilAuth);
+                        var logUsuarioPerfil = GeraLog(usuarioPerfilAuth, Token?.Login, TipoLog.Insert);
+                        if (logUsuarioPerfil is not null)
+                        {
+                            await logEntidadeRepositoryAuth.Insert(logUsuarioPerfil);
+                        }
+
                         entity.UsuarioId = usuarioAuth.Id;
                     }
 

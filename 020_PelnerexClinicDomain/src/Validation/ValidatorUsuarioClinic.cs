@@ -124,6 +124,10 @@ public class ValidatorUsuarioClinic<T> : Validator<T> where T : UsuarioClinic, n
             }
         }
 
+        // A new login gets the contract's profile named after the runtime type, as on insert.
+        if (entity.UsuarioId.IsNullOrDefault() && entity.TemLogin)
+            entity.PerfilAuth = (await ServiceContratoAuth.Get(Service.Token.ContratoAuthId))?.Perfis.FirstOrDefault(x => x.Nome == entity.GetType().Name);
+
         await base.UpdateValidations(result, entity);
     }
 }
