@@ -162,8 +162,8 @@ namespace Pelnerex.Clinic.Domain.Validation
                         // Once the visit is billed, exam, plan, patient plan and start time are
                         // frozen; other fields may still change.
                         if (agendamento.Exame.Id != entity.Exame.Id ||
-                           agendamento.Convenio.Id != entity.Convenio.Id ||
-                           agendamento.BeneficiarioConvenio.Id != entity.BeneficiarioConvenio.Id ||
+                           agendamento.Convenio?.Id != entity.Convenio?.Id ||
+                           agendamento.BeneficiarioConvenio?.Id != entity.BeneficiarioConvenio?.Id ||
                            agendamento.Inicio != entity.Inicio)
                             result.AddError("validation.agenda.editar.faturado");
                     }
