@@ -88,6 +88,8 @@ namespace Pelnerex.Clinic.Domain.Services
         public override async Task<Atendimento> Get(long id)
         {
             var atendimento = await base.Get(id);
+            if (atendimento == null)
+                return null;
             atendimento.UltimoAtendimento = await GetUltimoAtendimentoBeneficiario(atendimento.ContratadoExecutante.Id, atendimento.Beneficiario.Id);
 
             if (atendimento.AgendaId.HasValue)

@@ -64,13 +64,17 @@ namespace Pelnerex.Clinic.Domain.Validation
                 }
             }
 
-            // This dereferences atendimento and its insurer without a null check, so it throws
-            // when either was reported missing above.
-            var contratadoConveio = await ServiceContratadoConvenio.Get(x => x.Contratado.Id == atendimento.ContratadoExecutante.Id && x.Convenio.Id == atendimento.Convenio.Id);
-
-            if(contratadoConveio == null)
+            // The contractor link is only looked up when the attendance and its insurer were
+            // found above.
+            ContratadoConvenio contratadoConveio = null;
+            if (atendimento?.Convenio != null)
             {
-                result.AddError("validation.guiaInternacao.contratado.semConvenio");
+                contratadoConveio = await ServiceContratadoConvenio.Get(x => x.Contratado.Id == atendimento.ContratadoExecutante.Id && x.Convenio.Id == atendimento.Convenio.Id);
+
+                if(contratadoConveio == null)
+                {
+                    result.AddError("validation.guiaInternacao.contratado.semConvenio");
+                }
             }
 
             return (result, atendimento, profissionalSolicitante, cboProfissionalSolicitante, cidPrincipal, contratadoConveio);
