@@ -1,4 +1,5 @@
 using Pelnerex.Clinic.Domain.Model.Entities;
+using Pelnerex.Clinic.Domain.Model.ValueObjects;
 using Pelnerex.Clinic.Domain.Services;
 using Pelnerex.SharedKernel.DependencyInjector;
 using Pelnerex.SharedKernel.Domain.Model.Entities;
@@ -193,6 +194,21 @@ namespace Pelnerex.SharedKernel.NHibernate.Tests
             await Kernel.Get<ServiceUsuarioClinic<Profissional>>().Update(profissional);
 
             Assert.Equal("Profissional", _fixture.Scalar("sktest_auth", "select p.Nome from UsuarioPerfilAuth u join PerfilAuth p on p.Id = u.PerfilAuth_Id where u.UsuarioAuth_Id = @p0", profissional.UsuarioId));
+        }
+
+        [Fact]
+        public async Task UsuarioClinicAgendaInsert_TakesHoursListedOutOfTimeOrder()
+        {
+            var profissional = new Profissional { Nome = "AGENDA PROFISSIONAL" };
+            await Kernel.Get<ServiceUsuarioClinic<Profissional>>().Insert(profissional);
+            var agenda = new UsuarioClinicAgenda { Descricao = "AGENDA TARDE E MANHA" };
+            agenda.Profissionais.Add(new AgendaProfissional { Profissional = profissional });
+            foreach (var (inicio, fim) in new[] { (14, 18), (8, 12) })
+                agenda.Dias.Add(new UsuarioClinicAgendaDia { DiaSemana = DiaSemana.Segunda, HoraInicial = new DateTime(2000, 1, 1, inicio, 0, 0), HoraFinal = new DateTime(2000, 1, 1, fim, 0, 0) });
+
+            await Kernel.Get<ServiceUsuarioClinicAgenda>().Insert(agenda);
+
+            Assert.Equal(2L, _fixture.Scalar(_fixture.ContratoAuth.DataBase, "select count(*) from UsuarioClinicAgendaDia where UsuarioClinicAgenda_Id = @p0", agenda.Id));
         }
 
         [Fact]

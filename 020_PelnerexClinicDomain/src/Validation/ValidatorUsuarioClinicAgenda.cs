@@ -88,10 +88,10 @@ public class ValidatorUsuarioClinicAgenda : Validator<UsuarioClinicAgenda>
             var intervalos = diaGrupo.OrderBy(x => x.HoraInicial).ThenBy(x => x.HoraFinal).ToList();
             foreach (var intervalo in intervalos)
             {
-                // Neighbours are looked up by that Index, so with entries listed out of time order
-                // the overlap checks compare list neighbours rather than time neighbours.
-                var anterior = intervalos.FirstOrDefault(x => x.Index == intervalo.Index - 1);
-                var posterior = intervalos.FirstOrDefault(x => x.Index == intervalo.Index + 1);
+                // Neighbours are the adjacent entries in time order, whatever their list order.
+                var posicao = intervalos.FindIndex(x => ReferenceEquals(x, intervalo));
+                var anterior = posicao > 0 ? intervalos[posicao - 1] : null;
+                var posterior = posicao < intervalos.Count - 1 ? intervalos[posicao + 1] : null;
 
                 if (intervalo.HoraInicial.TimeOfDay >= intervalo.HoraFinal.TimeOfDay)
                 {
