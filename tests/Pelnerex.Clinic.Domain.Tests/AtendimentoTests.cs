@@ -45,5 +45,16 @@ namespace Pelnerex.Clinic.Domain.Tests
 
             Assert.Equal(esperado, atendimento.TipoAtendimento);
         }
+
+        [Fact]
+        public void CalcularImcSc_AlturaEmMetrosEPesoEmQuilos()
+        {
+            var pergunta = new AtendimentoSecaoPergunta { Altura = 1.75m, Peso = 70m };
+
+            pergunta.CalcularImcSc();
+
+            Assert.Equal(22.86m, pergunta.Imc);
+            Assert.Equal(1.85m, pergunta.Sc);
+        }
     }
 }

@@ -115,7 +115,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
                 Imc = Math.Round(Imc.Value, 2, MidpointRounding.AwayFromZero);
 
                 // Computed in double, then rounded to 2 places with midpoints away from zero.
-                Sc = (decimal?)(0.007184 * Math.Pow((double)Altura.Value, 0.725) * Math.Pow((double)Peso.Value, 0.425));
+                Sc = (decimal?)(0.007184 * Math.Pow((double)Altura.Value * 100, 0.725) * Math.Pow((double)Peso.Value, 0.425));
                 Sc = Math.Round(Sc.Value, 2, MidpointRounding.AwayFromZero);
             }
             else
