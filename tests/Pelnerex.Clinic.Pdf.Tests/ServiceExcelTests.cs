@@ -94,9 +94,17 @@ namespace Pelnerex.Clinic.Pdf.Tests
         }
 
         [Fact]
-        public void ProducaoAtendimentoExcel_sem_atendimentos_lanca()
+        public void ProducaoAtendimentoExcel_sem_atendimentos_traz_titulo_e_cabecalhos()
         {
-            Assert.Throws<ArgumentOutOfRangeException>(() => new ServiceExcel().GerarProducaoAtendimentoExcel(DateTime.Today, DateTime.Today, new List<ProducaoAtendimentoView>()));
+            var bytes = new ServiceExcel().GerarProducaoAtendimentoExcel(new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), new List<ProducaoAtendimentoView>());
+
+            using (var workbook = new XLWorkbook(new MemoryStream(bytes)))
+            {
+                var planilha = workbook.Worksheet("Atendimentos");
+                Assert.Equal(" - Período: 01/03/2026 a 31/03/2026", planilha.Cell(1, 1).GetString());
+                Assert.Equal("Data Atendimento", planilha.Cell(2, 1).GetString());
+                Assert.Equal(2, planilha.LastRowUsed().RowNumber());
+            }
         }
     }
 }

@@ -294,6 +294,16 @@ namespace Pelnerex.Clinic.Pdf.Tests
             Assert.Contains("1 de 1", pdf.Texto);
         }
 
+        [Fact]
+        public void ProducaoAtendimento_sem_atendimentos_traz_o_titulo_e_o_periodo()
+        {
+            var pdf = Pdf.Abre(_service.GerarProducaoAtendimentoPdf(new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), new List<ProducaoAtendimentoView>(), true), "ProducaoAtendimentoVazio");
+
+            NaoEErro(pdf);
+            Assert.Contains("PRODUÇÃO DE ATENDIMENTOS", pdf.Texto);
+            Assert.Contains("Período: 01/03/2026 a 31/03/2026", pdf.Texto);
+        }
+
         [Theory]
         [InlineData(TipoMovimentacaoFinanceira.Receber, "CONTAS À RECEBER")]
         [InlineData(TipoMovimentacaoFinanceira.Pagamento, "CONTAS À PAGAR")]

@@ -19,9 +19,9 @@ namespace Pelnerex.Clinic.Excel.Excels
                 worksheet.Range(1, 1, 1, 9).Merge();
                 worksheet.Range(1, 1, 1, 9).Style.Alignment.SetHorizontal(XLAlignmentHorizontalValues.Left);
 
-                // Reads the practitioner name from the first item, so an empty list throws before
-                // anything is written.
-                worksheet.Cell(1, 1).RichText.AddText($"{atendimentos[0].ProfissionalExecutante.Nome} - Período: ").Bold = true;
+                // Reads the practitioner name from the first item; an empty list leaves the name
+                // blank.
+                worksheet.Cell(1, 1).RichText.AddText($"{atendimentos.FirstOrDefault()?.ProfissionalExecutante.Nome} - Período: ").Bold = true;
                 worksheet.Cell(1, 1).RichText.AddText($"{inicio.ToString("dd/MM/yyyy")} a {fim.ToString("dd/MM/yyyy")}").Bold = false;
 
                 var row = 2;

@@ -6,6 +6,7 @@ using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Pelnerex.Clinic.Pdf.Pdfs
 {
@@ -188,7 +189,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _ct.Go();
 
             // escreve o subtítulo
-            var subtitulo = $"{atendimentos[0].ProfissionalExecutante.Nome} - Período: {inicio.ToString("dd/MM/yyyy")} a {fim.ToString("dd/MM/yyyy")}";
+            var subtitulo = $"{atendimentos.FirstOrDefault()?.ProfissionalExecutante.Nome} - Período: {inicio.ToString("dd/MM/yyyy")} a {fim.ToString("dd/MM/yyyy")}";
             _ct.SetSimpleColumn(new Phrase(new Chunk(subtitulo, FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 12, Font.NORMAL))), 150, 560, 700, 50, 15, Element.ALIGN_CENTER);
             _ct.Go();
 
