@@ -15,12 +15,6 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
     /// </summary>
     public class DocumentoPdf
     {
-        /// <summary>
-        /// This static field is shared across calls, so concurrent calls can replace each other's
-        /// output stream.
-        /// </summary>
-        private static MemoryStream _output;
-
         public static byte[] GerarPdf(Documento documento, string formatoFolhaImpressao)
         {
             try
@@ -56,9 +50,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 // The rendered document is read back in a second pass, because the page total is
                 // only known once the document is closed.
                 var reader = new PdfReader(new MemoryStream(output.ToArray()));
-                _output = new MemoryStream();
+                var stampedOutput = new MemoryStream();
 
-                using (var stamper = new PdfStamper(reader, _output))
+                using (var stamper = new PdfStamper(reader, stampedOutput))
                 {
                     for (var i = 1; i <= reader.NumberOfPages; i++)
                     {
@@ -75,7 +69,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     }
                 }
 
-                return _output.ToArray();
+                return stampedOutput.ToArray();
             }
             catch (Exception e)
             {
