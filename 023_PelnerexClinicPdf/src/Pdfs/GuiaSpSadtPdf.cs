@@ -27,8 +27,8 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
         /// <summary>
         /// Builds the whole guide into memory. Layout state lives in instance fields, so one
-        /// instance must run a single call at a time; the expense row counter is also never reset
-        /// between calls.
+        /// instance must run a single call at a time; the expense row counter restarts each time
+        /// an expenses section is filled.
         /// </summary>
         public bool GerarPdf(GuiaSpSadt guiaSpSadt, List<EquipeSadt> equipesSadt, byte[] logoConvenio,
             out byte[] pdfByteArray)
@@ -565,6 +565,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             {
                 margemInferiorLinha = margemInferiorLinha + 10;
 
+                _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7f);
                 _cb.SetTextMatrix(20, itemPosInicial - margemInferiorLinha - 1);
                 _cb.ShowText(item.ProcedimentoExecutado.ProcedimentoSolicitado.ItemSequencialGuiaSpSadt
@@ -583,6 +584,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.ShowText(item.Profissional.UfConselho.Sigla);
                 _cb.SetTextMatrix(780, itemPosInicial - margemInferiorLinha - 1);
                 _cb.ShowText(item.Cbo.Codigo.ToString());
+                _cb.EndText();
 
                 _cb.SetColorStroke(BaseColor.Gray);
                 _cb.MoveTo(13, itemPosInicial - margemInferiorLinha - 3);
@@ -687,16 +689,18 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
                     // "10" is two digits wide, so it is moved 2 points left to keep its column
                     // aligned with the single-digit labels.
+                    _cb.BeginText();
                     _cb.SetTextMatrix(_posXFimObjectoAnterior - (layout == 10 ? 2 : 0),
                         itemPosInicial - margemInferiorLinha - 1);
                     _cb.ShowText(layout + " - ");
+                    _cb.EndText();
                     _cb.MoveTo(_posXFimObjectoAnterior + 10, itemPosInicial - margemInferiorLinha - 3);
                     _cb.LineTo(_posXFimObjectoAnterior + 58, itemPosInicial - margemInferiorLinha - 3);
                     _cb.MoveTo(_posXFimObjectoAnterior + 68, itemPosInicial - margemInferiorLinha - 3);
                     _cb.LineTo(_posXFimObjectoAnterior + 150, itemPosInicial - margemInferiorLinha - 3);
+                    _cb.ClosePathStroke();
                 }
 
-                _cb.ClosePathStroke();
                 _cb.SetColorStroke(BaseColor.Black);
             }
 
@@ -876,6 +880,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         private void PreencherDespesas(GuiaSpSadt guiaSpSadt, byte[] logoConvenio)
         {
             _alturaConteudo = _posYInicioAtual;
+            _numeroItens = 0;
             foreach (var proc in guiaSpSadt.ProcedimentosExecutados)
                 if (proc.ProcedimentoSolicitado.TipoDespesa.HasValue)
                 {
@@ -889,6 +894,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     _cb.BeginText();
                     _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7f);
                     _cb.SetTextMatrix(15, _alturaConteudo);
+                    _cb.ShowText(proc.ProcedimentoSolicitado.TipoDespesa.Value.ToString("D"));
                     _cb.SetTextMatrix(40, _alturaConteudo);
                     // The date column shows the end date, while the start time comes from the
                     // initial date; dates and times use the current culture's short formats.
@@ -939,7 +945,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         /// <summary>
         /// Counts expense rows across sheets; on reaching 38 the current sheet gets its footer and
         /// a new sheet with header and rule lines is started. The count is an instance field and is
-        /// not cleared between guide pages or calls.
+        /// cleared each time an expenses section starts being filled.
         /// </summary>
         private void VerificarQuantidadeItens(GuiaSpSadt guiaSpSadt, byte[] logoConvenio)
         {

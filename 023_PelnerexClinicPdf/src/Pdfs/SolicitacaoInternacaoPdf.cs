@@ -991,6 +991,8 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7);
+                _cb.SetTextMatrix(15, _posY);
+                _cb.ShowText(procedimentoGuiaInternacao.TipoDespesa.Value.ToString("D"));
                 _cb.SetTextMatrix(40, _posY);
                 _cb.ShowText("");
                 _cb.SetTextMatrix(85, _posY);
