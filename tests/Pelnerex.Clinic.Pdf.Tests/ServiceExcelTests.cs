@@ -94,6 +94,20 @@ namespace Pelnerex.Clinic.Pdf.Tests
         }
 
         [Fact]
+        public void ProducaoAtendimentoExcel_com_telefone_em_texto_escreve_o_texto()
+        {
+            var atendimentos = Producao();
+            atendimentos[1].Beneficiario.TelefoneResidencial = "Não informado";
+
+            var bytes = new ServiceExcel().GerarProducaoAtendimentoExcel(new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), atendimentos);
+
+            using (var workbook = new XLWorkbook(new MemoryStream(bytes)))
+            {
+                Assert.Equal("Não informado", workbook.Worksheet("Atendimentos").Cell(4, 4).GetString());
+            }
+        }
+
+        [Fact]
         public void ProducaoAtendimentoExcel_sem_atendimentos_traz_titulo_e_cabecalhos()
         {
             var bytes = new ServiceExcel().GerarProducaoAtendimentoExcel(new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), new List<ProducaoAtendimentoView>());

@@ -295,6 +295,19 @@ namespace Pelnerex.Clinic.Pdf.Tests
         }
 
         [Fact]
+        public void ProducaoAtendimento_com_telefone_em_texto_traz_o_texto()
+        {
+            var atendimentos = ServiceExcelTests.Producao();
+            atendimentos[1].Beneficiario.TelefoneResidencial = "Não informado";
+
+            var pdf = Pdf.Abre(_service.GerarProducaoAtendimentoPdf(new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), atendimentos, true), "ProducaoAtendimentoTelefoneTexto");
+
+            NaoEErro(pdf);
+            Assert.Contains("Não informado", pdf.Texto);
+            Assert.Contains("José Carlos Souza", pdf.Texto);
+        }
+
+        [Fact]
         public void ProducaoAtendimento_sem_atendimentos_traz_o_titulo_e_o_periodo()
         {
             var pdf = Pdf.Abre(_service.GerarProducaoAtendimentoPdf(new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), new List<ProducaoAtendimentoView>(), true), "ProducaoAtendimentoVazio");

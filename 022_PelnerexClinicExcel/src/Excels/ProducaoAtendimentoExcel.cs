@@ -43,12 +43,12 @@ namespace Pelnerex.Clinic.Excel.Excels
                     worksheet.Cell(row, column++).Value = atendimento.DataAtendimento.ToString("dd/MM/yyyy HH:mm");
                     worksheet.Cell(row, column++).Value = atendimento.Beneficiario.Nome;
                     worksheet.Cell(row, column++).Value = atendimento.Beneficiario.Email;
-                    // Digits are parsed as a long, so any non-digit character throws a
-                    // FormatException; leading zeros are dropped before the mask is applied.
-                    worksheet.Cell(row, column++).Value = !string.IsNullOrEmpty(atendimento.Beneficiario.TelefoneResidencial)? String.Format("{0: (##) ####-####}", Convert.ToInt64(atendimento.Beneficiario.TelefoneResidencial)): string.Empty;
+                    // Digits are parsed as a long, so a value with any non-digit character is
+                    // written as it is; leading zeros are dropped before the mask is applied.
+                    worksheet.Cell(row, column++).Value = !string.IsNullOrEmpty(atendimento.Beneficiario.TelefoneResidencial)? (long.TryParse(atendimento.Beneficiario.TelefoneResidencial, out var telefoneResidencial) ? String.Format("{0: (##) ####-####}", telefoneResidencial) : atendimento.Beneficiario.TelefoneResidencial): string.Empty;
                     // The mobile mask has one more digit than the landline mask, for example
                     // 11987654321 becomes " (11) 98765-4321".
-                    worksheet.Cell(row, column++).Value = !string.IsNullOrEmpty(atendimento.Beneficiario.TelefoneCelular)? String.Format("{0: (##) #####-####}", Convert.ToInt64(atendimento.Beneficiario.TelefoneCelular)): string.Empty;
+                    worksheet.Cell(row, column++).Value = !string.IsNullOrEmpty(atendimento.Beneficiario.TelefoneCelular)? (long.TryParse(atendimento.Beneficiario.TelefoneCelular, out var telefoneCelular) ? String.Format("{0: (##) #####-####}", telefoneCelular) : atendimento.Beneficiario.TelefoneCelular): string.Empty;
                     worksheet.Cell(row, column++).Value = atendimento.Convenio?.Nome;
                     worksheet.Cell(row, column++).Value = atendimento.Exame.Codigo;
                     // Null when there is no schedule record, which leaves the cell blank.

@@ -132,10 +132,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.BeginText();
             _cb.SetFontAndSize(iTextSharp.text.FontFactory.GetFont("Helvetica").BaseFont, 9);
             _cb.SetTextMatrix(315, 737);
-            // The phone must contain only digits once the mask is removed, otherwise long.Parse
-            // throws and the whole record becomes an error PDF; a leading zero is lost in the
-            // conversion.
-            _cb.ShowText(!string.IsNullOrWhiteSpace(paciente.TelefoneResidencial) ? $"{long.Parse(paciente.TelefoneResidencial.RemoveMask()): (##) ####-####}" : string.Empty);
+            // A phone whose digits, once the mask is removed, do not parse as a long is printed
+            // as it is; a leading zero is lost in the conversion.
+            _cb.ShowText(!string.IsNullOrWhiteSpace(paciente.TelefoneResidencial) ? (long.TryParse(paciente.TelefoneResidencial.RemoveMask(), out var telefoneResidencial) ? $"{telefoneResidencial: (##) ####-####}" : paciente.TelefoneResidencial) : string.Empty);
             _cb.EndText();
 
             _cb.BeginText();
@@ -148,7 +147,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.SetFontAndSize(iTextSharp.text.FontFactory.GetFont("Helvetica").BaseFont, 9);
             _cb.SetTextMatrix(470, 737);
             // Same rule as the landline, with a five-digit prefix for mobile numbers.
-            _cb.ShowText(!string.IsNullOrWhiteSpace(paciente.TelefoneCelular) ? $"{long.Parse(paciente.TelefoneCelular.RemoveMask()): (##) #####-####}" : string.Empty);
+            _cb.ShowText(!string.IsNullOrWhiteSpace(paciente.TelefoneCelular) ? (long.TryParse(paciente.TelefoneCelular.RemoveMask(), out var telefoneCelular) ? $"{telefoneCelular: (##) #####-####}" : paciente.TelefoneCelular) : string.Empty);
             _cb.EndText();
 
             #endregion

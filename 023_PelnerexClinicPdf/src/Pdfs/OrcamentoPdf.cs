@@ -99,12 +99,12 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             y = Linha(pdfCanvas, y, normalStyle, menorStyle, pagina1, pagina2, direita,
                 "Nome: ", orcamento.Beneficiario.Nome, "Convênio: ", orcamento.Convenio.Nome);
 
-            // RemoveMask output must be all digits or Convert.ToInt64 throws. The pattern expects
+            // A phone whose digits do not parse as a long is shown as typed. The pattern expects
             // ten digits, e.g. 1133334444 becomes (11) 3333-4444; extra leading digits spill into
             // the area-code part.
-            var telResidencia = string.IsNullOrWhiteSpace(orcamento.Beneficiario.TelefoneResidencial) ? "" : string.Format("{0:(##) ####-####}", Convert.ToInt64(orcamento.Beneficiario.TelefoneResidencial.RemoveMask()));
+            var telResidencia = string.IsNullOrWhiteSpace(orcamento.Beneficiario.TelefoneResidencial) ? "" : long.TryParse(orcamento.Beneficiario.TelefoneResidencial.RemoveMask(), out var telefoneResidencial) ? string.Format("{0:(##) ####-####}", telefoneResidencial) : orcamento.Beneficiario.TelefoneResidencial;
             // Mobile numbers use eleven digits, e.g. 11988887777 becomes (11) 98888-7777.
-            var telCelular = string.IsNullOrWhiteSpace(orcamento.Beneficiario.TelefoneCelular) ? "" : string.Format("{0:(##) #####-####}", Convert.ToInt64(orcamento.Beneficiario.TelefoneCelular.RemoveMask()));
+            var telCelular = string.IsNullOrWhiteSpace(orcamento.Beneficiario.TelefoneCelular) ? "" : long.TryParse(orcamento.Beneficiario.TelefoneCelular.RemoveMask(), out var telefoneCelular) ? string.Format("{0:(##) #####-####}", telefoneCelular) : orcamento.Beneficiario.TelefoneCelular;
             var telefones = "";
             // When both numbers exist only the mobile is shown; when exactly one exists,
             // concatenating the two yields that one because the other is empty. When neither

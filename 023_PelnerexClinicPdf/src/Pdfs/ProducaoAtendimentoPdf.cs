@@ -12,7 +12,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 {
     public class ProducaoAtendimentoPdf
     {
+        [ThreadStatic]
         private static PdfContentByte _cb;
+        [ThreadStatic]
         private static ColumnText _ct;
 
         public static byte[] GerarPdf(DateTime inicio, DateTime fim, IList<ProducaoAtendimentoView> atendimentos, bool isReportProducao)
@@ -88,10 +90,10 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     {
                         // The length test is made on the raw value, but parsing uses the unmasked
                         // digits. For example, 1133334444 formats as " (11) 3333-4444". A value
-                        // whose digits do not parse as a long throws, and the whole report becomes
-                        // the error PDF.
-                        telefoneResidencialFormatado = item.Beneficiario.TelefoneResidencial.Length >= 10
-                            ? string.Format(@"{0: (##) ####-####}", long.Parse(item.Beneficiario.TelefoneResidencial.RemoveMask()))
+                        // whose digits do not parse as a long prints unformatted.
+                        long telefoneResidencialNumero;
+                        telefoneResidencialFormatado = item.Beneficiario.TelefoneResidencial.Length >= 10 && long.TryParse(item.Beneficiario.TelefoneResidencial.RemoveMask(), out telefoneResidencialNumero)
+                            ? string.Format(@"{0: (##) ####-####}", telefoneResidencialNumero)
                             : item.Beneficiario.TelefoneResidencial;
                     }
                     _cb.BeginText();
@@ -106,8 +108,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     {
                         // Mobile numbers use a five-digit prefix: 11999998888 becomes " (11)
                         // 99999-8888".
-                        telefoneCelularFormatado = item.Beneficiario.TelefoneCelular.Length >= 10
-                            ? string.Format(@"{0: (##) #####-####}", long.Parse(item.Beneficiario.TelefoneCelular.RemoveMask()))
+                        long telefoneCelularNumero;
+                        telefoneCelularFormatado = item.Beneficiario.TelefoneCelular.Length >= 10 && long.TryParse(item.Beneficiario.TelefoneCelular.RemoveMask(), out telefoneCelularNumero)
+                            ? string.Format(@"{0: (##) #####-####}", telefoneCelularNumero)
                             : item.Beneficiario.TelefoneCelular;
                     }
                     _cb.BeginText();
@@ -169,8 +172,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             }
             catch (Exception err)
             {
-                // Any failure, including an empty list or a bad phone number, yields an error PDF
-                // instead of throwing to the caller.
+                // Any failure yields an error PDF instead of throwing to the caller.
                 return PdfUtil.GerarPdf(err);
             }
 
