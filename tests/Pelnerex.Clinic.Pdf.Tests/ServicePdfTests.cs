@@ -208,7 +208,8 @@ namespace Pelnerex.Clinic.Pdf.Tests
         {
             var pdf = Pdf.Abre(_service.GerarReciboMovimentacaoFinanceiraPdf(_amostra.Unidade, _amostra.Atendimento, _amostra.Movimentacao), "Recibo");
 
-            Assert.Equal(1, pdf.Paginas);
+            // With two exams the second copy no longer fits under the first: it takes the next page.
+            Assert.Equal(2, pdf.Paginas);
             Assert.Contains("Maria Aparecida da Silva", pdf.Texto);
             Assert.Contains("111.444.777-35", pdf.Texto);
             Assert.Contains("Dr. João Pereira", pdf.Texto);
@@ -217,8 +218,9 @@ namespace Pelnerex.Clinic.Pdf.Tests
             // Each exam row shows the value with two decimals ("F" alone gives three for pt-BR under ICU).
             Assert.Contains("Glicose", pdf.Texto);
             Assert.DoesNotContain("60,000", pdf.Texto);
-            // The receipt is printed twice on the page (two copies).
+            // The receipt is printed twice (two copies).
             Assert.Equal(2, CountOf(pdf.Texto, "529.982.247-25"));
+            Assert.Contains("529.982.247-25", pdf.Textos[1]);
         }
 
         private static int CountOf(string texto, string parte) =>

@@ -10,16 +10,20 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
     internal class ReciboMovimentacaoFinanceiraPdf
     {
         /// <summary>
-        /// These fields are static, so every call of GerarPdf resets them before drawing. They hold
-        /// one document's state at a time.
+        /// These fields are static and per thread, so every call of GerarPdf resets them before
+        /// drawing. They hold one document's state at a time on each thread.
         /// </summary>
+        [ThreadStatic]
         private static Document _doc;
+        [ThreadStatic]
         private static MemoryStream _output;
+        [ThreadStatic]
         private static PdfContentByte _cb;
+        [ThreadStatic]
         private static int _altura;
 
         /// <summary>
-        /// This builds one A4 page with two identical copies of the receipt. A null atendimento
+        /// This builds two identical copies of the receipt on A4 pages. A null atendimento
         /// gives the plain receipt; otherwise the medical-services layout with exam rows is used.
         /// </summary>
         public static byte[] GerarPdf(UnidadeAtendimento unidadeAtendimento, Atendimento atendimento, MovimentacaoFinanceira movimentacaoFinanceira)
@@ -69,7 +73,17 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     {
                         if (i == 1)
                         {
-                            _altura =  _altura - 40;
+                            // The second copy is as tall as the first. If it would run below the
+                            // page (the final cut line aside), it starts on a new page.
+                            if (_altura - 40 - (804 - _altura) + 15 < 0)
+                            {
+                                _doc.NewPage();
+                                _altura = 804;
+                            }
+                            else
+                            {
+                                _altura =  _altura - 40;
+                            }
                         }
                         Cabecalho(unidadeAtendimento, atendimento, movimentacaoFinanceira);
                         Conteudo(atendimento, movimentacaoFinanceira);
@@ -458,8 +472,8 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             {
                 cont++;
                 // Each exam takes 22 points, and the footer sits a fixed 159 points below the last
-                // row. Each copy therefore grows by 22 points per exam, and both copies must still
-                // fit on the one page.
+                // row. Each copy therefore grows by 22 points per exam; when both copies do not fit
+                // on one page, GerarPdf starts the second on a new page.
                 _altura = _altura - 22;
                 // Only even rows reach this branch. A path is started here but never filled, and
                 // the fill is set back to black before the text.
@@ -479,7 +493,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 _cb.ShowText(exame.Exame.Sinonimo.Truncate(30));
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 9);
                 _cb.SetTextMatrix(215, _altura);
-                _cb.ShowText(exame.Atendimento.Beneficiario.Nome.Truncate(100));
+                _cb.ShowText(exame.Atendimento.Beneficiario.Nome.Truncate(29));
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 9);
                 _cb.SetTextMatrix(405, _altura);
                 _cb.ShowText(exame.QuantidadeSolicitada.ToString("00"));
