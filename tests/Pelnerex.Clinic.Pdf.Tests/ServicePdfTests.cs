@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading.Tasks;
 using Pelnerex.Clinic.Domain.Model.Entities;
 using Pelnerex.Clinic.Domain.Model.ValueObjects;
 using Pelnerex.Clinic.Domain.Model.View;
@@ -221,6 +222,30 @@ namespace Pelnerex.Clinic.Pdf.Tests
             // The receipt is printed twice (two copies).
             Assert.Equal(2, CountOf(pdf.Texto, "529.982.247-25"));
             Assert.Contains("529.982.247-25", pdf.Textos[1]);
+        }
+
+        [Fact]
+        public void Recibos_e_relatorios_gerados_ao_mesmo_tempo_trazem_cada_um_os_seus_dados()
+        {
+            var nomes = Enumerable.Range(1, 16).Select(i => $"Paciente Simultaneo {i:00}").ToArray();
+            var recibos = new byte[nomes.Length][];
+            var relatorios = new byte[nomes.Length][];
+
+            Parallel.For(0, nomes.Length, i =>
+            {
+                var amostra = new Amostra(nomes[i]);
+                recibos[i] = _service.GerarReciboMovimentacaoFinanceiraPdf(amostra.Unidade, amostra.Atendimento, amostra.Movimentacao);
+                relatorios[i] = _service.GerarRelatorioAgendamento(new Dictionary<string, int> { [nomes[i]] = i }, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), FiltroRelatorioAgendamento.Paciente);
+            });
+
+            for (var i = 0; i < nomes.Length; i++)
+            {
+                foreach (var texto in new[] { Pdf.Abre(recibos[i], "ReciboSimultaneo" + i).Texto, Pdf.Abre(relatorios[i], "RelatorioSimultaneo" + i).Texto })
+                {
+                    Assert.Contains(nomes[i], texto);
+                    Assert.DoesNotContain(nomes.Where(n => n != nomes[i]), texto.Contains);
+                }
+            }
         }
 
         private static int CountOf(string texto, string parte) =>

@@ -15,12 +15,12 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
     public class FichaPacientePdf
     {
         /// <summary>
-        /// Static state is shared between calls, so two records generated at the same time can
-        /// corrupt each other.
+        /// Static state is kept per thread, so two records generated at the same time do not
+        /// share it.
         /// </summary>
-        private static MemoryStream _output;
-        private static PdfContentByte _cb;
-        private static Document _doc;
+        [ThreadStatic] private static MemoryStream _output;
+        [ThreadStatic] private static PdfContentByte _cb;
+        [ThreadStatic] private static Document _doc;
 
         public static byte[] GerarPdf(Beneficiario paciente, Atendimento ultimoAtendimento)
         {

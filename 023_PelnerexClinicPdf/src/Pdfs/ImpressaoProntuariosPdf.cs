@@ -12,22 +12,22 @@ using iTextSharp.text.pdf;
 namespace Pelnerex.Clinic.Pdf.Pdfs
 {
     /// <summary>
-    /// Builds a portrait A4 medical-record PDF. All state is held in static fields shared by every
-    /// call, so only one document can be built at a time.
+    /// Builds a portrait A4 medical-record PDF. All state is held in thread-static fields, so each
+    /// calling thread builds its own document.
     /// </summary>
     internal class ImpressaoProntuariosPdf
     {
-        private static Document _doc;
-        private static MemoryStream _output;
-        private static PdfContentByte _cb;
-        private static ColumnText _ct;
+        [ThreadStatic] private static Document _doc;
+        [ThreadStatic] private static MemoryStream _output;
+        [ThreadStatic] private static PdfContentByte _cb;
+        [ThreadStatic] private static ColumnText _ct;
         private const int AlturaMax = 570;
         /// <summary>
         /// This is a PDF y coordinate, measured up from the bottom of the page. 815 is the top line
         /// used for a section title and again for the first question after a page break.
         /// </summary>
-        private static int _altura = 815;
-        private static int _posicaoInicial = 17;
+        [ThreadStatic] private static int _altura;
+        [ThreadStatic] private static int _posicaoInicial;
 
         /// <summary>
         /// Nothing in this file assigns this property. Conteudo writes _altura directly, so the

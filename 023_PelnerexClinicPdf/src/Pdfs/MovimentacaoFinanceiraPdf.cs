@@ -13,21 +13,21 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 {
     /// <summary>
     /// Builds a landscape A4 payables or receivables report. It has a summary band, a repeated
-    /// column header on every page, and alternately shaded rows. All state is static, so one report
-    /// is built at a time.
+    /// column header on every page, and alternately shaded rows. All state is thread-static, so
+    /// each calling thread builds its own report.
     /// </summary>
     public class MovimentacaoFinanceiraPdf
     {
-        private static Document _doc;
-        private static MemoryStream _output;
-        private static PdfContentByte _cb;
-        private static ColumnText _ct;
-        private static string _titulo;
-        private static string _descricaoOrigem;
-        private static int _numberPages;
-        private static decimal soma;
+        [ThreadStatic] private static Document _doc;
+        [ThreadStatic] private static MemoryStream _output;
+        [ThreadStatic] private static PdfContentByte _cb;
+        [ThreadStatic] private static ColumnText _ct;
+        [ThreadStatic] private static string _titulo;
+        [ThreadStatic] private static string _descricaoOrigem;
+        [ThreadStatic] private static int _numberPages;
+        [ThreadStatic] private static decimal soma;
         private const int AlturaMax = 580;
-        private static int _altura;
+        [ThreadStatic] private static int _altura;
 
         /// <summary>
         /// Setting this to 15 or less starts a new page, increments the page count and redraws the

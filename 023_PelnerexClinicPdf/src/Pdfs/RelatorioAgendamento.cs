@@ -10,20 +10,19 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 {
 
     /// <summary>
-    /// Builds the appointment summary PDF in memory. All state lives in static fields, so two calls
-    /// running at the same time would share one document, stream and cursor.
+    /// Builds the appointment summary PDF in memory. All state lives in thread-static fields, so
+    /// each calling thread has its own document, stream and cursor.
     /// </summary>
     public class RelatorioAgendamento
     {
-        private static Document _doc;
-        private static MemoryStream _output;
-        private static iTextSharp.text.pdf.PdfContentByte _cb;
-        private static iTextSharp.text.pdf.ColumnText _ct;
-        private static int _altura;
+        [ThreadStatic] private static Document _doc;
+        [ThreadStatic] private static MemoryStream _output;
+        [ThreadStatic] private static iTextSharp.text.pdf.PdfContentByte _cb;
+        [ThreadStatic] private static iTextSharp.text.pdf.ColumnText _ct;
+        [ThreadStatic] private static int _altura;
         /// <summary>
-        /// Expects one entry per group, with its appointment count. The layout is a single page
-        /// with no page breaks: each row moves the cursor down 36 points from 760, so roughly
-        /// twenty rows reach the bottom margin.
+        /// Expects one entry per group, with its appointment count. Each row moves the cursor down
+        /// 36 points from 760; when the bottom margin is reached a new page starts at 760.
         /// </summary>
         public static byte[] GerarPdf(
             
@@ -142,6 +141,11 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             var cont = 0;
             foreach (KeyValuePair<string, int> x in agendamentos)
             {
+                if (_altura - 43 < _doc.BottomMargin)
+                {
+                    _doc.NewPage();
+                    _altura = 760;
+                }
                 cont += 1;
                 _altura -= 20;
                 // On even rows the colour is set and then reset without a fill, so nothing visible
@@ -214,6 +218,11 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         /// </summary>
         private static void Rodape(Dictionary<string, int> agendamentos, FiltroRelatorioAgendamento filtro)
         {
+            if (_altura - 55 < _doc.BottomMargin)
+            {
+                _doc.NewPage();
+                _altura = 760;
+            }
             _altura -= 30;
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 11);
