@@ -286,6 +286,23 @@ namespace Pelnerex.Clinic.Pdf.Tests
         }
 
         [Fact]
+        public void Relatorios_longos_continuam_na_pagina_seguinte()
+        {
+            var agendamentos = Enumerable.Range(1, 30).ToDictionary(i => $"Paciente {i:00}", i => 1);
+            var atendimentos = Enumerable.Range(1, 15).ToDictionary(i => $"Profissional {i:00}", i => new Dictionary<string, int> { ["Unimed Teste"] = 2, ["Particular"] = 1 });
+
+            var agendamento = Pdf.Abre(_service.GerarRelatorioAgendamento(agendamentos, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), FiltroRelatorioAgendamento.Paciente), "RelatorioAgendamentoLongo");
+            var atendimento = Pdf.Abre(_service.GerarRelatorioAtendimento(atendimentos, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31)), "RelatorioAtendimentoLongo");
+
+            Assert.Equal(2, agendamento.Paginas);
+            Assert.Contains("Paciente 30", agendamento.Textos[1]);
+            Assert.Contains("Total Agendamentos:", agendamento.Textos[1]);
+            Assert.Equal(2, atendimento.Paginas);
+            Assert.Contains("Profissional 15", atendimento.Textos[1]);
+            Assert.Contains("Total Atendimentos:", atendimento.Textos[1]);
+        }
+
+        [Fact]
         public void FichaPaciente_traz_dados_do_paciente_e_do_ultimo_atendimento()
         {
             var pdf = Pdf.Abre(_service.GerarFichaPaciente(_amostra.Paciente, _amostra.Atendimento), "FichaPaciente");

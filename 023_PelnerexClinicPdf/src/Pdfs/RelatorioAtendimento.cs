@@ -9,15 +9,15 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
     /// <summary>
     /// Builds the service summary PDF in memory, grouped by professional and then by service. It
-    /// uses the same shared static state and single-page layout as the appointment report.
+    /// uses the same thread-static state as the appointment report and adds pages as needed.
     /// </summary>
     public class RelatorioAtendimento
     {
-        private static Document _doc;
+        [ThreadStatic] private static Document _doc;
 
-        private static MemoryStream _output;
-        private static iTextSharp.text.pdf.PdfContentByte _cb;
-        private static int _altura;
+        [ThreadStatic] private static MemoryStream _output;
+        [ThreadStatic] private static iTextSharp.text.pdf.PdfContentByte _cb;
+        [ThreadStatic] private static int _altura;
         /// <summary>
         /// The outer key is the professional and the inner dictionary maps each service to its
         /// count.
@@ -55,6 +55,15 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 throw;
             }
 
+        }
+
+        private static void VerificarPagina(int espaco)
+        {
+            if (_altura - espaco < _doc.Bottom)
+            {
+                _doc.NewPage();
+                _altura = (int)_doc.Top;
+            }
         }
 
 
@@ -134,6 +143,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     _cb.SetRgbColorFill(0, 0, 0);
                 }
                 _altura -= 16;
+                VerificarPagina(7);
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 11);
                 _cb.SetTextMatrix(35, _altura);
@@ -164,6 +174,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 foreach (KeyValuePair<string, int> y in x.Value)
                 {
                     _altura -= 18;
+                    VerificarPagina(0);
                     _cb.BeginText();
                     _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 9);
                     _cb.SetTextMatrix(40, _altura);
@@ -185,6 +196,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
         private static void Rodape(Dictionary<string, Dictionary<string, int>> atendimentos)
         {
             _altura -= 30;
+            VerificarPagina(25);
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 11);
             _cb.SetTextMatrix(240, _altura);
