@@ -40,6 +40,8 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             // Pre-set so that both the out parameter and the return value are an empty array if
             // generation throws.
             pdfByteArray = new byte[0];
+            _totalPagina = 0;
+            _paginaAtual = 0;
 
             var listaPdfGuiaSadt = new List<byte[]>();
             var listaPdfGuiaSadtAjustado = new List<byte[]>();
@@ -113,7 +115,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                             cb.BeginText();
                             cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 5.0f);
                             cb.SetTextMatrix(xMsg, 4);
-                            // _paginaAtual is never reset inside this method, so numbering runs
+                            // _paginaAtual is not reset between the two documents, so numbering runs
                             // across both documents, giving "n de total" over the merged file;
                             // _totalPagina must already hold the sum of both page counts before
                             // this loop starts.
