@@ -397,41 +397,10 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             foreach (var responsavel in entidade.Responsaveis)
             {
                 var responsavelBase = laudo?.Responsaveis.FirstOrDefault(x => x.Id == responsavel.Id);
-                if (responsavelBase != null)
+                // A responsible already on the report who changes the flag, or a new one who has it set.
+                if ((responsavelBase?.PodeImprimirAssinatura ?? false) != responsavel.PodeImprimirAssinatura)
                 {
-                    if (responsavelBase.PodeImprimirAssinatura != responsavel.PodeImprimirAssinatura)
-                    {
-                        if (responsavel.AssinaturaUsuarioMed.UsuarioMed.Login != loginUsuario)
-                        {
-                            var usuarioMed = _servicoUsuarioMed.RetornaPorLogin(loginUsuario);
-
-                            switch (usuarioMed.Tipo)
-                            {
-                                case "Administrador":
-                                    break;
-
-                                case "Secretaria":
-                                    var contratado = _servicoContratadoSecretaria.Consulta(x => x.Contratado.Id == responsavel.AssinaturaUsuarioMed.UsuarioMed.Id && x.Secretaria.Id == usuarioMed.Id);
-
-                                    if (contratado.Count == 0)
-                                    {
-                                        Mensagens.Add(new Exception("Somente a secretária do responsável ou o responsável pelo laudo pode liberar a assinatura"), HttpStatusCode.InternalServerError);
-                                        return null;
-                                    }
-
-                                    break;
-
-                                default:
-                                    Mensagens.Add(new Exception("Somente o responsável pelo laudo pode liberar a assinatura"), HttpStatusCode.InternalServerError);
-                                    return null;
-                            }
-                        }
-                    }
-                }
-                else
-                {
-                    if (responsavel.PodeImprimirAssinatura &&
-                        responsavel.AssinaturaUsuarioMed.UsuarioMed.Login != loginUsuario)
+                    if (responsavel.AssinaturaUsuarioMed.UsuarioMed.Login != loginUsuario)
                     {
                         var usuarioMed = _servicoUsuarioMed.RetornaPorLogin(loginUsuario);
 
