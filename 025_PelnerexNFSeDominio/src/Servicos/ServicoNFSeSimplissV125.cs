@@ -288,7 +288,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     // Success requires the confirmation to name the same invoice number that was
                     // sent. Any other number stores the raw result in Mensagens and returns false.
                     if (rps.NumeroNfs == cancelamentoNfse.Confirmacao.Pedido.InfPedidoCancelamento.IdentificacaoNfse.Numero)
+                    {
+                        rps.LoteNfsViewModel.StatusLote = StatusLoteNfs.NotaCancelada;
                         return true;
+                    }
 
                     Mensagens.Add(msg);
                     return false;
@@ -301,7 +304,6 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     Mensagens.Add(msgRetorno);
                 }
 
-                rps.LoteNfsViewModel.StatusLote = StatusLoteNfs.NotaCancelada;
                 return false;
             }
             catch (Exception)
