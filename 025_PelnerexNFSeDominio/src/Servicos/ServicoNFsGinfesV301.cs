@@ -266,8 +266,8 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 Id = $"ID{loteNfsVm.Id}",
                 Prestador = new tcIdentificacaoPrestador
                 {
-                    Cnpj = loteNfsVm.Cnpj,
-                    InscricaoMunicipal = loteNfsVm.InscricaoMunicipal
+                    Cnpj = loteNfsVm.Cnpj.RemoveMascara(),
+                    InscricaoMunicipal = loteNfsVm.InscricaoMunicipal.RemoveMascara()
                 },
                 Protocolo = loteNfsVm.NumeroProtocolo
             };
@@ -357,8 +357,8 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 Id = $"ID{loteNfsVm.Id}",
                 Prestador = new tcIdentificacaoPrestador
                 {
-                    Cnpj = loteNfsVm.Cnpj,
-                    InscricaoMunicipal = loteNfsVm.InscricaoMunicipal
+                    Cnpj = loteNfsVm.Cnpj.RemoveMascara(),
+                    InscricaoMunicipal = loteNfsVm.InscricaoMunicipal.RemoveMascara()
                 },
                 Protocolo = loteNfsVm.NumeroProtocolo
             };
@@ -472,8 +472,8 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                         CodigoCancelamento = rps.LoteNfsViewModel.CancelamentoCodigo,
                         IdentificacaoNfse = new tcIdentificacaoNfse
                         {
-                            Cnpj = rps.LoteNfsViewModel.Cnpj,
-                            InscricaoMunicipal = rps.LoteNfsViewModel.InscricaoMunicipal,
+                            Cnpj = rps.LoteNfsViewModel.Cnpj.RemoveMascara(),
+                            InscricaoMunicipal = rps.LoteNfsViewModel.InscricaoMunicipal.RemoveMascara(),
                             CodigoMunicipio = (int)rps.LoteNfsViewModel.CodigoMunicipioIbge,
                             Numero = rps.NumeroNfs
                         }
