@@ -239,13 +239,20 @@ using System;
 
                             var xmlDigitalSignature = signedXml.GetXml();
 
-                            // The signature is attached to the NFe element, not to the parent of
-                            // refUri, and only when exactly one NFe element exists.
+                            // The signature is attached to the NFe element when exactly one NFe
+                            // element exists; otherwise it is appended to the parent of refUri.
                             XmlNodeList nodeNFE = doc.GetElementsByTagName("NFe");
-                            // With zero or several NFe elements the signature is silently not
-                            // appended, yet the method still stores the document and returns true.
+                            // If neither target exists, the signature cannot be appended and the
+                            // method reports the failure and returns false.
                             if (nodeNFE.Count == 1)
                                 nodeNFE[0].AppendChild(doc.ImportNode(xmlDigitalSignature, true));
+                            else if (node != null && node.ParentNode != null)
+                                node.ParentNode.AppendChild(doc.ImportNode(xmlDigitalSignature, true));
+                            else
+                            {
+                                Mensagens.Add("Erro: Ao assinar o documento - a tag " + refUri.Trim() + " não possui elemento pai");
+                                return false;
+                            }
 
                             XmlDocAssinado = new XmlDocument { PreserveWhitespace = false };
                             XmlDocAssinado = doc;
