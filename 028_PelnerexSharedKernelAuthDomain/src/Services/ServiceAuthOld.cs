@@ -292,9 +292,9 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
         public async Task<UsuarioAuth> UpdateUsuario(JsonDocument jsonDocument, string userLogin, Connection connection)
         {
             // Mapping do
-            var usuarioAuth = new UsuarioAuth()
-            {
-            };
+            var usuarioAuth = jsonDocument.RootElement.TryGetProperty("id", out var idUsuario)
+                ? await _serviceUsuarioAuth.Get(idUsuario.GetInt64())
+                : new UsuarioAuth();
 
             if (jsonDocument.RootElement.TryGetProperty("celularNumero", out var celularNumero))
             {
@@ -335,13 +335,17 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
             {
                 usuarioAuth.DataDesativacao = date;
             }
+            else if (dataDesativacao.ValueKind == JsonValueKind.Null)
+            {
+                usuarioAuth.DataDesativacao = null;
+            }
 
             if (jsonDocument.RootElement.TryGetProperty("ultimoLogin", out var ultimoLogin) && ultimoLogin.ValueKind != JsonValueKind.Null && ultimoLogin.TryGetDateTime(out var dateLogin))
             {
                 usuarioAuth.UltimoLogin = dateLogin;
             }
 
-            if (string.IsNullOrEmpty(usuarioAuth.Senha))
+            if (string.IsNullOrEmpty(senha.ValueKind == JsonValueKind.String ? senha.GetString() : null))
             {
                 var usuarioDb = await _serviceUsuarioAuth.Get(usuarioAuth.Id);
                 usuarioAuth.Senha = usuarioDb.Senha;
