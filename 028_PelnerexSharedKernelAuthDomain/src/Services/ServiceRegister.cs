@@ -154,7 +154,15 @@ public class ServiceRegister(IHelperRepository helperRepository
             // Cria o database
             await _serviceContratoAuth.CreateDatabase(contrato);
             session.CommitTransaction();
-            BoasVindas(usuarioPerfilAuth, senha!);
+            try
+            {
+                BoasVindas(usuarioPerfilAuth, senha!);
+            }
+            catch (Exception exBoasVindas)
+            {
+                List<ValidatorError> errorsBoasVindas = [new ValidatorError("validation.registrar.error", exBoasVindas.Message)];
+                await ErroRegistrar(appAuth, register, errorsBoasVindas);
+            }
         }
         catch (ValidatorException ex)
         {
