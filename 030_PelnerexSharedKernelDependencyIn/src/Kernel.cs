@@ -119,9 +119,8 @@ namespace Pelnerex.SharedKernel.DependencyInjector
         {
             if (_kernel is null)
                 throw new Exception("Kernel não foi inicializado");
-            // Resolves the assemblies to scan from the type given; the empty assembly array means
-            // no assembly is searched for its implementations.
-            _kernel.RegisterSingleton(type, new Assembly[] { });
+            // Registers the given type as its own implementation with a singleton lifestyle.
+            _kernel.RegisterSingleton(type, type);
         }
     }
 }
