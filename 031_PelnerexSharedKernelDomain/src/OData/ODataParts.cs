@@ -32,16 +32,15 @@ namespace Pelnerex.SharedKernel.Domain.OData
 
         public ODataParts(string odata)
         {
-            // The whole string is decoded before it is split on "&", so an encoded "%26" inside a
-            // filter value becomes a separator and cuts that value short.
-            odata = HttpUtility.UrlDecode(odata, System.Text.Encoding.UTF8);
+            // The string is split on "&" first and each part is decoded afterwards, so an encoded
+            // "%26" inside a filter value stays part of that value.
 
             // A single leading "?" is stripped so that the first option matches its prefix. A null
             // input reaches GetParts and throws there.
             if (!string.IsNullOrEmpty(odata) && odata.Substring(0, 1) == "?")
                 odata = odata.Remove(0, 1);
 
-            var parts = GetParts(odata);
+            var parts = GetParts(odata).Select(x => HttpUtility.UrlDecode(x, System.Text.Encoding.UTF8)).ToArray();
 
             // Only the exact lowercase "true" turns Count on; "True" or "1" leave it off.
             Count = GetPartValue(CountPrefix, parts) == "true";
@@ -78,9 +77,9 @@ namespace Pelnerex.SharedKernel.Domain.OData
 
         /// <summary>
         /// The output always starts with "?$count=true" or "?$count=false". Metaphone is never
-        /// written back, so a round trip drops "metaphone=false". Values go out unencoded; for
-        /// example, Filter "a eq 1" with Top "100" gives "?$count=false&amp;$top=100&amp;$filter=a
-        /// eq 1".
+        /// written back, so a round trip drops "metaphone=false". The filter goes out URL-encoded,
+        /// so an "&amp;" inside it survives the next parse; for example, Filter "a eq 1" with Top
+        /// "100" gives "?$count=false&amp;$top=100&amp;$filter=a+eq+1".
         /// </summary>
         public string ToQueryString()
         {
@@ -107,7 +106,7 @@ namespace Pelnerex.SharedKernel.Domain.OData
                 p += $"&$skip={Skip}";
 
             if (!string.IsNullOrWhiteSpace(Filter))
-                p += $"&$filter={Filter}";
+                p += $"&$filter={HttpUtility.UrlEncode(Filter, System.Text.Encoding.UTF8)}";
 
             return p;
         }
