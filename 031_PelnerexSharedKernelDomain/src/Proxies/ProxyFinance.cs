@@ -21,7 +21,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings)
         {
             // The finance calls use UrlApiFinance, not the external tools URL.
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiFinance) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiFinance) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appId.ToString());
@@ -32,7 +32,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             try
             {
                 // Fetches every entry type in one call, with no paging.
-                var response = await httpClient.GetAsync(AppSettings.GetPathApi("TipoLancamento/All"));
+                using var response = await httpClient.GetAsync(AppSettings.GetPathApi("TipoLancamento/All"));
                 var content = await response.Content.ReadAsStringAsync();
 
                 if (response.IsSuccessStatusCode)
@@ -69,13 +69,13 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             string tokenString,
             AppSettings appSettings)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiFinance) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiFinance) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appId.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
             // A failure in sending the request propagates directly, with no console output.
-            var response = await httpClient.GetAsync(AppSettings.GetPathApi("IndiceReajuste/All"));
+            using var response = await httpClient.GetAsync(AppSettings.GetPathApi("IndiceReajuste/All"));
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
@@ -105,12 +105,12 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             string tokenString,
             AppSettings appSettings)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiFinance) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiFinance) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appId.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
-            var response = await httpClient.GetAsync(AppSettings.GetPathApi("ContaBancaria/All"));
+            using var response = await httpClient.GetAsync(AppSettings.GetPathApi("ContaBancaria/All"));
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
