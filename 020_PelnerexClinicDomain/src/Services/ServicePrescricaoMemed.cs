@@ -50,12 +50,12 @@ namespace Pelnerex.Clinic.Domain.Services
             // that professional.
             var tokenProfissional = await _serviceProfissional.GetTokenMemed(atendimento.ProfissionalExecutante.Id);
 
-            var _httpClient = new HttpClient
+            using var _httpClient = new HttpClient
             {
                 BaseAddress = new Uri(_memedSettings.DominioApi + "/")
             };
             _httpClient.DefaultRequestHeaders.Clear();
-            var response = await _httpClient.GetAsync($"v1/prescricoes/{prescricaoId}?token={tokenProfissional}");
+            using var response = await _httpClient.GetAsync($"v1/prescricoes/{prescricaoId}?token={tokenProfissional}");
 
             var content = await response.Content.ReadAsStringAsync();
             if (response.IsSuccessStatusCode)

@@ -21,7 +21,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings,
             string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
@@ -29,7 +29,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             var stringContent = new StringContent(jsonString, Encoding.UTF8, "application/json");
             // The JSON is passed through untouched; this class does not validate it before
             // sending.
-            var response = await httpClient.PostAsync(AppSettings.GetPathApi("CognitiveFace"), stringContent);
+            using var response = await httpClient.PostAsync(AppSettings.GetPathApi("CognitiveFace"), stringContent);
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)

@@ -20,7 +20,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings,
             string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             // The AppAuthId header comes from appSettings.Id, not from a caller argument, unlike
@@ -28,7 +28,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
             var stringContent = new StringContent(jsonString, Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync(AppSettings.GetPathApi("CognitiveFaceDetect"), stringContent);
+            using var response = await httpClient.PostAsync(AppSettings.GetPathApi("CognitiveFaceDetect"), stringContent);
             var content = await response.Content.ReadAsStringAsync();
 
 

@@ -20,7 +20,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings,
             string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             // The headers are cleared before the app id and token are added, so the request
             // carries only these two custom headers.
@@ -28,7 +28,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
             var stringContent = new StringContent(jsonString, Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync(AppSettings.GetPathApi("CognitiveFaceVerify"), stringContent);
+            using var response = await httpClient.PostAsync(AppSettings.GetPathApi("CognitiveFaceVerify"), stringContent);
             var content = await response.Content.ReadAsStringAsync();
 
 

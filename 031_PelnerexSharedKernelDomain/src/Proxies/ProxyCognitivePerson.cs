@@ -21,7 +21,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings,
             string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
@@ -29,7 +29,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             var stringContent = new StringContent(jsonString, Encoding.UTF8, "application/json");
             // The route name passes through AppSettings.GetPathApi, so the final path depends on
             // that helper.
-            var response = await httpClient.PostAsync(AppSettings.GetPathApi("CognitivePerson"), stringContent);
+            using var response = await httpClient.PostAsync(AppSettings.GetPathApi("CognitivePerson"), stringContent);
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)

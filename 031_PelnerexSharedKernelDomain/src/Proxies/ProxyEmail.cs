@@ -23,13 +23,13 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings,
             string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
             var stringContent = new StringContent(jsonString, Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync(AppSettings.GetPathApi("Email"), stringContent);
+            using var response = await httpClient.PostAsync(AppSettings.GetPathApi("Email"), stringContent);
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
@@ -60,7 +60,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings)
         {
 
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
@@ -68,7 +68,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
 
             // The odata text is not escaped here; the caller supplies a query string that is
             // already valid.
-            var response = await httpClient.GetAsync(AppSettings.GetPathApi("Email/OData" + odata));
+            using var response = await httpClient.GetAsync(AppSettings.GetPathApi("Email/OData" + odata));
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
@@ -96,12 +96,12 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         public async Task<string> GetDefinicao(AppSettings appSettings)
         {
 
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             // Clearing the headers leaves the request without the app credentials that the other
             // calls send.
             httpClient.DefaultRequestHeaders.Clear();
-            var response = await httpClient.GetAsync(AppSettings.GetPathApi("Email/Definicao"));
+            using var response = await httpClient.GetAsync(AppSettings.GetPathApi("Email/Definicao"));
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)

@@ -20,12 +20,12 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         public static async Task<string> SendTrackingPixel(
          string facebookRequestJson, FacebookSettings facebookSettings)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(facebookSettings.Url.SetSlash()
+            using var httpClient = new HttpClient { BaseAddress = new Uri(facebookSettings.Url.SetSlash()
              + facebookSettings.PixelId + "/events?access_token=" + facebookSettings.Token ) };
 
             var stringContent = new StringContent(facebookRequestJson, Encoding.UTF8, "application/json");
             // The post goes to BaseAddress itself, so the query string stays in the request.
-            var response = await httpClient.PostAsync(httpClient.BaseAddress, stringContent);
+            using var response = await httpClient.PostAsync(httpClient.BaseAddress, stringContent);
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)

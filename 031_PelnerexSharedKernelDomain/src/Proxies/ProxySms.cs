@@ -26,13 +26,13 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings)
         {
 
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
 
-            var response = await httpClient.GetAsync(AppSettings.GetPathApi("Sms/OData" + queryString));
+            using var response = await httpClient.GetAsync(AppSettings.GetPathApi("Sms/OData" + queryString));
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
@@ -60,10 +60,10 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         public async Task<string> GetDefinicao(AppSettings appSettings)
         {
 
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
-            var response = await httpClient.GetAsync(AppSettings.GetPathApi("Sms/Definicao"));
+            using var response = await httpClient.GetAsync(AppSettings.GetPathApi("Sms/Definicao"));
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
@@ -90,14 +90,14 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings)
         {
 
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
 
             // The id is appended inside the argument to GetPathApi, giving "Sms/Status/{id}".
-            var response = await httpClient.GetAsync(AppSettings.GetPathApi("Sms/Status/" + id.ToString()));
+            using var response = await httpClient.GetAsync(AppSettings.GetPathApi("Sms/Status/" + id.ToString()));
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
@@ -123,7 +123,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             string tokenString,
             AppSettings appSettings)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
@@ -132,7 +132,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             var stringContent = new StringContent(string.Empty, Encoding.UTF8, "application/json");
             // The id is appended after GetPathApi has processed "Sms/Cancel/", unlike in
             // GetStatus, so the two build their paths in a different order.
-            var response = await httpClient.PutAsync(AppSettings.GetPathApi("Sms/Cancel/") + id.ToString(), stringContent);
+            using var response = await httpClient.PutAsync(AppSettings.GetPathApi("Sms/Cancel/") + id.ToString(), stringContent);
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
@@ -162,13 +162,13 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
             AppSettings appSettings,
             string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
             var stringContent = new StringContent(jsonString, Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync(AppSettings.GetPathApi("Sms"), stringContent);
+            using var response = await httpClient.PostAsync(AppSettings.GetPathApi("Sms"), stringContent);
             var content = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)

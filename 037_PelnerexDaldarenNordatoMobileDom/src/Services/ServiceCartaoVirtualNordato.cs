@@ -20,7 +20,7 @@ namespace Pelnerex.Daldaren.Nordato.Mobile.Domain.Services
         /// </summary>
         public async Task<CartaoVirtual> ValidarToken(string url, string token, string username, string password)
         {
-            var client = new HttpClient
+            using var client = new HttpClient
             {
                 BaseAddress = new Uri(url)
             };
@@ -31,7 +31,7 @@ namespace Pelnerex.Daldaren.Nordato.Mobile.Domain.Services
 
             // The token is appended unescaped, so it must be URL-safe. The relative path replaces
             // the last segment of url unless url ends with "/".
-            var Result = await client.GetAsync("cartaovirtual/api/v1/check-token/" + token);
+            using var Result = await client.GetAsync("cartaovirtual/api/v1/check-token/" + token);
 
             if (Result.StatusCode == HttpStatusCode.OK)
             {
