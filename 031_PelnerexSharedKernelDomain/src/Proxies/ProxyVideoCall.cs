@@ -26,7 +26,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> Create(string tokenString, AppSettings appSettings, string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             // The headers are cleared before the two auth headers are added, so each request
             // carries exactly one AppAuthId and one AppToken.
@@ -36,7 +36,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
 
             var jsonContent = new StringContent(jsonString, System.Text.Encoding.UTF8, "application/json");
 
-            var response = await httpClient.PostAsync(AppSettings.GetPathApi($"VideoCall"), jsonContent);
+            using var response = await httpClient.PostAsync(AppSettings.GetPathApi($"VideoCall"), jsonContent);
 
             // The body is read before the status check so that the error paths can put the
             // server's message into the exception.
@@ -65,7 +65,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> Put(string tokenString, AppSettings appSettings, long id, string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
@@ -73,7 +73,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
 
             var jsonContent = new StringContent(jsonString, System.Text.Encoding.UTF8, "application/json");
 
-            var response = await httpClient.PutAsync($"{AppSettings.GetPathApi($"VideoCall")}/{id}", jsonContent);
+            using var response = await httpClient.PutAsync($"{AppSettings.GetPathApi($"VideoCall")}/{id}", jsonContent);
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
@@ -96,13 +96,13 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> Delete(string tokenString, AppSettings appSettings, long id)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
 
-            var response = await httpClient.DeleteAsync($"{AppSettings.GetPathApi($"VideoCall")}/{id}");
+            using var response = await httpClient.DeleteAsync($"{AppSettings.GetPathApi($"VideoCall")}/{id}");
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
@@ -126,13 +126,13 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> GetOdata(string odata, string tokenString, AppSettings appSettings)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
 
-            var response = await httpClient.GetAsync($"{AppSettings.GetPathApi($"VideoCall/OData")}{odata}");
+            using var response = await httpClient.GetAsync($"{AppSettings.GetPathApi($"VideoCall/OData")}{odata}");
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
@@ -155,11 +155,11 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> GetDefinicao(AppSettings appSettings)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
 
-            var response = await httpClient.GetAsync($"{AppSettings.GetPathApi($"VideoCall/Definicao")}");
+            using var response = await httpClient.GetAsync($"{AppSettings.GetPathApi($"VideoCall/Definicao")}");
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
@@ -181,13 +181,13 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> Get(string tokenString, AppSettings appSettings, long videoCallId)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
 
-            var response = await httpClient.GetAsync($"{AppSettings.GetPathApi($"VideoCall")}/{videoCallId}");
+            using var response = await httpClient.GetAsync($"{AppSettings.GetPathApi($"VideoCall")}/{videoCallId}");
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
@@ -210,13 +210,13 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> Get(string tokenString, AppSettings appSettings, string entidadeNome, long entidadeId)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
 
-            var response = await httpClient.GetAsync($"{AppSettings.GetPathApi($"VideoCall")}/{entidadeNome}/{entidadeId}");
+            using var response = await httpClient.GetAsync($"{AppSettings.GetPathApi($"VideoCall")}/{entidadeNome}/{entidadeId}");
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
@@ -240,7 +240,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> PutNotificarUsuario(string tokenString, AppSettings appSettings, long videoCallId, long videoCallUserId, Dictionary<string, string> tags)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
@@ -250,7 +250,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
 
             // The route nests the participant under the call, so both ids must belong together;
             // the check is left to the service.
-            var response = await httpClient.PutAsync($"{AppSettings.GetPathApi($"VideoCall")}/{videoCallId}/Notificar/VideoCallUser/{videoCallUserId}", jsonContent);
+            using var response = await httpClient.PutAsync($"{AppSettings.GetPathApi($"VideoCall")}/{videoCallId}/Notificar/VideoCallUser/{videoCallUserId}", jsonContent);
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
