@@ -20,7 +20,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
     {
         public async Task<string> Create(string tokenString, AppSettings appSettings, string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
@@ -28,7 +28,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
 
             var jsonContent = new StringContent(jsonString, System.Text.Encoding.UTF8, "application/json");
 
-            var response = await httpClient.PostAsync(AppSettings.GetPathApi("VideoCallUser"), jsonContent);
+            using var response = await httpClient.PostAsync(AppSettings.GetPathApi("VideoCallUser"), jsonContent);
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
@@ -52,7 +52,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> UpdateAtendente(string tokenString, AppSettings appSettings, string identificador, string senha, string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
@@ -60,7 +60,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
 
             var jsonContent = new StringContent(jsonString, System.Text.Encoding.UTF8, "application/json");
 
-            var response = await httpClient.PutAsync(AppSettings.GetPathApi("VideoCallUser") + "/atendente/" + identificador + "/" + senha, jsonContent);
+            using var response = await httpClient.PutAsync(AppSettings.GetPathApi("VideoCallUser") + "/atendente/" + identificador + "/" + senha, jsonContent);
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
@@ -80,7 +80,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
 
         public async Task<string> Update(string tokenString, AppSettings appSettings, long id, string jsonString)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
@@ -90,7 +90,7 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
 
             // The trailing slash is passed inside the GetPathApi argument. For id 42 the request
             // path is whatever GetPathApi returns for "VideoCallUser/", followed by "42".
-            var response = await httpClient.PutAsync(AppSettings.GetPathApi("VideoCallUser/") + id.ToString(), jsonContent);
+            using var response = await httpClient.PutAsync(AppSettings.GetPathApi("VideoCallUser/") + id.ToString(), jsonContent);
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
@@ -113,13 +113,13 @@ namespace Pelnerex.SharedKernel.Domain.Proxies
         /// </summary>
         public async Task<string> Remove(string tokenString, AppSettings appSettings, long id)
         {
-            var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
+            using var httpClient = new HttpClient { BaseAddress = new Uri(appSettings.UrlApiExternalTools) };
 
             httpClient.DefaultRequestHeaders.Clear();
             httpClient.DefaultRequestHeaders.Add("AppAuthId", appSettings.Id.ToString());
             httpClient.DefaultRequestHeaders.Add("AppToken", tokenString);
 
-            var response = await httpClient.DeleteAsync(AppSettings.GetPathApi("VideoCallUser/") + id.ToString());
+            using var response = await httpClient.DeleteAsync(AppSettings.GetPathApi("VideoCallUser/") + id.ToString());
 
             string jsonResponse = await response.Content.ReadAsStringAsync();
 
