@@ -33,7 +33,7 @@ public class ForceStringConverter : JsonConverter<string>
                 // try to interpret numberic value as double (float)
                 if (reader.TryGetDouble(out var dvalue))
                 {
-                    return dvalue.ToString();
+                    return dvalue.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {
