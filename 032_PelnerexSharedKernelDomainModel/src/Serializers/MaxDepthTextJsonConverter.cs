@@ -27,7 +27,7 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
 
             // Values beyond MaxDepth are dropped with no output. When this happens inside an
             // array, the array simply has fewer elements.
-            if (writer.CurrentDepth > options.MaxDepth)
+            if (writer.CurrentDepth > EffectiveMaxDepth(options))
             {
                 return;
             }
@@ -42,7 +42,7 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
                 }
 
                 // skips arrays when it's one level from end
-                if (objectValue is IList && (writer.CurrentDepth + 1) >= options.MaxDepth)
+                if (objectValue is IList && (writer.CurrentDepth + 1) >= EffectiveMaxDepth(options))
                 {
                     return;
                 }
@@ -79,6 +79,18 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
                 case bool boolValue:
                     writer.WriteBooleanValue(boolValue);
                     return;
+                case short shortValue:
+                    writer.WriteNumberValue(shortValue);
+                    return;
+                case byte byteValue:
+                    writer.WriteNumberValue(byteValue);
+                    return;
+                case DateTimeOffset dateOffsetValue:
+                    writer.WriteStringValue(dateOffsetValue);
+                    return;
+                case TimeSpan timeSpanValue:
+                    writer.WriteStringValue(timeSpanValue.ToString("c"));
+                    return;
                 // String-keyed dictionaries become objects whose entries recurse with their keys.
                 // The naming policy is applied to those keys as well.
                 case IDictionary<string, object> rgDict:
@@ -111,11 +123,9 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
                         writer.WriteStartArray();
                         foreach (var val in list)
                         {
-                            // Strings, numbers and nulls have no properties: they go out as plain values.
-                            if (val == null || val is string || val.GetType().IsValueType)
-                                HandleValueArray(writer, val, options);
-                            else
-                                HandleValueObject(writer, val, options);
+                            // Each element goes through HandleValue, like object[] elements: values stay
+                            // values, nested lists and dictionaries keep their shape, indexers are skipped.
+                            HandleValueArray(writer, val, options);
                         }
                         writer.WriteEndArray();
                         return;
@@ -146,6 +156,11 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
                         // forever.
                         foreach (var pi in objectValue.GetType().GetProperties())
                         {
+                            if (pi.GetIndexParameters().Length > 0)
+                            {
+                                continue;
+                            }
+
                             var name = pi.Name;
                             var objectValue2 = pi.GetValue(objectValue, null);
 
@@ -165,38 +180,20 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
         }
 
         /// <summary>
+        /// MaxDepth of 0 means the serializer default of 64.
+        /// </summary>
+        private static int EffectiveMaxDepth(JsonSerializerOptions options)
+        {
+            return options.MaxDepth == 0 ? 64 : options.MaxDepth;
+        }
+
+        /// <summary>
         /// Use an internal custom serializer for 'object' type values.
         /// </summary>
         private static void HandleValueArray(Utf8JsonWriter writer, object value, JsonSerializerOptions options)
         {
             HandleValue(writer, null, value, options);
         }
-
-        /// <summary>
-        /// Use a custom .NET  'object' serializer when objects are nested in lists.
-        /// </summary>
-        private static void HandleValueObject(Utf8JsonWriter writer, object model, JsonSerializerOptions options)
-        {
-            var properties = model.GetType().GetProperties();
-
-            writer.WriteStartObject();
-
-            foreach (var prop in properties)
-            {
-                try
-                {
-                    var val = prop.GetValue(model);
-                    HandleValue(writer, prop.Name, val, options);
-                }
-                catch (Exception ex)
-                {
-                    Console.WriteLine(ex);
-                    throw;
-                }
-            }
-
-            writer.WriteEndObject();
-        }            
 
         public override T Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
         {
