@@ -31,7 +31,7 @@ namespace Pelnerex.SharedKernel.Domain.Model.Settings
             set
             {
                 var uri = new Uri(value);
-                _urlApi = uri.AbsoluteUri.Replace(uri.AbsolutePath, "/");
+                _urlApi = uri.GetLeftPart(UriPartial.Authority) + "/" + uri.Query + uri.Fragment;
             }
         }
 
@@ -44,7 +44,7 @@ namespace Pelnerex.SharedKernel.Domain.Model.Settings
             set
             {
                 var uri = new Uri(value);
-                _urlApiExternalTools = uri.AbsoluteUri.Replace(uri.AbsolutePath, "/");
+                _urlApiExternalTools = uri.GetLeftPart(UriPartial.Authority) + "/" + uri.Query + uri.Fragment;
             }
         }
 
@@ -57,7 +57,7 @@ namespace Pelnerex.SharedKernel.Domain.Model.Settings
             set
             {
                 var uri = new Uri(value);
-                _urlApiFinance = uri.AbsoluteUri.Replace(uri.AbsolutePath, "/");
+                _urlApiFinance = uri.GetLeftPart(UriPartial.Authority) + "/" + uri.Query + uri.Fragment;
             }
         }
 
