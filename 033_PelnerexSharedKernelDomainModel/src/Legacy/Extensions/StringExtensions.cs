@@ -168,11 +168,12 @@ namespace Pelnerex.SharedKernel.Domain.Model.Legacy.Extensions
             var collection = listaNomes.
                 Skip(1)
                 .Take(listaNomes.Length - 2)
+                .Where(nome => nome.Length > 0)
                 .Select(nome =>
                 {
                     if (!preposicoes.Contains(nome.ToLower()))
                     {
-                        // An empty entry from doubled spaces would throw here.
+                        // Empty entries from doubled spaces were dropped above.
                         return $"{nome[0]}.";
                     }
                     return nome;
