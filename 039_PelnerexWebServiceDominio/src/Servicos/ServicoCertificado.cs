@@ -29,6 +29,8 @@ namespace Pelnerex.WebService.Dominio.Servicos
 
                 if (collection.Count > 0)
                     _certificado = collection[0];
+                else
+                    _certificado = null;
 
                 store.Close();
 
