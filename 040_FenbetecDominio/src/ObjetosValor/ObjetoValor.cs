@@ -26,9 +26,9 @@ namespace Fenbetec.Dominio.ObjetosValor
 
         public override int GetHashCode()
         {
-            // Walks the fields of every type up the hierarchy, while Equals reads only the runtime
-            // type's fields. Null fields do not change the hash.
-            IEnumerable<FieldInfo> properties = this.GetFields();
+            // Reads the same fields as Equals: those the runtime type returns. Null fields do not
+            // change the hash.
+            IEnumerable<FieldInfo> properties = this.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
             int hash = 17;
 
             foreach (var item in properties)
