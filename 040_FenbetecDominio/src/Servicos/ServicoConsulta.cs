@@ -579,7 +579,7 @@ namespace Fenbetec.Dominio.Servicos
             object valorPropriedade = prop.GetValue(entidade, null);
             // The constant takes the property's own type. For a null value, Expression.Equal
             // compares against a null constant.
-            BinaryExpression eqExpFirstPart = Expression.Equal(Expression.Property(prm, prop.Name), Expression.Constant(prop.GetValue(entidade, null)));
+            BinaryExpression eqExpFirstPart = Expression.Equal(Expression.Property(prm, prop.Name), Expression.Constant(valorPropriedade, prop.PropertyType));
             BinaryExpression eqExpSecondPart = Expression.NotEqual(Expression.Property(prm, "Id"), Expression.Constant(entidade.Id));
             BinaryExpression eqExp = Expression.AndAlso(eqExpFirstPart, eqExpSecondPart);
             var query = Expression.Lambda<Func<T, bool>>(eqExp, prm);
