@@ -487,7 +487,7 @@ namespace Fenbetec.Dominio.Servicos
                                 var whereExpression = Expression.Lambda<Func<T, bool>>(
                                     Expression.Equal(
                                         Expression.Property(parmX, pInfo.Name),
-                                        Expression.Constant(pInfo.GetValue(entidade, null))), parmX);
+                                        Expression.Constant(pInfo.GetValue(entidade, null), pInfo.PropertyType)), parmX);
 
                                 // Only the first match is used; if several rows share the key
                                 // value, one of them is updated.
@@ -764,7 +764,7 @@ namespace Fenbetec.Dominio.Servicos
                 if (j.PropertyType.IsGenericType)
                 {
                     if (j.PropertyType.GetGenericTypeDefinition() == typeof(IList<>) &&
-                        j.PropertyType.IsSubclassOf(typeof(EntidadeBase)))
+                        j.PropertyType.GetGenericArguments()[0].IsSubclassOf(typeof(EntidadeBase)))
                     {
                         var originIList = (IEnumerable<EntidadeBase>)entidadeOriginal.GetType().GetProperty(j.Name).GetValue(entidadeOriginal);
                         var originalEntIList = (IEnumerable<EntidadeBase>)entidade.GetType().GetProperty(j.Name).GetValue(entidade);
@@ -830,7 +830,7 @@ namespace Fenbetec.Dominio.Servicos
                 if (j.PropertyType.IsGenericType)
                 {
                     if (j.PropertyType.GetGenericTypeDefinition() == typeof(IList<>) &&
-                        j.PropertyType.IsSubclassOf(typeof(EntidadeBase)))
+                        j.PropertyType.GetGenericArguments()[0].IsSubclassOf(typeof(EntidadeBase)))
                     {
                         var originalEntIList = (IEnumerable<EntidadeBase>)entidade.GetType().GetProperty(j.Name).GetValue(entidade);
                 
