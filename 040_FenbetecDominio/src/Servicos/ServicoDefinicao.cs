@@ -16,7 +16,7 @@ namespace Fenbetec.Dominio.Servicos
         /// <summary>
         /// Builds a map from property name to validation rules for a web client. Nested types that
         /// implement IRetorno are flattened into "parent.child" keys, and tiposVisitados stops
-        /// recursion on types already seen.
+        /// recursion on types already seen on the path from the root.
         /// </summary>
         public static Dictionary<string, object> ExportarRegrasValidacao<T>(Type parentType = null, List<Type> tiposVisitados = null)
         {
@@ -29,6 +29,7 @@ namespace Fenbetec.Dominio.Servicos
             tiposVisitados.Add(type);
             foreach (var prop in type.GetProperties())
             {
+                var visitadosPropriedade = new List<Type>(tiposVisitados);
                 foreach (var cr in prop.GetCustomAttributes(typeof(ValidationAttribute), true).OfType<ValidationAttribute>())
                 {
                     var attribute = new Dictionary<string, object>();
@@ -90,9 +91,9 @@ namespace Fenbetec.Dominio.Servicos
 
                     // This check runs inside the attribute loop, so a nested type is only walked
                     // when the property carries at least one validation attribute.
-                    if (prop.PropertyType.GetInterfaces().Contains(typeof(IRetorno)) && !tiposVisitados.Contains(prop.PropertyType))
+                    if (prop.PropertyType.GetInterfaces().Contains(typeof(IRetorno)) && !visitadosPropriedade.Contains(prop.PropertyType))
                     {
-                        foreach (var item in ExportarRegrasValidacao<T>(prop.PropertyType, tiposVisitados))
+                        foreach (var item in ExportarRegrasValidacao<T>(prop.PropertyType, visitadosPropriedade))
                         {
                             // Dictionary.Add throws if a flattened key already exists in defs.
                             defs.Add($"{prop.Name.FromPascalToCamelCase()}.{item.Key.FromPascalToCamelCase()}", item.Value);
