@@ -124,7 +124,8 @@ namespace Fenbetec.Api.Auth {
                 return RetornaTokenSemAuth();
             }
 
-            var store = request.Headers.GetValues("Token");
+            IEnumerable<string> store;
+            request.Headers.TryGetValues("Token", out store);
             var sToken = "";
             if (store != null) {
                 sToken = store.FirstOrDefault();
@@ -167,7 +168,9 @@ namespace Fenbetec.Api.Auth {
             if (!string.IsNullOrWhiteSpace(appToken)) {
                 secret = RetornaSecret(appToken);
             }
-            return RecuperarToken(actionContext.Request.Headers.GetValues("Token").FirstOrDefault(), secret);
+            IEnumerable<string> store;
+            actionContext.Request.Headers.TryGetValues("Token", out store);
+            return RecuperarToken(store != null ? store.FirstOrDefault() : null, secret);
         }
 
         public static Dictionary<string, PermissionamentoJson> GerarPermissionamento(this HttpRequestMessage request, long perfilId) {
