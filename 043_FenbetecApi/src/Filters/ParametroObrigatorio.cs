@@ -29,7 +29,7 @@ namespace Fenbetec.Api.Filters
             {
                 case TipoParametroOptions.Unico:
                     var condicao = RetornaOperadorOData(Campo, TipoComparacaoOData, Valor);
-                    if (!query.ToUpper().Contains(condicao.ToUpper()))
+                    if (!Regex.IsMatch(query, Regex.Escape(condicao).Replace(",", @",\s*") + @"(?![\w.])", RegexOptions.IgnoreCase))
                     {
                         RequisicaoInvalida(actionContext);
                     }
@@ -61,7 +61,7 @@ namespace Fenbetec.Api.Filters
                     break;
 
                 case TipoComparacaoOData.MaiorQueOuIgual:
-                    parametro = String.Format("gte {0}", valor);
+                    parametro = String.Format("ge {0}", valor);
                     break;
 
                 case TipoComparacaoOData.MenorQue:
@@ -69,16 +69,14 @@ namespace Fenbetec.Api.Filters
                     break;
 
                 case TipoComparacaoOData.MenorQueOuIgual:
-                    parametro = String.Format("lte {0}", valor);
+                    parametro = String.Format("le {0}", valor);
                     break;
 
                 case TipoComparacaoOData.Contem:
-                    parametro = String.Format("endsWith '{0}'", valor);
-                    break;
+                    return String.Format("substringof('{0}',{1})", valor, campo);
 
                 case TipoComparacaoOData.ComecaCom:
-                    parametro = String.Format("starsWith '{0}'", valor);
-                    break;
+                    return String.Format("startswith({0},'{1}')", campo, valor);
 
                 case TipoComparacaoOData.Substring:
                     parametro = String.Format("substringOf '{0}'", valor);
