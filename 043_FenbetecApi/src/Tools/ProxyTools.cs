@@ -150,17 +150,60 @@ namespace Fenbetec.Api.Tools
 
         public static Dictionary<string, string> AddOrAppendFilter(this Dictionary<string, string> obj, string chave, IEnumerable<long> valores, TipoComparacaoOData tipo = TipoComparacaoOData.Igual)
         {
-            return valores.Aggregate(obj, (current, valor) => current.AddOrAppendFilter(chave, valor, TipoComparacaoOData.Igual, TipoRelacaoFiltroOData.Ou));
+            var lista = valores.ToList();
+            if (lista.Count == 0)
+            {
+                return obj;
+            }
+            var condicao = CondicaoOu(chave, lista);
+            if (obj.Keys.Contains("$filter"))
+            {
+                obj["$filter"] = "(" + obj["$filter"] + ") and (" + condicao + ")";
+            }
+            else
+            {
+                obj.Add("$filter", condicao);
+            }
+            return obj;
         }
 
         public static List<KeyValuePair<string, string>> AddOrAppendFilter(this List<KeyValuePair<string, string>> obj, string chave, IEnumerable<long> valores, TipoComparacaoOData tipo = TipoComparacaoOData.Igual)
         {
-            return valores.Aggregate(obj, (current, valor) => current.AddOrAppendFilter(chave, valor, TipoComparacaoOData.Igual, TipoRelacaoFiltroOData.Ou));
+            var lista = valores.ToList();
+            if (lista.Count == 0)
+            {
+                return obj;
+            }
+            var condicao = CondicaoOu(chave, lista);
+            var actual = obj.FirstOrDefault(x => x.Key == "$filter");
+            if (!actual.Equals(default(KeyValuePair<string, string>)))
+            {
+                obj.Remove(actual);
+                condicao = "(" + actual.Value + ") and (" + condicao + ")";
+            }
+            obj.Add(new KeyValuePair<string, string>("$filter", condicao));
+            return obj;
         }
 
         public static List<KeyValuePair<string, string>> AddFilter(this List<KeyValuePair<string, string>> obj, string chave, IEnumerable<long> valores, TipoComparacaoOData tipo = TipoComparacaoOData.Igual)
         {
-            return valores.Aggregate(obj, (current, valor) => current.AddFilter(chave, valor, TipoComparacaoOData.Igual, TipoRelacaoFiltroOData.Ou));
+            var lista = valores.ToList();
+            if (lista.Count == 0)
+            {
+                return obj;
+            }
+            var actual = obj.FirstOrDefault(x => x.Key == "$filter");
+            if (!actual.Equals(default(KeyValuePair<string, string>)))
+            {
+                obj.Remove(actual);
+            }
+            obj.Add(new KeyValuePair<string, string>("$filter", CondicaoOu(chave, lista)));
+            return obj;
+        }
+
+        private static string CondicaoOu(string chave, IEnumerable<long> valores)
+        {
+            return string.Join(" or ", valores.Select(v => "(" + chave + " eq " + v.ToString() + ")"));
         }
 
         public static List<KeyValuePair<string, string>> AddOrAppendFilter(this List<KeyValuePair<string, string>> obj, string chave, string valor, TipoComparacaoOData tipo = TipoComparacaoOData.Igual, TipoRelacaoFiltroOData tipoRelacao = TipoRelacaoFiltroOData.E)
