@@ -98,9 +98,8 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
             foreach (var recurso in app.Recursos)
             {
-                // Deactivation compares only the name, while matching above uses name and action,
-                // so an action dropped under a still-reported name stays active.
-                if (recursosClient.All(x => x.Nome != recurso.Nome))
+                // Deactivation compares name and action, the same as the matching above.
+                if (recursosClient.All(x => x.Nome != recurso.Nome || x.Acao != recurso.Acao))
                     recurso.DataDesativacao = DateTime.Now;
             }
 
