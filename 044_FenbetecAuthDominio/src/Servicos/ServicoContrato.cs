@@ -36,10 +36,11 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
         public override bool Valida(Contrato entidade)
         {
-            // Flags overlap only against contracts with an end date after the new start; contracts
-            // with no end date are not compared.
+            // Flags overlap against contracts whose period intersects the new one; a missing end
+            // date is treated as open-ended.
             if (Consulta(x => x.AppDeploy.Id == entidade.AppDeploy.Id && 
-                x.Empresa.Id == entidade.Empresa.Id && x.Periodo.Fim != null && x.Periodo.Fim > entidade.Periodo.Inicio && 
+                x.Empresa.Id == entidade.Empresa.Id && (x.Periodo.Fim == null || x.Periodo.Fim > entidade.Periodo.Inicio) && 
+                (entidade.Periodo.Fim == null || x.Periodo.Inicio < entidade.Periodo.Fim) &&
                 x.Id != entidade.Id).Count > 0)
             {
                 Mensagens.Add(new Exception("Já existe um contrato cadastrado no período!"), (HttpStatusCode)422);
@@ -158,9 +159,10 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 {
                     sessao.RollBackTransacao();
                     // A foreign-key error naming a profile means a removed profile is still
-                    // referenced and is reported as such; a null inner exception would throw here.
-                    Mensagens.Add(ex.InnerException.Message.ToUpper().Contains("FK") && ex.InnerException.Message.ToUpper().Contains("PERFIL") ? 
-                        new Exception("Atenção! O perfil removido está sendo utilizado e não pode ser excluído!") : ex.InnerException,
+                    // referenced and is reported as such; otherwise the underlying error is reported.
+                    var erro = ex.InnerException ?? ex;
+                    Mensagens.Add(erro.Message.ToUpper().Contains("FK") && erro.Message.ToUpper().Contains("PERFIL") ? 
+                        new Exception("Atenção! O perfil removido está sendo utilizado e não pode ser excluído!") : erro,
                         (HttpStatusCode)422);
                     return null;
                 }
@@ -218,7 +220,8 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 catch (Exception ex)
                 {
                     sessao.RollBackTransacao();
-                    Mensagens.Add(ex.InnerException.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : ex.InnerException, (HttpStatusCode)422);
+                    var erro = ex.InnerException ?? ex;
+                    Mensagens.Add(erro.Message.ToUpper().Contains("FK") ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!") : erro, (HttpStatusCode)422);
                     return null;
                 }
             }

@@ -155,9 +155,10 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 catch (Exception e)
                 {
                     sessaoRepositorio.RollBackTransacao();
-                    Mensagens.Add(e.InnerException.Message.ToUpper().Contains("FK")
+                    var erro = e.InnerException ?? e;
+                    Mensagens.Add(erro.Message.ToUpper().Contains("FK")
                         ? new Exception("Atenção! Esse Registro está sendo utilizado e não pode ser excluído!")
-                        : e.InnerException, (HttpStatusCode)422);
+                        : erro, (HttpStatusCode)422);
                     return null;
                 }
             }
