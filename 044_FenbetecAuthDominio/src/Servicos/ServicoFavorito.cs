@@ -51,8 +51,10 @@ namespace Fenbetec.Auth.Dominio.Servicos
         /// </summary>
         private void ValidarFavoritoPadrao(Favorito entidade, string loginUsuario)
         {
-            // Filters only on Padrao, not on the new entity's own Padrao, so every call clears the
-            // other defaults, even when the saved favourite is not a default.
+            // The other defaults are cleared only when the saved favourite is itself a default.
+            if (!entidade.Padrao)
+                return;
+
             var favoritos = Consulta(x => x.Usuario.Id == entidade.Usuario.Id && x.AppDeploy.Id == entidade.AppDeploy.Id && x.Id != entidade.Id && x.Padrao);
             foreach (var padrao in favoritos)
             {
