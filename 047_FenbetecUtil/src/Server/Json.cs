@@ -124,9 +124,19 @@ namespace Fenbetec.Util.Server
                         continue;
 
                     case JTokenType.Array:
+                        if (x.Value.Children().Any(c => c.Type != JTokenType.Object && c.Type != JTokenType.Null))
+                        {
+                            break;
+                        }
+
                         var count = 0;
                         foreach (var child in x.Value.Children())
                         {
+                            if (child.Type == JTokenType.Null)
+                            {
+                                continue;
+                            }
+
                             var id = child.Value<long>("Id");
 
                             if (id == 0)
