@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Memed.StandIn;
 using Pelnerex.SharedKernel.Domain.Extensions;
 using Pelnerex.SharedKernel.Domain.Memed;
+using Pelnerex.SharedKernel.Domain.OData;
 using Pelnerex.SharedKernel.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Enums;
 using Pelnerex.SharedKernel.Domain.Model.Memed;
@@ -75,6 +76,16 @@ namespace Pelnerex.SharedKernel.Domain.Tests
             Assert.False(string.IsNullOrEmpty(primeiro.token));
             Assert.Equal(primeiro.token, segundo.token);
             Assert.Equal("Souza", segundo.sobrenome);
+        }
+
+        [Fact]
+        public void ODataParts_KeepsAnEncodedAmpersandInTheFilterAcrossARoundTrip()
+        {
+            var parts = new ODataParts("?$filter=nome eq 'A %26 B'&$top=5");
+            var again = new ODataParts(parts.ToQueryString());
+
+            Assert.Equal(("nome eq 'A & B'", "5"), (parts.Filter, parts.Top));
+            Assert.Equal(("nome eq 'A & B'", "5"), (again.Filter, again.Top));
         }
     }
 }

@@ -1,5 +1,6 @@
 using ClinicExample.Host;
 using Pelnerex.SharedKernel.Auth.Domain.Model.Dtos;
+using Pelnerex.SharedKernel.Auth.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Auth.Domain.Services;
 using Pelnerex.SharedKernel.DependencyInjector;
 using Pelnerex.SharedKernel.Domain.Model.Validation;
@@ -43,6 +44,23 @@ namespace Pelnerex.SharedKernel.NHibernate.Tests
             Assert.Equal(usuario.Id, payload.UsuarioId);
             Assert.Equal(_fixture.ContratoAuth.Id, payload.ContratoId);
             Assert.Equal(new[] { _fixture.ContratoAuth.Id }, payload.Contratos.ToArray());
+        }
+
+        [Fact]
+        public async Task AuthOldUpdateUsuario_KeepsTheFieldsNotSent()
+        {
+            var usuario = await _fixture.InsertUsuario("update@clinic.test", "41999990003");
+            var perfil = _fixture.ContratoAuth.Perfis.First(p => p.Nome == PerfilAuth.NomePerfilAdminiistrador);
+            var usuarioPerfilId = _fixture.Scalar("sktest_auth", "select Id from UsuarioPerfilAuth where UsuarioAuth_Id = @p0", usuario.Id);
+
+            await Kernel.Get<ServiceAuthOld>().UpdateUsuario(JsonDocument.Parse(JsonSerializer.Serialize(new
+            {
+                id = usuario.Id, nome = "USUARIO RENOMEADO", login = usuario.Login,
+                usuarioPerfis = new[] { new { id = usuarioPerfilId, perfilAuth = new { id = perfil.Id } } }
+            })), "tests", _fixture.TokenProvider.GetConnectionAuth());
+
+            var salvo = await Kernel.Get<ServiceUsuarioAuth>().Get(usuario.Id);
+            Assert.Equal(("USUARIO RENOMEADO", "41999990003", usuario.Guid), (salvo.Nome, salvo.CelularNumero, salvo.Guid));
         }
 
         [Theory]
