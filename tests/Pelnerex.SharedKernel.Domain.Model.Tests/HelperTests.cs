@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 using Pelnerex.SharedKernel.Domain.Model.Entities;
 using Pelnerex.SharedKernel.Domain.Model.Extensions;
 using Pelnerex.SharedKernel.Domain.Model.Helpers;
+using Pelnerex.SharedKernel.Domain.Model.Settings;
 using Pelnerex.SharedKernel.Domain.Model.ValueObjects;
 using Xunit;
 
@@ -63,6 +64,12 @@ namespace Pelnerex.SharedKernel.Domain.Model.Tests
         public void GetLogradouroParts_SplitsOnCommas(string endereco, string logradouro, string numero, string complemento)
         {
             Assert.Equal((logradouro, numero, complemento), Endereco.GetLogradouroParts(endereco));
+        }
+
+        [Fact]
+        public void UrlApi_KeepsAHostThatStartsLikeThePath()
+        {
+            Assert.Equal("https://api.exemplo.com/", new AppSettings { UrlApi = "https://api.exemplo.com/api" }.UrlApi);
         }
     }
 }

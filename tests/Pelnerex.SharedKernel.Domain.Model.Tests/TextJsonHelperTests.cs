@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text.Json;
 using Pelnerex.SharedKernel.Domain.Model.Dtos;
 using Pelnerex.SharedKernel.Domain.Model.Helpers;
+using Pelnerex.SharedKernel.Domain.Model.Serializers;
 using Xunit;
 
 namespace Pelnerex.SharedKernel.Domain.Model.Tests
@@ -43,6 +46,51 @@ namespace Pelnerex.SharedKernel.Domain.Model.Tests
 
             Assert.StartsWith("{", json);
             Assert.Contains("\"filhos\":[", json);
+        }
+
+        public class ComIndice
+        {
+            public string Nome { get; set; }
+            public string this[int i] => Nome;
+        }
+
+        [Fact]
+        public void ToString_WritesDateTimeOffsetTimeSpanShortAndBytesAsValues_AndSkipsIndexers()
+        {
+            var json = TextJsonHelper.ToString(new
+            {
+                Em = new DateTimeOffset(2024, 5, 2, 10, 30, 0, TimeSpan.FromHours(-3)),
+                Duracao = TimeSpan.FromMinutes(90),
+                Ordem = (short)7,
+                Bytes = new byte[] { 1, 2 },
+                Itens = new List<ComIndice> { new ComIndice { Nome = "a" } }
+            });
+
+            Assert.Equal("{\"em\":\"2024-05-02T10:30:00-03:00\",\"duracao\":\"01:30:00\",\"ordem\":7,\"bytes\":[1,2],\"itens\":[{\"nome\":\"a\"}]}", json);
+        }
+
+        [Fact]
+        public void MaxDepthFactory_WithMaxDepthUnset_KeepsNestedValues()
+        {
+            var options = new JsonSerializerOptions();
+            options.Converters.Add(new MaxDepthTextJsonFactory());
+
+            Assert.Equal("{\"Neto\":{\"Nome\":\"n\"}}", JsonSerializer.Serialize(new { Neto = new { Nome = "n" } }, options));
+        }
+
+        [Fact]
+        public void ToObject_NumberIntoString_KeepsTheDotUnderACommaCulture()
+        {
+            var cultura = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                Assert.Equal("1.5", TextJsonHelper.ToObject<CepDto>("{\"cep\":1.5}").Cep);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = cultura;
+            }
         }
     }
 }
