@@ -57,6 +57,15 @@ namespace Fenbetec.Dominio.Tests
         public Periodo Vigencia { get; set; } = new Periodo(new System.DateTime(2024, 1, 1), new System.DateTime(2024, 2, 1));
     }
 
+    public class Entrega
+    {
+        [Obrigatorio]
+        public Endereco Origem { get; set; }
+
+        [Obrigatorio]
+        public Endereco Destino { get; set; }
+    }
+
     public class Cadastro
     {
         [Obrigatorio]

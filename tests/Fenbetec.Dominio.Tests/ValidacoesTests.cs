@@ -5,6 +5,7 @@ using System.Linq;
 using Fenbetec.Dominio.Extensoes;
 using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Servicos;
+using Fenbetec.Dominio.ViewModels;
 using Xunit;
 
 namespace Fenbetec.Dominio.Tests
@@ -68,6 +69,23 @@ namespace Fenbetec.Dominio.Tests
             Assert.Equal(50, tamanho["max"]);
             var identico = (Dictionary<string, object>)((Dictionary<string, object>)defs["Confirmacao"])["identical"];
             Assert.Equal("nome", identico["campo"]);
+        }
+
+        [Fact]
+        public void PeriodoValidadoFicaNoHashDoPeriodoIgual()
+        {
+            var validado = new Periodo(new DateTime(2024, 1, 1), new DateTime(2024, 2, 1)) { RetornoValidacao = new List<Retorno>() };
+
+            Assert.Contains(new Periodo(new DateTime(2024, 1, 1), new DateTime(2024, 2, 1)), new HashSet<Periodo> { validado });
+        }
+
+        [Fact]
+        public void ExportarRegrasValidacaoDescePorCadaPropriedadeDoMesmoTipo()
+        {
+            var defs = ServicoDefinicao.ExportarRegrasValidacao<Entrega>();
+
+            Assert.True(defs.ContainsKey("origem.cep"));
+            Assert.True(defs.ContainsKey("destino.cep"));
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Linq;
 using Fenbetec.Auth.Dominio.Entidades;
 using Fenbetec.Auth.Dominio.ObjetosValor;
 using Fenbetec.Auth.Dominio.ViewModels;
+using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Servicos;
 using Xunit;
@@ -55,6 +56,28 @@ namespace Fenbetec.Repositorio.Tests
             Assert.NotNull(servico.Exclui(contrato.Id, "teste"));
             Assert.Null(servico.Retorna(contrato.Id));
             Assert.Equal(0, new ServicoConsulta<Perfil>(Helper).Count(p => p.Contrato.Id == contrato.Id));
+        }
+
+        [Fact]
+        public void ExisteRegistroComparesNullableValueProperty()
+        {
+            var contrato = NovoContrato();
+            var servico = new ServicoCrud<Contrato>(Helper);
+            Assert.False(servico.ExisteRegistro(contrato, "CriadoEm"));
+            Assert.Empty(servico.Mensagens);
+        }
+
+        [Fact]
+        public void LogOfInclusionAndDeletionRecordsChildIds()
+        {
+            var contrato = NovoContrato();
+            var ids = "[" + string.Join(",", contrato.Perfis.Select(p => p.Id).OrderBy(i => i)) + "]";
+            Assert.NotNull(new ServicoCrud<Contrato>(Helper).Exclui(contrato.Id, "teste"));
+
+            var logs = new ServicoConsulta<LogEntidade>(Helper).Consulta(l => l.EntidadeId == contrato.Id && l.NomeEntidade == "Contrato");
+            Func<TipoLog, LogPropriedade> perfis = tipo => logs.Single(l => l.Tipo == tipo).Propriedades.Single(p => p.NomePropriedade == "Perfis");
+            Assert.Equal(ids, perfis(TipoLog.Inclusao).ValorNovo);
+            Assert.Equal(ids, perfis(TipoLog.Exclusao).ValorAntigo);
         }
 
         [Fact]
