@@ -2,14 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Web.Http;
+using System.Web.Http.Controllers;
 using System.Web.Http.OData.Query;
 using Fenbetec.Api;
 using Fenbetec.Api.Auth;
+using Fenbetec.Api.Filters;
 using Fenbetec.Api.Tools;
 using Fenbetec.Api.Util;
 using Fenbetec.Auth.Dominio.Entidades;
+using Fenbetec.Auth.Dominio.ObjetosValor;
 using Fenbetec.Auth.Dominio.ViewModels;
 using Fenbetec.Dominio.Entidades;
+using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Servicos;
 using Fenbetec.Ioc;
 using Fenbetec.Util.Server;
@@ -48,6 +53,14 @@ namespace Fenbetec.Api.Tests
 
             Assert.Null(ServicoAuth.RecuperarToken(texto, secret));
         }
+
+        [Fact]
+        public void RecuperarToken_sem_header_Token_da_null()
+        {
+            var contexto = new HttpActionContext { ControllerContext = new HttpControllerContext { Request = new HttpRequestMessage() } };
+
+            Assert.Null(ServicoAuth.RecuperarToken(contexto));
+        }
     }
 
     public class ODataTests
@@ -71,6 +84,30 @@ namespace Fenbetec.Api.Tests
             var parametros = new Dictionary<string, string>().AddOrAppendFilter("id", new long[] { 1, 2 });
 
             Assert.Equal("(id eq 1) or (id eq 2)", parametros["$filter"]);
+        }
+
+        [Fact]
+        public void AddOrAppendFilter_com_ids_agrupa_o_filtro_existente()
+        {
+            var parametros = new Dictionary<string, string> { { "$filter", "ativo eq true or x eq 1" } }.AddOrAppendFilter("id", new long[] { 1, 2 });
+
+            Assert.Equal("(ativo eq true or x eq 1) and ((id eq 1) or (id eq 2))", parametros["$filter"]);
+        }
+
+        [Theory]
+        [InlineData(TipoComparacaoOData.Igual, "campo eq 50", false)]
+        [InlineData(TipoComparacaoOData.MaiorQueOuIgual, "campo ge 5", true)]
+        [InlineData(TipoComparacaoOData.ComecaCom, "startswith(campo, '5')", true)]
+        [InlineData(TipoComparacaoOData.Contem, "substringof('5',campo)", true)]
+        public void ParametroObrigatorio_Unico_aceita_so_a_condicao_pedida(TipoComparacaoOData tipo, string filtro, bool aceita)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/api/x?$filter=" + Uri.EscapeDataString(filtro));
+            request.SetConfiguration(new HttpConfiguration());
+            var contexto = new HttpActionContext { ControllerContext = new HttpControllerContext { Request = request } };
+
+            new ParametroObrigatorio { Campo = "campo", Valor = "5", TipoComparacaoOData = tipo, TipoParametroOptions = TipoParametroOptions.Unico }.OnActionExecuting(contexto);
+
+            Assert.Equal(aceita, contexto.Response == null);
         }
     }
 }

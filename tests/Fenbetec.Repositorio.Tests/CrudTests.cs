@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Fenbetec.Auth.Dominio.Entidades;
 using Fenbetec.Auth.Dominio.ObjetosValor;
+using Fenbetec.Auth.Dominio.Servicos;
 using Fenbetec.Auth.Dominio.ViewModels;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.ObjetosValor;
@@ -78,6 +79,23 @@ namespace Fenbetec.Repositorio.Tests
             Func<TipoLog, LogPropriedade> perfis = tipo => logs.Single(l => l.Tipo == tipo).Propriedades.Single(p => p.NomePropriedade == "Perfis");
             Assert.Equal(ids, perfis(TipoLog.Inclusao).ValorNovo);
             Assert.Equal(ids, perfis(TipoLog.Exclusao).ValorAntigo);
+        }
+
+        [Fact]
+        public void ContratoValidaFlagsOnlyPeriodsThatIntersect()
+        {
+            var existente = NovoContrato();
+            var servico = new ServicoContrato(Helper, null, null, null, null, null);
+            var novo = new Contrato { Empresa = existente.Empresa, AppDeploy = existente.AppDeploy, Periodo = new Periodo(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31)) };
+            const string sobreposto = "J\u00e1 existe um contrato cadastrado no per\u00edodo!";
+
+            servico.Valida(novo);
+            Assert.DoesNotContain(sobreposto, servico.Mensagens.Select(m => m.Mensagem));
+
+            Ambiente.Sql("update contrato set fim = null where id = @p0", null, existente.Id);
+            novo.Periodo = new Periodo(new DateTime(2100, 1, 1), new DateTime(2100, 12, 31));
+            servico.Valida(novo);
+            Assert.Contains(sobreposto, servico.Mensagens.Select(m => m.Mensagem));
         }
 
         [Fact]

@@ -136,5 +136,13 @@ namespace Fenbetec.Util.Tests
                              tipoSerializacao: TipoSerializacao.CamelCase);
             Assert.Contains("\"nomeItem\":\"y\"", _servidor.UltimoCorpo);
         }
+
+        [Fact]
+        public void DescobrirSerializar_guarda_lista_de_valores_e_pula_nulos()
+        {
+            var campos = new Json().DescobrirSerializar("{\"ids\":[1,2],\"itens\":[null,{\"id\":3,\"nome\":\"a\"}],\"nome\":\"x\"}");
+
+            Assert.Equal(new[] { "Ids", "Itens[3].Id", "Itens[3].Nome", "Nome" }, campos.Keys.OrderBy(k => k));
+        }
     }
 }
