@@ -326,9 +326,10 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
                 usuarioAuth.Nome = nome.GetString();
             }
 
-            if (jsonDocument.RootElement.TryGetProperty("senha", out var senha))
+            // A password that is not sent keeps the stored hash of the user loaded above.
+            if (jsonDocument.RootElement.TryGetProperty("senha", out var senha) && !string.IsNullOrEmpty(senha.GetString()))
             {
-                usuarioAuth.Senha = senha.GetString();
+                usuarioAuth.Senha = CryptoHelper.ComputeHashMd5(senha.GetString());
             }
 
             if (jsonDocument.RootElement.TryGetProperty("dataDesativacao", out var dataDesativacao) && dataDesativacao.ValueKind !=  JsonValueKind.Null && dataDesativacao.TryGetDateTime(out var date))
@@ -343,16 +344,6 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
             if (jsonDocument.RootElement.TryGetProperty("ultimoLogin", out var ultimoLogin) && ultimoLogin.ValueKind != JsonValueKind.Null && ultimoLogin.TryGetDateTime(out var dateLogin))
             {
                 usuarioAuth.UltimoLogin = dateLogin;
-            }
-
-            if (string.IsNullOrEmpty(senha.ValueKind == JsonValueKind.String ? senha.GetString() : null))
-            {
-                var usuarioDb = await _serviceUsuarioAuth.Get(usuarioAuth.Id);
-                usuarioAuth.Senha = usuarioDb.Senha;
-            }
-            else
-            {
-                usuarioAuth.Senha = CryptoHelper.ComputeHashMd5(usuarioAuth.Senha);
             }
 
             // Converte as referências do lado 1
