@@ -64,7 +64,7 @@ namespace Pelnerex.Dratarel.WsTiss.Tests
 
             Postar("WsTiss30301/tissCancelaGuia.asmx", Pedido("cancelaGuiaWS", "CANCELA_GUIA", "3.03.01", "tissCancelaGuia", "78"));
 
-            var logs = Directory.GetFiles(Path.Combine(Raiz, "007_PelnerexDratarelWsTiss30301", "logs"), "*tissCancelaGuia.log")
+            var logs = Directory.GetFiles(Path.Combine(Raiz, "Pelnerex.Dratarel.WsTiss30301", "logs"), "*tissCancelaGuia.log")
                 .Where(f => string.CompareOrdinal(Path.GetFileName(f), antes) >= 0).Select(File.ReadAllText).ToList();
             Assert.Contains(logs, l => l.Contains("<cancelaGuiaWS") && l.Contains("<sequencialTransacao>78<")
                 && l.Contains("<reciboCancelaGuiaWS") && l.Contains("CANCELAMENTO_GUIA_RECIBO"));

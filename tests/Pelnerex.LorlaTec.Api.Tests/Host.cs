@@ -30,7 +30,7 @@ namespace Pelnerex.LorlaTec.Api.Tests
         /// <summary>The first value of a query on the database of 012's Web.config; values as @p0, @p1...</summary>
         public static object Sql(string sql, params object[] valores)
         {
-            var web = XDocument.Load(Path.Combine(Raiz, "012_PelnerexLorlaTecApi", "Web.config"));
+            var web = XDocument.Load(Path.Combine(Raiz, "Pelnerex.LorlaTec.Api", "Web.config"));
             var conexao = web.Descendants("connectionStrings").Elements("add").Single(e => (string)e.Attribute("name") == "Repositorio");
             using (var con = new NpgsqlConnection((string)conexao.Attribute("connectionString")))
             using (var comando = new NpgsqlCommand(sql, con))
