@@ -39,37 +39,37 @@ namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Extensoes
         {
             // Position 0 carries no weight, and the last index read is 15, so only the first 16
             // characters count; any non-digit among them makes Convert.ToInt64 throw.
-            long var01 = Convert.ToInt64(numeroCartaoIn.Substring(1, 1)) * 8;
-            long var02 = Convert.ToInt64(numeroCartaoIn.Substring(2, 1)) * 7;
-            long var03 = Convert.ToInt64(numeroCartaoIn.Substring(3, 1)) * 6;
-            long var04 = Convert.ToInt64(numeroCartaoIn.Substring(4, 1)) * 5;
-            long var05 = Convert.ToInt64(numeroCartaoIn.Substring(5, 1)) * 4;
-            long var06 = Convert.ToInt64(numeroCartaoIn.Substring(6, 1)) * 3;
-            long var07 = Convert.ToInt64(numeroCartaoIn.Substring(7, 1)) * 2;
-            long var08 = Convert.ToInt64(numeroCartaoIn.Substring(8, 1)) * 9;
-            long var09 = Convert.ToInt64(numeroCartaoIn.Substring(9, 1)) * 8;
-            long var10 = Convert.ToInt64(numeroCartaoIn.Substring(10, 1)) * 7;
-            long var11 = Convert.ToInt64(numeroCartaoIn.Substring(11, 1)) * 6;
-            long var12 = Convert.ToInt64(numeroCartaoIn.Substring(12, 1)) * 5;
-            long var13 = Convert.ToInt64(numeroCartaoIn.Substring(13, 1)) * 4;
-            long var14 = Convert.ToInt64(numeroCartaoIn.Substring(14, 1)) * 3;
-            long var15 = Convert.ToInt64(numeroCartaoIn.Substring(15, 1)) * 2;
+            long parcela01 = Convert.ToInt64(numeroCartaoIn.Substring(1, 1)) * 8;
+            long parcela02 = Convert.ToInt64(numeroCartaoIn.Substring(2, 1)) * 7;
+            long parcela03 = Convert.ToInt64(numeroCartaoIn.Substring(3, 1)) * 6;
+            long parcela04 = Convert.ToInt64(numeroCartaoIn.Substring(4, 1)) * 5;
+            long parcela05 = Convert.ToInt64(numeroCartaoIn.Substring(5, 1)) * 4;
+            long parcela06 = Convert.ToInt64(numeroCartaoIn.Substring(6, 1)) * 3;
+            long parcela07 = Convert.ToInt64(numeroCartaoIn.Substring(7, 1)) * 2;
+            long parcela08 = Convert.ToInt64(numeroCartaoIn.Substring(8, 1)) * 9;
+            long parcela09 = Convert.ToInt64(numeroCartaoIn.Substring(9, 1)) * 8;
+            long parcela10 = Convert.ToInt64(numeroCartaoIn.Substring(10, 1)) * 7;
+            long parcela11 = Convert.ToInt64(numeroCartaoIn.Substring(11, 1)) * 6;
+            long parcela12 = Convert.ToInt64(numeroCartaoIn.Substring(12, 1)) * 5;
+            long parcela13 = Convert.ToInt64(numeroCartaoIn.Substring(13, 1)) * 4;
+            long parcela14 = Convert.ToInt64(numeroCartaoIn.Substring(14, 1)) * 3;
+            long parcela15 = Convert.ToInt64(numeroCartaoIn.Substring(15, 1)) * 2;
 
-            long varSoma = var01 + var02 + var03 + var04 + var05;
-            varSoma += var06 + var07 + var08 + var09 + var10;
-            varSoma += var11 + var12 + var13 + var14 + var15;
+            long soma = parcela01 + parcela02 + parcela03 + parcela04 + parcela05;
+            soma += parcela06 + parcela07 + parcela08 + parcela09 + parcela10;
+            soma += parcela11 + parcela12 + parcela13 + parcela14 + parcela15;
 
-            long varResto = Convert.ToInt64(varSoma) % 11;
-            long varResultado = 11 - varResto;
+            long resto = Convert.ToInt64(soma) % 11;
+            long dv = 11 - resto;
 
             // Remainder 0 or 1 gives 11 or 10, which cannot fit one digit, so both map to 0; for
             // example a sum of 23 leaves 1, giving 10 and then 0.
-            if (varResultado > 9)
+            if (dv > 9)
             {
-                varResultado = 0;
+                dv = 0;
             }
 
-            return varResultado;
+            return dv;
         }
     }
 }
