@@ -59,7 +59,7 @@ namespace Pelnerex.Daldaren.Brasil.Ptu.Dominio.Extensoes
             soma += parcela06 + parcela07 + parcela08 + parcela09 + parcela10;
             soma += parcela11 + parcela12 + parcela13 + parcela14 + parcela15;
 
-            long resto = Convert.ToInt64(soma) % 11;
+            long resto = soma % 11;
             long dv = 11 - resto;
 
             // Remainder 0 or 1 gives 11 or 10, which cannot fit one digit, so both map to 0; for
