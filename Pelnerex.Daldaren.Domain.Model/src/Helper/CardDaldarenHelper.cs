@@ -71,7 +71,7 @@ namespace Pelnerex.Daldaren.Domain.Model.Helper
             long n16 = Convert.ToInt64(numeroCartaoIn.Substring(15, 1)) * 2;
 
             // Calculo do dv
-            long resto = Convert.ToInt64((n2 + n3 + n4 + n5 + n6 + n7 + n8 + n9 + n10 + n11 + n12 + n13 + n14 + n15 + n16)) % 11;
+            long resto = (n2 + n3 + n4 + n5 + n6 + n7 + n8 + n9 + n10 + n11 + n12 + n13 + n14 + n15 + n16) % 11;
 
             long digitoVerificador = 11 - resto;
 
