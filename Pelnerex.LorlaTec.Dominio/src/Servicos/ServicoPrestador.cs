@@ -549,17 +549,17 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             Prestador prestador = Retorna(prestadorId);
             var profissionais = _servicoProfissional.Consulta(x => x.DataDesativacao >= DateTime.Now || x.DataDesativacao == null).ToList();
 
-            var apf = _servicoPrestadorProfissional.Consulta(x => x.Prestador.Id == prestador.Id);
-            if (apf.Count > 0)
+            var prestadoresProfissionais = _servicoPrestadorProfissional.Consulta(x => x.Prestador.Id == prestador.Id);
+            if (prestadoresProfissionais.Count > 0)
             {
-                foreach (var prestadorProfissional in apf)
+                foreach (var prestadorProfissional in prestadoresProfissionais)
                 {
                     // Already linked professionals are removed from the list so no duplicate link
                     // is created.
-                    var provToUnlink = profissionais.FirstOrDefault(x => x.Id == prestadorProfissional.Profissional.Id);
-                    if (provToUnlink != null)
+                    var profissionalVinculado = profissionais.FirstOrDefault(x => x.Id == prestadorProfissional.Profissional.Id);
+                    if (profissionalVinculado != null)
                     {
-                        profissionais.Remove(provToUnlink);
+                        profissionais.Remove(profissionalVinculado);
                     }
                 }
             }
