@@ -160,9 +160,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             // Picks the contract profile whose name equals UsuarioOperadora; with several matches
             // the last one wins, and with none the profile is sent as null.
-            var subUse = contratos["perfis"];
+            var perfis = contratos["perfis"];
             JToken perfil = null;
-            foreach (var itemPerfil in subUse)
+            foreach (var itemPerfil in perfis)
             {
                 if ((string)itemPerfil["nome"] == nameof(UsuarioOperadora))
                 {
@@ -269,12 +269,12 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     if (eventoLog != null)
                         rep_log.Inclui(eventoLog);
 
-                    var altUsuairo = _proxy.Put<JObject>($"{_urlAuth}/api/AuthOld/PutUsuario",
+                    var usuarioAlterado = _proxy.Put<JObject>($"{_urlAuth}/api/AuthOld/PutUsuario",
                                                       TipoRequisicaoProxy.WebRequest, TipoRetornoProxy.NewtownJsonSerialize,
                                                       getUsuario, out retorno, headers: headersAux);
                     // The remote update is the last step before commit, so its failure undoes the
                     // local merge and log.
-                    if (altUsuairo == null)
+                    if (usuarioAlterado == null)
                     {
                         sessao.RollBackTransacao();
                         Mensagens = retorno as List<Retorno>;
