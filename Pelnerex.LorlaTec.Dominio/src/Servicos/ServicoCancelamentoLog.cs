@@ -22,7 +22,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         /// </summary>
         public bool Inclui(UsuarioMed usuarioMed, CancelamentoPlano cancelamentoPlano)
         {
-            var usuarioBeneficiario = new CancelamentoLog
+            var cancelamentoLog = new CancelamentoLog
             {
                 UsuarioBeneficiario = (UsuarioBeneficiario)usuarioMed,                
                 Email = cancelamentoPlano.Email,
@@ -30,7 +30,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 Telefone = cancelamentoPlano.NumeroTelefone
             };
 
-            return base.Inclui(usuarioBeneficiario, usuarioMed.Login);
+            return base.Inclui(cancelamentoLog, usuarioMed.Login);
         }
 
     }
