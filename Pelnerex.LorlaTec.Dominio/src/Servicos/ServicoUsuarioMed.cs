@@ -277,9 +277,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             try
             {
                 var cabecalho = new WebHeaderCollection() { { "Token", token.TokenString }, { "AppAuthId", _appToken } };
-                var temp = _proxy.Put<JValue>($"{_urlAuth}/api/AuthOld/AlterarSenhaUsuario", TipoRequisicaoProxy.Json, TipoRetornoProxy.Json, jsonArgs, out IList<Retorno> mensagens, cabecalho);
+                var retorno = _proxy.Put<JValue>($"{_urlAuth}/api/AuthOld/AlterarSenhaUsuario", TipoRequisicaoProxy.Json, TipoRetornoProxy.Json, jsonArgs, out IList<Retorno> mensagens, cabecalho);
 
-                if (temp == null)
+                if (retorno == null)
                 {
                     Mensagens = mensagens as List<Retorno>;
                     return false;
