@@ -43,11 +43,11 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
                 // Numbers the sorted intervals from 1 so that neighbours can be found by Index - 1
                 // and Index + 1.
-                var aux = 0;
+                var indice = 0;
                 foreach (var i in intervalos)
                 {
-                    aux = aux + 1;
-                    i.Index = aux;
+                    indice = indice + 1;
+                    i.Index = indice;
                 }
 
                 foreach (var intervalo in intervalos)
