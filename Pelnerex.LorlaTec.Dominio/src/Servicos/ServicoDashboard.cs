@@ -43,13 +43,13 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             var list = new List<ViewModels.EstatisticaViewModel>();
             using (var ctx = _servicoBeneficiario.Repositorio.AbrirSessao())
             {
-                var qtdSexoHomem = ctx.GetRepositorioConsulta<Beneficiario>().Consulta().GroupBy(x => x.Sexo).Select(sexo => new 
+                var quantidadesPorSexo = ctx.GetRepositorioConsulta<Beneficiario>().Consulta().GroupBy(x => x.Sexo).Select(sexo => new 
                 { 
                     sexo = sexo.Key,
                     quant = sexo.Count() 
                 }).ToList();
 
-                foreach (var item in qtdSexoHomem)
+                foreach (var item in quantidadesPorSexo)
                 {
                     var genero = new ViewModels.EstatisticaViewModel();
                     // This loop fills a list that is never returned; the method's result comes
@@ -60,9 +60,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 }
             }
 
-            using (var ctx1 = _servicoBeneficiario.Repositorio.AbrirSessao())
+            using (var ctx = _servicoBeneficiario.Repositorio.AbrirSessao())
             {
-                var qtdSexoMulher = ctx1.GetRepositorioConsulta<Beneficiario>().Consulta()
+                var qtdSexoMulher = ctx.GetRepositorioConsulta<Beneficiario>().Consulta()
                     .GroupBy(x => x.Sexo)
                     .Select(sexo => new ViewModels.EstatisticaViewModel
                     {
