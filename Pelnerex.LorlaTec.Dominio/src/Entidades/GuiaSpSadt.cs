@@ -104,12 +104,12 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
             AtendimentoRn = atendimentoRn;
             // Only 1 and 2 are kept as given. 0 and anything from 3 up become Eletiva, so 2 stays
             // 2 and 5 becomes Eletiva.
-            CaraterAtendimento = caraterAtendimento == 0 || (int)caraterAtendimento >= 3 ? CaraterAtendimento.Eletiva : (CaraterAtendimento)caraterAtendimento;
+            CaraterAtendimento = caraterAtendimento == 0 || caraterAtendimento >= 3 ? CaraterAtendimento.Eletiva : (CaraterAtendimento)caraterAtendimento;
             CboProfissionalSolicitante = cbo;
             DataSolicitacao = dataSolicitacao ?? DateTime.Now;
             // The int values are cast without a range check.
-            IndicacaoAcidente = (IndicacaoAcidente)(int)indicacaoAcidente;
-            TipoAtendimento = (TipoAtendimento)(int)tipoAtendimento;
+            IndicacaoAcidente = (IndicacaoAcidente)indicacaoAcidente;
+            TipoAtendimento = (TipoAtendimento)tipoAtendimento;
             StatusGuia = new StatusGuia() { StatusCancelamento = statusCancelamento, StatusSolicitacao = statusSolicitacao };
 
             ProcedimentosSolicitados = new List<ProcedimentoSolicitado>();
