@@ -464,9 +464,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         public byte[] GerarMovimentacaoFinanceiraPdf(string dataInicial, string dataFinal, int tipoMovimentacao, string tipoFiltro)
         {
             // Zero selects Pagar; any other value selects Receber.
-            var tipoMovimentacaoFinanceira = (TipoMovimentacaoFinanceira) (tipoMovimentacao == 0
-                ? (int) TipoMovimentacaoFinanceira.Pagar
-                : (int) TipoMovimentacaoFinanceira.Receber);
+            var tipoMovimentacaoFinanceira = tipoMovimentacao == 0
+                ? TipoMovimentacaoFinanceira.Pagar
+                : TipoMovimentacaoFinanceira.Receber;
 
             var description = tipoMovimentacao == 0 ? "CONTAS À PAGAR" : "CONTAS À RECEBER";
 
