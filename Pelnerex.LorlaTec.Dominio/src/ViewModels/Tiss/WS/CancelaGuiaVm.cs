@@ -102,9 +102,7 @@ namespace Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS
                 mensagens.Add("Número sequencial de transação é obrigatório!");
             }
 
-            var isValid = !mensagens.Any();
-
-            return isValid;
+            return !mensagens.Any();
         }
 
         public ConvenioVm Convenio { get; set; }

@@ -261,9 +261,7 @@ namespace Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS
                 }
             }      
 
-            var isValid = !mensagens.Any();
-
-            return isValid;
+            return !mensagens.Any();
         }
         
         public ConvenioVm Convenio { get; set; }
