@@ -62,7 +62,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             using (var ctx = _servicoBeneficiario.Repositorio.AbrirSessao())
             {
-                var qtdSexoMulher = ctx.GetRepositorioConsulta<Beneficiario>().Consulta()
+                return ctx.GetRepositorioConsulta<Beneficiario>().Consulta()
                     .GroupBy(x => x.Sexo)
                     .Select(sexo => new ViewModels.EstatisticaViewModel
                     {
@@ -70,8 +70,6 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         QuantidadeSexo = sexo.Count()
                     })
                     .ToList();
-
-                return qtdSexoMulher;
             }
         }
 

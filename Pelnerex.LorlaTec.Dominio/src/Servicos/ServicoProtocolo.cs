@@ -589,8 +589,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             // The EnumMember value is used as the key for translation.
             var titulo = protocolo.TipoSolicitanteProtocolo.GetAttributeOfType<System.Runtime.Serialization.EnumMemberAttribute>().Value;
-            var traducao = _servicoTraducao.Traduzir(titulo);
-            return traducao;
+            return _servicoTraducao.Traduzir(titulo);
         }
     }
 }

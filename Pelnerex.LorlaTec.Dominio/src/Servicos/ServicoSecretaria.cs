@@ -43,8 +43,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         {
             // The mapper reads the UsuarioMed table of the app schema, filtered to rows whose tipo
             // is the Secretaria type name.
-            long retorno = (long)this.ExecutaFunctionScalar("select * from public.getvaluemapper(?, ?, ?, ?, ?)", order.ToLower(), ServicoParametro.ParametrosAtuais.SchemaApp, typeof(UsuarioMed).Name.ToLower(), value, "tipo='" + typeof(Secretaria).Name + "'");
-            return retorno;
+            return (long)this.ExecutaFunctionScalar("select * from public.getvaluemapper(?, ?, ?, ?, ?)", order.ToLower(), ServicoParametro.ParametrosAtuais.SchemaApp, typeof(UsuarioMed).Name.ToLower(), value, "tipo='" + typeof(Secretaria).Name + "'");
         }
 
         public override bool Valida(Secretaria entidade)

@@ -40,8 +40,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
         public string GetNextIdAtendimentoClinica()
         {
-            string next = ExecutaFunctionScalar("SELECT nextval('atendimentoClinica_seq');").ToString();
-            return next;
+            return ExecutaFunctionScalar("SELECT nextval('atendimentoClinica_seq');").ToString();
         }
 
     }

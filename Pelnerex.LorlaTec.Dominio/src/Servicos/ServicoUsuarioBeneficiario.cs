@@ -62,14 +62,13 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
         public override long GetValueMapper(long value, string order)
         {
-            object retorno = ExecutaFunctionScalar("select * from public.getvaluemapper(?, ?, ?, ?, ?)", new object[]{
+            return (long)ExecutaFunctionScalar("select * from public.getvaluemapper(?, ?, ?, ?, ?)", new object[]{
                     order.ToLower(),
                     ServicoParametro.ParametrosAtuais.SchemaApp,
                     typeof(UsuarioMed).Name.ToLower(),
                     value,
                     $"tipo='{typeof(UsuarioBeneficiario).Name}'"
                 });
-            return (long)retorno;
         }
 
         public UsuarioBeneficiario Registrar(RegistrarUsuarioBeneficiario registrarUsuarioBeneficiario, Token token)
@@ -725,8 +724,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 }
             }
 
-            var pdf = _servicoPdf.GerarDadosUtilizacaoPdf(despesas, convenio, out titulo);
-            return pdf;
+            return _servicoPdf.GerarDadosUtilizacaoPdf(despesas, convenio, out titulo);
         }
 
         public bool GerarDadosCadastraisPdf(string numeroCartao, out byte[] pdfByteArray)
