@@ -64,12 +64,12 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 return null;
             IList<Retorno> mensagens;
 
-            var h = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
+            var cabecalho = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
             var usuario = _proxy.Get<JObject>(
                 $"{_urlAuth}/api/AuthOld/GetUsuario/{entidade.UsuarioId}",
                 TipoRequisicaoProxy.Json,
                 TipoRetornoProxy.String,
-                out mensagens, h);
+                out mensagens, cabecalho);
 
             if (usuario == null)
             {
@@ -92,12 +92,12 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             entidade.UltimaAlteracao = DateTime.Now;
 
             IList<Retorno> mensagens;
-            var h = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
+            var cabecalho = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
             var contrato = _proxy.Get<JObject>(
                 $"{_urlAuth}/api/AuthOld/GetContrato/{token.ContratoId}",
                 TipoRequisicaoProxy.Json,
                 TipoRetornoProxy.String,
-                out mensagens, h);
+                out mensagens, cabecalho);
 
             if (contrato == null)
             {
@@ -115,7 +115,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                 }
             }
 
-            var u = JObject.FromObject(new
+            var usuario = JObject.FromObject(new
             {
                 entidade.Nome,
                 entidade.CelularNumero,
@@ -135,7 +135,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     repAdministrador.Inclui(entidade);
                     var user = _proxy.Post<JObject>(
                         $"{_urlAuth}/api/AuthOld/PostUsuario", TipoRequisicaoProxy.Json,
-                        TipoRetornoProxy.String, u, out mensagens, h, TipoSerializacao.JsonSdk);
+                        TipoRetornoProxy.String, usuario, out mensagens, cabecalho, TipoSerializacao.JsonSdk);
                     if (user == null)
                     {
                         tran.RollBackTransacao();
@@ -168,12 +168,12 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
 
             entidade.UltimaAlteracao = DateTime.Now;
             IList<Retorno> mensagens;
-            var h = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
+            var cabecalho = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
             var usuario = _proxy.Get<JObject>(
                 $"{_urlAuth}/api/AuthOld/GetUsuario/{entidade.UsuarioId}",
                 TipoRequisicaoProxy.Json,
                 TipoRetornoProxy.String,
-                out mensagens, h);
+                out mensagens, cabecalho);
             if (usuario == null)
             {
                 Mensagens = mensagens as List<Retorno>;
@@ -202,7 +202,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                         $"{_urlAuth}/api/AuthOld/PutUsuario",
                         TipoRequisicaoProxy.Json,
                         TipoRetornoProxy.String,
-                        usuario, out mensagens, h, TipoSerializacao.JsonSdk);
+                        usuario, out mensagens, cabecalho, TipoSerializacao.JsonSdk);
 
                     if (putUser == null)
                     {
@@ -251,10 +251,10 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
                     tran.Flush();
                     
                     IList<Retorno> mensagens;
-                    var h = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
+                    var cabecalho = new WebHeaderCollection { { "Token", token.TokenString }, { "AppAuthId", _appToken} };
                     var user = _proxy.Delete<JObject>(
                         $"{_urlAuth}/api/AuthOld/DeleteUsuario/{administrador.UsuarioId}", TipoRequisicaoProxy.Json,
-                        TipoRetornoProxy.String, out mensagens, h);
+                        TipoRetornoProxy.String, out mensagens, cabecalho);
                     if (user == null)
                     {
                         tran.RollBackTransacao();
