@@ -220,7 +220,7 @@ namespace Pelnerex.LorlaTec.Integracao
         {
             // Every path returns a list, never null. On failure the list is empty, or holds only
             // the titles read before an exception.
-            var retorono = new List<BoletoAberto>();
+            var retorno = new List<BoletoAberto>();
 
             //INTEGRACAO COM WEBSERVICE
             try
@@ -245,7 +245,7 @@ namespace Pelnerex.LorlaTec.Integracao
                     // Failures in the billing and tax queries are reported with status 422, while
                     // the beneficiary and batch operations use 500.
                     Mensagens.Add(new Exception(_servicoSoap.Mensagens.ToStringList()), (HttpStatusCode)422, null);
-                    return retorono;
+                    return retorno;
                 }
 
                 // Item holds either an Erro or a DadosPagador. If Item is missing, GetType throws,
@@ -260,7 +260,7 @@ namespace Pelnerex.LorlaTec.Integracao
                     {
                         Mensagens.Add(new Exception(erro.DescricaoCompleta()), (HttpStatusCode)422, null);
                     }
-                    return retorono;
+                    return retorno;
                 }
 
                 //não houve erro
@@ -270,13 +270,13 @@ namespace Pelnerex.LorlaTec.Integracao
                 if (sucesso == null)
                 {
                     Mensagens.Add(new Exception("Erro no XML"), (HttpStatusCode)422, null);
-                    return retorono;
+                    return retorno;
                 }
 
                 // Ids are 1-based positions in this response, so three titles get 1, 2 and 3. They
                 // are not stable keys across calls.
                 var i = 0;
-                retorono = new List<BoletoAberto>();
+                retorno = new List<BoletoAberto>();
                 
                 foreach (var titulo in sucesso.Titulos)
                 {
@@ -286,7 +286,7 @@ namespace Pelnerex.LorlaTec.Integracao
                     // Convert.ToInt32 turns a null into 0. If a conversion throws partway through
                     // the loop, the catch returns the titles already added, so the caller can get
                     // a partial list with a message.
-                    retorono.Add(new BoletoAberto()
+                    retorno.Add(new BoletoAberto()
                     {
                         Id = i,
                         NumeroTitulo = titulo.NumeroTitulo,
@@ -298,12 +298,12 @@ namespace Pelnerex.LorlaTec.Integracao
                         MaximoDiasVencimento = Convert.ToInt32(sucesso.QuantidadeDias)
                     });
                 }
-                return retorono;
+                return retorno;
             }
             catch (Exception ex)
             {
                 Mensagens.Add(new Exception("Erro na integração com " + convenio.UrlWebServiceIntegracao + " erro: " + ex.Message), (HttpStatusCode)422, null);
-                return retorono;
+                return retorno;
             }
         }
 
