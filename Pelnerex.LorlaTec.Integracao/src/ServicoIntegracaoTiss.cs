@@ -1091,45 +1091,45 @@ namespace Pelnerex.LorlaTec.Integracao
         /// </summary>
         public string SolicitacaoDemonstrativoRetorno(ContratadoConvenio contratadoConvenio, DateTime dataPagamento)
         {
-            var strings = string.Empty;
+            var demonstrativoRetorno = string.Empty;
 
             switch (contratadoConvenio.Convenio.VersaoTiss)
             {
                 // The pattern joins two versions into one case, so 2.02.01 insurers get their
                 // statement through the 3.03.01 adapter.
                 case VersaoTiss.V30201 or VersaoTiss.V30301:
-                    strings = _dratarel30301.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
+                    demonstrativoRetorno = _dratarel30301.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     // The adapter gathers its own messages as strings. Each one is copied here as
                     // a 500 entry so callers read errors only from this service. The adapter's
                     // list is not cleared after copying.
                     foreach (var s in _dratarel30301.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V30302:
-                    strings = _dratarel30302.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
+                    demonstrativoRetorno = _dratarel30302.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel30302.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V30303:
-                    strings = _dratarel30303.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
+                    demonstrativoRetorno = _dratarel30303.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel30303.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V30401:
-                    strings = _dratarel30401.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
+                    demonstrativoRetorno = _dratarel30401.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel30401.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V30500:
-                    strings = _dratarel30500.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
+                    demonstrativoRetorno = _dratarel30500.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel30500.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V40100:
-                    strings = _dratarel40100.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
+                    demonstrativoRetorno = _dratarel40100.SolicitacaoDemonstrativoRetorno(contratadoConvenio, dataPagamento);
                     foreach (var s in _dratarel40100.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 default:
                     Mensagens.Add(new Exception(contratadoConvenio.Convenio.RetornaVersaoNaoHomologada()),
                         HttpStatusCode.InternalServerError);
@@ -1147,40 +1147,40 @@ namespace Pelnerex.LorlaTec.Integracao
         /// </summary>
         public string SolicitacaoDemonstrativoRetorno(ContratadoConvenio contratadoConvenio, string numeroTitulo)
         {
-            var strings = string.Empty;
+            var demonstrativoRetorno = string.Empty;
 
             switch (contratadoConvenio.Convenio.VersaoTiss)
             {
                 case VersaoTiss.V30201 or VersaoTiss.V30301:
-                    strings = _dratarel30301.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
+                    demonstrativoRetorno = _dratarel30301.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30301.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V30302:
-                    strings = _dratarel30302.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
+                    demonstrativoRetorno = _dratarel30302.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30302.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V30303:
-                    strings = _dratarel30303.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
+                    demonstrativoRetorno = _dratarel30303.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30303.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V30401:
-                    strings = _dratarel30401.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
+                    demonstrativoRetorno = _dratarel30401.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30401.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V30500:
-                    strings = _dratarel30500.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
+                    demonstrativoRetorno = _dratarel30500.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel30500.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 case VersaoTiss.V40100:
-                    strings = _dratarel40100.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
+                    demonstrativoRetorno = _dratarel40100.SolicitacaoDemonstrativoRetorno(contratadoConvenio, numeroTitulo);
                     foreach (var s in _dratarel40100.Mensagens)
                         Mensagens.Add(new Exception(s), HttpStatusCode.InternalServerError);
-                    return strings;
+                    return demonstrativoRetorno;
                 default:
                     Mensagens.Add(new Exception(contratadoConvenio.Convenio.RetornaVersaoNaoHomologada()),
                         HttpStatusCode.InternalServerError);
