@@ -89,8 +89,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // must not be null, since GetType is called on it.
             if (xmlRetorno.respostaElegibilidade.Item.GetType() == typeof(ct_motivoGlosa))
             {
-                var crotivoGlosa = xmlRetorno.respostaElegibilidade.Item as ct_motivoGlosa;
-                retorno.MotivosNegativa = crotivoGlosa.MotivoGlosaToString();
+                var motivoGlosa = xmlRetorno.respostaElegibilidade.Item as ct_motivoGlosa;
+                retorno.MotivosNegativa = motivoGlosa.MotivoGlosaToString();
                 return retorno;
             }
 
@@ -952,14 +952,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     }
 
                     if (guiaDados.procedimentosRealizados != null)
-                        foreach (var ptoc in guiaDados.procedimentosRealizados)
+                        foreach (var procedimentoRealizado in guiaDados.procedimentosRealizados)
                         {
                             retorno.ServicosExecutadosVm.Add(new ServicoExecutadoVm
                             {
                                 NumeroGuiaPrestador = guiaDados.numeroGuiaPrestador,
-                                CodigoTabela = ((ct_procedimentoExecutado)ptoc).procedimento.codigoTabela.ToInt(),
-                                CodigoProcedimento = ((ct_procedimentoExecutado)ptoc).procedimento.codigoProcedimento,
-                                QuantidadeExecutada = ((ct_procedimentoExecutado)ptoc).quantidadeExecutada
+                                CodigoTabela = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoTabela.ToInt(),
+                                CodigoProcedimento = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoProcedimento,
+                                QuantidadeExecutada = ((ct_procedimentoExecutado)procedimentoRealizado).quantidadeExecutada
                             });
                         }
                 }
@@ -1139,16 +1139,16 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     retorno.DataAutorizacao = guiaDados.dataRealizacao;
 
                     if (guiaDados.procedimentosRealizados != null)
-                        foreach (var ptoc in guiaDados.procedimentosRealizados)
+                        foreach (var procedimentoRealizado in guiaDados.procedimentosRealizados)
                         {
                             retorno.ServicosExecutadosVm.Add(new ServicoExecutadoVm
                             {
                                 NumeroGuiaPrestador = guiaDados.numeroGuiaPrestador,
-                                CodigoTabela = ((ct_procedimentoExecutado)ptoc).procedimento.codigoTabela.ToInt(),
-                                CodigoProcedimento = ((ct_procedimentoExecutado)ptoc).procedimento.codigoProcedimento,
-                                QuantidadeExecutada = ((ct_procedimentoExecutado)ptoc).quantidadeExecutada,
-                                HoraInicial = ((ct_procedimentoExecutado)ptoc).horaInicial,
-                                HoraFinal = ((ct_procedimentoExecutado)ptoc).horaFinal
+                                CodigoTabela = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoTabela.ToInt(),
+                                CodigoProcedimento = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoProcedimento,
+                                QuantidadeExecutada = ((ct_procedimentoExecutado)procedimentoRealizado).quantidadeExecutada,
+                                HoraInicial = ((ct_procedimentoExecutado)procedimentoRealizado).horaInicial,
+                                HoraFinal = ((ct_procedimentoExecutado)procedimentoRealizado).horaFinal
                             });
                         }
                 }
@@ -1775,8 +1775,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // MotivosNegativa, and Item must be non-null for GetType.
             if (xmlRetorno.respostaElegibilidade.Item.GetType() == typeof(ct_motivoGlosa))
             {
-                var crotivoGlosa = xmlRetorno.respostaElegibilidade.Item as ct_motivoGlosa;
-                retorno.MotivosNegativa = crotivoGlosa.MotivoGlosaToString();
+                var motivoGlosa = xmlRetorno.respostaElegibilidade.Item as ct_motivoGlosa;
+                retorno.MotivosNegativa = motivoGlosa.MotivoGlosaToString();
                 return retorno;
             }
 
