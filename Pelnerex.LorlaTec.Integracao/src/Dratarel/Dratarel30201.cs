@@ -824,9 +824,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 return vm;
             }
 
-            foreach (ct_guiaDados Item in protocoloRecebimento.detalheProtocolo.dadosGuiasProtocolo.Items)
+            foreach (ct_guiaDados guiaDados in protocoloRecebimento.detalheProtocolo.dadosGuiasProtocolo.Items)
             {
-                if (Item == null)
+                if (guiaDados == null)
                 {
                     continue;
                 }
@@ -834,23 +834,23 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 // Only the first refusal of a guide is mapped. The method returns at the first
                 // guide that has one, so refusals and procedures of later guides in the same batch
                 // are not read.
-                if (Item.glosaGuia != null)
+                if (guiaDados.glosaGuia != null)
                 {
                     // Only the first refusal of the guide is mapped.
-                    vm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(Item.glosaGuia[0].codigoGlosa.ToInt(), Item.glosaGuia[0].descricaoGlosa);
+                    vm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(guiaDados.glosaGuia[0].codigoGlosa.ToInt(), guiaDados.glosaGuia[0].descricaoGlosa);
                     return vm;
                 }
 
-                if (Item.procedimentosRealizados == null)
+                if (guiaDados.procedimentosRealizados == null)
                 {
                     continue;
                 }
 
-                foreach (ct_guiaDadosProcedimentoRealizado procedimentoRealizado in Item.procedimentosRealizados)
+                foreach (ct_guiaDadosProcedimentoRealizado procedimentoRealizado in guiaDados.procedimentosRealizados)
                 {
                     vm.ServicosExecutadosVm.Add(new ServicoExecutadoVm()
                     {
-                        NumeroGuiaPrestador = Item.numeroGuiaPrestador,
+                        NumeroGuiaPrestador = guiaDados.numeroGuiaPrestador,
                         CodigoTabela = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoTabela.ToInt(),
                         CodigoProcedimento = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoProcedimento,
                         QuantidadeExecutada = ((ct_procedimentoExecutado)procedimentoRealizado).quantidadeExecutada
