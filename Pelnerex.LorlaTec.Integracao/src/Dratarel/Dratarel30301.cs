@@ -346,7 +346,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             GuiaConsultaVm retorno = new GuiaConsultaVm();
 
-            var markConsultasWS = new loteGuiasWS
+            var loteGuiasWs = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
                     dm_tipoTransacao.ENVIO_LOTE_GUIAS,
@@ -404,15 +404,15 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             };
 
             // The batch always holds exactly this one guide.
-            markConsultasWS.loteGuias.guiasTISS = new ctm_guiaLoteGuiasTISS
+            loteGuiasWs.loteGuias.guiasTISS = new ctm_guiaLoteGuiasTISS
             {
                 Items = new object[]{ guiaConsultaWS }
             };
             var tissLoteGuias = new WsDratarel30301.LoteGuias.tissLoteGuias();
             tissLoteGuias.Url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30301);
-            var markConsultasWsSerializado = markConsultasWS.Serialize<WsDratarel30301.LoteGuias.loteGuiasWS>(out string xmlEnvio);
+            var loteGuiasWsSerializado = loteGuiasWs.Serialize<WsDratarel30301.LoteGuias.loteGuiasWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
-            var protocoloRecebimentoWS = tissLoteGuias.tissLoteGuias_Operation(markConsultasWsSerializado).SerializePadraoTiss<protocoloRecebimentoWS>(out string xmlRetorno);
+            var protocoloRecebimentoWS = tissLoteGuias.tissLoteGuias_Operation(loteGuiasWsSerializado).SerializePadraoTiss<protocoloRecebimentoWS>(out string xmlRetorno);
             retorno.XmlRetorno = xmlRetorno;
 
             protocoloRecebimentoWS.GetDados(out ct_motivoGlosa glosa, out ct_protocoloRecebimento recibo);
@@ -713,7 +713,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             GuiaSpSadtVm retorno = new GuiaSpSadtVm();
 
-            var markConsultasWS = new loteGuiasWS
+            var loteGuiasWs = new loteGuiasWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
                     dm_tipoTransacao.ENVIO_LOTE_GUIAS,
@@ -730,7 +730,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var spsadtGuias = new List<ctm_spsadtGuia>();
             foreach (var guiaSpSadt in guiasSpSadt)
             {
-                var recemGuia = new ctm_spsadtGuia
+                var spsadtGuia = new ctm_spsadtGuia
                 {
                     cabecalhoGuia = new ctm_spsadtGuiaCabecalhoGuia
                     {
@@ -813,20 +813,20 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         quantidadeExecutada = procedimentoExecutado.QuantidadeExecutada.ToString(CultureInfo.InvariantCulture)
                     });
                 }
-                recemGuia.procedimentosExecutados = procedimentosExecutados.ToArray();
-                spsadtGuias.Add(recemGuia);
+                spsadtGuia.procedimentosExecutados = procedimentosExecutados.ToArray();
+                spsadtGuias.Add(spsadtGuia);
             }
 
-            markConsultasWS.loteGuias.guiasTISS = new ctm_guiaLoteGuiasTISS
+            loteGuiasWs.loteGuias.guiasTISS = new ctm_guiaLoteGuiasTISS
             {
                 Items = spsadtGuias.ToArray()
             };
 
             var tissLoteGuias = new WsDratarel30301.LoteGuias.tissLoteGuias();
             tissLoteGuias.Url = contratadoConvenioExecutante.Convenio.RetornaUrlTissLoteGuias(VersaoTiss.V30301);
-            var markConsultasWsSerializado = markConsultasWS.Serialize<WsDratarel30301.LoteGuias.loteGuiasWS>(out string xmlEnvio);
+            var loteGuiasWsSerializado = loteGuiasWs.Serialize<WsDratarel30301.LoteGuias.loteGuiasWS>(out string xmlEnvio);
             retorno.XmlEnvio = xmlEnvio;
-            var protocoloRecebimentoWS = tissLoteGuias.tissLoteGuias_Operation(markConsultasWsSerializado).SerializePadraoTiss<protocoloRecebimentoWS>(out string xmlRetorno);
+            var protocoloRecebimentoWS = tissLoteGuias.tissLoteGuias_Operation(loteGuiasWsSerializado).SerializePadraoTiss<protocoloRecebimentoWS>(out string xmlRetorno);
             retorno.XmlRetorno = xmlRetorno;
 
             protocoloRecebimentoWS.GetDados(out ct_motivoGlosa glosa, out ct_protocoloRecebimento recibo);
