@@ -595,11 +595,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // Prestadores que tem informações dinâmicas
             if (contratadoConvenioExecutante != null)
             {
-                var guiaSpSadt1 = solicitacaoProcedimentoWS.solicitacaoProcedimento.Item as ctm_spsadtSolicitacaoGuia;
+                var spsadtSolicitacaoGuia = solicitacaoProcedimentoWS.solicitacaoProcedimento.Item as ctm_spsadtSolicitacaoGuia;
 
-                if (guiaSpSadt1 != null)
+                if (spsadtSolicitacaoGuia != null)
                 {
-                    guiaSpSadt1.dadosExecutante = new ctm_spsadtSolicitacaoGuiaDadosExecutante
+                    spsadtSolicitacaoGuia.dadosExecutante = new ctm_spsadtSolicitacaoGuiaDadosExecutante
                     {
                         codigonaOperadora = contratadoConvenioExecutante.CodigoNaOperadora,
                         nomeContratado = contratadoConvenioExecutante.Contratado.Nome,
