@@ -67,8 +67,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // request, so only its reasons are copied and the card fields stay empty.
             if (res.respostaElegibilidade.Item.GetType() == typeof(ct_motivoGlosa))
             {
-                var glosa1 = res.respostaElegibilidade.Item as ct_motivoGlosa;
-                elegibilidadeVm.MotivosNegativa = glosa1.MotivoGlosaToString();
+                var motivoGlosa = res.respostaElegibilidade.Item as ct_motivoGlosa;
+                elegibilidadeVm.MotivosNegativa = motivoGlosa.MotivoGlosaToString();
                 return elegibilidadeVm;
             }
 

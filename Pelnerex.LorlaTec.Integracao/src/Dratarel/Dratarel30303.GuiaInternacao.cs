@@ -27,12 +27,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // The header carries the transaction type, the guide's sequential number and the
             // provider code as known by the operator; the final argument is passed as true in all
             // three operations.
-            var Solicitacao = new solicitacaoProcedimentoWS
+            var solicitacaoProcedimentoWs = new solicitacaoProcedimentoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaInternacao.SequencialTransacao, guiaInternacao.ContratadoConvenioSolicitante.CodigoNaOperadora, guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns, ItemChoiceType.codigoPrestadorNaOperadora, true)
             };
 
-            var ctm_solicitacaoLote = new ctm_internacaoSolicitacaoGuia
+            var ctmInternacaoSolicitacaoGuia = new ctm_internacaoSolicitacaoGuia
             {
                 registroANS = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RegistroAns,
                 numeroGuiaPrestador = guiaInternacao.NumeroGuiaPrestador,
@@ -43,7 +43,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                                                                      guiaInternacao.AtendimentoRn),
 
             };
-            ctm_solicitacaoLote.identificacaoSolicitante = new ctm_internacaoSolicitacaoGuiaIdentificacaoSolicitante
+            ctmInternacaoSolicitacaoGuia.identificacaoSolicitante = new ctm_internacaoSolicitacaoGuiaIdentificacaoSolicitante
             {
                 dadosDoContratado = new ct_contratadoDados
                 {
@@ -60,14 +60,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     CBOS = Util.IntToEnumCbo(guiaInternacao.CboProfissionalSolicitante.Codigo)
                 }
             };
-            ctm_solicitacaoLote.dadosHospitalSolicitado = new ctm_internacaoSolicitacaoGuiaDadosHospitalSolicitado
+            ctmInternacaoSolicitacaoGuia.dadosHospitalSolicitado = new ctm_internacaoSolicitacaoGuiaDadosHospitalSolicitado
             {
                 codigoIndicadonaOperadora = guiaInternacao.HospitalConvenioSolicitado.CodigoNaOperadora,
                 nomeContratadoIndicado = guiaInternacao.HospitalConvenioSolicitado.Contratado.Nome,
                 dataSugeridaInternacao = guiaInternacao.DataSugeridaInternacao
             };
 
-            ctm_solicitacaoLote.dadosInternacao = new ctm_internacaoSolicitacaoGuiaDadosInternacao
+            ctmInternacaoSolicitacaoGuia.dadosInternacao = new ctm_internacaoSolicitacaoGuiaDadosInternacao
             {
                 caraterAtendimento = Util.CaraterAtendimentoParse((int)guiaInternacao.CaraterAtendimento),
                 tipoInternacao = Util.TipoInternacaoParse((int)guiaInternacao.TipoInternacao),
@@ -79,14 +79,14 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             };
 
-            ctm_solicitacaoLote.dataSolicitacao = guiaInternacao.DataSolicitacao;
-            ctm_solicitacaoLote.observacao = guiaInternacao.Observacao;
-            ctm_solicitacaoLote.hipotesesDiagnosticas = new ctm_internacaoSolicitacaoGuiaHipotesesDiagnosticas
+            ctmInternacaoSolicitacaoGuia.dataSolicitacao = guiaInternacao.DataSolicitacao;
+            ctmInternacaoSolicitacaoGuia.observacao = guiaInternacao.Observacao;
+            ctmInternacaoSolicitacaoGuia.hipotesesDiagnosticas = new ctm_internacaoSolicitacaoGuiaHipotesesDiagnosticas
             {
                 indicadorAcidente = Util.IndicacaoAcidenteParse((int)guiaInternacao.IndicacaoAcidente),
                 diagnosticoCID = new List<string> { guiaInternacao.CidPrincipal?.Codigo }.ToArray()
             };
-            ctm_solicitacaoLote.procedimentosSolicitados = guiaInternacao.Procedimentos.Select(procedimentoSolicitado => new ctm_internacaoSolicitacaoGuiaProcedimentosSolicitados
+            ctmInternacaoSolicitacaoGuia.procedimentosSolicitados = guiaInternacao.Procedimentos.Select(procedimentoSolicitado => new ctm_internacaoSolicitacaoGuiaProcedimentosSolicitados
             {
                 procedimento = new ct_procedimentoDados
                 {
@@ -98,20 +98,20 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             }).ToArray();
 
             // The admission request is placed in the Item choice of the generic procedure request.
-            Solicitacao.solicitacaoProcedimento = new ct_solicitacaoProcedimento()
+            solicitacaoProcedimentoWs.solicitacaoProcedimento = new ct_solicitacaoProcedimento()
             {
-                Item = ctm_solicitacaoLote
+                Item = ctmInternacaoSolicitacaoGuia
             };
 
             // Each operation takes its endpoint from the plan for version T30303, so the URL and
             // the schema version must agree.
             var url = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
 
-            guiaInternacaoVm.XmlEnvio = Solicitacao.ToXmlString();
+            guiaInternacaoVm.XmlEnvio = solicitacaoProcedimentoWs.ToXmlString();
 
             // The request is serialized a second time here without the XML declaration; XmlEnvio
             // above keeps the declared form for logging, so the two strings can differ.
-            _servicoSoap.SoapRequest(url, null, Solicitacao.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            _servicoSoap.SoapRequest(url, null, solicitacaoProcedimentoWs.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
             // Transport or SOAP faults are reported through Mensagens; when any exist the response
             // body is not parsed and the view model carries only the glosa status built from those
@@ -155,7 +155,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             foreach (var procedimento in autorizacaoInternacao.autorizacaoDosServicos.servicosAutorizados)
             {
-                var d = new ServicoAutorizadoVm
+                var servicoAutorizadoVm = new ServicoAutorizadoVm
                 {
                     CodigoTabela = Util.ToInt(procedimento.procedimento.codigoTabela),
                     CodigoProcedimento = procedimento.procedimento.codigoProcedimento,
@@ -166,10 +166,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 // own status from the first reason, so a reply can mix approved and denied items.
                 if (procedimento.motivosNegativa != null)
                 {
-                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    servicoAutorizadoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 }
 
-                guiaInternacaoVm.ServicosAutorizadosVm.Add(d);
+                guiaInternacaoVm.ServicosAutorizadosVm.Add(servicoAutorizadoVm);
             }
             return guiaInternacaoVm;
         }
@@ -318,7 +318,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             foreach (var procedimento in autorizacaoInternacao.autorizacaoDosServicos.servicosAutorizados)
             {
-                var d = new ServicoAutorizadoVm
+                var servicoAutorizadoVm = new ServicoAutorizadoVm
                 {
                     CodigoTabela = Util.ToInt(procedimento.procedimento.codigoTabela),
                     CodigoProcedimento = procedimento.procedimento.codigoProcedimento,
@@ -327,10 +327,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
                 if (procedimento.motivosNegativa != null)
                 {
-                    d.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                    servicoAutorizadoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(procedimento.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), procedimento.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                 }
 
-                guiaInternacaoVm.ServicosAutorizadosVm.Add(d);
+                guiaInternacaoVm.ServicosAutorizadosVm.Add(servicoAutorizadoVm);
             }
 
             return guiaInternacaoVm;

@@ -23,7 +23,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         public GuiaSpSadtVm StatusAutorizacaoGuiaSpSadt(GuiaSpSadt guiaSpSadt)
         {
             var viewModel = new GuiaSpSadtVm();
-            var xmlCompactado = new solicitacaoStatusAutorizacaoWS
+            var solicitacaoStatusAutorizacaoWs = new solicitacaoStatusAutorizacaoWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
                     dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO,
@@ -60,12 +60,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // The XML kept for display is serialized separately from the request body, which is
             // sent without the XML declaration.
-            viewModel.XmlEnvio = xmlCompactado.ToXmlString();
+            viewModel.XmlEnvio = solicitacaoStatusAutorizacaoWs.ToXmlString();
 
             this._servicoSoap.SoapRequest(
                 host: urlTiss,
                 header: null,
-                body: xmlCompactado.ToXmlOmitXmlDeclaration(true, true, true),
+                body: solicitacaoStatusAutorizacaoWs.ToXmlOmitXmlDeclaration(true, true, true),
                 contentType: ContentType.TextXml,
                 null,
                 soapAction: string.Empty,
@@ -255,7 +255,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             var lista = new List<ctm_spsadtGuia>();
             foreach (var guia in guiasSpSadt)
             {
-                var record = new ctm_spsadtGuia
+                var spsadtGuia = new ctm_spsadtGuia
                 {
                     cabecalhoGuia = new ctm_spsadtGuiaCabecalhoGuia
                     {
@@ -341,8 +341,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     });
                 }
 
-                record.procedimentosExecutados = procedimentosExecutados.ToArray();
-                lista.Add(record);
+                spsadtGuia.procedimentosExecutados = procedimentosExecutados.ToArray();
+                lista.Add(spsadtGuia);
             }
 
             // All guides go into a single batch element, in the order of the input list.

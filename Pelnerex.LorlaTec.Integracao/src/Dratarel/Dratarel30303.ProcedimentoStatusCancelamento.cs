@@ -222,12 +222,12 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 return retorno;
             }
 
-            var autorizacaoProcedimento = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
+            var situacaoAutorizacaoWs = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
 
             // Same split as in the procedure request: a glosa at message level means no
             // authorisation data is read.
-            autorizacaoProcedimento.GetDadosAutorizacaoServico(out var ct_motivoGlosa, out var ctm_autorizacaoServico);
+            situacaoAutorizacaoWs.GetDadosAutorizacaoServico(out var ct_motivoGlosa, out var ctm_autorizacaoServico);
 
             if (ct_motivoGlosa != null)
             {
@@ -296,7 +296,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
         {
             var retorno = new ReciboCancelaGuiaVm();
 
-            var solicitacaoStatusAutorizacao = new cancelaGuiaWS()
+            var cancelaGuiaWs = new cancelaGuiaWS()
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
                     dm_tipoTransacao.CANCELA_GUIA,
@@ -328,8 +328,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var urlTiss = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
-            retorno.XmlEnvio = Fenbetec.Dominio.Extensoes.XmlTools.ToXmlString(solicitacaoStatusAutorizacao);
-            _servicoSoap.SoapRequest(urlTiss, null, Fenbetec.Dominio.Extensoes.XmlTools.ToXmlOmitXmlDeclaration(solicitacaoStatusAutorizacao), WebService.Dominio.ObjetosValor.ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            retorno.XmlEnvio = Fenbetec.Dominio.Extensoes.XmlTools.ToXmlString(cancelaGuiaWs);
+            _servicoSoap.SoapRequest(urlTiss, null, Fenbetec.Dominio.Extensoes.XmlTools.ToXmlOmitXmlDeclaration(cancelaGuiaWs), WebService.Dominio.ObjetosValor.ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
             if (_servicoSoap.Mensagens.Any())
             {
@@ -340,10 +340,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 return retorno;
             }
 
-            var autorizacaoProcedimento = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
+            var reciboCancelaGuiaWs = _servicoSoap.ResponseContentBody.XmlToObject<reciboCancelaGuiaWS>();
             retorno.XmlRetorno = _servicoSoap.ResponseContentBody;
 
-            autorizacaoProcedimento.GetDados(out var glosa, out var ctm_guiaCancelamentoRecibo);
+            reciboCancelaGuiaWs.GetDados(out var glosa, out var ctm_guiaCancelamentoRecibo);
 
             if (glosa != null)
             {
