@@ -107,8 +107,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
 		public GuiaConsultaVm SolicitacaoConsulta(GuiaConsulta guiaConsulta)
 		{
-			var guiaSadt = new GuiaConsultaVm();
-			var solSadt = new solicitacaoProcedimentoWS { cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns) };
+			var guiaConsultaVm = new GuiaConsultaVm();
+			var solicitacaoProcedimentoWs = new solicitacaoProcedimentoWS { cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITACAO_PROCEDIMENTOS, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns) };
 			var cabec = Util.RetornaCt_guiaCabecalho(guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, guiaConsulta.NumeroGuiaPrestador);
 			var dadosBenef = Util.RetornaCt_beneficiarioDados(guiaConsulta.BeneficiarioConvenio.NumeroCartao, guiaConsulta.Beneficiario.Nome, guiaConsulta.Beneficiario.NumeroCns, guiaConsulta.AtendimentoRn);
 			var dadosSolicitante =
@@ -118,32 +118,32 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 			// Only the first attendance supplies the character of attendance that is sent.
 			var atendimento = guiaConsulta.GetPrimeiroAtendimento();
 
-			solSadt.solicitacaoProcedimento = Util.RetornaCt_solicitacaoProcedimento(cabec, dadosBenef, dadosSolicitante, guiaConsulta.Procedimento.TabelaProcedimento.Codigo,
+			solicitacaoProcedimentoWs.solicitacaoProcedimento = Util.RetornaCt_solicitacaoProcedimento(cabec, dadosBenef, dadosSolicitante, guiaConsulta.Procedimento.TabelaProcedimento.Codigo,
 				guiaConsulta.Procedimento.Codigo, guiaConsulta.Procedimento.Descricao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
 				guiaConsulta.ContratadoConvenio.Contratado.Nome, guiaConsulta.ContratadoConvenio.Contratado.Cnes, (int)atendimento.CaraterAtendimento);
 
-			guiaSadt.XmlEnvio = solSadt.ToXmlString();
+			guiaConsultaVm.XmlEnvio = solicitacaoProcedimentoWs.ToXmlString();
 
 			var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30401);
-			_servicoSoap.SoapRequest(url, null, solSadt.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+			_servicoSoap.SoapRequest(url, null, solicitacaoProcedimentoWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
 			// Any message left in the SOAP service after the call is treated as a failure and
 			// turned into a denial status, instead of parsing the response body.
 			if (_servicoSoap.Mensagens.Any())
 			{
-				guiaSadt.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
-				return guiaSadt;
+				guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+				return guiaConsultaVm;
 			}
 
 			var autorizacao = XmlTools.XmlToObject<autorizacaoProcedimentoWS>(_servicoSoap.ResponseContentBody);
-			guiaSadt.XmlRetorno = _servicoSoap.ResponseContentBody;
+			guiaConsultaVm.XmlRetorno = _servicoSoap.ResponseContentBody;
 
 			autorizacao.GetDados(out ct_motivoGlosa motivoGlosa, out ctm_autorizacaoServico autorizacaoServ);
 
 			if (motivoGlosa != null)
 			{
-				guiaSadt.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(motivoGlosa.codigoGlosa.ToInt(), motivoGlosa.descricaoGlosa);
-				return guiaSadt;
+				guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(motivoGlosa.codigoGlosa.ToInt(), motivoGlosa.descricaoGlosa);
+				return guiaConsultaVm;
 			}
 
 			if (autorizacaoServ.motivosNegativa != null)
@@ -151,7 +151,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 				// A denial on the authorization itself takes precedence; only the first reason is
 				// translated into a status, and when the list is empty both arguments reach
 				// RetornaStatusGlosa as null.
-				guiaSadt.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoServ.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoServ.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+				guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoServ.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoServ.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
 			}
 			else
 			{
@@ -160,7 +160,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 				var servicoAutorizado = autorizacaoServ.servicosAutorizados.FirstOrDefault();
 				if (servicoAutorizado?.motivosNegativa != null)
 				{
-					guiaSadt.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servicoAutorizado.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servicoAutorizado.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+					guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servicoAutorizado.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servicoAutorizado.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
 				}
 			}
 
@@ -168,21 +168,21 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 			// fields are still filled from the same response.
 			var dataAtual = DateTime.Now;
 			var dtaut = autorizacaoServ.dadosAutorizacao.dataAutorizacao;
-			guiaSadt.StatusSolicitacao = (StatusSolicitacao)autorizacaoServ.statusSolicitacao.ToInt();
-			guiaSadt.NumeroGuiaOperadora = autorizacaoServ.dadosAutorizacao.numeroGuiaOperadora;
+			guiaConsultaVm.StatusSolicitacao = (StatusSolicitacao)autorizacaoServ.statusSolicitacao.ToInt();
+			guiaConsultaVm.NumeroGuiaOperadora = autorizacaoServ.dadosAutorizacao.numeroGuiaOperadora;
 			// Only the calendar date of the operator's authorization is kept; the time of day is
 			// taken from the local clock at the moment the response is handled. For example, an
 			// authorization dated 2 on a call handled at 14:05:09 is stored as that day at
 			// 14:05:09.
-			guiaSadt.DataAutorizacao = new DateTime(dtaut.Year, dtaut.Month, dtaut.Day, dataAtual.Hour, dataAtual.Minute, dataAtual.Second);
-			guiaSadt.DataValidade = autorizacaoServ.dadosAutorizacao.dataValidadeSenha;
-			return guiaSadt;
+			guiaConsultaVm.DataAutorizacao = new DateTime(dtaut.Year, dtaut.Month, dtaut.Day, dataAtual.Hour, dataAtual.Minute, dataAtual.Second);
+			guiaConsultaVm.DataValidade = autorizacaoServ.dadosAutorizacao.dataValidadeSenha;
+			return guiaConsultaVm;
 		}
 
 		public GuiaConsultaVm StatusAutorizacaoGuiaConsulta(GuiaConsulta guiaConsulta)
 		{
-			var guiaSadt = new GuiaConsultaVm();
-			var solSadt = new solicitacaoStatusAutorizacaoWS
+			var guiaConsultaVm = new GuiaConsultaVm();
+			var solicitacaoStatusAutorizacaoWs = new solicitacaoStatusAutorizacaoWS
 			{
 				cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLICITA_STATUS_AUTORIZACAO, guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns),
 				solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
@@ -208,21 +208,21 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 				}
 			};
 
-			guiaSadt.XmlEnvio = solSadt.ToXmlString();
+			guiaConsultaVm.XmlEnvio = solicitacaoStatusAutorizacaoWs.ToXmlString();
 
 			var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30401);
-			_servicoSoap.SoapRequest(url, null, solSadt.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+			_servicoSoap.SoapRequest(url, null, solicitacaoStatusAutorizacaoWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
 			// As in SolicitacaoConsulta, any message left in the SOAP service after the call is
 			// turned into a denial status before the response body is parsed.
 			if (_servicoSoap.Mensagens.Any())
 			{
-				guiaSadt.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
-				return guiaSadt;
+				guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+				return guiaConsultaVm;
 			}
 
 			var autorizacao = XmlTools.XmlToObject<situacaoAutorizacaoWS>(_servicoSoap.ResponseContentBody);
-			guiaSadt.XmlRetorno = _servicoSoap.ResponseContentBody;
+			guiaConsultaVm.XmlRetorno = _servicoSoap.ResponseContentBody;
 
 			// A motivoGlosa that is not null means the operator rejected the whole status query,
 			// and nothing else is read.
@@ -230,38 +230,38 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
 			if (motivoGlosa != null)
 			{
-				guiaSadt.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(motivoGlosa.codigoGlosa.ToInt(), motivoGlosa.descricaoGlosa);
-				return guiaSadt;
+				guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(motivoGlosa.codigoGlosa.ToInt(), motivoGlosa.descricaoGlosa);
+				return guiaConsultaVm;
 			}
 
 			if (autorizacaoServ.motivosNegativa != null)
 			{
-				guiaSadt.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoServ.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoServ.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+				guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(autorizacaoServ.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), autorizacaoServ.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
 			}
 			else
 			{
 				var servicoAutorizado = autorizacaoServ.servicosAutorizados.FirstOrDefault();
 				if (servicoAutorizado?.motivosNegativa != null)
 				{
-					guiaSadt.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servicoAutorizado.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servicoAutorizado.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+					guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servicoAutorizado.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servicoAutorizado.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
 				}
 			}
 
-			guiaSadt.StatusSolicitacao = (StatusSolicitacao)autorizacaoServ.statusSolicitacao.ToInt();
-			guiaSadt.NumeroGuiaOperadora = autorizacaoServ.dadosAutorizacao.numeroGuiaOperadora;
+			guiaConsultaVm.StatusSolicitacao = (StatusSolicitacao)autorizacaoServ.statusSolicitacao.ToInt();
+			guiaConsultaVm.NumeroGuiaOperadora = autorizacaoServ.dadosAutorizacao.numeroGuiaOperadora;
 			// Here the authorization date is copied as received; SolicitacaoConsulta replaces its
 			// time with the local clock.
-			guiaSadt.DataAutorizacao = autorizacaoServ.dadosAutorizacao.dataAutorizacao;
-			guiaSadt.DataValidade = autorizacaoServ.dadosAutorizacao.dataValidadeSenha;
+			guiaConsultaVm.DataAutorizacao = autorizacaoServ.dadosAutorizacao.dataAutorizacao;
+			guiaConsultaVm.DataValidade = autorizacaoServ.dadosAutorizacao.dataValidadeSenha;
 
-			return guiaSadt;
+			return guiaConsultaVm;
 		}
 
 		public GuiaConsultaVm CancelaGuiaConsulta(GuiaConsulta guiaConsulta)
 		{
-			var guiaSadtCancela = new GuiaConsultaVm();
+			var guiaConsultaVm = new GuiaConsultaVm();
 
-			var gsadtCancela = new cancelaGuiaWS
+			var cancelaGuiaWs = new cancelaGuiaWS
 			{
 				cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.CANCELA_GUIA, guiaConsulta.SequencialTransacao,
 				guiaConsulta.ContratadoConvenio.CodigoNaOperadora, guiaConsulta.ContratadoConvenio.Convenio.RegistroAns),
@@ -286,29 +286,29 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 				}
 			};
 
-			var urlsolSadt = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30401);
+			var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30401);
 			// The XML is serialized twice: the declared form is stored for records, and the form
 			// without the XML declaration is the one sent.
-			guiaSadtCancela.XmlEnvio = gsadtCancela.ToXmlString();
-			_servicoSoap.SoapRequest(urlsolSadt, null, gsadtCancela.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+			guiaConsultaVm.XmlEnvio = cancelaGuiaWs.ToXmlString();
+			_servicoSoap.SoapRequest(url, null, cancelaGuiaWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
 			// As with the status query, SOAP messages are checked before the response body is
 			// parsed.
 			if (_servicoSoap.Mensagens.Any())
 			{
-				guiaSadtCancela.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
-				return guiaSadtCancela;
+				guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
+				return guiaConsultaVm;
 			}
 
-			var reciboCancelaSadt = XmlTools.XmlToObject<reciboCancelaGuiaWS>(_servicoSoap.ResponseContentBody);
-			guiaSadtCancela.XmlRetorno = _servicoSoap.ResponseContentBody;
+			var reciboCancelaGuiaWs = XmlTools.XmlToObject<reciboCancelaGuiaWS>(_servicoSoap.ResponseContentBody);
+			guiaConsultaVm.XmlRetorno = _servicoSoap.ResponseContentBody;
 
-			reciboCancelaSadt.GetDados(out ct_motivoGlosa motivoGlosa, out ct_guiaCancelamentoRecibo recibo);
+			reciboCancelaGuiaWs.GetDados(out ct_motivoGlosa motivoGlosa, out ct_guiaCancelamentoRecibo recibo);
 
 			if (motivoGlosa != null)
 			{
-				guiaSadtCancela.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(motivoGlosa.codigoGlosa.ToInt(), motivoGlosa.descricaoGlosa);
-				return guiaSadtCancela;
+				guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(motivoGlosa.codigoGlosa.ToInt(), motivoGlosa.descricaoGlosa);
+				return guiaConsultaVm;
 			}
 
 			// The receipt is matched on the provider guide number. If no cancelled guide matches,
@@ -317,10 +317,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
 			if (guiaRetorno != null)
 			{
-				guiaSadtCancela.StatusCancelamento = (StatusCancelamento)guiaRetorno.statusCancelamento.ToInt();
+				guiaConsultaVm.StatusCancelamento = (StatusCancelamento)guiaRetorno.statusCancelamento.ToInt();
 			}
 
-			return guiaSadtCancela;
+			return guiaConsultaVm;
 		}
 	}
 }
