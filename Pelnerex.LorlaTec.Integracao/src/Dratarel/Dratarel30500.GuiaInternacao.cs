@@ -112,13 +112,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 return guiaInternacaoVm;
             }
 
-            var respostaAs = _servicoSoap.ResponseContentBody.XmlToObject<autorizacaoProcedimentoWS>();
+            var autorizacaoProcedimentoWs = _servicoSoap.ResponseContentBody.XmlToObject<autorizacaoProcedimentoWS>();
 
             guiaInternacaoVm.XmlRetorno = _servicoSoap.ResponseContentBody;
 
             // The answer carries either a message-level glosa or an authorization result. A
             // non-null glosa means the whole transaction was refused, and resultado is not read.
-            respostaAs.GetDadosInternacao(out var glosa, out var resultado);
+            autorizacaoProcedimentoWs.GetDadosInternacao(out var glosa, out var resultado);
 
             if (glosa != null)
             {
@@ -280,11 +280,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 return guiaInternacaoVm;
             }
 
-            var respostaAs = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
+            var situacaoAutorizacaoWs = _servicoSoap.ResponseContentBody.XmlToObject<situacaoAutorizacaoWS>();
 
             guiaInternacaoVm.XmlRetorno = _servicoSoap.ResponseContentBody;
 
-            respostaAs.GetDadosAutorizacaoInternacao(out var glosa, out var resultado);
+            situacaoAutorizacaoWs.GetDadosAutorizacaoInternacao(out var glosa, out var resultado);
 
             if (glosa != null)
             {
