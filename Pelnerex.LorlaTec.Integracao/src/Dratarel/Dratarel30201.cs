@@ -851,9 +851,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     vm.ServicosExecutadosVm.Add(new ServicoExecutadoVm()
                     {
                         NumeroGuiaPrestador = guiaDados.numeroGuiaPrestador,
-                        CodigoTabela = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoTabela.ToInt(),
-                        CodigoProcedimento = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoProcedimento,
-                        QuantidadeExecutada = ((ct_procedimentoExecutado)procedimentoRealizado).quantidadeExecutada
+                        CodigoTabela = procedimentoRealizado.procedimento.codigoTabela.ToInt(),
+                        CodigoProcedimento = procedimentoRealizado.procedimento.codigoProcedimento,
+                        QuantidadeExecutada = procedimentoRealizado.quantidadeExecutada
                     });
                 }
             }

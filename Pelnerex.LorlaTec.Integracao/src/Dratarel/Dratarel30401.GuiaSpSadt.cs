@@ -333,9 +333,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                     foreach (var p in g.procedimentosRealizados) {
                         loteGuiasVm.ServicosExecutadosVm.Add(new ServicoExecutadoVm {
                             NumeroGuiaPrestador = g.numeroGuiaPrestador,
-                            CodigoTabela = ((ct_procedimentoExecutado)p).procedimento.codigoTabela.ToInt(),
-                            CodigoProcedimento = ((ct_procedimentoExecutado)p).procedimento.codigoProcedimento,
-                            QuantidadeExecutada = ((ct_procedimentoExecutado)p).quantidadeExecutada
+                            CodigoTabela = p.procedimento.codigoTabela.ToInt(),
+                            CodigoProcedimento = p.procedimento.codigoProcedimento,
+                            QuantidadeExecutada = p.quantidadeExecutada
                         });
                     }
                 }

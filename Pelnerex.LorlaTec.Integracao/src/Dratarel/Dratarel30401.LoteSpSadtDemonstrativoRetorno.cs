@@ -200,11 +200,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                             retorno.ServicosExecutadosVm.Add(new ServicoExecutadoVm()
                                                              {
                                                                  NumeroGuiaPrestador = guiaDados.numeroGuiaPrestador,
-                                                                 CodigoTabela = Util.ToInt(((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoTabela),
-                                                                 CodigoProcedimento = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoProcedimento,
-                                                                 QuantidadeExecutada = ((ct_procedimentoExecutado)procedimentoRealizado).quantidadeExecutada,
-                                                                 HoraInicial = ((ct_procedimentoExecutado)procedimentoRealizado).horaInicial,
-                                                                 HoraFinal = ((ct_procedimentoExecutado)procedimentoRealizado).horaFinal
+                                                                 CodigoTabela = Util.ToInt(procedimentoRealizado.procedimento.codigoTabela),
+                                                                 CodigoProcedimento = procedimentoRealizado.procedimento.codigoProcedimento,
+                                                                 QuantidadeExecutada = procedimentoRealizado.quantidadeExecutada,
+                                                                 HoraInicial = procedimentoRealizado.horaInicial,
+                                                                 HoraFinal = procedimentoRealizado.horaFinal
                                                              });
                         }
                     }

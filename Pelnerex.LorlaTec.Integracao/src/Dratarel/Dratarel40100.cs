@@ -957,9 +957,9 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                             retorno.ServicosExecutadosVm.Add(new ServicoExecutadoVm
                             {
                                 NumeroGuiaPrestador = guiaDados.numeroGuiaPrestador,
-                                CodigoTabela = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoTabela.ToInt(),
-                                CodigoProcedimento = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoProcedimento,
-                                QuantidadeExecutada = ((ct_procedimentoExecutado)procedimentoRealizado).quantidadeExecutada
+                                CodigoTabela = procedimentoRealizado.procedimento.codigoTabela.ToInt(),
+                                CodigoProcedimento = procedimentoRealizado.procedimento.codigoProcedimento,
+                                QuantidadeExecutada = procedimentoRealizado.quantidadeExecutada
                             });
                         }
                 }
@@ -1144,11 +1144,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                             retorno.ServicosExecutadosVm.Add(new ServicoExecutadoVm
                             {
                                 NumeroGuiaPrestador = guiaDados.numeroGuiaPrestador,
-                                CodigoTabela = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoTabela.ToInt(),
-                                CodigoProcedimento = ((ct_procedimentoExecutado)procedimentoRealizado).procedimento.codigoProcedimento,
-                                QuantidadeExecutada = ((ct_procedimentoExecutado)procedimentoRealizado).quantidadeExecutada,
-                                HoraInicial = ((ct_procedimentoExecutado)procedimentoRealizado).horaInicial,
-                                HoraFinal = ((ct_procedimentoExecutado)procedimentoRealizado).horaFinal
+                                CodigoTabela = procedimentoRealizado.procedimento.codigoTabela.ToInt(),
+                                CodigoProcedimento = procedimentoRealizado.procedimento.codigoProcedimento,
+                                QuantidadeExecutada = procedimentoRealizado.quantidadeExecutada,
+                                HoraInicial = procedimentoRealizado.horaInicial,
+                                HoraFinal = procedimentoRealizado.horaFinal
                             });
                         }
                 }
