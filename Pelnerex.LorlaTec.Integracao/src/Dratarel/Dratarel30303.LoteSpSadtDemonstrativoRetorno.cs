@@ -43,13 +43,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                         ItemElementName = ItemChoiceType4.codigoPrestadorNaOperadora
                     },
                     CBOS = Ans.Tiss.Dominio.Entidades.TissV30303.Util.IntToEnumCbo(
-                        (int) profissionalExecutante.GetProfissionalCbo().Cbo.Codigo),
+                        profissionalExecutante.GetProfissionalCbo().Cbo.Codigo),
                     UF = Ans.Tiss.Dominio.Entidades.TissV30303.Util.IntToEnumUf(
-                        (int) profissionalExecutante.UfConselho.Codigo),
+                        profissionalExecutante.UfConselho.Codigo),
                     conselho =
                         Ans.Tiss.Dominio.Entidades.TissV30303.Util
                             .IntToEnumConselhoProfissional(
-                                (int) profissionalExecutante.ConselhoProfissional
+                                profissionalExecutante.ConselhoProfissional
                                     .Codigo),
                     numeroConselhoProfissional = profissionalExecutante
                         .NumeroConselhoProfissional,
@@ -76,7 +76,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     procedimento = new ct_procedimentoDados
                     {
                         codigoTabela = Ans.Tiss.Dominio.Entidades.TissV30303.Util.IntToEnumTabela(
-                            (int)procedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo),
+                            procedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo),
                         codigoProcedimento = procedimentoSolicitado.Procedimento.Codigo,
                         descricaoProcedimento = procedimentoSolicitado.Procedimento.Descricao
                     },
