@@ -840,7 +840,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // Protocol items are cast to ct_guiaDados, so a response holding any other guide type
             // makes the loop throw; null entries are skipped.
-            foreach (ct_guiaDados dadosGuiaProtocolo in (object[])recibo.detalheProtocolo.dadosGuiasProtocolo.Items)
+            foreach (ct_guiaDados dadosGuiaProtocolo in recibo.detalheProtocolo.dadosGuiasProtocolo.Items)
             {
                 if (dadosGuiaProtocolo == null)
                     continue;

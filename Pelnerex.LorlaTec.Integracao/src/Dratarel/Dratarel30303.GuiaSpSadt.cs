@@ -386,7 +386,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             // Items is cast to object[] and each element is cast to ct_guiaDados in the foreach,
             // so an item of any other type throws InvalidCastException. Null items are skipped.
-            foreach (ct_guiaDados guiaDados in (object[])protocoloRecebimento.detalheProtocolo.dadosGuiasProtocolo.Items)
+            foreach (ct_guiaDados guiaDados in protocoloRecebimento.detalheProtocolo.dadosGuiasProtocolo.Items)
             {
                 if (guiaDados != null)
                 {
