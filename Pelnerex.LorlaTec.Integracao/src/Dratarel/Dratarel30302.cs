@@ -293,11 +293,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var cancelaGuia = cancelaGuiaWS;
-            guiaConsultaVm.XmlEnvio = cancelaGuia.ToXmlString();
+            guiaConsultaVm.XmlEnvio = cancelaGuiaWS.ToXmlString();
             var urlConvenio = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
-            if (!_servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, cancelaGuiaWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
             {
                 guiaConsultaVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
                 return guiaConsultaVm;
@@ -786,11 +785,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var cancelaGuia = cancelaGuiaWs;
             var urlConvenio = contratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
-            guiaSpSadtVm.XmlEnvio = cancelaGuia.ToXmlString();
-            if (!_servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            guiaSpSadtVm.XmlEnvio = cancelaGuiaWs.ToXmlString();
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, cancelaGuiaWs.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
             {
                 guiaSpSadtVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
                 return guiaSpSadtVm;
@@ -1400,11 +1398,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var cancelaGuia = cancelaGuiaWS;
             var urlConvenio = guiaInternacao.ContratadoConvenioSolicitante.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30302);
 
-            guiaInternacaoVm.XmlEnvio = cancelaGuia.ToXmlString();
-            if (!_servicoSoap.SoapRequest(urlConvenio, null, cancelaGuia.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
+            guiaInternacaoVm.XmlEnvio = cancelaGuiaWS.ToXmlString();
+            if (!_servicoSoap.SoapRequest(urlConvenio, null, cancelaGuiaWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap))
             {
                 guiaInternacaoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());
                 return guiaInternacaoVm;

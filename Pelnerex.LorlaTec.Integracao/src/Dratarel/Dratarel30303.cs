@@ -343,7 +343,6 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     guiaConsulta.SequencialTransacao, guiaConsulta.ContratadoConvenio.CodigoNaOperadora,
                     guiaConsulta.ContratadoConvenio.Convenio.RegistroAns, sendLoginSenha: true);
 
-            var cancelaGuiaWS = tissCancelaGuiaWS;
             var ctGuiaCancelamento = new ct_guiaCancelamento();
             ctGuiaCancelamento.tipoGuia = dm_tipoGuia.Item1;
             ctGuiaCancelamento.dadosPrestador = new ct_contratadoDados() { Item = guiaConsulta.ContratadoConvenio.CodigoNaOperadora, ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = guiaConsulta.ContratadoConvenio.Contratado.Nome };
@@ -358,17 +357,16 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // Exactly one guide is cancelled per request.
             ctGuiaCancelamento.guiasCancelamento = new[] { guiasCancelada };
 
-            cancelaGuiaWS.cancelaGuia = ctGuiaCancelamento;
+            tissCancelaGuiaWS.cancelaGuia = ctGuiaCancelamento;
 
-            var tissCancelaGuiaWSAtual = tissCancelaGuiaWS;
 
             var url = guiaConsulta.ContratadoConvenio.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
-            retorno.XmlEnvio = tissCancelaGuiaWSAtual.ToXmlString();
+            retorno.XmlEnvio = tissCancelaGuiaWS.ToXmlString();
 
             // As in the status query, a failed request is reported as a denial before the response
             // is read.
-            if (!_servicoSoap.SoapRequest(url, null, tissCancelaGuiaWSAtual.ToXmlOmitXmlDeclaration(), ContentType.TextXml,
+            if (!_servicoSoap.SoapRequest(url, null, tissCancelaGuiaWS.ToXmlOmitXmlDeclaration(), ContentType.TextXml,
                 null, string.Empty, _xmlnSoap, null, 100000))
             {
                 retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(null, _servicoSoap.Mensagens.ToStringList());

@@ -336,14 +336,13 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var cancelaGuiaXml = cancelaGuiaWS;
             string urlServico = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
 
             // The outgoing XML is stored before the call, so it is kept even if parsing the reply
             // fails.
-            retorno.XmlEnvio = cancelaGuiaXml.ToXmlString();
+            retorno.XmlEnvio = cancelaGuiaWS.ToXmlString();
 
-            _servicoSoap.SoapRequest(urlServico, null, cancelaGuiaXml.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap);
+            _servicoSoap.SoapRequest(urlServico, null, cancelaGuiaWS.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml, null, string.Empty, _xmlnSoap);
 
 
 
