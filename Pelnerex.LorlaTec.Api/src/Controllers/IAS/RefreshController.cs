@@ -30,7 +30,7 @@ namespace Pelnerex.LorlaTec.Api.Controllers.IAS
             }
             catch (Exception e)
             {
-                return Http500((object)e.Message);
+                return Http500(e.Message);
             }
         }
     }
