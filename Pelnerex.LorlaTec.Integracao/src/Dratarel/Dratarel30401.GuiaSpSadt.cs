@@ -91,7 +91,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                 }
                 else {
                     foreach (var servicoAutorizado in dadosAutorizacao.servicosAutorizados) {
-                        var t = new ServicoAutorizadoVm {
+                        var servicoAutorizadoVm = new ServicoAutorizadoVm {
                             CodigoTabela = servicoAutorizado.procedimento.codigoTabela.ToInt(),
                             CodigoProcedimento = servicoAutorizado.procedimento.codigoProcedimento,
                             QuantidadeAutorizada = servicoAutorizado.quantidadeAutorizada
@@ -100,10 +100,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel {
                         // A per-procedure denial keeps only its first reason. The procedure is
                         // still added, with its authorized quantity and that StatusGlosa.
                         if (servicoAutorizado.motivosNegativa != null) {
-                            t.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servicoAutorizado.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servicoAutorizado.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                            servicoAutorizadoVm.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(servicoAutorizado.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(), servicoAutorizado.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
                         }
 
-                        guiaSpSadtVm.ServicosAutorizadosVm.Add(t);
+                        guiaSpSadtVm.ServicosAutorizadosVm.Add(servicoAutorizadoVm);
                     }
                 }
             }
