@@ -208,11 +208,11 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             {
                 // An empty servicosAutorizados yields null here, so no denial is recorded and the
                 // method goes on to read the authorisation fields.
-                var firstOrDefault = ms_autorizacaoServico.servicosAutorizados.FirstOrDefault();
-                if (firstOrDefault?.motivosNegativa != null)
-                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: firstOrDefault.motivosNegativa
+                var primeiroServicoAutorizado = ms_autorizacaoServico.servicosAutorizados.FirstOrDefault();
+                if (primeiroServicoAutorizado?.motivosNegativa != null)
+                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: primeiroServicoAutorizado.motivosNegativa
                         .FirstOrDefault()?.codigoGlosa.ToInt(),
-                        glosaDescricaoWs: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                        glosaDescricaoWs: primeiroServicoAutorizado.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
 
             // Even after a denial is recorded above, the method still goes on to fill in the
@@ -313,10 +313,10 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             }
             else
             {
-                var firstOrDefault = ms_autorizacaoServico.servicosAutorizados.FirstOrDefault();
-                if (firstOrDefault?.motivosNegativa != null)
-                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: firstOrDefault.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
-                        glosaDescricaoWs: firstOrDefault.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
+                var primeiroServicoAutorizado = ms_autorizacaoServico.servicosAutorizados.FirstOrDefault();
+                if (primeiroServicoAutorizado?.motivosNegativa != null)
+                    retorno.StatusGlosa = _servicoGlosa.RetornaStatusGlosa(glosaCodigoWs: primeiroServicoAutorizado.motivosNegativa.FirstOrDefault()?.codigoGlosa.ToInt(),
+                        glosaDescricaoWs: primeiroServicoAutorizado.motivosNegativa.FirstOrDefault()?.descricaoGlosa);
             }
 
             retorno.StatusSolicitacao = (StatusSolicitacao)ms_autorizacaoServico.statusSolicitacao.ToInt();
