@@ -208,15 +208,15 @@ internal class DadosUtilizacaoPdf
             _cb.SetTextMatrix(15, posY - 25);
             _cb.ShowText(item.Codigo.Truncate(9));
 
-            var drfd = item.DataInicio;
+            var periodo = item.DataInicio;
 
             // When there is an end date, the period is shown as "start a end" and cut to 23
             // characters.
             if (item.DataFim != null)
-                drfd += " a " + item.DataFim;
+                periodo += " a " + item.DataFim;
 
             _cb.SetTextMatrix(55, posY - 25);
-            _cb.ShowText(drfd.Truncate(23));
+            _cb.ShowText(periodo.Truncate(23));
 
             _cb.SetTextMatrix(140, posY - 25);
             _cb.ShowText(item.Descricao.Truncate(64));
