@@ -428,8 +428,8 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             if (!sadts.Any()) return;
 
             string tipo;
-            ct_guia amm = sadts.FirstOrDefault();
-            if (amm != null && amm.isSadt())
+            ct_guia primeiraGuia = sadts.FirstOrDefault();
+            if (primeiraGuia != null && primeiraGuia.isSadt())
             {
                 tipo = "SADTs";
             }
