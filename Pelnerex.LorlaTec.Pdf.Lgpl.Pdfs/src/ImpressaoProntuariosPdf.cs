@@ -181,14 +181,14 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     {
                         _altura -= 15;
 
-                        var coleoes = prontuarioPergunta.TipoRespostaProntuarioConfiguracaoArray;
+                        var opcoes = prontuarioPergunta.TipoRespostaProntuarioConfiguracaoArray;
 
                         _posicaoInicial = 17;
 
                         // Options are placed 120 pt apart starting at x=17, five per row. Every
                         // fifth option starts a new row 30 pt lower, so no option starts past
                         // x = 17 + 4*120 = 497.
-                        for (int i = 0; i != coleoes.Length; i++)
+                        for (int i = 0; i != opcoes.Length; i++)
                         {
                             if (i != 0 && i % 5 == 0)
                             {
@@ -204,14 +204,14 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                             _cb.BeginText();
                             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7);
                             _cb.SetTextMatrix(_posicaoInicial - 5, _altura);
-                            _cb.ShowText(coleoes[i]);
+                            _cb.ShowText(opcoes[i]);
                             _cb.EndText();
 
                             _cb.Circle(_posicaoInicial, _altura - 12, 4);
                             // An option counts as checked when its text appears anywhere in the
                             // answer, so an option whose text sits inside another option's text
                             // also shows as checked.
-                            if (prontuarioPergunta.Resposta != null && prontuarioPergunta.Resposta.Contains(coleoes[i]))
+                            if (prontuarioPergunta.Resposta != null && prontuarioPergunta.Resposta.Contains(opcoes[i]))
                                 _cb.Fill();
                             _cb.Stroke();
                         }
