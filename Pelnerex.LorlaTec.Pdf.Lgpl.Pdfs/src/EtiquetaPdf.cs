@@ -63,8 +63,8 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         {
             // Odd slots are the left column (x 20), even slots the right (x 340); a Letter page is
             // 612 wide.
-            int posicaoX = posicao.IsImpar() ? default(int) + 20 : default(int) + 340;
-            int posicaoY = default(int) + 770;
+            int posicaoX = posicao.IsImpar() ? 20 : 340;
+            int posicaoY = 770;
 
             // Slots 1 and 2 stay at y 770; the row offsets are not evenly spaced (160, 150, 150,
             // 160).
