@@ -132,12 +132,12 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 // The file names are built from the plan's NomeLogo, so a missing image file makes
                 // Image.GetInstance fail and the whole report return false.
                 var imagem = Image.GetInstance($"{pastaImg}/daldaren{convenio.NomeLogo}.png");
-                imagem.ScalePercent((float)40);
+                imagem.ScalePercent(40);
                 imagem.SetAbsolutePosition(15, 540);
                 _doc.Add(imagem);
 
                 var ansImg = Image.GetInstance($"{pastaImg}/ans{convenio.NomeLogo}.png");
-                ansImg.ScalePercent((float)50);
+                ansImg.ScalePercent(50);
                 ansImg.SetAbsolutePosition(745, 550);
                 _doc.Add(ansImg);
             }

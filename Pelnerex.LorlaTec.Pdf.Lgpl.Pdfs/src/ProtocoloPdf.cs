@@ -145,12 +145,12 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             if (!string.IsNullOrWhiteSpace(pastaImg))
             {
                 var imagem = Image.GetInstance($"{pastaImg}/daldaren{protocolo.ConvenioNomeLogo}.png");
-                imagem.ScalePercent((float)40);
+                imagem.ScalePercent(40);
                 imagem.SetAbsolutePosition(15, _posYInicioAtual);
                 _doc.Add(imagem);
 
                 var ansImg = Image.GetInstance($"{pastaImg}/ans{protocolo.ConvenioNomeLogo}.png");
-                ansImg.ScalePercent((float)50);
+                ansImg.ScalePercent(50);
                 ansImg.SetAbsolutePosition(493, _posYInicioAtual+10);
                 _doc.Add(ansImg);
             }
