@@ -115,9 +115,7 @@ namespace Pelnerex.Clinic.Pdf
         /// </summary>
         public byte[] GerarProducaoAtendimentoPdf(DateTime inicio, DateTime fim, IList<ProducaoAtendimentoView> atendimentos, bool isReportProducao)
         {
-            var teste = ProducaoAtendimentoPdf.GerarPdf(inicio, fim, atendimentos, isReportProducao);
-
-            return GerarPaginacao(teste, false);
+            return GerarPaginacao(ProducaoAtendimentoPdf.GerarPdf(inicio, fim, atendimentos, isReportProducao), false);
         }
 
         public byte[] GerarRelatorioMovimentacaoFinanceira(List<MovimentacaoFinanceira> movimentacoes, DateTime inicioMovimentacao, DateTime fimMovimentacao, TipoMovimentacaoFinanceira tipoRelatorio)
