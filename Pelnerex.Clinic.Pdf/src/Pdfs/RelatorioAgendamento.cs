@@ -261,12 +261,12 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
 
             // The group count is the number of dictionary entries. With an empty dictionary both
             // totals are 0.
-            var z = 0;
+            var quantidadeGrupos = 0;
             foreach (var rel in agendamentos)
             {
-                z = z+ 1;
+                quantidadeGrupos = quantidadeGrupos+ 1;
             }
-            var paciente = z;
+            var totalGrupos = quantidadeGrupos;
 
             int tot = 0;
             // Unchecked int sum of all the counts.
@@ -279,7 +279,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 11);
             _cb.SetTextMatrix(135, _altura - 25);
-            _cb.ShowText(paciente.ToString());
+            _cb.ShowText(totalGrupos.ToString());
             _cb.EndText();
 
             _cb.BeginText();
