@@ -217,16 +217,16 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.ShowText("Total Profissionais: ");
             _cb.EndText();
 
-            // p counts professionals, and atend sums every service count across all of them as an
-            // unchecked int. With empty input both are 0.
-            var p = 0;
-            var atend = 0;
+            // totalProfissionais counts professionals, and totalAtendimentos sums every service count
+            // across all of them as an unchecked int. With empty input both are 0.
+            var totalProfissionais = 0;
+            var totalAtendimentos = 0;
             foreach (var serv in atendimentos)
             {
-                p = p+ 1;
+                totalProfissionais = totalProfissionais+ 1;
                 foreach (int d in serv.Value.Values)
                 {
-                    atend += d;
+                    totalAtendimentos += d;
                 }
             }
 
@@ -234,7 +234,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 11);
             _cb.SetTextMatrix(135, _altura - 25);
-            _cb.ShowText(p.ToString());
+            _cb.ShowText(totalProfissionais.ToString());
             _cb.EndText();
 
             _cb.BeginText();
@@ -247,7 +247,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 11);
             _cb.SetTextMatrix(415, _altura - 25);
 
-            _cb.ShowText(atend.ToString());
+            _cb.ShowText(totalAtendimentos.ToString());
             _cb.EndText();
 
 
