@@ -664,7 +664,7 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 "56 - Data de realização de Procedimento em série   57 - Assinatura do Beneficiário ou Responsável");
             _cb.EndText();
             var margemInferiorLinha = 0;
-            var layout = 0;
+            var numero = 0;
             for (var i = 1; i <= 2; i++)
             {
                 margemInferiorLinha = margemInferiorLinha + 10;
@@ -677,12 +677,12 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                 {
                     if (j == 1)
                     {
-                        layout = i;
+                        numero = i;
                         _posXFimObjectoAnterior = 13;
                     }
                     else
                     {
-                        layout = layout + 2;
+                        numero = numero + 2;
                         _posXFimObjectoAnterior += 165;
                     }
 
@@ -690,9 +690,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                     // "10" is two digits wide, so it is moved 2 points left to keep its column
                     // aligned with the single-digit labels.
                     _cb.BeginText();
-                    _cb.SetTextMatrix(_posXFimObjectoAnterior - (layout == 10 ? 2 : 0),
+                    _cb.SetTextMatrix(_posXFimObjectoAnterior - (numero == 10 ? 2 : 0),
                         itemPosInicial - margemInferiorLinha - 1);
-                    _cb.ShowText(layout + " - ");
+                    _cb.ShowText(numero + " - ");
                     _cb.EndText();
                     _cb.MoveTo(_posXFimObjectoAnterior + 10, itemPosInicial - margemInferiorLinha - 3);
                     _cb.LineTo(_posXFimObjectoAnterior + 58, itemPosInicial - margemInferiorLinha - 3);
