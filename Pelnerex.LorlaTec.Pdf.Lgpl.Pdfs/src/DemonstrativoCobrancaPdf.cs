@@ -109,11 +109,11 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             {
                 // The logo is drawn only when this parameter is set. The file name is built from
                 // it and the agreement's NomeLogo.
-                var logoDaldaren = ServicoParametro.ParametrosAtuais.RetornaValor("ApiMapPath");
+                var apiMapPath = ServicoParametro.ParametrosAtuais.RetornaValor("ApiMapPath");
 
-                if (!String.IsNullOrWhiteSpace(logoDaldaren))
+                if (!String.IsNullOrWhiteSpace(apiMapPath))
                 {
-                    Image img = Image.GetInstance(logoDaldaren + "/daldaren" + _convenio.NomeLogo + ".png");
+                    Image img = Image.GetInstance(apiMapPath + "/daldaren" + _convenio.NomeLogo + ".png");
                     img.ScalePercent(40f);
                     // The image is placed relative to the cursor, which equals AlturaMax on every
                     // call: at start-up and right after a page break.
