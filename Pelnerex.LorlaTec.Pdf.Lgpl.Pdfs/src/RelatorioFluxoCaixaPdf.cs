@@ -229,9 +229,8 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             foreach (var fluxo in fluxosCaixa)
             {
                 Altura -= 15;
-                // This local shadows the static field of the same name. It is only the x cursor
-                // for the current row.
-                int soma = 45;
+                // The x cursor for the current row.
+                int posX = 45;
 
                 count++;
                 // Even rows get a light band. It is painted before the text so the text stays on
@@ -252,49 +251,49 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier").BaseFont, 7);
-                _cb.SetTextMatrix(soma + 10, Altura);
+                _cb.SetTextMatrix(posX + 10, Altura);
                 _cb.ShowText(fluxo.DataMovimentacao);
                 _cb.EndText();
-                soma += 100;
+                posX += 100;
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier").BaseFont, 7);
-                _cb.SetTextMatrix(soma + 50, Altura);
+                _cb.SetTextMatrix(posX + 50, Altura);
                 _cb.ShowText(fluxo.ValorInicial.ToString("C"));
                 _cb.EndText();
-                soma += 100;
+                posX += 100;
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier").BaseFont, 7);
-                _cb.SetTextMatrix(soma + 80, Altura);
+                _cb.SetTextMatrix(posX + 80, Altura);
                 _cb.ShowText(fluxo.QuantidadeReceitas.ToString());
                 _cb.EndText();
-                soma += 200;
+                posX += 200;
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier").BaseFont, 7);
-                _cb.SetTextMatrix(soma - 20, Altura);
+                _cb.SetTextMatrix(posX - 20, Altura);
                 _cb.ShowText(fluxo.ValorReceitas.ToString("C"));
                 _cb.EndText();
-                soma += 100;
+                posX += 100;
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier").BaseFont, 7);
-                _cb.SetTextMatrix(soma + 30, Altura);
+                _cb.SetTextMatrix(posX + 30, Altura);
                 _cb.ShowText(fluxo.QuantidadeDespesas.ToString());
                 _cb.EndText();
-                soma += 100;
+                posX += 100;
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier").BaseFont, 7);
-                _cb.SetTextMatrix(soma + 10, Altura);
+                _cb.SetTextMatrix(posX + 10, Altura);
                 _cb.ShowText(fluxo.ValorDespesas.ToString("C"));
                 _cb.EndText();
-                soma += 100;
+                posX += 100;
 
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier").BaseFont, 7);
-                _cb.SetTextMatrix(soma + 10, Altura);
+                _cb.SetTextMatrix(posX + 10, Altura);
                 _cb.ShowText(fluxo.ValorFinal.ToString("C"));
                 _cb.EndText();
 
