@@ -272,9 +272,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             _cb.Rectangle(12, 321, 570, 180);
             _cb.Stroke();
 
-            // valor1 is the y of the rule under the current row. It starts at the frame top and
+            // posYLinha is the y of the rule under the current row. It starts at the frame top and
             // drops 15 per row, giving rules at 486, 471, ... 321.
-            int valor1 = 501;
+            int posYLinha = 501;
             // contador maps each row to its yes/no index. Rows 0 to 2 step by 1 (27, 28, 29). From
             // row 3 it steps by 2 (31, 33, ... 47), skipping the even index that holds that row's
             // text answer. For example, row 2 reads flag 29 and shows text 30, and row 3 reads
@@ -288,25 +288,25 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     contador++;
                 }
                 // The labels drawn below use fixed y values (491, 476, ... 326). These equal
-                // valor1 + 5 for each row, so changing the step or start here misaligns the
+                // posYLinha + 5 for each row, so changing the step or start here misaligns the
                 // labels.
-                valor1 = valor1 - 15;
+                posYLinha = posYLinha - 15;
                 _cb.SetColorStroke(BaseColor.Black);
-                _cb.MoveTo(12, valor1);
-                _cb.LineTo(582, valor1);
+                _cb.MoveTo(12, posYLinha);
+                _cb.LineTo(582, posYLinha);
                 _cb.ClosePathStroke();
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7);
-                _cb.SetTextMatrix(520, valor1 + 4);
+                _cb.SetTextMatrix(520, posYLinha + 4);
                 _cb.ShowText("Sim");
-                _cb.SetTextMatrix(560, valor1 + 4);
+                _cb.SetTextMatrix(560, posYLinha + 4);
                 _cb.ShowText("Não");
                 _cb.EndText();
 
-                // The circle centre is at valor1 + 7 (18 - 11), vertically centred on the
-                // "Sim"/"Não" text at valor1 + 4. x = 510 sits just left of "Sim" and x = 550 just
+                // The circle centre is at posYLinha + 7 (18 - 11), vertically centred on the
+                // "Sim"/"Não" text at posYLinha + 4. x = 510 sits just left of "Sim" and x = 550 just
                 // left of "Não".
-                _cb.Circle(520 - 10, valor1 + 18 - 11, 4);
+                _cb.Circle(520 - 10, posYLinha + 18 - 11, 4);
                 // Only the exact strings "true" and "false" mark a circle. Null, empty or any
                 // other value leaves both circles hollow.
                 if (secao.Perguntas[contador].Resposta == "true")
@@ -318,7 +318,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 }
                 _cb.Stroke();
 
-                _cb.Circle(520 + 30, valor1 + 18 - 11, 4);
+                _cb.Circle(520 + 30, posYLinha + 18 - 11, 4);
                 if (secao.Perguntas[contador].Resposta == "false")
                 {
                     _cb.Fill();
@@ -429,10 +429,10 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         /// </summary>
         private static void SituacaoAtualSaude(AtendimentoSecaoProntuario secao)
         {
-            int valor1 = 321 - 33;
+            int posYLinha = 321 - 33;
             _cb.SetColorStroke(BaseColor.Black);
-            _cb.MoveTo(12, valor1);
-            _cb.LineTo(582, valor1);
+            _cb.MoveTo(12, posYLinha);
+            _cb.LineTo(582, posYLinha);
             _cb.ClosePathStroke();
 
             _cb.SetColorStroke(BaseColor.Black);
@@ -457,28 +457,28 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 }
                 // Rules land at 273, 258, 243, 228, 213 and 198. The last one matches the bottom
                 // of the frame drawn after the loop.
-                valor1 = valor1 - 15;
+                posYLinha = posYLinha - 15;
 
                 _cb.SetColorStroke(BaseColor.Black);
-                _cb.MoveTo(12, valor1);
-                _cb.LineTo(582, valor1);
+                _cb.MoveTo(12, posYLinha);
+                _cb.LineTo(582, posYLinha);
                 _cb.ClosePathStroke();
                 _cb.BeginText();
                 _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA).BaseFont, 7);
-                _cb.SetTextMatrix(520, valor1 + 4);
+                _cb.SetTextMatrix(520, posYLinha + 4);
                 _cb.ShowText("Sim");
-                _cb.SetTextMatrix(560, valor1 + 4);
+                _cb.SetTextMatrix(560, posYLinha + 4);
                 _cb.ShowText("Não");
                 _cb.EndText();
 
-                _cb.Circle(520 - 10, valor1 + 18 - 11, 4);
+                _cb.Circle(520 - 10, posYLinha + 18 - 11, 4);
                 if (secao.Perguntas[contador].Resposta == "true")
                 {
                     _cb.Fill();
                 }
                 _cb.Stroke();
 
-                _cb.Circle(520 + 30, valor1 + 18 - 11, 4);
+                _cb.Circle(520 + 30, posYLinha + 18 - 11, 4);
                 if (secao.Perguntas[contador].Resposta == "false")
                 {
                     _cb.Fill();
