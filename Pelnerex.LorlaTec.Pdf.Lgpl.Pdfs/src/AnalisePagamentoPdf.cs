@@ -154,7 +154,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 
                 // Counts the services of the current claim so the column heading is printed only
                 // above the first one.
-                int y = 0;
+                int contadorServicos = 0;
                 // Subtotals are kept per claim and restart at zero for every claim.
                 decimal totalCobrado = 0, totalGlosado = 0, totalCredito = 0, totalLiberado = 0;
                 foreach (var servico in guia.servicos)
@@ -169,9 +169,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                         ImprimirCabecalho(contratadoConvenio, holerite);
                     }
 
-                    y++;
+                    contadorServicos++;
 
-                    if (y == 1)
+                    if (contadorServicos == 1)
                     {
                     _cb.BeginText();
                     
