@@ -134,11 +134,11 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                 // GerarPdf failure path.
                 if (respostaIr.Item.GetType() == typeof(Erro))
                 {
-                    var x = respostaIr.Item as Erro;
+                    var erroRetorno = respostaIr.Item as Erro;
 
-                    if (x != null)
+                    if (erroRetorno != null)
                     {
-                        _ct.SetSimpleColumn(new Phrase(new Chunk(x.DescricaoCompleta(), FontFactory.GetFont("Helvetica-Bold", 12F, Font.NORMAL))), 20, 640, 570, 50, 15, Element.ALIGN_CENTER);
+                        _ct.SetSimpleColumn(new Phrase(new Chunk(erroRetorno.DescricaoCompleta(), FontFactory.GetFont("Helvetica-Bold", 12F, Font.NORMAL))), 20, 640, 570, 50, 15, Element.ALIGN_CENTER);
                         _ct.Go();
                     }
 
