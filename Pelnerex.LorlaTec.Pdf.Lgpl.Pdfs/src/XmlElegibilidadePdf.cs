@@ -137,8 +137,8 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             // Fields in a row are placed left to right with a 7-point gap. In the card row:
             // 10–110, 117–217, 224–474 and 481–581. Widths in one row must stay within the
             // 595-point A4 width.
-            int posXInicio = _posXFimObjectoAnterior == 0 ? MarginPagina : _posXFimObjectoAnterior + 7;
-            _cb.Rectangle(posXInicio, _posYInicioAtual, tamanho, 15);
+            int posXInicio = _posXFimObjectoAnterior == 0 ? MarginPagina : _posXFimObjectoAnterior + MargemTabela;
+            _cb.Rectangle(posXInicio, _posYInicioAtual, tamanho, AlturaTabela);
             _cb.Stroke();
             _cb.BeginText();
             _cb.SetFontAndSize(FontFactory.GetFont(FontFactory.HELVETICA_BOLD).BaseFont, 5);
@@ -160,7 +160,7 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
         private void NovaLinha()
         {
             // Verificando se eh a 1 entrada de objetos na coluna
-            _posYInicioAtual = _posYInicioAtual == 0 ? 745 : _posYInicioAtual - 3 - AlturaTabela - MarginPagina;
+            _posYInicioAtual = _posYInicioAtual == 0 ? 745 : _posYInicioAtual - Divisor - AlturaTabela - MarginPagina;
             _posXFimObjectoAnterior = 0;
         }
 
