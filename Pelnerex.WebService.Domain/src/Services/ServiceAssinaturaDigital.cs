@@ -53,7 +53,7 @@ namespace Pelnerex.WebService.Domain.Services
                         return false;
                     }
                     var contexttags = doc.GetElementsByTagName(refUri);
-                    foreach (XmlNode retirnf in contexttags)
+                    foreach (XmlNode tagAssinatura in contexttags)
                     {
                         try
                         {
@@ -67,8 +67,8 @@ namespace Pelnerex.WebService.Domain.Services
                             Reference reference = new Reference() { DigestMethod = "http://www.w3.org/2000/09/xmldsig#sha1" };
                             // The reference Uri comes from an attribute named exactly "Id";
                             // without one the Uri stays unset.
-                            if (retirnf != null && retirnf.Attributes != null)
-                                foreach (XmlAttribute attr in retirnf.Attributes)
+                            if (tagAssinatura != null && tagAssinatura.Attributes != null)
+                                foreach (XmlAttribute attr in tagAssinatura.Attributes)
                                 {
                                     if (attr.Name == "Id")
                                         reference.Uri = "#" + attr.InnerText;
@@ -100,9 +100,9 @@ namespace Pelnerex.WebService.Domain.Services
 
                             // By default the signature goes to the parent as a sibling of the
                             // signed element; with tagSignatureInterna it goes inside the element.
-                            if (retirnf != null)
+                            if (tagAssinatura != null)
                             {
-                                XmlNode insertIn = tagSignatureInterna ? retirnf : retirnf.ParentNode;
+                                XmlNode insertIn = tagSignatureInterna ? tagAssinatura : tagAssinatura.ParentNode;
 
                                 //irá encerrar neste ponto quando o no atual for nulo
                                 if (insertIn != null)
