@@ -1272,9 +1272,9 @@ namespace Pelnerex.Dratarel.WebService
 
                             if (result.dadosBeneficiario is null && result.compartilhamentoRisco is null)
                             {
-                                var aux = JsonConvert.DeserializeObject<CadBenef.RetornoCB>(resultadoString);
+                                var retornoErro = JsonConvert.DeserializeObject<CadBenef.RetornoCB>(resultadoString);
 
-                                if (aux != null)
+                                if (retornoErro != null)
                                 {
                                     result.dadosBeneficiario = new CadBenef.DadosBeneficiario
                                     {
@@ -1283,8 +1283,8 @@ namespace Pelnerex.Dratarel.WebService
                                             new CadBenef.StatusProcessamento
                                             {
                                                 status = "E",
-                                                codigoMensagem = aux.errors?.FirstOrDefault()?.code,
-                                                descricaoMensagem = aux.errors?.FirstOrDefault()?.message
+                                                codigoMensagem = retornoErro.errors?.FirstOrDefault()?.code,
+                                                descricaoMensagem = retornoErro.errors?.FirstOrDefault()?.message
                                             }
                                         }
                                     };
