@@ -77,10 +77,10 @@ namespace Pelnerex.Dratarel.WebService
         [return: System.Xml.Serialization.XmlElement("RespostaBoleto", Namespace = "http://operadora.example/integracao/schemas")]
         public RespostaBoleto SolicitacaoBoleto(SolicitacaoBoleto solicitacaoBoletoBeneficiario)
         {
-            var xmlSolicitacaoFinanceiro = solicitacaoBoletoBeneficiario.ToXmlString();
+            var xmlSolicitacaoBoleto = solicitacaoBoletoBeneficiario.ToXmlString();
             var url = ConfigurationManager.AppSettings["urlWSProgress"];
             var progress = new webServiceTissService { Url = url };
-            progress.webServiceTiss(xmlSolicitacaoFinanceiro, "Boleto", out var dados);
+            progress.webServiceTiss(xmlSolicitacaoBoleto, "Boleto", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
             var resposta = dados.XmlToObject<RespostaBoleto>();
             return resposta;

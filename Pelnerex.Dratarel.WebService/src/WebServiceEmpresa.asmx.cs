@@ -27,12 +27,12 @@ namespace Pelnerex.Dratarel.WebService
         [return: System.Xml.Serialization.XmlElement("RespostaFinanceiroCobranca", Namespace = "http://operadora.example/integracao/schemas")]
         public RespostaFinanceiroCobranca SolicitacaoFinanceiroCobranca(SolicitacaoFinanceiroCobranca SolicitacaoFinanceiroCobranca)
         {
-            var xmlSolicitacaoGuia = SolicitacaoFinanceiroCobranca.ToXmlString();
+            var xmlSolicitacaoFinanceiroCobranca = SolicitacaoFinanceiroCobranca.ToXmlString();
             var url = ConfigurationManager.AppSettings["urlWSProgress"];
             var progress = new webServiceTissService { Url = url };
             // "FINANCEIRORECEBER" is the back-end operation name for this request, and it must
             // match what that service recognizes.
-            progress.webServiceTiss(xmlSolicitacaoGuia, "FINANCEIRORECEBER", out var dados);
+            progress.webServiceTiss(xmlSolicitacaoFinanceiroCobranca, "FINANCEIRORECEBER", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
             var resposta = dados.XmlToObject<RespostaFinanceiroCobranca>();
             return resposta;
@@ -43,13 +43,13 @@ namespace Pelnerex.Dratarel.WebService
         [return: System.Xml.Serialization.XmlElement("RespostaDemonstrativoCobranca", Namespace = "http://operadora.example/integracao/schemas")]
         public RespostaDemonstrativoCobranca SolicitacaoDemonstrativoCobranca(SolicitacaoDemonstrativoCobranca SolicitacaoDemonstrativoCobranca)
         {
-            var xmlSolicitacaoGuia = SolicitacaoDemonstrativoCobranca.ToXmlString();
+            var xmlSolicitacaoDemonstrativoCobranca = SolicitacaoDemonstrativoCobranca.ToXmlString();
             var url = ConfigurationManager.AppSettings["urlWSProgress"];
             var progress = new webServiceTissService { Url = url };
             // The reply is routed by the operation name "DEMONSTRATIVOCOBRANCA". The namespace
             // rewrite that follows is needed for the reply to deserialize into
             // RespostaDemonstrativoCobranca.
-            progress.webServiceTiss(xmlSolicitacaoGuia, "DEMONSTRATIVOCOBRANCA", out var dados);
+            progress.webServiceTiss(xmlSolicitacaoDemonstrativoCobranca, "DEMONSTRATIVOCOBRANCA", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
             var resposta = dados.XmlToObject<RespostaDemonstrativoCobranca>();
             return resposta;
