@@ -208,14 +208,14 @@ namespace Pelnerex.Dratarel.WebService
             {
                 case Pelnerex.NFSe.Dominio.ObjetosValor.VersaoRlz.V100:
 
-                    var servicoV100_Recepcionar = new ServicoNFSeRlzV100();
+                    var servicoV100_Listar = new ServicoNFSeRlzV100();
 
-                    if (!servicoV100_Recepcionar.ListarNota(uri, xmlDados))
-                        return servicoV100_Recepcionar.Mensagens.ToStringList();
+                    if (!servicoV100_Listar.ListarNota(uri, xmlDados))
+                        return servicoV100_Listar.Mensagens.ToStringList();
 
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV100_Recepcionar.ResponseContentBody, resposta);
+                    HttpUtility.HtmlDecode(servicoV100_Listar.ResponseContentBody, resposta);
 
                     return resposta.ToString();
             }
