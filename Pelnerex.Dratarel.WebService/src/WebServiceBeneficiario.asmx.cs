@@ -49,8 +49,7 @@ namespace Pelnerex.Dratarel.WebService
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
             // This deserialization is the last step. The type argument must match the root element
             // that the back end returns for this operation.
-            var resposta = dados.XmlToObject<RespostaIR>();
-            return resposta;
+            return dados.XmlToObject<RespostaIR>();
         }
 
         [WebMethod]
@@ -63,8 +62,7 @@ namespace Pelnerex.Dratarel.WebService
             var progress = new webServiceTissService { Url = url };
             progress.webServiceTiss(xmlSolicitacaoFinanceiro, "FinanceiroTitulo", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaFinanceiro>();
-            return resposta;
+            return dados.XmlToObject<RespostaFinanceiro>();
         }
 
         /// <summary>
@@ -82,8 +80,7 @@ namespace Pelnerex.Dratarel.WebService
             var progress = new webServiceTissService { Url = url };
             progress.webServiceTiss(xmlSolicitacaoBoleto, "Boleto", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaBoleto>();
-            return resposta;
+            return dados.XmlToObject<RespostaBoleto>();
         }
 
         /// <summary>
@@ -101,8 +98,7 @@ namespace Pelnerex.Dratarel.WebService
             var progress = new webServiceTissService { Url = url };
             progress.webServiceTiss(xmlSolicitacaoUtilizacao, "DadoBeneficiario", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaUtilizacaoBeneficiario>();
-            return resposta;
+            return dados.XmlToObject<RespostaUtilizacaoBeneficiario>();
         }
 
         /// <summary>
@@ -119,8 +115,7 @@ namespace Pelnerex.Dratarel.WebService
             var progress = new webServiceTissService { Url = url };
             progress.webServiceTiss(xmlSolicitacaoPesquisa, "PesquisaBeneficiario", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaPesquisaBeneficiario>();
-            return resposta;
+            return dados.XmlToObject<RespostaPesquisaBeneficiario>();
         }
 
         [WebMethod]
@@ -133,8 +128,7 @@ namespace Pelnerex.Dratarel.WebService
             var progress = new webServiceTissService { Url = url };
             progress.webServiceTiss(xmlSolicitacaoCancelamentoPlano, "CancelamentoPlano", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaCancelamentoPlano>();
-            return resposta;
+            return dados.XmlToObject<RespostaCancelamentoPlano>();
         }
 
         /// <summary>
@@ -152,8 +146,7 @@ namespace Pelnerex.Dratarel.WebService
             var progress = new webServiceTissService { Url = url };
             progress.webServiceTiss(xmlSolicitacaoProcedimentoSemExecucao, "ListarGuia", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaProcedimentoSemExecucao>();
-            return resposta;
+            return dados.XmlToObject<RespostaProcedimentoSemExecucao>();
         }
 
         /// <summary>
@@ -170,8 +163,7 @@ namespace Pelnerex.Dratarel.WebService
             var progress = new webServiceTissService { Url = url };
             progress.webServiceTiss(xmlSolicitacaoQuitacaoDebito, "QUITACAO", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaQuitacaoDebito>();
-            return resposta;
+            return dados.XmlToObject<RespostaQuitacaoDebito>();
         }
     }
 }

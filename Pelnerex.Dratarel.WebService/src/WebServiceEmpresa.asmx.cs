@@ -34,8 +34,7 @@ namespace Pelnerex.Dratarel.WebService
             // match what that service recognizes.
             progress.webServiceTiss(xmlSolicitacaoFinanceiroCobranca, "FINANCEIRORECEBER", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaFinanceiroCobranca>();
-            return resposta;
+            return dados.XmlToObject<RespostaFinanceiroCobranca>();
         }
 
         [WebMethod]
@@ -51,8 +50,7 @@ namespace Pelnerex.Dratarel.WebService
             // RespostaDemonstrativoCobranca.
             progress.webServiceTiss(xmlSolicitacaoDemonstrativoCobranca, "DEMONSTRATIVOCOBRANCA", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaDemonstrativoCobranca>();
-            return resposta;
+            return dados.XmlToObject<RespostaDemonstrativoCobranca>();
         }
 
         /// <summary>
@@ -70,8 +68,7 @@ namespace Pelnerex.Dratarel.WebService
             var progress = new webServiceTissService { Url = url };
             progress.webServiceTiss(xmlSolicitacaoIr, "DemonstrativoIR", out var dados);
             dados = dados.SetNamespaces("http://operadora.example/integracao/schemas", true);
-            var resposta = dados.XmlToObject<RespostaIR>();
-            return resposta;
+            return dados.XmlToObject<RespostaIR>();
         }
     }
 }
