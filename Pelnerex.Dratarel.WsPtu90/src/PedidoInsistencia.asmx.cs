@@ -37,12 +37,12 @@ namespace Pelnerex.Dratarel.WsPtu90
             client.webServiceTiss(pedidoInsistenciaWS.ToXmlString(), "SCS", out stringFromProgress);
             // The reply is read as confirmacaoWS, a plain acknowledgement, even though the
             // variable name says otherwise.
-            var respostaStatusTransacaoWS = stringFromProgress.XmlToObject<confirmacaoWS>();
+            var confirmacaoWS = stringFromProgress.XmlToObject<confirmacaoWS>();
             var soapEnvelope = new SoapEnvelope<BodyPedidoInsistencia>()
             {
                 Body = new BodyPedidoInsistencia()
                 {
-                    Response = respostaStatusTransacaoWS,
+                    Response = confirmacaoWS,
                 },
             };
 

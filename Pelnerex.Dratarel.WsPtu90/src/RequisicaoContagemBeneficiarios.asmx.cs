@@ -37,12 +37,12 @@ namespace Pelnerex.Dratarel.WsPtu90
             client.webServiceTiss(requisicaoContagemBeneficiariosWS.ToXmlString(), "SCS", out stringFromProgress);
             // The reply deserializes to respostaRequisicaoContagemBeneficiariosWS; an unexpected
             // root element makes this step fail.
-            var respostaStatusTransacaoWS = stringFromProgress.XmlToObject<respostaRequisicaoContagemBeneficiariosWS>();
+            var respostaRequisicaoContagemBeneficiariosWS = stringFromProgress.XmlToObject<respostaRequisicaoContagemBeneficiariosWS>();
             var soapEnvelope = new SoapEnvelope<BodyRequisicaoContagemBeneficiarios>()
             {
                 Body = new BodyRequisicaoContagemBeneficiarios()
                 {
-                    Response = respostaStatusTransacaoWS,
+                    Response = respostaRequisicaoContagemBeneficiariosWS,
                 },
             };
 

@@ -38,12 +38,12 @@ namespace Pelnerex.Dratarel.WsPtu90
             client.webServiceTiss(respostaAuditoriaWS.ToXmlString(), "SCS", out stringFromProgress);
             // The back office answers an audit reply with a confirmacaoWS acknowledgement, the
             // same type PedidoInsistencia returns.
-            var respostaStatusTransacaoWS = stringFromProgress.XmlToObject<confirmacaoWS>();
+            var confirmacaoWS = stringFromProgress.XmlToObject<confirmacaoWS>();
             var soapEnvelope = new SoapEnvelope<BodyRespostaAuditoria>()
             {
                 Body = new BodyRespostaAuditoria()
                 {
-                    Response = respostaStatusTransacaoWS,
+                    Response = confirmacaoWS,
                 },
             };
 
