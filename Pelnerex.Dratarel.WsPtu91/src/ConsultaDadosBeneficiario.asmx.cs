@@ -42,13 +42,13 @@ namespace Pelnerex.Dratarel.WsPtu91
 
             // Unlike the confirmation endpoints, this reply is parsed as the beneficiary data
             // response. The backend must return that element for parsing to succeed.
-            respostaConsultaDadosBeneficiarioWS confirmacaoWs = response.XmlToObject<respostaConsultaDadosBeneficiarioWS>();
+            respostaConsultaDadosBeneficiarioWS respostaConsultaDadosBeneficiarioWs = response.XmlToObject<respostaConsultaDadosBeneficiarioWS>();
 
             SoapEnvelope<BodyConsultaDadosBeneficiario> objectWs = new SoapEnvelope<BodyConsultaDadosBeneficiario>
                                                                      {
                                                                          Body = new BodyConsultaDadosBeneficiario
                                                                                     {
-                                                                                        Response = confirmacaoWs
+                                                                                        Response = respostaConsultaDadosBeneficiarioWs
                                                                                     }
                                                                      };
 

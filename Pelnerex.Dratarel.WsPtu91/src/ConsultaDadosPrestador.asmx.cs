@@ -42,13 +42,13 @@ namespace Pelnerex.Dratarel.WsPtu91
 
             // The reply is parsed as the provider data response, the element type expected inside
             // the body.
-            respostaConsultaDadosPrestadorWS confirmacaoWs = response.XmlToObject<respostaConsultaDadosPrestadorWS>();
+            respostaConsultaDadosPrestadorWS respostaConsultaDadosPrestadorWs = response.XmlToObject<respostaConsultaDadosPrestadorWS>();
 
             SoapEnvelope<BodyConsultaDadosPrestador> objectWs = new SoapEnvelope<BodyConsultaDadosPrestador>
                                                                      {
                                                                          Body = new BodyConsultaDadosPrestador
                                                                                     {
-                                                                                        Response = confirmacaoWs
+                                                                                        Response = respostaConsultaDadosPrestadorWs
                                                                                     }
                                                                      };
 

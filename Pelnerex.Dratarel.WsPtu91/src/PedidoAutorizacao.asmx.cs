@@ -33,8 +33,8 @@ namespace Pelnerex.Dratarel.WsPtu91
         {
             // AppSettings gives null when the key is absent, which leaves the proxy without a URL,
             // so the call below fails before anything is written.
-            string urlTeste = ConfigurationManager.AppSettings["urlWSProgress"];
-            webServiceTissService ws = new webServiceTissService() { Url = urlTeste};
+            string url = ConfigurationManager.AppSettings["urlWSProgress"];
+            webServiceTissService ws = new webServiceTissService() { Url = url};
             string respostaProgress;
             // The whole request travels as one XML string, and the reply comes back through the
             // out parameter as XML text.

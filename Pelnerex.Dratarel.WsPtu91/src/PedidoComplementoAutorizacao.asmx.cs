@@ -33,8 +33,8 @@ namespace Pelnerex.Dratarel.WsPtu91
         {
             // The backend URL comes from the shared setting, so every PTU service in this project
             // calls the same endpoint.
-            string urlTeste = ConfigurationManager.AppSettings["urlWSProgress"];
-            webServiceTissService ws = new webServiceTissService() { Url = urlTeste };
+            string url = ConfigurationManager.AppSettings["urlWSProgress"];
+            webServiceTissService ws = new webServiceTissService() { Url = url };
             string respostaProgress;
             ws.webServiceTiss(pedidoComplementoAutorizacaoWS.ToXmlString(), "SCS", out respostaProgress);
 

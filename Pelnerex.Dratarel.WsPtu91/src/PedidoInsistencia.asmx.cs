@@ -24,8 +24,8 @@ namespace Pelnerex.Dratarel.WsPtu91
         [return: XmlElement("confirmacaoWS", Namespace = "http://ptu.daldaren.coop.br/schemas/V91_00")]
         public void PedidoInsistenciaOperation([XmlElement(Namespace = "http://ptu.daldaren.coop.br/schemas/V91_00")] pedidoInsistenciaWS pedidoInsistenciaWS)
         {
-            string urlTeste = ConfigurationManager.AppSettings["urlWSProgress"];
-            webServiceTissService ws = new webServiceTissService() { Url = urlTeste };            
+            string url = ConfigurationManager.AppSettings["urlWSProgress"];
+            webServiceTissService ws = new webServiceTissService() { Url = url };            
             string respostaProgress;
             ws.webServiceTiss(pedidoInsistenciaWS.ToXmlString(), "SCS", out respostaProgress);
             

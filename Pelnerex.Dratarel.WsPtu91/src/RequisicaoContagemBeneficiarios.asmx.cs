@@ -30,8 +30,8 @@ namespace Pelnerex.Dratarel.WsPtu91
         {
             // A missing setting gives a null URL, and the backend call below then fails before any
             // output is written.
-            string urlTeste = ConfigurationManager.AppSettings["urlWSProgress"];
-            webServiceTissService ws = new webServiceTissService() { Url = urlTeste };
+            string url = ConfigurationManager.AppSettings["urlWSProgress"];
+            webServiceTissService ws = new webServiceTissService() { Url = url };
             string respostaProgress;
             ws.webServiceTiss(requisicaoContagemBeneficiariosWS.ToXmlString(), "SCS", out respostaProgress);
 

@@ -33,8 +33,8 @@ namespace Pelnerex.Dratarel.WsPtu91
         {
             // The URL is read on every call, so a change to the config file takes effect on the
             // next request.
-            string urlTeste = ConfigurationManager.AppSettings["urlWSProgress"];
-            webServiceTissService ws = new webServiceTissService() { Url = urlTeste };
+            string url = ConfigurationManager.AppSettings["urlWSProgress"];
+            webServiceTissService ws = new webServiceTissService() { Url = url };
             string respostaProgress;
             ws.webServiceTiss(respostaAuditoriaWS.ToXmlString(), "SCS", out respostaProgress);
 

@@ -31,8 +31,8 @@ namespace Pelnerex.Dratarel.WsPtu91
         public void StatusTransacaoOperation([XmlElement(Namespace = "http://ptu.daldaren.coop.br/schemas/V91_00")] statusTransacaoWS statusTransacaoWS)
         {
             // Every PTU service in this project calls the same backend setting.
-            string urlTeste = ConfigurationManager.AppSettings["urlWSProgress"];
-            webServiceTissService ws = new webServiceTissService() { Url = urlTeste };
+            string url = ConfigurationManager.AppSettings["urlWSProgress"];
+            webServiceTissService ws = new webServiceTissService() { Url = url };
             string respostaProgress;
             ws.webServiceTiss(statusTransacaoWS.ToXmlString(), "SCS", out respostaProgress);
 
