@@ -43,12 +43,12 @@ namespace Pelnerex.Dratarel.WsTiss30301
             // The serialized request is both logged and forwarded, so the back office receives
             // exactly the XML that was logged.
             var logReq = cancelaGuiaWS.ToXmlString();
-            string path1 = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
+            string path = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
             // The file name has one-second resolution, so two calls in the same second share a
             // file, e.g. 20240101120000tissCancelaGuia.log.
-            String nomeArq1 = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissCancelaGuia.log";
+            String nomeArq = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissCancelaGuia.log";
 
-            LogWs.GeraLogWebService(path1, nomeArq1, logReq);
+            LogWs.GeraLogWebService(path, nomeArq, logReq);
 
             #endregion
 
@@ -68,7 +68,7 @@ namespace Pelnerex.Dratarel.WsTiss30301
             #region Log
 
             // Appended to the same file after two blank lines, so request and reply sit together.
-            LogWs.GeraLogWebService(path1, nomeArq1, Environment.NewLine + Environment.NewLine + reciboCancelaGuiaWS.ToXmlString());
+            LogWs.GeraLogWebService(path, nomeArq, Environment.NewLine + Environment.NewLine + reciboCancelaGuiaWS.ToXmlString());
 
             #endregion
 

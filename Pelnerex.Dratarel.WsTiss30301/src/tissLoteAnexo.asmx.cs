@@ -41,12 +41,12 @@ namespace Pelnerex.Dratarel.WsTiss30301
             // The same XML string is logged and forwarded, so the log shows what the back office
             // received.
             var logReq = loteAnexoWS.ToXmlString();
-            string path1 = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
+            string path = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
             // Second-resolution timestamp, so concurrent calls in the same second write to one
             // file.
-            String nomeArq1 = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissLoteAnexo.log";
+            String nomeArq = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissLoteAnexo.log";
 
-            WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, logReq);
+            WsUtil.LogWs.GeraLogWebService(path, nomeArq, logReq);
 
             #endregion
 
@@ -66,7 +66,7 @@ namespace Pelnerex.Dratarel.WsTiss30301
             #region Log
 
             // Two newlines separate the reply from the request already written to this file.
-            WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, Environment.NewLine + Environment.NewLine + protocoloRecebimentoAnexoWS.ToXmlString());
+            WsUtil.LogWs.GeraLogWebService(path, nomeArq, Environment.NewLine + Environment.NewLine + protocoloRecebimentoAnexoWS.ToXmlString());
 
             #endregion
 

@@ -40,12 +40,12 @@ namespace Pelnerex.Dratarel.WsTiss30301
 
             // The logged XML is the same string sent to the back office.
             var logReq = loteGuiasWS.ToXmlString();
-            string path1 = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
+            string path = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
             // Files are named per second, e.g. 20240101120000tissLoteGuias.log; calls in the same
             // second share one.
-            String nomeArq1 = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissLoteGuias.log";
+            String nomeArq = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissLoteGuias.log";
 
-            WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, logReq);
+            WsUtil.LogWs.GeraLogWebService(path, nomeArq, logReq);
 
             #endregion
 
@@ -65,7 +65,7 @@ namespace Pelnerex.Dratarel.WsTiss30301
 
                 #region Log
 
-                WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, Environment.NewLine + Environment.NewLine + protocoloRecebimentoWS.ToXmlString());
+                WsUtil.LogWs.GeraLogWebService(path, nomeArq, Environment.NewLine + Environment.NewLine + protocoloRecebimentoWS.ToXmlString());
 
                 #endregion
 

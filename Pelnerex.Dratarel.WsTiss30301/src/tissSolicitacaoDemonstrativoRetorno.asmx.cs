@@ -41,12 +41,12 @@ namespace Pelnerex.Dratarel.WsTiss30301
 
             // The request XML is logged and then sent unchanged to the back office.
             var logReq = solicitacaoDemonstrativoRetornoWS.ToXmlString();
-            string path1 = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
+            string path = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
             // Second-resolution file name; requests within the same second append to the same
             // file.
-            String nomeArq1 = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissSolicitacaoDemonstrativoRetorno.log";
+            String nomeArq = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissSolicitacaoDemonstrativoRetorno.log";
 
-            WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, logReq);
+            WsUtil.LogWs.GeraLogWebService(path, nomeArq, logReq);
 
             #endregion
 
@@ -65,7 +65,7 @@ namespace Pelnerex.Dratarel.WsTiss30301
             #region Log
 
             // The reply follows the request in the same file, separated by a blank line.
-            WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, Environment.NewLine + Environment.NewLine + demonstrativoRetornoWS.ToXmlString());
+            WsUtil.LogWs.GeraLogWebService(path, nomeArq, Environment.NewLine + Environment.NewLine + demonstrativoRetornoWS.ToXmlString());
 
             #endregion
 

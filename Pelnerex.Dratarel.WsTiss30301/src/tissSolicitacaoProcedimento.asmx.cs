@@ -46,12 +46,12 @@ namespace Pelnerex.Dratarel.WsTiss30301
 
                 // The same XML is both logged and forwarded to the back office.
                 var logReq = solicitacaoProcedimentoWS.ToXmlString();
-                string path1 = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
+                string path = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
                 // Named per second, e.g. 20240101120000tissSolicitacaoProcedimento.log; concurrent
                 // calls collide on one file.
-                String nomeArq1 = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissSolicitacaoProcedimento.log";
+                String nomeArq = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissSolicitacaoProcedimento.log";
 
-                WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, logReq);
+                WsUtil.LogWs.GeraLogWebService(path, nomeArq, logReq);
 
                 #endregion
 
@@ -67,7 +67,7 @@ namespace Pelnerex.Dratarel.WsTiss30301
 
                 #region Log
 
-                WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, Environment.NewLine + Environment.NewLine + autorizacaoProcedimentoWS.ToXmlString());
+                WsUtil.LogWs.GeraLogWebService(path, nomeArq, Environment.NewLine + Environment.NewLine + autorizacaoProcedimentoWS.ToXmlString());
 
                 #endregion
 

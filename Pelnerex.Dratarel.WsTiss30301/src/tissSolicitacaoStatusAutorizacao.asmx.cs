@@ -39,11 +39,11 @@ namespace Pelnerex.Dratarel.WsTiss30301
 
             // The logged request is exactly what is sent to the back office.
             var logReq = solicitacaoStatusAutorizacaoWS.ToXmlString();
-            string path1 = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
+            string path = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
             // Second-resolution file names, so simultaneous queries share a file.
-            String nomeArq1 = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissSolicitacaoStatusAutorizacao.log";
+            String nomeArq = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissSolicitacaoStatusAutorizacao.log";
 
-            WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, logReq);
+            WsUtil.LogWs.GeraLogWebService(path, nomeArq, logReq);
 
             #endregion
 
@@ -61,7 +61,7 @@ namespace Pelnerex.Dratarel.WsTiss30301
             #region Log
 
             // The reply is appended after a blank line, next to its request.
-            WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, Environment.NewLine + Environment.NewLine + situacaoAutorizacaoWS.ToXmlString());
+            WsUtil.LogWs.GeraLogWebService(path, nomeArq, Environment.NewLine + Environment.NewLine + situacaoAutorizacaoWS.ToXmlString());
 
             #endregion
 

@@ -42,12 +42,12 @@ namespace Pelnerex.Dratarel.WsTiss30301
 
             // The request XML is logged and forwarded as the same string.
             var logReq = solicitacaoStatusProtocoloWS.ToXmlString();
-            string path1 = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
+            string path = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
             // The file name is unique only to the second; calls in the same second write to one
             // log.
-            String nomeArq1 = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissSolicitacaoStatusProtocolo.log";
+            String nomeArq = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissSolicitacaoStatusProtocolo.log";
 
-            WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, logReq);
+            WsUtil.LogWs.GeraLogWebService(path, nomeArq, logReq);
 
             #endregion
 
@@ -66,7 +66,7 @@ namespace Pelnerex.Dratarel.WsTiss30301
             #region Log
 
             // Two newlines separate the reply from the request in the shared file.
-            WsUtil.LogWs.GeraLogWebService(path1, nomeArq1, Environment.NewLine + Environment.NewLine + situacaoProtocoloWS.ToXmlString());
+            WsUtil.LogWs.GeraLogWebService(path, nomeArq, Environment.NewLine + Environment.NewLine + situacaoProtocoloWS.ToXmlString());
 
             #endregion
 

@@ -38,12 +38,12 @@ namespace Pelnerex.Dratarel.WsTiss30301
 
             // The same XML string is logged and then sent to the back office.
             var logReq = pedidoElegibilidadeWS.ToXmlString();
-            string path1 = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
+            string path = HttpContext.Current.Server.MapPath(".") + "\\logs\\";
             // Named per second, e.g. 20240101120000tissVerificaElegibilidade.log; calls within one
             // second share it.
-            String nomeArq1 = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissVerificaElegibilidade.log";
+            String nomeArq = DateTime.Now.ToString("yyyyMMddHHmmss") + "tissVerificaElegibilidade.log";
 
-            LogWs.GeraLogWebService(path1, nomeArq1, logReq);
+            LogWs.GeraLogWebService(path, nomeArq, logReq);
 
             #endregion
 
@@ -61,7 +61,7 @@ namespace Pelnerex.Dratarel.WsTiss30301
             #region Log
 
             // The reply is appended after a blank line, beneath its request.
-            LogWs.GeraLogWebService(path1, nomeArq1, Environment.NewLine + Environment.NewLine + respostaElegibilidadeWS.ToXmlString());
+            LogWs.GeraLogWebService(path, nomeArq, Environment.NewLine + Environment.NewLine + respostaElegibilidadeWS.ToXmlString());
 
             #endregion
 
