@@ -30,13 +30,11 @@ namespace Pelnerex.Dratarel.WsTiss30302
             // The request is serialized back to an XML string rather than passed as an object, so
             // the processor receives one shape for every operation; "CANCELA_GUIA" is the key it
             // uses to choose the handling, and renaming it breaks routing.
-            var response =
+            return
                 WebServiceProgress.Send<reciboCancelaGuiaWS>(
                     cancelaGuiaWS.ToXmlString(),
                     "CANCELA_GUIA"
                 );
-
-            return response;
 
         }
     }
@@ -56,13 +54,11 @@ namespace Pelnerex.Dratarel.WsTiss30302
             // The operation code "ENVIO_ANEXO" selects attachment-batch handling in the shared
             // processor, and the type argument fixes which reply type the processor must
             // deserialize into.
-            var response = 
+            return
                 WebServiceProgress.Send<protocoloRecebimentoAnexoWS>(
                     loteAnexoWS.ToXmlString(), 
                     "ENVIO_ANEXO"
                 );
-
-            return response;
         }
     }
 
@@ -80,13 +76,11 @@ namespace Pelnerex.Dratarel.WsTiss30302
             
             // "ENVIO_LOTE_GUIAS" routes claim batches; the reply is a receipt protocol for the
             // batch, not the result of processing the claims.
-            var response = 
+            return
                 WebServiceProgress.Send<protocoloRecebimentoWS>(
                     loteGuiasWS.ToXmlString(), 
                     "ENVIO_LOTE_GUIAS"
                 );
-
-            return response;
         }
     }
 
@@ -103,13 +97,11 @@ namespace Pelnerex.Dratarel.WsTiss30302
             
             // "SOLIC_DEMONSTRATIVO_RETORNO" requests a payment statement; the processor must
             // return XML that deserializes to demonstrativoRetornoWS.
-            var response = 
+            return
                 WebServiceProgress.Send<demonstrativoRetornoWS>(
                     solicitacaoDemonstrativoRetornoWS.ToXmlString(), 
                     "SOLIC_DEMONSTRATIVO_RETORNO"
                 );
-
-            return response;
         }
     }
 
@@ -126,13 +118,11 @@ namespace Pelnerex.Dratarel.WsTiss30302
             
             // "SOLICITACAO_PROCEDIMENTOS" routes authorization requests; the authorization
             // decision comes back in autorizacaoProcedimentoWS.
-            var response = 
+            return
                 WebServiceProgress.Send<autorizacaoProcedimentoWS>(
                     solicitacaoProcedimentoWS.ToXmlString(), 
                     "SOLICITACAO_PROCEDIMENTOS"
                 );
-
-            return response;
         }
 
     }
@@ -149,13 +139,11 @@ namespace Pelnerex.Dratarel.WsTiss30302
             
             // "SOLICITA_STATUS_AUTORIZACAO" queries the state of an earlier authorization; the
             // string must match the processor's code exactly.
-            var response = 
+            return
                 WebServiceProgress.Send<situacaoAutorizacaoWS>(
                     solicitacaoStatusAutorizacaoWS.ToXmlString(), 
                     "SOLICITA_STATUS_AUTORIZACAO"
                 );
-
-            return response;
         }
     }
 
@@ -174,13 +162,11 @@ namespace Pelnerex.Dratarel.WsTiss30302
             
             // "SOLIC_STATUS_PROTOCOLO" queries the state of a previously received protocol; note
             // the code spelling differs from the authorization status code.
-            var response = 
+            return
                 WebServiceProgress.Send<situacaoProtocoloWS>(
                     solicitacaoStatusProtocoloWS.ToXmlString(), 
                     "SOLIC_STATUS_PROTOCOLO"
                 );
-
-            return response;
         }
     }
 
@@ -197,13 +183,11 @@ namespace Pelnerex.Dratarel.WsTiss30302
             // "VERIFICA_ELEGIBILIDADE" routes eligibility checks; every operation follows the same
             // serialize, send and return pattern, so new operations need only a new code and reply
             // type.
-            var response = 
+            return
                 WebServiceProgress.Send<respostaElegibilidadeWS>(
                     pedidoElegibilidadeWS.ToXmlString(),
                     "VERIFICA_ELEGIBILIDADE"
                 );
-
-            return response;
         }
     }
 
