@@ -17,8 +17,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboCancelaGuiaWS tissCancelaGuia_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.cancelaGuiaWS cancelaGuiaWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.cancelaGuiaWS>(cancelaGuiaWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboCancelaGuiaWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboCancelaGuiaWS>(content, "CANCELA_GUIA");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboCancelaGuiaWS>(content, "CANCELA_GUIA");
         }
     }
 
@@ -34,8 +33,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboComunicacaoWS tissComunicacaoBeneficiario_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.comunicacaoBeneficiarioWS comunicacaoBeneficiarioWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.comunicacaoBeneficiarioWS>(comunicacaoBeneficiarioWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboComunicacaoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboComunicacaoWS>(content, "COMUNICACAO_BENEFICIARIO");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.reciboComunicacaoWS>(content, "COMUNICACAO_BENEFICIARIO");
         }
     }
 
@@ -52,8 +50,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoAnexoWS tissLoteAnexo_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.loteAnexoWS loteAnexoWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.loteAnexoWS>(loteAnexoWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoAnexoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoAnexoWS>(content, "ENVIO_ANEXO");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoAnexoWS>(content, "ENVIO_ANEXO");
         }
     }
 
@@ -71,8 +68,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoWS tissLoteGuias_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.loteGuiasWS loteGuiasWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.loteGuiasWS>(loteGuiasWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoWS>(content, "ENVIO_LOTE_GUIAS");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoWS>(content, "ENVIO_LOTE_GUIAS");
         }
     }
 
@@ -88,8 +84,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoRecursoWS tissRecursoGlosa_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.loteRecursoGlosaWS loteRecursoGlosaWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.loteRecursoGlosaWS>(loteRecursoGlosaWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoRecursoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoRecursoWS>(content, "RECURSO_GLOSA");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.protocoloRecebimentoRecursoWS>(content, "RECURSO_GLOSA");
         }
     }
 
@@ -106,8 +101,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.demonstrativoRetornoWS tissSolicitacaoDemonstrativoRetorno_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoDemonstrativoRetornoWS solicitacaoDemonstrativoRetornoWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoDemonstrativoRetornoWS>(solicitacaoDemonstrativoRetornoWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.demonstrativoRetornoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.demonstrativoRetornoWS>(content, "SOLIC_DEMONSTRATIVO_RETORNO");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.demonstrativoRetornoWS>(content, "SOLIC_DEMONSTRATIVO_RETORNO");
         }
     }
 
@@ -124,8 +118,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.autorizacaoProcedimentoWS tissSolicitacaoProcedimento_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoProcedimentoWS solicitacaoProcedimentoWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoProcedimentoWS>(solicitacaoProcedimentoWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.autorizacaoProcedimentoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.autorizacaoProcedimentoWS>(content, "SOLICITACAO_PROCEDIMENTOS");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.autorizacaoProcedimentoWS>(content, "SOLICITACAO_PROCEDIMENTOS");
         }
     }
 
@@ -141,8 +134,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoAutorizacaoWS tissSolicitacaoStatusAutorizacao_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoStatusAutorizacaoWS solicitacaoStatusAutorizacaoWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoStatusAutorizacaoWS>(solicitacaoStatusAutorizacaoWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoAutorizacaoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoAutorizacaoWS>(content, "SOLICITA_STATUS_AUTORIZACAO");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoAutorizacaoWS>(content, "SOLICITA_STATUS_AUTORIZACAO");
         }
     }
 
@@ -161,8 +153,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloWS tissSolicitacaoStatusProtocolo_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoStatusProtocoloWS solicitacaoStatusProtocoloWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoStatusProtocoloWS>(solicitacaoStatusProtocoloWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloWS>(content, "SOLIC_STATUS_PROTOCOLO");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloWS>(content, "SOLIC_STATUS_PROTOCOLO");
         }
     }
 
@@ -178,8 +169,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloRecursoWS tissSolicitacaoStatusProtocoloRecurso_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoStatusRecursoGlosaWS solicitacaoStatusRecursoGlosaWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.solicitacaoStatusRecursoGlosaWS>(solicitacaoStatusRecursoGlosaWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloRecursoWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloRecursoWS>(content, "SOLIC_STATUS_RECURSO_GLOSA");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.situacaoProtocoloRecursoWS>(content, "SOLIC_STATUS_RECURSO_GLOSA");
         }
     }
 
@@ -195,8 +185,7 @@ namespace Pelnerex.Dratarel.WsTiss30500
         [WebMethod]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.respostaElegibilidadeWS tissVerificaElegibilidade_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.pedidoElegibilidadeWS pedidoElegibilidadeWS) {
             string content = XmlTools.ToXmlString<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.pedidoElegibilidadeWS>(pedidoElegibilidadeWS);
-            Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.respostaElegibilidadeWS result = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.respostaElegibilidadeWS>(content, "VERIFICA_ELEGIBILIDADE");
-            return result;
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30500.respostaElegibilidadeWS>(content, "VERIFICA_ELEGIBILIDADE");
         }
     }
 }
