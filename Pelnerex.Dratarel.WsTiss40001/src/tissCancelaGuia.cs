@@ -18,11 +18,10 @@ namespace Pelnerex.Dratarel.WsTiss40001 {
         [return: System.Xml.Serialization.XmlElementAttribute("reciboCancelaGuiaWS", Namespace="http://www.ans.gov.br/padroes/tiss/schemas")]
         [SoapDocumentMethodAttribute("", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.reciboCancelaGuiaWS tissCancelaGuia_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.cancelaGuiaWS cancelaGuiaWS) {
-            var retorno = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.reciboCancelaGuiaWS>(
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.reciboCancelaGuiaWS>(
                 cancelaGuiaWS.ToXmlString(),
                 "CANCELA_GUIA"
             );
-            return retorno;
         }
     }
 }

@@ -19,11 +19,10 @@ namespace Pelnerex.Dratarel.WsTiss40001 {
         [return: System.Xml.Serialization.XmlElementAttribute("protocoloRecebimentoAnexoWS", Namespace="http://www.ans.gov.br/padroes/tiss/schemas")]
         [SoapDocumentMethodAttribute("", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.protocoloRecebimentoAnexoWS tissLoteAnexo_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.loteAnexoWS loteAnexoWS) {
-            var retorno = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.protocoloRecebimentoAnexoWS>(
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.protocoloRecebimentoAnexoWS>(
                 loteAnexoWS.ToXmlString(),
                 "ENVIO_ANEXO"
             );
-            return retorno;
         }
     }
 }

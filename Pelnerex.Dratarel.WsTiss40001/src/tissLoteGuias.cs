@@ -20,11 +20,10 @@ namespace Pelnerex.Dratarel.WsTiss40001 {
         [return: System.Xml.Serialization.XmlElementAttribute("protocoloRecebimentoWS", Namespace="http://www.ans.gov.br/padroes/tiss/schemas")]
         [SoapDocumentMethodAttribute("", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.protocoloRecebimentoWS tissLoteGuias_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.loteGuiasWS loteGuiasWS) {
-            var retorno = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.protocoloRecebimentoWS>(
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.protocoloRecebimentoWS>(
                 loteGuiasWS.ToXmlString(),
                 "ENVIO_LOTE_GUIAS"
             );
-            return retorno;
         }
     }
 }

@@ -21,11 +21,10 @@ namespace Pelnerex.Dratarel.WsTiss40001 {
         [return: System.Xml.Serialization.XmlElementAttribute("situacaoProtocoloWS", Namespace="http://www.ans.gov.br/padroes/tiss/schemas")]
         [SoapDocumentMethodAttribute("", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.situacaoProtocoloWS tissSolicitacaoStatusProtocolo_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.solicitacaoStatusProtocoloWS solicitacaoStatusProtocoloWS) {
-            var retorno = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.situacaoProtocoloWS>(
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.situacaoProtocoloWS>(
                 solicitacaoStatusProtocoloWS.ToXmlString(),
                 "SOLIC_STATUS_PROTOCOLO"
             );
-            return retorno;
         }
     }
 }

@@ -18,11 +18,10 @@ namespace Pelnerex.Dratarel.WsTiss40001 {
         [return: System.Xml.Serialization.XmlElementAttribute("situacaoProtocoloRecursoWS", Namespace="http://www.ans.gov.br/padroes/tiss/schemas")]
         [SoapDocumentMethodAttribute("", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.situacaoProtocoloRecursoWS tissSolicitacaoStatusProtocoloRecurso_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.solicitacaoStatusRecursoGlosaWS solicitacaoStatusRecursoGlosaWS) {
-            var retorno = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.situacaoProtocoloRecursoWS>(
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.situacaoProtocoloRecursoWS>(
                 solicitacaoStatusRecursoGlosaWS.ToXmlString(),
                 "SOLIC_STATUS_RECURSO_GLOSA"
             );
-            return retorno;
         }
     }
 }

@@ -18,11 +18,10 @@ namespace Pelnerex.Dratarel.WsTiss40001 {
         [return: System.Xml.Serialization.XmlElementAttribute("respostaElegibilidadeWS", Namespace="http://www.ans.gov.br/padroes/tiss/schemas")]
         [SoapDocumentMethodAttribute("", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
         public Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.respostaElegibilidadeWS tissVerificaElegibilidade_Operation([System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ans.gov.br/padroes/tiss/schemas")] Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.pedidoElegibilidadeWS pedidoElegibilidadeWS) {
-            var retorno = WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.respostaElegibilidadeWS>(
+            return WebServiceProgress.Send<Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001.respostaElegibilidadeWS>(
                 pedidoElegibilidadeWS.ToXmlString(),
                 "VERIFICA_ELEGIBILIDADE"
             );
-            return retorno;
         }
     }
 }
