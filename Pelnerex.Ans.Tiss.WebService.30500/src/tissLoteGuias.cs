@@ -93,9 +93,9 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                     {
                         dadosPrestador = new ct_contratadoDados()
                         {
-                            ItemElementName = ((ct_contratadoDados)ctm_ConsultaGuia.contratadoExecutante).ItemElementName,
+                            ItemElementName = ctm_ConsultaGuia.contratadoExecutante.ItemElementName,
                             Item = ctm_ConsultaGuia?.contratadoExecutante.Item,
-                            nomeContratado = ((ct_contratadoDados)ctm_ConsultaGuia.contratadoExecutante).nomeContratado
+                            nomeContratado = ctm_ConsultaGuia.contratadoExecutante.nomeContratado
                         },
                         dataEnvioLote = ctm_ConsultaGuia.dadosAtendimento.dataAtendimento,
                         detalheProtocolo = new ct_protocoloDetalhe()
