@@ -64,7 +64,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
             File.Delete(Path.Combine(pathReturn, filename));
             var retorno = new RetornoSpSadt(txtRetorno, separator);
 
-            var cancelaGuia = new reciboCancelaGuiaWS()
+            return new reciboCancelaGuiaWS()
             {
                 
                 cabecalho = new cabecalhoTransacao()
@@ -103,7 +103,6 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                     }
                 }
             };
-            return cancelaGuia;
         }
     }
 }

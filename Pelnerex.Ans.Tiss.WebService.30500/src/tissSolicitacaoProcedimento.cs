@@ -116,7 +116,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
 
             }
 
-            var autorizacao = new autorizacaoProcedimentoWS()
+            return new autorizacaoProcedimentoWS()
             {
                 cabecalho = new cabecalhoTransacao()
                 {
@@ -159,8 +159,6 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                     }
                 }
             };
-
-            return autorizacao;
         }
     }
 }
