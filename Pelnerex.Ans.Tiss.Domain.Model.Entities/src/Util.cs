@@ -12,7 +12,7 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
         {
             // The header uses SOLIC_STATUS_PROTOCOLO as its transaction type and a fixed
             // sequence "1", and the body is a status-protocol request.
-            solicitacaoStatusProtocoloWS source =
+            return
                 new solicitacaoStatusProtocoloWS()
                 {
                     cabecalho =
@@ -30,8 +30,6 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
                         }
                     }
                 };
-
-            return source;
         }
 
         public static solicitacaoDemonstrativoRetornoWS GetSolicitacaoDemonstrativoRetorno(
@@ -122,12 +120,11 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
             string numeroGuiaPrestador
         )
         {
-            ct_guiaCabecalho ctGuiaCabecalho = new ct_guiaCabecalho()
+            return new ct_guiaCabecalho()
             {
                 registroANS = convenioRegistroAns,
                 numeroGuiaPrestador = numeroGuiaPrestador
             };
-            return ctGuiaCabecalho;
         }
 
         public static ct_beneficiarioDados GetCtBeneficiarioDados(
@@ -137,7 +134,7 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
             bool atendimentoRn
         )
         {
-            ct_beneficiarioDados ctBeneficiarioDados = new ct_beneficiarioDados()
+            return new ct_beneficiarioDados()
             {
                 numeroCarteira = beneficiarioNumeroCartao,
                 atendimentoRN = BoolToSimNao(source: atendimentoRn),
@@ -145,7 +142,6 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
                 numeroCNS = beneficiarioNumeroCns,
                 identificadorBeneficiario = null
             };
-            return ctBeneficiarioDados;
         }
 
         public static ct_solicitacaoProcedimento GetCtSolicitacaoProcedimento(
@@ -160,7 +156,7 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
         {
             // Builds an SP/SADT request that holds exactly one procedure. numeroGuiaPrincipal,
             // indicacaoClinica, anexoClinico and observacao are left null.
-            ct_solicitacaoProcedimento solicitacaoProcedimento = new ct_solicitacaoProcedimento()
+            return new ct_solicitacaoProcedimento()
             {
                 Item = new ctm_spsadtSolicitacaoGuia()
                 {
@@ -195,7 +191,6 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
                     observacao = null
                 }
             };
-            return solicitacaoProcedimento;
         }
 
         public static ctm_spsadtSolicitacaoGuiaDadosSolicitante GetCtmSpsadtSolicitacaoGuiaDadosSolicitante(
@@ -209,8 +204,7 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
             int profissionalCbo
         )
         {
-            ctm_spsadtSolicitacaoGuiaDadosSolicitante
-                ctmSpsadtSolicitacaoGuiaDadosSolicitante =
+            return
                     new ctm_spsadtSolicitacaoGuiaDadosSolicitante()
                     {
                         contratadoSolicitante = new ct_contratadoDados()
@@ -228,7 +222,6 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
                             CBOS = IntToEnumCbo(profissionalCbo)
                         }
                     };
-            return ctmSpsadtSolicitacaoGuiaDadosSolicitante;
         }
 
         #region enum parsers
@@ -394,11 +387,9 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
             {
                 return null;
             }
-            string ret = string.Empty;
             // Formats one reason as "Glosa: <code>-<description>" with no trailing separator,
             // unlike the array version.
-            ret = motivoGlosa.codigoGlosa.ToString().Replace("Item", "Glosa: ") + "-" + motivoGlosa.descricaoGlosa;
-            return ret;
+            return motivoGlosa.codigoGlosa.ToString().Replace("Item", "Glosa: ") + "-" + motivoGlosa.descricaoGlosa;
         }
 
         public static dm_viaDeAcesso ViaAcessoParse(int source)
