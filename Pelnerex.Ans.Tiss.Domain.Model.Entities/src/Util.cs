@@ -248,12 +248,12 @@ namespace Pelnerex.Ans.Tiss.Domain.Model.Entities.V30500
             // Stripping "Item" assumes each member name is "Item" followed by digits; if nothing
             // is left, null is returned instead of letting Convert.ToInt32 throw on an empty
             // string.
-            var stringTest = source.ToString().Replace("Item", string.Empty);
-            if (string.IsNullOrWhiteSpace(stringTest))
+            var codigo = source.ToString().Replace("Item", string.Empty);
+            if (string.IsNullOrWhiteSpace(codigo))
             {
                 return null;
             }
-            return System.Convert.ToInt32(stringTest);
+            return System.Convert.ToInt32(codigo);
         }
 
         public static int ToInt(this dm_statusSolicitacao source)
