@@ -76,7 +76,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                 try
                 {
                     // ReSharper disable once PossibleNullReferenceException
-                    var mensagemTiss = (mensagemTISS)xml.XmlToObject<mensagemTISS>();
+                    var mensagemTiss = xml.XmlToObject<mensagemTISS>();
 
                     // An envelope of any other transaction type is rejected here, before its body
                     // is cast to the batch shape.
@@ -131,7 +131,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
             NumeroLote = loteGuiasWs.loteGuias.numeroLote;
 
             // guiasTISS is typed loosely, so it is converted before its Items can be read.
-            if (!((object)loteGuiasWs.loteGuias.guiasTISS)
+            if (!loteGuiasWs.loteGuias.guiasTISS
                 .TryParseTo<Entidades.TissV30201.ctm_guiaLoteGuiasTISS>(out var ctGuiasGuiaFaturamentoV201))
             {
                 Mensagens.Add("Não foi possível converter para 'ct_guiasGuiaFaturamento'");
