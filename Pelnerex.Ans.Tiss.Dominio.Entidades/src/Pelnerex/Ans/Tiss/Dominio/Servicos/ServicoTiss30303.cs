@@ -271,8 +271,8 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
             }
 
             // Número do Protocolo
-            var item1 = protocoloRecebimentoWS.recebimentoLote.Item as ct_protocoloRecebimento;
-            var detalheProtocolo = item1?.detalheProtocolo;
+            var protocoloRecebimento = protocoloRecebimentoWS.recebimentoLote.Item as ct_protocoloRecebimento;
+            var detalheProtocolo = protocoloRecebimento?.detalheProtocolo;
             NumeroProtocolo = detalheProtocolo?.numeroProtocolo;
             // Only the first protocol-level rejection reason is recorded, and the per-claim data
             // is then not read.
@@ -285,7 +285,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
             }
 
             // Deve ter Nº da Guia Operadora para cada Guia informada
-            var items = item1?.detalheProtocolo?.dadosGuiasProtocolo?.Items;
+            var items = protocoloRecebimento?.detalheProtocolo?.dadosGuiasProtocolo?.Items;
             if (items?[0].GetType() != typeof(ct_guiaDados))
             {
                 Mensagens.Add($"Não foi encontrado 'ct_guiaDados'");
