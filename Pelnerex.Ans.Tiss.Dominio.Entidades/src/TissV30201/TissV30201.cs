@@ -23,10 +23,10 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201 {
         private assinaturaDigital assinaturaDigitalField;
         
         public solicitacaoDemonstrativoRetornoWS GetSolicitacaoDemonstrativoRetorno(string contratadoNome, string contratadoCodigoNaOperadora, string convenioRegistroAns, string numeroProtocolo) {
-            var proc = new solicitacaoDemonstrativoRetornoWS();
-            proc.cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoCodigoNaOperadora, convenioRegistroAns,ItemChoiceType.codigoPrestadorNaOperadora);
+            var solicitacao = new solicitacaoDemonstrativoRetornoWS();
+            solicitacao.cabecalho = Util.RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO, "1", contratadoCodigoNaOperadora, convenioRegistroAns,ItemChoiceType.codigoPrestadorNaOperadora);
 
-            proc.solicitacaoDemonstrativoRetorno = new ct_demonstrativoSolicitacao {
+            solicitacao.solicitacaoDemonstrativoRetorno = new ct_demonstrativoSolicitacao {
                 Item = new ct_demonstrativoSolicitacaoDemonstrativoAnalise {
                     dadosPrestador = new ct_contratadoDados {
                         Item = contratadoCodigoNaOperadora,
@@ -38,7 +38,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201 {
                 }
             };
 
-            return proc;
+            return solicitacao;
         }
         
         /// <remarks/>

@@ -12,9 +12,9 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001
 
         public static solicitacaoStatusProtocoloWS GetSolicitacaoStatusProtocolo(string contratadoCodigoNaOperadora, string convenioRegistroAns, string numeroProtocolo)
         {
-            var ssp = new solicitacaoStatusProtocoloWS();
-            ssp.cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO, "1", contratadoCodigoNaOperadora, convenioRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora);
-            ssp.solicitacaoStatusProtocolo = new ct_protocoloSolicitacaoStatus()
+            var solicitacao = new solicitacaoStatusProtocoloWS();
+            solicitacao.cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO, "1", contratadoCodigoNaOperadora, convenioRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora);
+            solicitacao.solicitacaoStatusProtocolo = new ct_protocoloSolicitacaoStatus()
             {
                 numeroProtocolo = numeroProtocolo,
                 dadosPrestador = new ct_contratadoDados()
@@ -23,7 +23,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001
                     ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora
                 }
             };
-            return ssp;
+            return solicitacao;
         }
 
         public static solicitacaoDemonstrativoRetornoWS GetSolicitacaoDemonstrativoRetorno(string contratadoCodigoNaOperadora, string convenioRegistroAns, string numeroProtocolo)
