@@ -106,8 +106,8 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
 
             // An XmlRootAttribute with no Namespace set, so the copy converted to T is not tied to
             // the message's own root settings.
-            var xmlSerializer = new XmlRootAttribute();
-            var ansTiss = XmlTools.ToXmlString(source, xmlSerializer);
+            var xmlRootAttribute = new XmlRootAttribute();
+            var ansTiss = XmlTools.ToXmlString(source, xmlRootAttribute);
             // T must be XML-compatible with the message: elements that do not match T's members
             // are dropped, and a mismatched root makes the conversion fail.
             return XmlTools.XmlToObject<T>(ansTiss);
@@ -117,8 +117,8 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
         {
             xmlPadraoTiss = source.ToXmlString();
 
-            var xmlSerializer = new XmlRootAttribute();
-            var ansTiss = XmlTools.ToXmlString(source, xmlSerializer);
+            var xmlRootAttribute = new XmlRootAttribute();
+            var ansTiss = XmlTools.ToXmlString(source, xmlRootAttribute);
             return XmlTools.XmlToObject<T>(ansTiss);
         }
 
@@ -126,8 +126,8 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
         {
             xmlPadraoTiss = source.ToXmlString();
 
-            var xmlSerializer = new XmlRootAttribute();
-            var ansTiss = XmlTools.ToXmlString(source, xmlSerializer);
+            var xmlRootAttribute = new XmlRootAttribute();
+            var ansTiss = XmlTools.ToXmlString(source, xmlRootAttribute);
             return XmlTools.XmlToObject<T>(ansTiss);
         }
 
@@ -135,8 +135,8 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
         {
             xmlPadraoTiss = source.ToXmlString();
 
-            var xmlSerializer = new XmlRootAttribute();
-            var ansTiss = XmlTools.ToXmlString(source, xmlSerializer);
+            var xmlRootAttribute = new XmlRootAttribute();
+            var ansTiss = XmlTools.ToXmlString(source, xmlRootAttribute);
             return XmlTools.XmlToObject<T>(ansTiss);
         }
 
@@ -144,8 +144,8 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
         {
             xmlPadraoTiss = source.ToXmlString();
 
-            var xmlSerializer = new XmlRootAttribute();
-            var ansTiss = XmlTools.ToXmlString(source, xmlSerializer);
+            var xmlRootAttribute = new XmlRootAttribute();
+            var ansTiss = XmlTools.ToXmlString(source, xmlRootAttribute);
             return XmlTools.XmlToObject<T>(ansTiss);
         }
 
@@ -155,11 +155,11 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
         /// </summary>
         public static T SerializePadraoTiss<T>(object obj, out string xmlPadraoTiss)
         {
-            var xmlSerializer = new XmlRootAttribute
+            var xmlRootAttribute = new XmlRootAttribute
             {
                 Namespace = "http://www.ans.gov.br/padroes/tiss/schemas"
             };
-            xmlPadraoTiss = obj.ToXmlString(xmlSerializer);
+            xmlPadraoTiss = obj.ToXmlString(xmlRootAttribute);
 
             return XmlTools.XmlToObject<T>(xmlPadraoTiss);
         }
