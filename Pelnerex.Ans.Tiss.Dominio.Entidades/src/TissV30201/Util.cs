@@ -13,7 +13,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
         /// </summary>
         public static solicitacaoStatusProtocoloWS GetSolicitacaoStatusProtocolo(string contratadoNome, string contratadoCodigoNaOperadora, string convenioRegistroAns, string numeroProtocolo)
         {
-            solicitacaoStatusProtocoloWS retorno = new solicitacaoStatusProtocoloWS
+            return new solicitacaoStatusProtocoloWS
             {
                 cabecalho = RetornaCabecalhoTransacao(
                                                         dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO,
@@ -33,8 +33,6 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
                     }
                 }
             };
-
-            return retorno;
         }
         #endregion
 
@@ -46,7 +44,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
         /// </summary>
         public static solicitacaoDemonstrativoRetornoWS GetSolicitacaoDemonstrativoRetorno(string contratadoNome, string contratadoCodigoNaOperadora, string convenioRegistroAns, string numeroProtocolo)
         {
-            solicitacaoDemonstrativoRetornoWS retorno = new solicitacaoDemonstrativoRetornoWS
+            return new solicitacaoDemonstrativoRetornoWS
             {
                 //Cabeçalho da transação
                 cabecalho = RetornaCabecalhoTransacao(
@@ -73,8 +71,6 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30201
                     }
                 },
             };
-
-            return retorno;
         }
         #endregion
 

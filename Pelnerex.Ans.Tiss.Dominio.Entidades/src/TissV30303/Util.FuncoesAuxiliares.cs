@@ -21,7 +21,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303
             string convenioRegistroAns,
             string numeroProtocolo)
         {
-            var result = new solicitacaoStatusProtocoloWS
+            return new solicitacaoStatusProtocoloWS
             {
                 cabecalho = RetornaCabecalhoTransacao(
                     dm_tipoTransacao.SOLIC_STATUS_PROTOCOLO,
@@ -40,8 +40,6 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303
                     }
                 }
             };
-
-            return result;
         }
 
         /// <summary>
@@ -56,7 +54,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303
         {
             // The provider code is written twice, once in the header origin and once in
             // dadosPrestador, so both must come from the same value.
-            var result = new solicitacaoDemonstrativoRetornoWS
+            return new solicitacaoDemonstrativoRetornoWS
             {
                 cabecalho = RetornaCabecalhoTransacao(
                     dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO,
@@ -79,8 +77,6 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30303
                     }
                 }
             };
-
-            return result;
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401
 		/// </summary>
 		public static solicitacaoDemonstrativoRetornoWS GetSolicitacaoDemonstrativoRetorno(string contratadoNome, string contratadoCodigoNaOperadora, string convenioRegistroAns, string numeroProtocolo)
         {
-            var solicitacaoDemonstrativoRetornoWS = new solicitacaoDemonstrativoRetornoWS
+            return new solicitacaoDemonstrativoRetornoWS
             {
                 cabecalho = RetornaCabecalhoTransacao(dm_tipoTransacao.SOLIC_DEMONSTRATIVO_RETORNO,
                                                     "1", contratadoCodigoNaOperadora, convenioRegistroAns, ItemChoiceType.codigoPrestadorNaOperadora),
@@ -55,8 +55,6 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30401
                     }
                 }
             };
-
-            return solicitacaoDemonstrativoRetornoWS;
         }
 
         /// <summary>

@@ -198,7 +198,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001
 
         public static ctm_spsadtSolicitacaoGuiaDadosSolicitante RetornaCtm_spsadtSolicitacaoGuiaDadosSolicitante(string codigoPrestadorNaOperadora, string profissionalNome, int profissionalConselhoProfissional, string profissionalNumeroConselho, int profissionalUfConselho, int profissionalCbo)
         {
-            ctm_spsadtSolicitacaoGuiaDadosSolicitante dadosSolicitante = new ctm_spsadtSolicitacaoGuiaDadosSolicitante()
+            return new ctm_spsadtSolicitacaoGuiaDadosSolicitante()
             {
                 contratadoSolicitante = new ct_contratadoDados()
                 {
@@ -214,7 +214,6 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40001
                     CBOS = IntToEnumCbo(profissionalCbo) // cbo
                 }
             };
-            return dadosSolicitante;
         }
 
         #endregion

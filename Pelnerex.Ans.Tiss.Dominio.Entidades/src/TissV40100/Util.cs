@@ -261,32 +261,27 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
             // Relies on the generated enum names being "Item" followed by the code's digits:
             // Item05 becomes "05", which parses to 5. Leading zeros are lost, so the reverse parse
             // must pad again. A name without that form throws FormatException.
-            var result = Convert.ToInt32(source.ToString().Replace("Item", ""));
-            return result;
+            return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
         public static int EnumIndicadorDebitoCreditoToInt(dm_debitoCreditoIndicador source)
         {
-            var result = Convert.ToInt32(source.ToString().Replace("Item", ""));
-            return result;
+            return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
         
         public static int EnumCodigoDebitoCreditoToInt(dm_debitoCreditoTipo source)
         {
-            var result = Convert.ToInt32(source.ToString().Replace("Item", ""));
-            return result;
+            return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
         public static int ToInt(this dm_tipoGlosa source)
         {
-            var result = Convert.ToInt32(source.ToString().Replace("Item", ""));
-            return result;   
+            return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
         public static int ToInt(this dm_statusSolicitacao source)
         {
-            var result = Convert.ToInt32(source.ToString().Replace("Item", ""));
-            return result;
+            return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
         public static dm_indicadorAcidente IndicacaoAcidenteParse(int source)
@@ -320,8 +315,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
 
         public static int ToInt(this dm_tabela source)
         {
-            var result = Convert.ToInt32(source.ToString().Replace("Item", ""));
-            return result;            
+            return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
         
         public static dm_conselhoProfissional IntToEnumConselhoProfissional(int source)
@@ -362,14 +356,12 @@ namespace Pelnerex.Ans.Tiss.Dominio.Entidades.TissV40100
         }
         public static int ToInt(this dm_tipoGuia source)
         {
-            var result = Convert.ToInt32(source.ToString().Replace("Item", ""));
-            return result;
+            return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
         public static int ToInt(this dm_statusCancelamento source)
         {
-            var result = Convert.ToInt32(source.ToString().Replace("Item", ""));
-            return result;
+            return Convert.ToInt32(source.ToString().Replace("Item", ""));
         }
 
         public static string MotivosGlosaToString(this ct_motivoGlosa[] motivosGlosa)

@@ -25,8 +25,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                 {
                     // Dots are stripped before parsing, so "4.01.00" becomes 40100; a non-numeric
                     // value throws and lands in the catch below.
-                    var versaoPadraoTiss = Convert.ToInt32(xmlNodeList[0].InnerText.Replace(".", ""));
-                    return versaoPadraoTiss;
+                    return Convert.ToInt32(xmlNodeList[0].InnerText.Replace(".", ""));
                 }
 
                 // Fallback tag searched only when "versaoPadrao" is absent; the first match in
@@ -34,8 +33,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                 xmlNodeList = xDoc.GetElementsByTagName("Padrao", "*");
                 if (xmlNodeList.Count > 0)
                 {
-                    var versaoPadraoTiss = Convert.ToInt32(xmlNodeList[0].InnerText.Replace(".", ""));
-                    return versaoPadraoTiss;
+                    return Convert.ToInt32(xmlNodeList[0].InnerText.Replace(".", ""));
                 }
 
                 Mensagens.Add("Versão TISS não encontrada!");
@@ -60,8 +58,7 @@ namespace Pelnerex.Ans.Tiss.Dominio.Servicos
                 {
                     // Takes only the first child of the first match, whatever element that child
                     // is.
-                    var identificacao = xmlNodeList[0].FirstChild.InnerText;
-                    return identificacao;
+                    return xmlNodeList[0].FirstChild.InnerText;
                 }
 
                 Mensagens.Add("Prestador não encontrado!");
