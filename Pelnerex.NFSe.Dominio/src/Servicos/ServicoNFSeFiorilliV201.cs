@@ -30,10 +30,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         public bool RecepcionarLoteRpsSincrono(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
             xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
-            EnviarLoteRpsSincronoEnvio tmp;
+            EnviarLoteRpsSincronoEnvio envio;
             try
             {
-                tmp = xmlDados.XmlToObject<EnviarLoteRpsSincronoEnvio>();
+                envio = xmlDados.XmlToObject<EnviarLoteRpsSincronoEnvio>();
             }
             catch (Exception e)
             {
@@ -46,7 +46,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
+            var xmlAssinado = envio.ToXmlString(ns, omitXmlDeclaration: true);
 
             // identificadorCertificado is looked up as a serial number in the LocalMachine store.
             // On failure, Mensagens is replaced by the certificate service's list and nothing is
@@ -98,10 +98,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         public bool RecepcionarLoteRps(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
             xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
-            EnviarLoteRpsEnvio tmp;
+            EnviarLoteRpsEnvio envio;
             try
             {
-                tmp = xmlDados.XmlToObject<EnviarLoteRpsEnvio>();
+                envio = xmlDados.XmlToObject<EnviarLoteRpsEnvio>();
             }
             catch (Exception e)
             {
@@ -112,7 +112,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
+            var xmlAssinado = envio.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -152,10 +152,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         public bool CancelarNFSe(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
             xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
-            CancelarNfseEnvio tmp;
+            CancelarNfseEnvio envio;
             try
             {
-                tmp = xmlDados.XmlToObject<CancelarNfseEnvio>();
+                envio = xmlDados.XmlToObject<CancelarNfseEnvio>();
             }
             catch (Exception e)
             {
@@ -166,7 +166,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
+            var xmlAssinado = envio.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -196,10 +196,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         public bool ConsultarNfsePorRps(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
             xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
-            ConsultarNfseRpsEnvio tmp;
+            ConsultarNfseRpsEnvio envio;
             try
             {
-                tmp = xmlDados.XmlToObject<ConsultarNfseRpsEnvio>();
+                envio = xmlDados.XmlToObject<ConsultarNfseRpsEnvio>();
             }
             catch (Exception e)
             {
@@ -212,7 +212,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
             // Queries are not signed, so xmlAssinado holds the re-serialized XML unchanged. The
             // certificate is still validated and passed to SoapRequest.
-            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
+            var xmlAssinado = envio.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -233,10 +233,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         public bool ConsultarNfsePorFaixa(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
             xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
-            ConsultarNfseFaixaEnvio tmp;
+            ConsultarNfseFaixaEnvio envio;
             try
             {
-                tmp = xmlDados.XmlToObject<ConsultarNfseFaixaEnvio>();
+                envio = xmlDados.XmlToObject<ConsultarNfseFaixaEnvio>();
             }
             catch (Exception e)
             {
@@ -247,7 +247,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
-            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
+            var xmlAssinado = envio.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,
@@ -271,10 +271,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         public bool ConsultarLoteRps(string uri, string xmlDados, string identificadorCertificado, string username, string password)
         {
             xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
-            ConsultarLoteRpsEnvio tmp;
+            ConsultarLoteRpsEnvio envio;
             try
             {
-                tmp = xmlDados.XmlToObject<ConsultarLoteRpsEnvio>();
+                envio = xmlDados.XmlToObject<ConsultarLoteRpsEnvio>();
             }
             catch (Exception e)
             {
@@ -286,7 +286,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             ns.Add(string.Empty, "http://www.abrasf.org.br/nfse.xsd");
 
             // Unsigned, like the other queries; only the certificate check runs before sending.
-            var xmlAssinado = tmp.ToXmlString(ns, omitXmlDeclaration: true);
+            var xmlAssinado = envio.ToXmlString(ns, omitXmlDeclaration: true);
 
             if (
                 !_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine,

@@ -32,10 +32,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             // does not deserialize, the call returns false with the serializer's message and
             // nothing is sent.
             xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
-            EnviarLoteRpsSincronoEnvio tmp;
+            EnviarLoteRpsSincronoEnvio envio;
             try
             {
-                tmp = xmlDados.XmlToObject<EnviarLoteRpsSincronoEnvio>();
+                envio = xmlDados.XmlToObject<EnviarLoteRpsSincronoEnvio>();
             }
             catch (Exception e)
             {
@@ -44,7 +44,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             }
 
             // This holds the re-serialized XML with no signature added.
-            var xmlAssinado = tmp.ToXmlString();
+            var xmlAssinado = envio.ToXmlString();
 
             var xml = GerarEnvelope("RecepcionarLoteRpsSincrono.Execute", xmlAssinado);
 
@@ -57,10 +57,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         public bool CancelarNFSe(string uri, string xmlDados)
         {
             xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
-            CancelarNfseEnvio tmp;
+            CancelarNfseEnvio envio;
             try
             {
-                tmp = xmlDados.XmlToObject<CancelarNfseEnvio>();
+                envio = xmlDados.XmlToObject<CancelarNfseEnvio>();
             }
             catch (Exception e)
             {
@@ -68,7 +68,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 return false;
             }
 
-            var xmlAssinado = tmp.ToXmlString();
+            var xmlAssinado = envio.ToXmlString();
 
             var xml = GerarEnvelope("CancelarNfse.Execute", xmlAssinado);
 
@@ -78,10 +78,10 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         public bool ConsultarNfsePorRps(string uri, string xmlDados)
         {
             xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
-            ConsultarNfseRpsEnvio tmp;
+            ConsultarNfseRpsEnvio envio;
             try
             {
-                tmp = xmlDados.XmlToObject<ConsultarNfseRpsEnvio>();
+                envio = xmlDados.XmlToObject<ConsultarNfseRpsEnvio>();
             }
             catch (Exception e)
             {
@@ -89,7 +89,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 return false;
             }
 
-            var xmlAssinado = tmp.ToXmlString();
+            var xmlAssinado = envio.ToXmlString();
 
             var xml = GerarEnvelope("ConsultarNfsePorRps.Execute", xmlAssinado);
 
