@@ -47,19 +47,19 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 return false;
             }
 
-            var xmComp = paramsGravaNota.ToXmlOmitXmlDeclaration(true, true, true);
-            var xmlDocxmComp = XElement.Parse(xmComp);
+            var xmlParams = paramsGravaNota.ToXmlOmitXmlDeclaration(true, true, true);
+            var paramsElement = XElement.Parse(xmlParams);
 
             // The serialized root becomes an unqualified "params" part, and xsi:type names its
             // encoded type, here urn:paramsGravaNota.
-            xmlDocxmComp.Name = "params";
-            xmlDocxmComp.Add(new XAttribute(Xsi + "type", "urn:paramsGravaNota"));
+            paramsElement.Name = "params";
+            paramsElement.Add(new XAttribute(Xsi + "type", "urn:paramsGravaNota"));
 
             // encodingStyle marks the operation element as using SOAP section 5 encoding.
             var gravaNotaElement = new XElement(Urn + "gravaNota",
                 new XAttribute(Soapenv + "encodingStyle", "http://schemas.xmlsoap.org/soap/encoding/")
             );
-            gravaNotaElement.Add(xmlDocxmComp);
+            gravaNotaElement.Add(paramsElement);
 
             var envelope = GerarEnvelopeGravaNota();
 
@@ -91,17 +91,17 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 return false;
             }
 
-            var xmComp = paramsListarNotas.ToXmlOmitXmlDeclaration(true, true, true);
-            var xmlDocxmComp = XElement.Parse(xmComp);
+            var xmlParams = paramsListarNotas.ToXmlOmitXmlDeclaration(true, true, true);
+            var paramsElement = XElement.Parse(xmlParams);
 
-            xmlDocxmComp.Name = "params";
+            paramsElement.Name = "params";
             // Same renaming as in GravaNota, with the type urn:paramsListarNotas.
-            xmlDocxmComp.Add(new XAttribute(Xsi + "type", "urn:paramsListarNotas"));
+            paramsElement.Add(new XAttribute(Xsi + "type", "urn:paramsListarNotas"));
 
             var listarNotasElement = new XElement(Urn + "listarNotas",
                 new XAttribute(Soapenv + "encodingStyle", "http://schemas.xmlsoap.org/soap/encoding/")
             );
-            listarNotasElement.Add(xmlDocxmComp);
+            listarNotasElement.Add(paramsElement);
 
             var envelope = GerarEnvelopeListarNotas();
 
