@@ -312,7 +312,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         private static XDocument GerarEnvelope(string metodo, string username, string password)
         {
             XNamespace ws = "http://ws.issweb.fiorilli.com.br/";
-            XDocument result = new XDocument(
+            return new XDocument(
                 new XElement(Soapenv + "Envelope",
                     new XAttribute(XNamespace.Xmlns + "soapenv", Soapenv),
                     new XAttribute(XNamespace.Xmlns + "ws", ws),
@@ -323,7 +323,6 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                             metodo,
                             new XElement("username", username),
                             new XElement("password", password)))));
-            return result;
         }
     }
 }

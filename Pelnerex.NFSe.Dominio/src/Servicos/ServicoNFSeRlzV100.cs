@@ -117,7 +117,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 
         private static XDocument GerarEnvelopeGravaNota()
         {
-            var envelope = new XDocument(
+            return new XDocument(
                 new XElement(Soapenv + "Envelope",
                     new XAttribute(XNamespace.Xmlns + "xsi", Xsi),
                     new XAttribute(XNamespace.Xmlns + "xsd", Xsd),
@@ -126,8 +126,6 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     new XAttribute(XNamespace.Xmlns + "soapenc", Soapenc),
                     new XElement(Soapenv + "Header"),
                     new XElement(Soapenv + "Body")));
-
-            return envelope;
         }
 
         /// <summary>
@@ -135,7 +133,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         /// </summary>
         private static XDocument GerarEnvelopeListarNotas()
         {
-            var envelope = new XDocument(
+            return new XDocument(
                 new XElement(Soapenv + "Envelope",
                     new XAttribute(XNamespace.Xmlns + "xsi", Xsi),
                     new XAttribute(XNamespace.Xmlns + "xsd", Xsd),
@@ -143,8 +141,6 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     new XAttribute(XNamespace.Xmlns + "urn", Urn),
                     new XElement(Soapenv + "Header"),
                     new XElement(Soapenv + "Body")));
-
-            return envelope;
         }
 
         /// <summary>

@@ -254,7 +254,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 		/// </summary>
 		private static XDocument GerarEnvelope(string metodo, string xmlCabecalho, string xmlDados)
 		{
-			var envelope = new XDocument(
+			return new XDocument(
 				new XElement(Soapenv + "Envelope",
 					new XAttribute(XNamespace.Xmlns + "soapenv", Soapenv),
 					new XAttribute(XNamespace.Xmlns + "nfse", NFSe),
@@ -267,8 +267,6 @@ namespace Pelnerex.NFSe.Dominio.Servicos
 						new XElement("nfseDadosMsg",
 						  new XCData(xmlDados)
 						)))));
-
-			return envelope;
 		}        
     }
 }

@@ -500,7 +500,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             XNamespace nfse = "http://www.sistema.com.br/Nfse/arquivos/nfse_3.xsd";
             XNamespace sis1 = "http://www.sistema.com.br/Sistema.Ws.Nfse.Cn";
 
-            var xDocument = new XDocument(
+            return new XDocument(
                 new XDeclaration("1.0", "UTF-8", "no"),
                 new XElement(
                     soapenv + "Envelope",
@@ -534,8 +534,6 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     )
                 )
             );
-
-            return xDocument;
         }
 
         /// <summary>
@@ -549,7 +547,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             XNamespace nfse = "http://www.sistema.com.br/Nfse/arquivos/nfse_3.xsd";
             XNamespace sis1 = "http://www.sistema.com.br/Sistema.Ws.Nfse.Cn";
 
-            var xDocument = new XDocument(
+            return new XDocument(
                 new XDeclaration("1.0", "UTF-8", "no"),
                 new XElement(
                     soapenv + "Envelope",
@@ -593,8 +591,6 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     )
                 )
             );
-
-            return xDocument;
         }
 
         public static XDocument EnvelopeConsultarSituacaoLoteRps(LoteNfsViewModel loteNfsVm)
@@ -604,7 +600,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             XNamespace nfse = "http://www.sistema.com.br/Nfse/arquivos/nfse_3.xsd";
             XNamespace sis1 = "http://www.sistema.com.br/Sistema.Ws.Nfse.Cn";
 
-            var xDocument = new XDocument(
+            return new XDocument(
                 new XDeclaration("1.0", "UTF-8", "no"),
                 new XElement(
                     soapenv + "Envelope",
@@ -638,8 +634,6 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     )
                 )
             );
-
-            return xDocument;
         }
     }
 }

@@ -107,7 +107,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             var xml = HttpUtility.HtmlDecode(xmlDados);
 
             XNamespace abr = "Abrasf2";
-            XDocument result = new XDocument(
+            return new XDocument(
                 new XElement(Soapenv + "Envelope",
                     new XAttribute(XNamespace.Xmlns + "soapenv", Soapenv),
                     new XAttribute(XNamespace.Xmlns + "abr", abr),
@@ -115,7 +115,6 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     new XElement(Soapenv + "Body",
                         new XElement(abr + metodo,
                             new XElement(abr + "Entrada", xml)))));
-            return result;
         }
     }
 }
