@@ -118,7 +118,7 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
                         }
                     };
                 }
-                var loteGuias = new protocoloRecebimentoWS()
+                var protocoloRecebimento = new protocoloRecebimentoWS()
                 {
                     cabecalho = new cabecalhoTransacao() {
                         identificacaoTransacao = new cabecalhoTransacaoIdentificacaoTransacao()
@@ -143,14 +143,14 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
 
                 if (glosa != null)
                 {
-                    loteGuias.recebimentoLote.Item = glosa;
+                    protocoloRecebimento.recebimentoLote.Item = glosa;
                 }
                 else
                 {
-                    loteGuias.recebimentoLote.Item = protocolo;
+                    protocoloRecebimento.recebimentoLote.Item = protocolo;
                 }
 
-                return loteGuias;
+                return protocoloRecebimento;
             }
 
             throw new NotSupportedException();
