@@ -44,9 +44,9 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             }
 
             // This holds the re-serialized XML with no signature added.
-            var xmlAssinado = envio.ToXmlString();
+            var xmlEnvio = envio.ToXmlString();
 
-            var xml = GerarEnvelope("RecepcionarLoteRpsSincrono.Execute", xmlAssinado);
+            var xml = GerarEnvelope("RecepcionarLoteRpsSincrono.Execute", xmlEnvio);
 
             // Each operation pairs a body element with a matching action, e.g.
             // RecepcionarLoteRpsSincrono.Execute with
@@ -68,9 +68,9 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 return false;
             }
 
-            var xmlAssinado = envio.ToXmlString();
+            var xmlEnvio = envio.ToXmlString();
 
-            var xml = GerarEnvelope("CancelarNfse.Execute", xmlAssinado);
+            var xml = GerarEnvelope("CancelarNfse.Execute", xmlEnvio);
 
             return SoapRequest(uri, xml, soapAction: "Abrasf2action/ACANCELARNFSE.Execute");
         }
@@ -89,9 +89,9 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 return false;
             }
 
-            var xmlAssinado = envio.ToXmlString();
+            var xmlEnvio = envio.ToXmlString();
 
-            var xml = GerarEnvelope("ConsultarNfsePorRps.Execute", xmlAssinado);
+            var xml = GerarEnvelope("ConsultarNfsePorRps.Execute", xmlEnvio);
 
             return SoapRequest(uri, xml, soapAction: "Abrasf2action/ACONSULTARNFSEPORRPS.Execute");
         }
