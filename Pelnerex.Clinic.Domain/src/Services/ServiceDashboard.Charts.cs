@@ -259,13 +259,13 @@ namespace Pelnerex.Clinic.Domain.Services
                 // calls below pass (earlier, later). For example, on 1 Jan 2030, opt1 covers
                 // births from 1 Jan 2012 to 1 Jan 2019. Ages under 11 match no bucket and are
                 // dropped. Whether the edges are inclusive depends on IsBetweenDateTime.
-                var opt1 = Tuple.Create((DateTime)DateTime.Now.AddYears(-11), (DateTime)DateTime.Now.AddYears(-18));
-                var opt2 = Tuple.Create((DateTime)DateTime.Now.AddYears(-18), (DateTime)DateTime.Now.AddYears(-26));
-                var opt3 = Tuple.Create((DateTime)DateTime.Now.AddYears(-26), (DateTime)DateTime.Now.AddYears(-40));
-                var opt4 = Tuple.Create((DateTime)DateTime.Now.AddYears(-40), (DateTime)DateTime.Now.AddYears(-60));
+                var opt1 = Tuple.Create(DateTime.Now.AddYears(-11), DateTime.Now.AddYears(-18));
+                var opt2 = Tuple.Create(DateTime.Now.AddYears(-18), DateTime.Now.AddYears(-26));
+                var opt3 = Tuple.Create(DateTime.Now.AddYears(-26), DateTime.Now.AddYears(-40));
+                var opt4 = Tuple.Create(DateTime.Now.AddYears(-40), DateTime.Now.AddYears(-60));
                 // The second bound is 197 years back, so the "over 60" bucket covers any birth
                 // date from then up to now minus 60 years.
-                var opt5 = Tuple.Create((DateTime)DateTime.Now.AddYears(-60), (DateTime)DateTime.Now.AddYears(-197));
+                var opt5 = Tuple.Create(DateTime.Now.AddYears(-60), DateTime.Now.AddYears(-197));
                 foreach (var item in list2)
                 {
                     // Each bucket's category and zero value are added together, so categorias and
