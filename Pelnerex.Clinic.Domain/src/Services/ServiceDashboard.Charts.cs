@@ -338,12 +338,11 @@ namespace Pelnerex.Clinic.Domain.Services
                         continue;
                     }
                 }
-                ChartCategoriesDto ci = new ChartCategoriesDto
+                return new ChartCategoriesDto
                 {
                     Categories = categorias,
                     Series = series
                 };
-                return ci;
             }
         }
 
@@ -388,13 +387,11 @@ namespace Pelnerex.Clinic.Domain.Services
                         series[idx] = series[idx] + 1;
                     }
                 }
-                ChartCategoriesDto ci = new ChartCategoriesDto
+                return new ChartCategoriesDto
                 {
                     Categories = categorias,
                     Series = series
                 };
-
-                return ci;
             }
         }
 
