@@ -56,14 +56,13 @@ namespace Pelnerex.Clinic.Domain.Services
             query = query.Where(x => x.Inicio.Date >= periodoInicio.Date && x.Inicio.Date <= periodoFim.Date);
             // Only statuses that have at least one appointment appear, and StatusInt carries the
             // raw enum value beside its description.
-            var agenda = query.GroupBy(x => x.Status)
+            return query.GroupBy(x => x.Status)
                 .Select(x => new TotalAgendamentoDto
                 {
                     Status = x.Key.GetDescriptionEnum(),
                     StatusInt = (int)x.Key,
                     Total = x.Count()
-                });
-            return agenda.ToList();
+                }).ToList();
         }
 
         public async Task<int> GetAgendadosHoje()
@@ -81,8 +80,7 @@ namespace Pelnerex.Clinic.Domain.Services
             }
             query = query.Where(x => x.Inicio.Date == DateTime.Now.Date);
             // Several rows may share an AgendaId, so the count is of distinct AgendaId values.
-            var agendas = query.GroupBy(x => x.AgendaId).Select(x => x.FirstOrDefault());
-            return agendas.Count();
+            return query.GroupBy(x => x.AgendaId).Select(x => x.FirstOrDefault()).Count();
         }
 
         public async Task<ChartCategoriesDto> GetAgendamentosByConvenioPorMes(DateTime inicio, DateTime fim)
@@ -200,9 +198,7 @@ namespace Pelnerex.Clinic.Domain.Services
 
             // The join yields one row per appointment, so grouping by BeneficiarioId keeps a
             // single row for each patient.
-            var aniversarianteEmail = aniversariantes.GroupBy(x => x.BeneficiarioId).Select(x => x.FirstOrDefault());
-
-            return aniversarianteEmail.ToList();
+            return aniversariantes.GroupBy(x => x.BeneficiarioId).Select(x => x.FirstOrDefault()).ToList();
         }
 
         private async Task<List<long>> GetContratadosByProfileLogado(UsuarioPerfilAuth usuarioPerfilAuth)
@@ -220,11 +216,9 @@ namespace Pelnerex.Clinic.Domain.Services
             }
             else
             {
-                var contratados = (await _serviceUsuarioClinic.GetAll())
+                contratadosIds = (await _serviceUsuarioClinic.GetAll())
                                                .Where(x => x.UsuarioId == usuarioPerfilAuth.UsuarioId)
                                                .Select(x => x.ContratadoId).ToList();
-
-                contratadosIds = contratados;
             }
 
             return contratadosIds;
