@@ -45,8 +45,8 @@ namespace Pelnerex.Clinic.Domain.Validation
                 {
                     // Whole-day bookings are stretched to the first and last hour the professional
                     // works that weekday, overwriting the times given.
-                    entity.Inicio = entity.Inicio.SetTime((int)min.Value.Hours, (int)min.Value.Minutes, min.Value.Seconds);
-                    entity.Fim = entity.Fim.SetTime((int)max.Value.Hours, (int)max.Value.Minutes, max.Value.Seconds);
+                    entity.Inicio = entity.Inicio.SetTime(min.Value.Hours, min.Value.Minutes, min.Value.Seconds);
+                    entity.Fim = entity.Fim.SetTime(max.Value.Hours, max.Value.Minutes, max.Value.Seconds);
                 }
             }
             else
