@@ -125,10 +125,9 @@ namespace Pelnerex.Clinic.Domain.Services
         public override async Task Insert(Atendimento entity)
         {
             // A missing visit date defaults to now. An appointment without a contracted
-            // professional takes the executing professional, so the cast assumes that is a
-            // UsuarioClinic.
+            // professional takes the executing professional.
             entity.DataAtendimento = entity.DataAtendimento.IsNullOrDefault() ? DateTime.Now : entity.DataAtendimento;
-            entity.ContratadoExecutante ??= (UsuarioClinic)entity.ProfissionalExecutante;
+            entity.ContratadoExecutante ??= entity.ProfissionalExecutante;
             entity.AtualizarExamesAtendimento();
 
             using var sessao = HelperRepository.OpenSession(Connection);
