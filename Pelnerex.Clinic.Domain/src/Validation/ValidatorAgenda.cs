@@ -103,11 +103,11 @@ namespace Pelnerex.Clinic.Domain.Validation
             if (DateTime.Now.AddDays(365) < entity.Inicio || DateTime.Now.AddDays(-365) > entity.Inicio)
                 result.AddError("validation.agenda.intervaloInvalido");
 
-            // When a patient is set without a plan, the patient's plan of type 1 is filled in; it
+            // When a patient is set without a plan, the patient's Particular plan is filled in; it
             // stays null if the patient has none.
             if (!TypeTools.IsNullOrDefault(entity.Beneficiario) && TypeTools.IsNullOrDefault(entity.Convenio))
             {
-                var beneficiarioConvenio = await ServiceBeneficiarioConvenio.Get(x => x.Beneficiario.Id == entity.Beneficiario.Id && (int)x.Convenio.TipoConvenio == 1);
+                var beneficiarioConvenio = await ServiceBeneficiarioConvenio.Get(x => x.Beneficiario.Id == entity.Beneficiario.Id && (int)x.Convenio.TipoConvenio == (int)TipoConvenio.Particular);
                 entity.Convenio = beneficiarioConvenio?.Convenio;
                 entity.BeneficiarioConvenio = beneficiarioConvenio;
             }
