@@ -69,8 +69,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
                     return null;
 
                 var dia = Dias.OrderBy(x => x.HoraInicial.TimeOfDay).First();
-                var minHour = dia.HoraInicial;
-                return minHour;
+                return dia.HoraInicial;
             }
         }
 
@@ -86,8 +85,7 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
                     return null;
 
                 var dia = Dias.OrderBy(x => x.HoraFinal.TimeOfDay).Last();
-                var maxHour = dia.HoraFinal;
-                return maxHour;
+                return dia.HoraFinal;
             }
         }
 
