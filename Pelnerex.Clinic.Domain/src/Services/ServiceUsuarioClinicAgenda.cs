@@ -66,15 +66,15 @@ namespace Pelnerex.Clinic.Domain.Services
                     // DiaSemana and DayOfWeek are compared as numbers, so DiaSemana values must
                     // use the same numbering as DayOfWeek, with Sunday as 0. Entries for the day
                     // are ordered by start so the slots come out in time order.
-                    var podesAtendarNestaDisponibildiade = usuarioClinicAgenda.Dias.Where(x => (int)x.DiaSemana == (int)data.DayOfWeek).OrderBy(x => x.HoraInicial).ToList();
+                    var disponibilidadesDoDia = usuarioClinicAgenda.Dias.Where(x => (int)x.DiaSemana == (int)data.DayOfWeek).OrderBy(x => x.HoraInicial).ToList();
 
                     // A weekday with no entries in the calendar has no free times.
-                    if (podesAtendarNestaDisponibildiade.Count == 0)
+                    if (disponibilidadesDoDia.Count == 0)
                         return horasDisponiveisMedico;                    
 
                     var intervalo = (int)usuarioClinicAgenda.IntervaloTempo;
 
-                    foreach (var item in podesAtendarNestaDisponibildiade)
+                    foreach (var item in disponibilidadesDoDia)
                     {
                         // Each pass advances a local copy of HoraInicial by the interval, so the
                         // loaded day entry keeps its start. A slot is kept only while its start is
@@ -94,9 +94,9 @@ namespace Pelnerex.Clinic.Domain.Services
                     var _agendaRepository = session.GetQueryRepository<Agenda>();
                     // Only bookings that both start and end within data's day are fetched. A
                     // booking crossing midnight is not matched here.
-                    var agendamentosConfimiados = await _agendaRepository.List(_agendaRepository.Query.Where(agenda => agenda.Inicio >= data.StartOfDay() && agenda.Fim <= data.EndOfDay() && agenda.UsuarioClinicAgenda.Id == usuarioClinicAgenda.Id));
+                    var agendamentosDoDia = await _agendaRepository.List(_agendaRepository.Query.Where(agenda => agenda.Inicio >= data.StartOfDay() && agenda.Fim <= data.EndOfDay() && agenda.UsuarioClinicAgenda.Id == usuarioClinicAgenda.Id));
 
-                    foreach (var agendamento in agendamentosConfimiados)
+                    foreach (var agendamento in agendamentosDoDia)
                     {
                         // Bookings are matched to slots by exact start time, seconds included. A
                         // booking that starts between slot boundaries frees no slot, and Remove
