@@ -182,7 +182,7 @@ public class ServiceProfissional : ServiceUsuarioClinic<Profissional>
         using(var repository = HelperRepository.OpenSession(connection))
         {
             var queryRepository = repository.GetQueryRepository<AgendaProfissional>();
-            var profissionais = await queryRepository.List<AgendaProfissional>(queryRepository.Query
+            return await queryRepository.List<AgendaProfissional>(queryRepository.Query
                                     .Where(x => !x.UsuarioClinicAgenda.Desativada && x.UsuarioClinicAgenda.AgendaOnline)
                                     .Select(x => new AgendaProfissional()
                                     {
@@ -203,7 +203,6 @@ public class ServiceProfissional : ServiceUsuarioClinic<Profissional>
                                             }).ToList()
                                         }
                                     }));
-            return profissionais;
         }
     }
     public async Task<string> GetTokenMemed(long? profissionalId = null)

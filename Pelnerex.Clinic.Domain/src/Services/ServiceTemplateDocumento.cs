@@ -114,7 +114,7 @@ namespace Pelnerex.Clinic.Domain.Services
 
                 // Projects only the listing fields; other properties of the returned templates are
                 // left at their defaults.
-                var response = await query.List<TemplateDocumento>(queryableResult.Select(x => new TemplateDocumento
+                return await query.List<TemplateDocumento>(queryableResult.Select(x => new TemplateDocumento
                 {
                     Id = x.Id,
                     DataInclusao = x.DataInclusao,
@@ -122,8 +122,6 @@ namespace Pelnerex.Clinic.Domain.Services
                     Descricao = x.Descricao,
                     TipoDocumento = x.TipoDocumento,
                 }));
-
-                return response;
             }
         }
     }
