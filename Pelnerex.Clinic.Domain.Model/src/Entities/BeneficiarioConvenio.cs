@@ -45,11 +45,9 @@ namespace Pelnerex.Clinic.Domain.Model.Entities
                 throw new NullReferenceException();
             }
 
-            var pacienteMemed = new PacienteMemed(beneficiario.Cpf, beneficiario.Nome, beneficiario.NomeMae,
+            return new PacienteMemed(beneficiario.Cpf, beneficiario.Nome, beneficiario.NomeMae,
                                                   beneficiario.TelefoneCelular, beneficiario.Endereco, 
                                                   null, null);
-            
-            return pacienteMemed;
         }
 
         public bool IsCartaoVencido()
