@@ -199,14 +199,12 @@ namespace Pelnerex.ExternalTools.Domain.Model.Entities
         {
             // The three user tags are merged with the defaults from appSettings; the keys include
             // the braces because they are matched literally in the template text.
-            var tags = appSettings.NewTagsWhithDefault(new Dictionary<string, string>
+            return appSettings.NewTagsWhithDefault(new Dictionary<string, string>
             {
                 { "{videoCallUser.nome}", Nome },
                 { "{videoCallUser.senha}", Senha },
                 { "{videoCallUser.link}", GetLink(url) },
             });
-
-            return tags;
         }
 
         #endregion
