@@ -45,13 +45,13 @@ namespace Pelnerex.Clinic.Domain.Services
                 var contrato = await _serviceContratoAuth.Get(x => x.TokenUrl == tokenUrl);
                 if (contrato == null)
                     return null;
-                var tokenProvider = new Token
+                var token = new Token
                 {
                     Context = contrato.DataBase,
                     DomainAssembly = contrato.AppAuth.AppDomainAssembly
                 };
 
-                SetConnection(tokenProvider);
+                SetConnection(token);
             }
 
             using (var session = HelperRepository.OpenSession(Connection))
