@@ -855,23 +855,23 @@ namespace Pelnerex.Clinic.Domain.Services
                 }
             }
 
-            var usuarioPerfilAuth2 = await _serviceUsuarioClinic.GetCurrentUsuarioPerfil();
+            var usuarioPerfilAuthAtual = await _serviceUsuarioClinic.GetCurrentUsuarioPerfil();
 
             // Makes sure the current user is in the call, adding them as a participant who gets no
             // notification.
-            var atendente2 = teleconsulta.GetAtendente(usuarioPerfilAuth2.UsuarioAuth.Login);
-            if (atendente2.IsNullOrDefault())
+            var atendenteAtual = teleconsulta.GetAtendente(usuarioPerfilAuthAtual.UsuarioAuth.Login);
+            if (atendenteAtual.IsNullOrDefault())
             {
                 teleconsulta.Users.Add(new VideoCallUser()
                 {
-                    Nome = usuarioPerfilAuth2.UsuarioAuth.Nome,
-                    Email = usuarioPerfilAuth2.UsuarioAuth.Login,
+                    Nome = usuarioPerfilAuthAtual.UsuarioAuth.Nome,
+                    Email = usuarioPerfilAuthAtual.UsuarioAuth.Login,
                     TipoVideoCallUser = TipoVideoCallUser.Participante,
                     TipoNotificacao = TipoNotificacao.None,
                 });
                 json = await _proxyVideoCall.Put(tokenString, AppSettings, teleconsulta.Id, TextJsonHelper.ToString(teleconsulta));
                 teleconsulta = TextJsonHelper.ToObject<VideoCall>(json);
-                atendente2 = teleconsulta.GetAtendente(usuarioPerfilAuth2.UsuarioAuth.Login);
+                atendenteAtual = teleconsulta.GetAtendente(usuarioPerfilAuthAtual.UsuarioAuth.Login);
             }
 
             // Joining the call marks the appointment as attended. This Update also runs the series
@@ -880,7 +880,7 @@ namespace Pelnerex.Clinic.Domain.Services
 
             await Update(agenda);
 
-            return (agenda, atendente2);
+            return (agenda, atendenteAtual);
 
         }
 
