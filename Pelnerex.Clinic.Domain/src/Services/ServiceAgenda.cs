@@ -552,9 +552,9 @@ namespace Pelnerex.Clinic.Domain.Services
                     }
                     await repo.Update(entity);
 
-                    var log2 = GeraLog(entity, Token?.Login, TipoLog.Alteracao);
-                    if (log2 is not null)
-                        await repoLog.Insert(log2);
+                    var logAgenda = GeraLog(entity, Token?.Login, TipoLog.Alteracao);
+                    if (logAgenda is not null)
+                        await repoLog.Insert(logAgenda);
 
                     session.CommitTransaction();
                     // The video call is rescheduled only after the commit and only when the start
@@ -736,9 +736,9 @@ namespace Pelnerex.Clinic.Domain.Services
                                 throw new ValidatorException(validacao.Errors);
                             await repoAtendimento.Delete(atendimento);
 
-                            var log2 = GeraLog(atendimento, Token?.Login, TipoLog.Exclusao);
-                            if (log2 is not null)
-                                await repoLog.Insert(log2);
+                            var logAtendimento = GeraLog(atendimento, Token?.Login, TipoLog.Exclusao);
+                            if (logAtendimento is not null)
+                                await repoLog.Insert(logAtendimento);
                         }
 
                     }
@@ -942,9 +942,9 @@ namespace Pelnerex.Clinic.Domain.Services
 
                      await repo.Update(entity);
 
-                     var log2 = GeraLog(entity, Token?.Login, TipoLog.Alteracao);
-                     if (log2 is not null)
-                         await repoLog.Insert(log2);
+                     var log = GeraLog(entity, Token?.Login, TipoLog.Alteracao);
+                     if (log is not null)
+                         await repoLog.Insert(log);
 
                      session.CommitTransaction();
                  }
