@@ -436,8 +436,8 @@ namespace Pelnerex.SharedKernel.Domain.Model.Helpers
                     case 'X':
                         {
 
-                            // charTenn2 is the character two places back, or '\0' near the start.
-                            char charTenn2 = i - 2 < 0 ? '\0' : token[i - 2];
+                            // charTwoBefore is the character two places back, or '\0' near the start.
+                            char charTwoBefore = i - 2 < 0 ? '\0' : token[i - 2];
                             char charAfterX = i + 1 < token.Length ? token[i + 1] : '\0';
 
                             // Final
@@ -452,7 +452,7 @@ namespace Pelnerex.SharedKernel.Domain.Model.Helpers
                                 {
                                     // EX followed by a vowel at a word start gives Z. For example,
                                     // "EXAME" gives "EZM".
-                                    if (IsWordEdge(charTenn2))
+                                    if (IsWordEdge(charTwoBefore))
                                     {
                                         result += "Z";
                                     }
@@ -486,23 +486,23 @@ namespace Pelnerex.SharedKernel.Domain.Model.Helpers
                             }
                             else
                             {
-                                if (IsVowel(previousChar) && (charTenn2 == 'E' || charTenn2 == 'I'))
+                                if (IsVowel(previousChar) && (charTwoBefore == 'E' || charTwoBefore == 'I'))
                                 {
                                     result += "X";
                                 }
                                 else if (IsVowel(previousChar))
                                 {
-                                    if (charTenn2 == 'A' ||
-                                        charTenn2 == 'C' ||
-                                        charTenn2 == 'E' ||
-                                        charTenn2 == 'O' ||
-                                        charTenn2 == 'U' ||
-                                        charTenn2 == 'G' ||
-                                        charTenn2 == 'I' ||
-                                        charTenn2 == 'K' ||
-                                        charTenn2 == 'L' ||
-                                        charTenn2 == 'R' ||
-                                        charTenn2 == 'X')
+                                    if (charTwoBefore == 'A' ||
+                                        charTwoBefore == 'C' ||
+                                        charTwoBefore == 'E' ||
+                                        charTwoBefore == 'O' ||
+                                        charTwoBefore == 'U' ||
+                                        charTwoBefore == 'G' ||
+                                        charTwoBefore == 'I' ||
+                                        charTwoBefore == 'K' ||
+                                        charTwoBefore == 'L' ||
+                                        charTwoBefore == 'R' ||
+                                        charTwoBefore == 'X')
                                     {
                                         result += "X";
                                     }
