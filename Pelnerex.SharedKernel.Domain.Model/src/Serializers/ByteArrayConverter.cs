@@ -22,14 +22,14 @@ public class ByteArrayConverter : JsonConverter<byte[]>
         // Numbers are read as short so that values beyond the byte range can still be parsed. The
         // cast below keeps only the low 8 bits, e.g. 256 becomes 0 and -1 becomes 255.
         var data = JsonSerializer.Deserialize<short[]>(ref reader);
-        var data2 = new byte[data.Length];
+        var bytes = new byte[data.Length];
 
         for (int i = 0; i < data.Length; i++)
         {
-            data2[i] = (byte)data[i];
+            bytes[i] = (byte)data[i];
         }
 
-        return data2;
+        return bytes;
 
     }
 

@@ -162,9 +162,9 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
                             }
 
                             var name = pi.Name;
-                            var objectValue2 = pi.GetValue(objectValue, null);
+                            var propertyValue = pi.GetValue(objectValue, null);
 
-                            HandleValue(writer,name,objectValue2,options);
+                            HandleValue(writer,name,propertyValue,options);
 
                         }
 
