@@ -44,7 +44,7 @@ namespace Pelnerex.SharedKernel.Domain.Model.Entities
         /// </summary>
         public static List<Traducao> GetTranslatesOffline()
         {
-            var result = new List<Traducao>
+            return new List<Traducao>
             {
                 new Traducao { Mensagem = "data.placeholderDefault", PtBr = "Selecione..." },
                 new Traducao { Mensagem = "validation.obrigatorio", PtBr = "Obrigatório" },
@@ -52,8 +52,6 @@ namespace Pelnerex.SharedKernel.Domain.Model.Entities
                 new Traducao { Mensagem = "validation.recaptcha.encodedResponse.invalido", PtBr = "Recaptcha inválido" },
                 new Traducao { Mensagem = "validation.usuarioPerfilAuth.semPerfil", PtBr = "Usuário sem perfil cadastrado" },
             };
-            
-            return result;
         }
     }
 }

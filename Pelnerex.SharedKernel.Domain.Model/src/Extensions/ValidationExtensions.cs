@@ -19,9 +19,7 @@ namespace Pelnerex.SharedKernel.Domain.Model.Extensions
         {
             var instancia = source.ObjectInstance;
             var propriedade = instancia.GetType().GetProperty(campo);
-            var valorPropriedade = propriedade?.GetValue(instancia, null);
-
-            return valorPropriedade;
+            return propriedade?.GetValue(instancia, null);
         }
 
         /// <summary>

@@ -114,8 +114,7 @@ namespace Pelnerex.SharedKernel.Domain.Model.Serializers
                 case Enum propValue:
                     // Enums are written as their integer value, not their name. An enum whose
                     // value does not fit in an int makes Convert throw.
-                    var val2 = Convert.ToInt32(propValue);
-                    writer.WriteNumberValue(val2);
+                    writer.WriteNumberValue(Convert.ToInt32(propValue));
                     return;
                 // Handle IList objects in arrays!
                 case IList list:
