@@ -17,7 +17,7 @@ namespace Pelnerex.SharedKernel.Domain.Services
         public static Dictionary<string, object> ConverterEntidadeParaJson<T>() where T : EntityBase
         {
             var props = typeof(T).GetProperties();
-            var nm = new Dictionary<string, object>();
+            var fields = new Dictionary<string, object>();
             foreach (var propInfo in props)
             {
                 // For generic lists the element type is described, so a List<X> property is
@@ -44,7 +44,7 @@ namespace Pelnerex.SharedKernel.Domain.Services
                             { "definicao", js }
                         };
 
-                        nm.Add(propInfo.Name.ToCamelCase(), attr);
+                        fields.Add(propInfo.Name.ToCamelCase(), attr);
                     }
                     else
                     {
@@ -52,7 +52,7 @@ namespace Pelnerex.SharedKernel.Domain.Services
                         // closed ValueObject<X> takes the branch below.
                         if (tipoArg == typeof(ValueObject<>))
                         {
-                            nm.Add(propInfo.Name.ToCamelCase(), js);
+                            fields.Add(propInfo.Name.ToCamelCase(), js);
                         }
                         else
                         {
@@ -68,7 +68,7 @@ namespace Pelnerex.SharedKernel.Domain.Services
                             else if (js.ToString() == "object")
                                 attr.Add("defaultValue", new DocPersonalizado());
 
-                            nm.Add(propInfo.Name.ToCamelCase(), attr);
+                            fields.Add(propInfo.Name.ToCamelCase(), attr);
                         }
                     }
                 }
@@ -81,7 +81,7 @@ namespace Pelnerex.SharedKernel.Domain.Services
                     new Dictionary<string, object>
                         {
                             { "id", "id" },
-                            { "fields", nm }
+                            { "fields", fields }
                         }
                 }
             };
