@@ -50,8 +50,8 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
 
         public override async Task Update(UsuarioAuth entity)
         {
-            var contratoOrigem = await Get(entity.Id);
-            entity.Senha = contratoOrigem.Senha;
+            var usuarioOrigem = await Get(entity.Id);
+            entity.Senha = usuarioOrigem.Senha;
             await base.Update(entity);
 
             _serviceContratoAuth.AtualizarQuantidadeUsuariosPlano(Token.ContratoAuthId);
