@@ -200,7 +200,7 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
 
         public async Task AtualizarPermissoesContrato(ContratoAuth contratoAuth)
         {
-            List<PerfilAuth> perfilMsFront = new List<PerfilAuth>();
+            List<PerfilAuth> perfisSemPermissao = new List<PerfilAuth>();
 
             foreach (var perfilAuth in contratoAuth.Perfis)
             {
@@ -208,10 +208,10 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
                 // with a partial set are left untouched, so resources added later are not filled
                 // in here.
                 if ((await this.Get(x => x.PerfilAuth.Id == perfilAuth.Id)) == null)
-                    perfilMsFront.Add(perfilAuth);
+                    perfisSemPermissao.Add(perfilAuth);
             }
 
-            if (perfilMsFront.Count == 0)
+            if (perfisSemPermissao.Count == 0)
                 return;
 
             //adicionar mais uma tratativa, carregar as permissoes do contrato padrão.
@@ -226,11 +226,11 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
             if (contratoDefaultApp != null)
             {
                 // Walks backwards because profiles that got copied permissions are removed from
-                // perfilMsFront inside the loop; a forward index would skip the element after each
+                // perfisSemPermissao inside the loop; a forward index would skip the element after each
                 // removal.
-                for (int i = perfilMsFront.Count - 1; i >= 0; i--)
+                for (int i = perfisSemPermissao.Count - 1; i >= 0; i--)
                 {
-                    var perfilAuth = perfilMsFront[i];
+                    var perfilAuth = perfisSemPermissao[i];
 
                     using (var session = HelperRepository.OpenSession(Connection))
                     {
@@ -262,14 +262,14 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
                             // Only profiles with at least one matching permission in the default
                             // contract leave the list; the rest fall through to the fresh-default
                             // block below.
-                            perfilMsFront.Remove(perfilAuth);
+                            perfisSemPermissao.Remove(perfilAuth);
                         }
                     }
                 }
             }
 
             //quando nnao tiver contrato default apps, portanto, criar tudo novo
-            if(perfilMsFront.Count > 0)
+            if(perfisSemPermissao.Count > 0)
             {
                 using (var session = HelperRepository.OpenSession(Connection))
                 {
@@ -280,7 +280,7 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
 
                     var recursos = await session.GetQueryRepository<RecursoAppAuth>().List(queryable);
 
-                    foreach (var perfilAuth in perfilMsFront)
+                    foreach (var perfilAuth in perfisSemPermissao)
                     {
                         var novasPermissoes = recursos.Select(recursoAppAuth => new PermissaoAuth()
                         {
