@@ -297,7 +297,7 @@ public class ServiceRegister(IHelperRepository helperRepository
     {
         try
         {
-            FacebookPixelRequest factures = new()
+            FacebookPixelRequest facebookPixelRequest = new()
             {
                 Data =
                 [
@@ -318,7 +318,7 @@ public class ServiceRegister(IHelperRepository helperRepository
                     }
                 ]
             };
-            _ = await ProxyFacebook.SendTrackingPixel(TextJsonHelper.ToString(factures), facebookSettings);
+            _ = await ProxyFacebook.SendTrackingPixel(TextJsonHelper.ToString(facebookPixelRequest), facebookSettings);
         }
         catch (Exception ex)
         {
