@@ -218,12 +218,11 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
         public async Task<List<RecursoSettings>> GetRecursos(long appAuthId)
         {
             var recursos = await this.GetAll(x => x.AppAuth.Id == appAuthId);
-            var response = recursos.Select(x => new RecursoSettings()
+            return recursos.Select(x => new RecursoSettings()
             {
                 Nome = x.Nome,
                 Acao = x.Acao
             }).ToList();
-            return response;
         }
 
 

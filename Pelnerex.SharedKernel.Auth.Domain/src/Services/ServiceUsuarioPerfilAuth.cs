@@ -62,8 +62,7 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Services
         {
             var usuarioPerfilAuth = await Get(usuarioPerfilAuthId);
             var usuarioPerfis = await GetUsuarioPerfisApp(usuarioPerfilAuth.UsuarioAuth.Id, usuarioPerfilAuth.PerfilAuth.ContratoAuth.AppAuth.Id);
-            var currentPerfil = new CurrentPerfil(usuarioPerfilAuth.UsuarioAuth, usuarioPerfis, usuarioPerfilAuth.Id);
-            return currentPerfil;
+            return new CurrentPerfil(usuarioPerfilAuth.UsuarioAuth, usuarioPerfis, usuarioPerfilAuth.Id);
         }
 
         public async Task<IList<UsuarioPerfilAuth>> GetUsuarioPerfisApp(long usuarioAuthId, long appId)
