@@ -102,18 +102,14 @@ namespace Pelnerex.SharedKernel.Auth.Domain.Model.Entities
 
             // The {4:O} round-trip format gives an ISO 8601 timestamp; a null date formats as an
             // empty segment.
-            var str = string.Format("{0}/api/sms/{1}/status/{2}/shortcode/{3}/dataEnvio/{4:O}", url, id, status, shortcode, dataEnvio);
-
-            return str;
+            return string.Format("{0}/api/sms/{1}/status/{2}/shortcode/{3}/dataEnvio/{4:O}", url, id, status, shortcode, dataEnvio);
         }
 
         public static string GetUriSmsResposta(string appAuthNome, in long id, string resposta, DateTime? dataEnvio)
         {
             var url = GetUrlSms(appAuthNome);
 
-            var str = string.Format("{0}/api/sms/{1}/resposta/{2}/dataEnvio/{3:O}", url, id, resposta, dataEnvio);
-
-            return str;
+            return string.Format("{0}/api/sms/{1}/resposta/{2}/dataEnvio/{3:O}", url, id, resposta, dataEnvio);
         }
 
         /// <summary>
