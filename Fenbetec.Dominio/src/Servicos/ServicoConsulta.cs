@@ -244,11 +244,11 @@ namespace Fenbetec.Dominio.Servicos
                         query = query.OrderBy(parametros.Order);
                     }
                     // With -1 left for both, the whole filtered set is returned.
-                    if (parametros.Skip != -1)
+                    if (parametros.Skip != ConsultaParams<T>.VALOR_PADRAO)
                     {
                         query = query.Skip(parametros.Skip);
                     }
-                    if (parametros.Limite != -1)
+                    if (parametros.Limite != ConsultaParams<T>.VALOR_PADRAO)
                     {
                         query = query.Take(parametros.Limite);
                     }

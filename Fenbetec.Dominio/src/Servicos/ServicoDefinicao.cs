@@ -160,7 +160,7 @@ namespace Fenbetec.Dominio.Servicos
                     ordenacoes.Add(new GridOrderParams()
                     {
                         Field = c.Name.FromPascalToCamelCase(),
-                        Dir = (int)gridOrder.TipoOrdenacao == 0 ? "asc" : "desc",
+                        Dir = gridOrder.TipoOrdenacao == TipoOrdenacao.Ascendente ? "asc" : "desc",
                         Ordem = gridOrder.Ordem
                     });
                 }
