@@ -26,30 +26,30 @@ namespace Fenbetec.Dominio.Extensoes
 
         public static IList<T> FromStringArray<T>(this string source)
         {
-            IList<T> enumerator = new List<T>();
-            if (string.IsNullOrEmpty(source)) return enumerator;
+            IList<T> lista = new List<T>();
+            if (string.IsNullOrEmpty(source)) return lista;
 
             // Each item may be a member name or a number, so "1,3" gives two items. An unknown
             // name throws ArgumentException.
             foreach (var item in source.Split(','))
-                enumerator.Add((T)Enum.Parse(typeof(T), item));
+                lista.Add((T)Enum.Parse(typeof(T), item));
 
-            return enumerator;
+            return lista;
         }
 
         public static IList<T> FromStringArrayToEntidadeBase<T>(this string source) where T : EntidadeBase, new()
         {
-            IList<T> enumerator = new List<T>();
-            if (string.IsNullOrEmpty(source)) return enumerator;
+            IList<T> lista = new List<T>();
+            if (string.IsNullOrEmpty(source)) return lista;
 
             foreach (var item in source.Split(','))
             {
                 // Only Id is filled: "5,8" yields two instances with Ids 5 and 8. A non-numeric
                 // item throws FormatException.
-                enumerator.Add(new T { Id = Convert.ToInt64(item) });
+                lista.Add(new T { Id = Convert.ToInt64(item) });
             }
 
-            return enumerator;
+            return lista;
         }
 
         public static string ToStringArray<T>(this IList<T> source) where T : IConvertible
@@ -80,8 +80,8 @@ namespace Fenbetec.Dominio.Extensoes
             if (!typ.IsEnum) throw new InvalidOperationException();
             // enumValue must be a single defined member. Otherwise GetField returns null and this
             // throws.
-            DescriptionAttribute dna = typ.GetField(enumValue.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), false).FirstOrDefault() as DescriptionAttribute;
-            return dna == null ? enumValue.ToString() : dna.Description;
+            DescriptionAttribute atributo = typ.GetField(enumValue.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), false).FirstOrDefault() as DescriptionAttribute;
+            return atributo == null ? enumValue.ToString() : atributo.Description;
         }
 
         public static int RetornaValue(this object enumValue)
@@ -95,8 +95,8 @@ namespace Fenbetec.Dominio.Extensoes
         {
             Type typ = typeof(T);
             if (!typ.IsEnum) throw new InvalidOperationException();
-            DescriptionAttribute dna = typ.GetField(enumValue).GetCustomAttributes(typeof(DescriptionAttribute), false).FirstOrDefault() as DescriptionAttribute;
-            return dna == null ? enumValue : dna.Description;
+            DescriptionAttribute atributo = typ.GetField(enumValue).GetCustomAttributes(typeof(DescriptionAttribute), false).FirstOrDefault() as DescriptionAttribute;
+            return atributo == null ? enumValue : atributo.Description;
         }
 
         /// <summary>
