@@ -767,15 +767,15 @@ namespace Fenbetec.Dominio.Servicos
                         j.PropertyType.GetGenericArguments()[0].IsSubclassOf(typeof(EntidadeBase)))
                     {
                         var originIList = (IEnumerable<EntidadeBase>)entidadeOriginal.GetType().GetProperty(j.Name).GetValue(entidadeOriginal);
-                        var originalEntIList = (IEnumerable<EntidadeBase>)entidade.GetType().GetProperty(j.Name).GetValue(entidade);
+                        var novaIList = (IEnumerable<EntidadeBase>)entidade.GetType().GetProperty(j.Name).GetValue(entidade);
 
                         // Collections of entities are logged as the serialized array of their Ids,
                         // and an empty collection counts as null.
                         if (originIList != null)
                             valorOriginal = !originIList.Any() ? null : ServicoParametro.Serializar(originIList.Select(x => x.Id).ToArray());
 
-                        if (originalEntIList != null)
-                            valorNovo = !originalEntIList.Any() ? null : ServicoParametro.Serializar(originalEntIList.Select(x => x.Id).ToArray());
+                        if (novaIList != null)
+                            valorNovo = !novaIList.Any() ? null : ServicoParametro.Serializar(novaIList.Select(x => x.Id).ToArray());
                     }
                 }
                 else
