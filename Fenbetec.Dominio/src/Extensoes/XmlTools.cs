@@ -159,8 +159,7 @@ namespace Fenbetec.Dominio.Extensoes
         {
             if (xmlDocument.HasElements)
             {
-                var xElement = new XElement(xmlDocument.Name.LocalName, xmlDocument.Elements().Select(RemoveAllNamespaces));
-                return xElement;
+                return new XElement(xmlDocument.Name.LocalName, xmlDocument.Elements().Select(RemoveAllNamespaces));
             }
 
             var xElement1 = new XElement(xmlDocument.Name.LocalName);

@@ -594,8 +594,7 @@ namespace Fenbetec.Dominio.Servicos
         protected object NewInstanceOfType(Type tipo)
         {
             var instanceType = typeof(ServicoConsulta<>).MakeGenericType(tipo);
-            var instance = Activator.CreateInstance(instanceType, Repositorio);
-            return instance;
+            return Activator.CreateInstance(instanceType, Repositorio);
         }
 
         /// <summary>
