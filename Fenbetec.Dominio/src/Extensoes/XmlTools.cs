@@ -162,15 +162,15 @@ namespace Fenbetec.Dominio.Extensoes
                 return new XElement(xmlDocument.Name.LocalName, xmlDocument.Elements().Select(RemoveAllNamespaces));
             }
 
-            var xElement1 = new XElement(xmlDocument.Name.LocalName);
-            xElement1.Value = xmlDocument.Value;
+            var xElement = new XElement(xmlDocument.Name.LocalName);
+            xElement.Value = xmlDocument.Value;
 
             foreach (var attribute in xmlDocument.Attributes())
             {
-                xElement1.Add(attribute);
+                xElement.Add(attribute);
             }
 
-            return xElement1;
+            return xElement;
         }
 
         /// <summary>
