@@ -164,7 +164,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
         public DashBoardUsuario ConsultarInformacoesUsuarios()
         {
 
-            var returno = new DashBoardUsuario()
+            var retorno = new DashBoardUsuario()
             {
                 Hoje = _servicoUsuario.Count(x => x.CriadoEm.Value.Date == DateTime.Now.Date),
                 Ontem = _servicoUsuario.Count(x => x.CriadoEm.Value.Date == DateTime.Now.AddDays(-1).Date),
@@ -183,15 +183,15 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     DataPeriodo = inicial,
                     Quantidade = _servicoUsuario.Count(x => x.CriadoEm.Value.Date == inicial.Date)
                 };
-                returno.Periodo.Add(item);
+                retorno.Periodo.Add(item);
                 inicial = inicial.AddDays(1);
             }
-            return returno;
+            return retorno;
         }
         public DashBoardEmpresa ConsultarInformacoesEmpresas()
         {
 
-            var returno = new DashBoardEmpresa()
+            var retorno = new DashBoardEmpresa()
             {
                 Hoje = _servicoEmpresa.Count(x => x.CriadoEm.Value.Date == DateTime.Now.Date),
                 Ontem = _servicoEmpresa.Count(x => x.CriadoEm.Value.Date == DateTime.Now.AddDays(-1).Date),
@@ -208,16 +208,16 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     DataPeriodo = inicial,
                     Quantidade = _servicoEmpresa.Count(x => x.CriadoEm.Value.Date == inicial.Date)
                 };
-                returno.Periodo.Add(item);
+                retorno.Periodo.Add(item);
                 inicial = inicial.AddDays(1);
             }
-            return returno;
+            return retorno;
         }
 
         public DashBoardPerfil ConsultarInformacoesPerfis()
         {
 
-            var returno = new DashBoardPerfil()
+            var retorno = new DashBoardPerfil()
             {
                 Hoje = _servicoPerfil.Count(x => x.CriadoEm.Value.Date == DateTime.Now.Date),
                 Ontem = _servicoPerfil.Count(x => x.CriadoEm.Value.Date == DateTime.Now.AddDays(-1).Date),
@@ -234,15 +234,15 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     DataPeriodo = inicial,
                     Quantidade = _servicoPerfil.Count(x => x.CriadoEm.Value.Date == inicial.Date)
                 };
-                returno.Periodo.Add(item);
+                retorno.Periodo.Add(item);
                 inicial = inicial.AddDays(1);
             }
-            return returno;
+            return retorno;
         }
         public DashBoardContrato ConsultarInformacoesContratos()
         {
 
-            var returno = new DashBoardContrato()
+            var retorno = new DashBoardContrato()
             {
                 Hoje = _servicoContrato.Count(x => x.CriadoEm.Value.Date == DateTime.Now.Date),
                 Ontem = _servicoContrato.Count(x => x.CriadoEm.Value.Date == DateTime.Now.AddDays(-1).Date),
@@ -258,10 +258,10 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     DataPeriodo = inicial,
                     Quantidade = _servicoContrato.Count(x => x.CriadoEm.Value.Date == inicial.Date)
                 };
-                returno.Periodo.Add(item);
+                retorno.Periodo.Add(item);
                 inicial = inicial.AddDays(1);
             }
-            return returno;
+            return retorno;
         }
 
 
