@@ -184,8 +184,8 @@ namespace Fenbetec.Auth.Dominio.Servicos
                 {
                     sessao.IniciaTransacao();
 
-                    var retorna = repositorio.Retorna(id);
-                    if (retorna == null)
+                    var contrato = repositorio.Retorna(id);
+                    if (contrato == null)
                     {
                         Mensagens.Add(new Exception("Registro não existe!"), (HttpStatusCode)422);
                         // Commits the empty transaction so the session closes cleanly before
@@ -196,7 +196,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
                     // Permissions reference profiles, so they are deleted first within the same
                     // transaction to avoid foreign-key failures on the contract delete.
-                    foreach (var perfil in retorna.Perfis)
+                    foreach (var perfil in contrato.Perfis)
                     {
                       var permissoes = repositorioPermissao.Consulta(x => x.Perfil.Id == perfil.Id);
                       foreach (var item in permissoes)
@@ -206,16 +206,16 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     }
 
                     // The log is built before the delete so it captures the record's last state.
-                    var log = GeraLog(retorna, loginUsuario, TipoLog.Exclusao);
+                    var log = GeraLog(contrato, loginUsuario, TipoLog.Exclusao);
                     if (log != null)
                         repositorioLog.Inclui(log);
 
-                    repositorio.Exclui(retorna);
+                    repositorio.Exclui(contrato);
                     sessao.CommitaTransacao();
 
-                    _servicoRefresh.AtualizarApp(retorna.AppDeploy);
+                    _servicoRefresh.AtualizarApp(contrato.AppDeploy);
 
-                    return retorna;
+                    return contrato;
                 }
                 catch (Exception ex)
                 {
