@@ -50,7 +50,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             // Errors from this call go to a local and are dropped; a failed post shows only
             // through whatever the proxy returns.
             var respostas = _proxy.Post<List<INotificacaoEmail>>($"{_urlINotificacao}/api/notificacao", 
-                TipoRequisicaoProxy.JSon, TipoRetornoProxy.JSon, (object)iNotificacaoRequest, out erros, header, TipoSerializacao.Newtonsoft);
+                TipoRequisicaoProxy.JSon, TipoRetornoProxy.JSon, iNotificacaoRequest, out erros, header, TipoSerializacao.Newtonsoft);
             return respostas;
         }
 
@@ -70,7 +70,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             // The login here is sent without AppToken and serialised with DataContract, while the
             // notification post uses Newtonsoft.
             LoginResult loginResult = _proxy.Post<LoginResult>($"{_urlINotificacao}/api/token/login", 
-                TipoRequisicaoProxy.JSon, TipoRetornoProxy.JSon, (object)loginRequest, out erros, header, TipoSerializacao.PascalCase);
+                TipoRequisicaoProxy.JSon, TipoRetornoProxy.JSon, loginRequest, out erros, header, TipoSerializacao.PascalCase);
 
             // Stops before the notification post when login fails, so no request goes out without
             // a Token header.
@@ -86,7 +86,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             // The result is read as a list of requests, not of INotificacaoEmail as in
             // CriarNotificacao.
             iNotificacaoResposta.Respostas = _proxy.Post<List<INotificacaoRequest>>($"{_urlINotificacao}/api/notificacao",
-                TipoRequisicaoProxy.JSon, TipoRetornoProxy.JSon, (object)iNotificacaoRequest, out erros, header, TipoSerializacao.Newtonsoft);
+                TipoRequisicaoProxy.JSon, TipoRetornoProxy.JSon, iNotificacaoRequest, out erros, header, TipoSerializacao.Newtonsoft);
 
             if (erros.Count > 0)
             {
