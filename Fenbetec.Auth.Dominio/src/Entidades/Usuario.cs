@@ -132,8 +132,7 @@ namespace Fenbetec.Auth.Dominio.Entidades
             {
                 // An exact, case-sensitive match. If several contracts use the same application,
                 // list order decides which link is returned.
-                var retorno = UsuarioPerfis.FirstOrDefault(x => x.Perfil.Contrato.AppDeploy.AppToken == appToken);
-                return retorno;
+                return UsuarioPerfis.FirstOrDefault(x => x.Perfil.Contrato.AppDeploy.AppToken == appToken);
             }
             return null;
         }
@@ -148,8 +147,7 @@ namespace Fenbetec.Auth.Dominio.Entidades
             {
                 // Returns the first link whose contract belongs to the application, so list order
                 // decides among contracts of the same application.
-                var retorno = UsuarioPerfis.FirstOrDefault(x => x.Perfil.Contrato.AppDeploy.Id == appDeployId);
-                return retorno;
+                return UsuarioPerfis.FirstOrDefault(x => x.Perfil.Contrato.AppDeploy.Id == appDeployId);
             }
 
             return null;
@@ -164,8 +162,7 @@ namespace Fenbetec.Auth.Dominio.Entidades
             if (contratoId != 0)
             {
                 // Null when the user has no profile in that contract.
-                var retorno = UsuarioPerfis.FirstOrDefault(x => x.Perfil.Contrato.Id == contratoId);
-                return retorno;
+                return UsuarioPerfis.FirstOrDefault(x => x.Perfil.Contrato.Id == contratoId);
             }
 
             // Falls back to the user's first link, or null if there is none. Example: contratoId 0

@@ -48,8 +48,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
             // without a key.
             if(appDeploy.ApiSecret != null)
             {
-                string tokenString = _iJwt.Encode(token, appDeploy.ApiSecret);
-                return tokenString;
+                return _iJwt.Encode(token, appDeploy.ApiSecret);
             }
             throw new Exception("A chave de criptografia está ausente. Você deve gerar ela na inicialização da aplicação com o comando ServicoAuth.GerarSecret()");
         }

@@ -49,9 +49,8 @@ namespace Fenbetec.Auth.Dominio.Servicos
             var header = new WebHeaderCollection { { "Token", token } };
             // Errors from this call go to a local and are dropped; a failed post shows only
             // through whatever the proxy returns.
-            var respostas = _proxy.Post<List<INotificacaoEmail>>($"{_urlINotificacao}/api/notificacao", 
+            return _proxy.Post<List<INotificacaoEmail>>($"{_urlINotificacao}/api/notificacao", 
                 TipoRequisicaoProxy.JSon, TipoRetornoProxy.JSon, iNotificacaoRequest, out erros, header, TipoSerializacao.Newtonsoft);
-            return respostas;
         }
 
         /// <summary>
