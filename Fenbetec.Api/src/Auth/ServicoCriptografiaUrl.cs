@@ -46,15 +46,15 @@ namespace Fenbetec.Api.Auth
             var objeto = new T();
             var parametros = _httpUtil.ParseQueryString(url);
             var propriedades = typeof(T).GetProperties();
-            foreach (var token in propriedades)
+            foreach (var propriedade in propriedades)
             {
-                var valor = parametros[token.Name];
+                var valor = parametros[propriedade.Name];
                 if (!string.IsNullOrEmpty(valor))
                 {
-                    var valorConvertido = Parse(token.PropertyType, valor);
+                    var valorConvertido = Parse(propriedade.PropertyType, valor);
                     if (valorConvertido != null)
                     {
-                        token.SetValue(objeto, valorConvertido, null);
+                        propriedade.SetValue(objeto, valorConvertido, null);
                     }
                 }
             }
