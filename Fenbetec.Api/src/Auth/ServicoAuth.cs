@@ -19,7 +19,7 @@ namespace Fenbetec.Api.Auth {
         public static string Secret { get; set; }
 
         public static string GerarTokenString(this Usuario usuario, UsuarioPerfil usuarioPerfil, LoginResult loginResult) {
-            var tk = new Token() {
+            var token = new Token() {
                 AppDeployId = usuarioPerfil.Perfil.Contrato.AppDeploy.Id,
                 ContratoId = usuarioPerfil.Perfil.Contrato.Id,
                 PerfilId = usuarioPerfil.Perfil.Id,
@@ -30,13 +30,13 @@ namespace Fenbetec.Api.Auth {
                 Concessao = DateTime.Now,
             };
 
-            tk.Contratos = loginResult.Contratos.Select(x => x.Id);
+            token.Contratos = loginResult.Contratos.Select(x => x.Id);
             var app = Kernel.Get<ServicoAppDeploy>().Retorna(usuarioPerfil.Perfil.Contrato.AppDeploy.Id);
             if (app.ApiSecret == null) {
                 throw new Exception("A chave de criptografia está ausente. Você deve gerar ela na inicialização da aplicação com o comando ServicoAuth.GerarSecret()");
             }
 
-            return GerarTokenString(tk, app.ApiSecret);
+            return GerarTokenString(token, app.ApiSecret);
         }
 
         public static string GerarTokenString(this Token token, string secret = null) {
