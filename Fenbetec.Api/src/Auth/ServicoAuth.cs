@@ -249,8 +249,7 @@ namespace Fenbetec.Api.Auth {
             }
 
             try {
-                var token = Kernel.Get<IJwt>().Decode<TokenExpiravel>(tokenString, secret);
-                return token;
+                return Kernel.Get<IJwt>().Decode<TokenExpiravel>(tokenString, secret);
             }
             catch (Exception) {
                 Console.Out.WriteLine("Invalid token!");

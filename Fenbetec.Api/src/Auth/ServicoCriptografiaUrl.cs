@@ -27,14 +27,12 @@ namespace Fenbetec.Api.Auth
         {
             T objeto = GetFromQueryString<T>(url);
 
-            var token = _iJwt.Encode(objeto, ServicoAuth.Secret);
-            return token;
+            return _iJwt.Encode(objeto, ServicoAuth.Secret);
         }
 
         public T Descriptografar<T>(string token) where T : new()
         {
-            var objeto = _iJwt.Decode<T>(token, ServicoAuth.Secret);
-            return objeto;
+            return _iJwt.Decode<T>(token, ServicoAuth.Secret);
         }
 
         /// <summary>
