@@ -25,13 +25,13 @@ namespace Fenbetec.Util.Extensoes
 
         public static System.Uri AdicionarParametro(this Uri uri, string name, string value)
         {
-            UriBuilder get = new UriBuilder(uri);
+            UriBuilder uriBuilder = new UriBuilder(uri);
             // Existing query parameters are kept; adding a name that is already present yields two
             // entries rather than replacing it.
             var queryString = HttpUtility.ParseQueryString(uri.Query);
             queryString.Add(name, value);
-            get.Query = queryString.ToString();
-            return get.Uri;
+            uriBuilder.Query = queryString.ToString();
+            return uriBuilder.Uri;
         }
 
         public static string ObjectToQueryString(this object obj)
