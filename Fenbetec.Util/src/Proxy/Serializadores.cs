@@ -43,7 +43,7 @@ namespace Fenbetec.Util.Proxy
             }
         }
 
-        public static void RealizarEncoding(StreamWriter sr, TipoRequisicaoProxy tipo, object objetoSerializacao, TipoSerializacao tipoSerializacao, IJson iJson, IXml iXml)
+        public static void RealizarEncoding(StreamWriter sw, TipoRequisicaoProxy tipo, object objetoSerializacao, TipoSerializacao tipoSerializacao, IJson iJson, IXml iXml)
         {
             string output;
 
@@ -68,8 +68,8 @@ namespace Fenbetec.Util.Proxy
                 default: throw new ArgumentOutOfRangeException(nameof(tipo), tipo, null);
             }
 
-            sr.Write(output);
-            sr.Flush();
+            sw.Write(output);
+            sw.Flush();
         }
 
         private static string FormUrlEncoded(object obj)
