@@ -172,13 +172,13 @@ namespace Fenbetec.Util.Server
         {
             try
             {
-                var rsSplit = campo.Key.Split('.').ToList();
+                var partes = campo.Key.Split('.').ToList();
 
                 var type = entidade.GetType();
                 object obj = entidade;
 
                 var count = 0;
-                foreach (var s in rsSplit)
+                foreach (var s in partes)
                 {
                     object encontrado;
                     PropertyInfo property;
@@ -230,7 +230,7 @@ namespace Fenbetec.Util.Server
                     
                     count++;
 
-                    if(count == rsSplit.Count)
+                    if(count == partes.Count)
                     {
                         property.SetValue(obj, Cast(campo.Value, property.PropertyType), null);
                         break;
