@@ -252,8 +252,7 @@ namespace Fenbetec.Util.Server
 
         private PropertyInfo EncontrarPropriedade(Type partindoDe, string buscar)
         {
-            var propriedade = partindoDe.GetProperty(buscar);
-            return propriedade;
+            return partindoDe.GetProperty(buscar);
         }
     }
 }
