@@ -33,9 +33,9 @@ namespace Pelnerex.Dratarel.WsPtu90
 			var urlWSProgress = ConfigurationManager.AppSettings["urlWSProgress"];
 			var webServiceTissService = new webServiceTissService{ Url = urlWSProgress };
 			// The query is forwarded as XML with the fixed code "SCS", and the reply is parsed as
-			// a confirmacaoWS.
+			// a respostaA1100WS.
 			webServiceTissService.webServiceTiss(consultaA1100WS.ToXmlString(),"SCS", out var respostaProgess);
-			var respostaWS = respostaProgess.XmlToObject<confirmacaoWS>();
+			var respostaWS = respostaProgess.XmlToObject<respostaA1100WS>();
 
             var soapEnvelope = new SoapEnvelope<BodyConsultaA1100>
             {
@@ -62,8 +62,8 @@ namespace Pelnerex.Dratarel.WsPtu90
 		[XmlRoot(ElementName = "Body", Namespace = "http://schemas.xmlsoap.org/soap/envelope/")]
         public class BodyConsultaA1100
         {
-            [XmlElement(ElementName = "confirmacaoWS", Namespace = "http://ptu.daldaren.coop.br/schemas/V90_00")]
-            public confirmacaoWS Response { get; set; }
+            [XmlElement(ElementName = "respostaA1100WS", Namespace = "http://ptu.daldaren.coop.br/schemas/V90_00")]
+            public respostaA1100WS Response { get; set; }
         }
     }
 }

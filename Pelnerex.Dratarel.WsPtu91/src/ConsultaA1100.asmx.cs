@@ -38,15 +38,15 @@ namespace Pelnerex.Dratarel.WsPtu91
             // arrives as a string.
             webServiceTissService.webServiceTiss(consultaA1100WS.ToXmlString(), "SCS", out response);
 
-            // The backend reply is read as a confirmation here, and that is the type placed in the
+            // The backend reply is read as the A1100 response, and that is the type placed in the
             // body below.
-            confirmacaoWS confirmacaoWs = response.XmlToObject<confirmacaoWS>();
+            respostaA1100WS respostaA1100Ws = response.XmlToObject<respostaA1100WS>();
 
             SoapEnvelope<BodyConsultaA1100> objectWs = new SoapEnvelope<BodyConsultaA1100>
                                                                      {
                                                                          Body = new BodyConsultaA1100
                                                                                     {
-                                                                                        Response = confirmacaoWs
+                                                                                        Response = respostaA1100Ws
                                                                                     }
                                                                      };
 
@@ -61,13 +61,13 @@ namespace Pelnerex.Dratarel.WsPtu91
         }
 
         /// <summary>
-        /// SOAP Body wrapper, whose child element is named confirmacaoWS.
+        /// SOAP Body wrapper, whose child element is named respostaA1100WS.
         /// </summary>
         [XmlRoot(ElementName = "Body", Namespace = "http://schemas.xmlsoap.org/soap/envelope/")]
         public class BodyConsultaA1100
         {
-            [XmlElement(ElementName = "confirmacaoWS", Namespace = "http://ptu.daldaren.coop.br/schemas/V91_00")]
-            public confirmacaoWS Response { get; set; }
+            [XmlElement(ElementName = "respostaA1100WS", Namespace = "http://ptu.daldaren.coop.br/schemas/V91_00")]
+            public respostaA1100WS Response { get; set; }
         }
     }
 }

@@ -31,7 +31,6 @@ namespace Pelnerex.Dratarel.WsPtu.Tests
             new[] { "comunicacaoInternacaoAlta", "comunicacaoInternacaoAltaWS", Transacao + Beneficiario, "confirmacaoWS", "numeroTransacaoPrestadora", "4711" },
             new[] { "RespostaAuditoria", "respostaAuditoriaWS", Confirmacao, "confirmacaoWS", "numeroTransacaoOrigemBeneficiario", "815" },
             new[] { "autorizacaoOrdemServico", "autorizacaoOrdemServicoWS", Confirmacao, "confirmacaoWS", "numeroTransacaoOrigemBeneficiario", "815" },
-            new[] { "ConsultaA1100", "consultaA1100WS", "", "confirmacaoWS", "codigoDaldarenOrigemBeneficiario", "51" },
         };
 
         public static IEnumerable<object[]> AppsOperacoes =>
@@ -61,6 +60,23 @@ namespace Pelnerex.Dratarel.WsPtu.Tests
             var raiz = Assert.Single(corpo.Elements());
             Assert.Equal(ns + o[3], raiz.Name);
             Assert.Equal(o[5], raiz.Descendants(ns + o[4]).First().Value);
+        }
+
+        [Theory]
+        [InlineData("WsPtu90", "9004")]
+        [InlineData("WsPtu91", "9104")]
+        public async Task ConsultaA1100_DevolveARespostaA1100ComAsAutorizacoesDoDia(string app, string transacao)
+        {
+            XNamespace ns = "http://ptu.daldaren.coop.br/schemas/" + Versao(app);
+            await Host.Post(app, "PedidoAutorizacao", Pedido(Versao(app), "pedidoAutorizacaoWS", Operacoes[0][2].Replace("4711", transacao)));
+
+            var (resposta, texto) = await Host.Post(app, "ConsultaA1100", Pedido(Versao(app), "consultaA1100WS", $"<dataDiaSolicitado>{System.DateTime.Today:yyyy-MM-dd}</dataDiaSolicitado>"));
+
+            Assert.True(resposta.StatusCode == HttpStatusCode.OK, texto);
+            var raiz = Assert.Single(XElement.Parse(texto).Element(XName.Get("Body", "http://schemas.xmlsoap.org/soap/envelope/")).Elements());
+            Assert.Equal(ns + "respostaA1100WS", raiz.Name);
+            var autorizacao = raiz.Elements(ns + "respostaA1100").Single(e => e.Element(ns + "numeroTransacaoPrestadora").Value == transacao);
+            Assert.Equal("2", autorizacao.Element(ns + "blocoServicos").Element(ns + "quantidadeServico").Value);
         }
 
         [Fact]

@@ -1,7 +1,8 @@
 // Stand-in for the back office ("Progress"), not the real one: builds the PTU reply of code "SCS" (apps 004 and
 // 005) from the request it is sent, in the request's own namespace (V90_00 or V91_00). The beneficiaries it knows
 // are in Beneficiarios.csv, the providers in Prestadores.csv. Its codes: indicaAutorizacao/idStatus 1 authorised, 2 denied; message 2001 beneficiary
-// unknown, 2002 service without code or quantity. A request it cannot read throws (a SOAP fault for the caller).
+// unknown, 2002 service without code or quantity. A1100 (respostaA1100WS) lists the authorizations it answered on the day
+// asked (kept in memory, per process). A request it cannot read throws (a SOAP fault for the caller).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +18,9 @@ namespace ProgressBackOffice
         private readonly XNamespace ns;
         private readonly XElement cabecalho;
         private readonly XElement corpo;
+
+        // the authorizations this process answered, with the day they were answered on, for A1100 (lost on restart)
+        private static readonly List<(DateTime Dia, XElement Item)> Respondidas = new List<(DateTime Dia, XElement Item)>();
 
         private RespostaPtu(XElement pedido)
         {
@@ -53,8 +57,9 @@ namespace ProgressBackOffice
                 case "comunicacaoInternacaoAltaWS":
                 case "respostaAuditoriaWS":
                 case "autorizacaoOrdemServicoWS":
-                case "consultaA1100WS":
                     return resposta.Montar("confirmacaoWS", "confirmacao", resposta.Transacao(), resposta.E("identificador", "1"), resposta.Versao());
+                case "consultaA1100WS":
+                    return new XElement(resposta.ns + "respostaA1100WS", new XElement(resposta.ns + "cabecalho", resposta.E("codigoTransacao", "01101")), resposta.A1100()).ToString();
                 default:
                     throw new ArgumentException("SCS: mensagem desconhecida " + pedido.Name.LocalName);
             }
@@ -82,15 +87,28 @@ namespace ProgressBackOffice
         {
             var identificacao = corpo.Element(ns + "identificacaoBeneficiario");
             var beneficiario = Beneficiario(V(identificacao, "codigoIdentificacao"), null);
+            var blocos = new List<XElement>();
             var servicos = Itens("blocoServicoPedido", "pedidoServico").Select(pedido =>
             {
                 var motivo = beneficiario == null ? "2001" : MotivoServico(pedido);
+                blocos.Add(new XElement(ns + "blocoServicos", new XElement(ns + "servico", Servico(pedido)), E("quantidadeServico", V(pedido, "quantidadeServico")),
+                    E("idRespostaWsd", motivo == null ? "1" : "2"), E("codigoMensagemEspecifica", motivo)));
                 return new XElement(ns + "respostaPedidoServico",
                     E("indicaAutorizacao", motivo == null ? "1" : "2"),
                     new XElement(ns + "servico", E("descricaoServico", V(pedido, "descricaoServico")), Servico(pedido)),
                     motivo == null ? E("quantidadeAutorizada", V(pedido, "quantidadeServico")) : null,
                     motivo == null ? null : new XElement(ns + "mensagensEspecificas", E("mensagem", motivo), E("descricaoMensagemEspec", Descricao(motivo))));
-            });
+            }).ToList();
+            lock (Respondidas)
+                Respondidas.Add((DateTime.Today, new XElement(ns + "respostaA1100",
+                    E("codigoDaldarenExecutora", V(cabecalho, "codigoDaldarenPrestadora")),
+                    E("codigoDaldarenOrigem", V(cabecalho, "codigoDaldarenOrigemBeneficiario")),
+                    Transacao(),
+                    new XElement(ns + "identificacaoBeneficiario", E("codigoDaldaren", V(identificacao, "codigoDaldaren")), E("codigoIdentificacao", V(identificacao, "codigoIdentificacao"))),
+                    E("dataRespWSD", DateTime.Now.ToString("s")),
+                    E("IdStBenef", beneficiario == null ? "2" : "1"),
+                    Versao(),
+                    blocos)));
             return new object[]
             {
                 Transacao(),
@@ -106,6 +124,16 @@ namespace ProgressBackOffice
                 E("nrIdade", Idade(beneficiario)),
                 new XElement(ns + "blocoServicoRespostaPedido", servicos),
             };
+        }
+
+        // A1100: the authorizations answered on the day asked, in this version, where the solicitante is one of the two cooperatives
+        private List<XElement> A1100()
+        {
+            var dia = DateTime.Parse(V(corpo, "dataDiaSolicitado") ?? "", CultureInfo.InvariantCulture);
+            var solicitante = V(cabecalho, "codigoDaldarenSolicitante");
+            lock (Respondidas)
+                return Respondidas.Where(r => r.Dia == dia && r.Item.Name.Namespace == ns
+                    && (V(r.Item, "codigoDaldarenExecutora") == solicitante || V(r.Item, "codigoDaldarenOrigem") == solicitante)).Select(r => r.Item).ToList();
         }
 
         private object[] DadosBeneficiario()
