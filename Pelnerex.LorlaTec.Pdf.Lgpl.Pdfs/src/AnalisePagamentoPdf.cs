@@ -383,13 +383,13 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                     ImprimirCabecalho(contratadoConvenio, holerite);
                 }
 
-                _cb.BeginText();
-
                 // The protocol number is right-aligned to end at x + 65. A null number prints as
                 // empty.
                 _ct.SetSimpleColumn(new Phrase(new Chunk(protocolo.nroProtocolo == null ? string.Empty : protocolo.nroProtocolo.ToString(CultureInfo.CurrentCulture), FontFactory.GetFont("Courier", 7, Font.NORMAL)))
                     , 0, _altura + 10, x+65, 10, 10, Element.ALIGN_RIGHT);
                 _ct.Go();
+
+                _cb.BeginText();
 
                 _cb.SetFontAndSize(FontFactory.GetFont("Courier").BaseFont, 7);
                 _cb.SetTextMatrix(x + 100, _altura);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using iTextSharp.text.pdf;
 using Pelnerex.Ans.Tiss.Dominio.Entidades.TissV30301;
 using Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Empresa;
 using Pelnerex.Dratarel.Integracao.ViewModels.Integracao.Prestador.Holerite;
@@ -67,6 +69,34 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
             Assert.True(_servico.GerarAnalisePagamentoPdf(Amostras.ContratadoConvenio(), Holerite(), out var pdf));
 
             Pdf.Mostra(pdf, Amostras.NomeProfissional, "GUIACONS1", Amostras.NomeBeneficiario, "GLOSATESTE", "1 de");
+        }
+
+        [Fact]
+        public void GerarAnalisePagamentoPdf_escreve_os_protocolos_em_blocos_de_texto_fechados()
+        {
+            Assert.True(_servico.GerarAnalisePagamentoPdf(Amostras.ContratadoConvenio(), Holerite(), out var pdf));
+
+            // No text block (BT) opens inside another, and no text (Tj) is shown outside one.
+            var parser = new PdfContentParser(new PrTokeniser(new PdfReader(pdf).GetPageContent(1)));
+            var operandos = new List<PdfObject>();
+            var dentro = false;
+            while (parser.Parse(operandos).Count > 0)
+            {
+                var operador = operandos[operandos.Count - 1].ToString();
+                if (operador == "BT")
+                {
+                    Assert.False(dentro);
+                    dentro = true;
+                }
+                else if (operador == "ET")
+                {
+                    dentro = false;
+                }
+                else if (operador == "Tj")
+                {
+                    Assert.True(dentro);
+                }
+            }
         }
 
         [Fact]
