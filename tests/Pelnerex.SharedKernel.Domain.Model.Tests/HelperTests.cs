@@ -67,6 +67,15 @@ namespace Pelnerex.SharedKernel.Domain.Model.Tests
         }
 
         [Fact]
+        public void StringListToString_PutsTheSeparatorBetweenTheItemsOnly()
+        {
+            var lista = new List<string> { " Ana", "Bia", "Caio " };
+
+            Assert.Equal(" Ana, Bia, Caio ", lista.ToString(", "));
+            Assert.Equal(" Ana, Bia, Caio ", Legacy.Extensions.StringListExtensions.ToString(lista, ", "));
+        }
+
+        [Fact]
         public void UrlApi_KeepsAHostThatStartsLikeThePath()
         {
             Assert.Equal("https://api.exemplo.com/", new AppSettings { UrlApi = "https://api.exemplo.com/api" }.UrlApi);

@@ -23,9 +23,8 @@ namespace Pelnerex.SharedKernel.Domain.Model.Extensions
                 str += item + separetor;
             }
 
-            // Trim removes the trailing separator only when it is whitespace, and also trims the
-            // first and last items.
-            str = str.Trim();
+            // Drops the separator added after the last item; the items stay as they are.
+            str = str.Substring(0, Math.Max(0, str.Length - separetor.Length));
 
             return str;
         }

@@ -18,9 +18,8 @@ namespace Pelnerex.SharedKernel.Domain.Model.Legacy.Extensions
                 resultado += item + separetor;
             }
 
-            // Trim drops the trailing separator only when it is whitespace; a non-whitespace
-            // separator remains at the end.
-            return resultado.Trim();
+            // Drops the separator added after the last item; the items stay as they are.
+            return resultado.Substring(0, Math.Max(0, resultado.Length - separetor.Length));
 
         }
     }
