@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -96,6 +97,28 @@ namespace Pelnerex.LorlaTec.Api.Tests
             finally
             {
                 Host.Json(HttpMethod.Delete, "api/Usuario/" + id);
+            }
+        }
+
+        [Fact]
+        public void Favoritos_listados_sao_os_do_usuario_do_token()
+        {
+            var deAna = (long)Host.Json(HttpMethod.Post, "api/Favorito",
+                "{\"AppDeploy\": {\"Id\": 1}, \"Usuario\": {\"Id\": 1}, \"Estado\": \"{}\", \"Padrao\": false}")["id"];
+            var deBruno = (long)Host.Json(HttpMethod.Post, "api/Favorito",
+                "{\"AppDeploy\": {\"Id\": 1}, \"Usuario\": {\"Id\": 2}, \"Estado\": \"{}\", \"Padrao\": false}")["id"];
+            try
+            {
+                var ids = ((JArray)Host.Json(HttpMethod.Get, "api/Favorito")).Select(f => (long)f["id"]).ToList();
+
+                Assert.Contains(1L, ids);
+                Assert.Contains(deAna, ids);
+                Assert.DoesNotContain(deBruno, ids);
+            }
+            finally
+            {
+                Host.Json(HttpMethod.Delete, "api/Favorito/" + deAna);
+                Host.Json(HttpMethod.Delete, "api/Favorito/" + deBruno);
             }
         }
 

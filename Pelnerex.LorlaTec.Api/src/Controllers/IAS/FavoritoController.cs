@@ -52,8 +52,8 @@ namespace Pelnerex.LorlaTec.Api.Controllers.IAS
 
                 //recuperar o token do usuário logado através do token enviado na requisição
                 var token = ServicoAuth.RecuperarToken(Request);
-                var filters = ProxyTools.AddOrAppendFilter(ProxyTools.GetParams(Request), "id",
-                                                           token.Contratos);
+                var filters = ProxyTools.AddOrAppendFilter(ProxyTools.GetParams(Request), "usuario/id",
+                                                           token.UsuarioId);
 
                 var entidades = _proxy.Get<List<Favorito>>($"{_urlIas}/api/{typeof(Favorito).Name}",
                                                            TipoRequisicaoProxy.DoIAS,
