@@ -15,5 +15,15 @@ namespace Pelnerex.LorlaTec.Dominio.Tests
 
             Assert.Equal(esperada, convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30303));
         }
+
+        [Theory]
+        [InlineData("www.operadora.com.br")]
+        [InlineData("operadora.com.br")]
+        public void DominioDoEmailVemDoWebSite(string webSite)
+        {
+            var convenio = new Convenio { WebSite = webSite };
+
+            Assert.Equal("123@operadora.com.br", convenio.RetornaDominioEmail("123"));
+        }
     }
 }

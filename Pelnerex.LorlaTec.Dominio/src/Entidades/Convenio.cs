@@ -307,7 +307,7 @@ namespace Pelnerex.LorlaTec.Dominio.Entidades
 
                 string dominio = null;
 
-                var arrayStringWebSite = WebSite.Split('.').Skip(1).ToArray();
+                var arrayStringWebSite = WebSite.Split('.').SkipWhile(x => x.EndsWith("www", StringComparison.OrdinalIgnoreCase)).ToArray();
 
                 foreach (var buscaWeb in arrayStringWebSite)
                 {
