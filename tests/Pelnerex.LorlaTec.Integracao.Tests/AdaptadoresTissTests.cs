@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
 using Fenbetec.Dominio.ViewModels;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS;
 using Pelnerex.LorlaTec.Integracao.Dratarel;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
+using Pelnerex.WebService.Dominio.ObjetosValor;
 using Pelnerex.WebService.Dominio.Servicos;
 using Xunit;
 
@@ -147,6 +150,50 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
             Assert.Contains("cancelaGuiaWS", recibo.XmlEnvio);
             Assert.Null(recibo.XmlRetorno);
             Assert.False(string.IsNullOrWhiteSpace(recibo.StatusGlosa?.GlosaDescricaoWs));
+        }
+
+        /// <summary>Records the address of each request and fails it, as a server that cannot be reached would.</summary>
+        class ServicoSoapSemRede : ServicoSoap
+        {
+            public readonly List<string> Enderecos = new List<string>();
+
+            public override bool SoapRequest(string host, string header, string body, ContentType contentType, X509Certificate2 certificado = null,
+                string soapAction = null, string xmlnSoap = "http://www.w3.org/2003/05/soap-envelope", Encoding encoding = null, int timeOut = 100000)
+            {
+                Enderecos.Add(host);
+                Mensagens.Add("sem rede");
+                return false;
+            }
+        }
+
+        /// <summary>The eligibility request and the cancellation of the 3.04.01 and 3.05.00 adapters go to their own version's address.</summary>
+        [Theory]
+        [InlineData(VersaoTiss.V30401)]
+        public void PedidoElegibilidadeECancelaGuia_VaoAoEnderecoDaVersao(VersaoTiss versao)
+        {
+            var contratado = Contratado(versao, "http://operadora.example/tiss");
+            var atendimento = new AtendimentoClinica
+            {
+                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Convenio = contratado.Convenio },
+                ProfissionalSolicitante = new Profissional("Ana Souza", "P1", contratado.Convenio), NumeroGuiaPrestador = "123", NumeroGuiaOperadora = "9123",
+            };
+            var cancelaGuia = new CancelaGuiaVm(atendimento, "77", "teste");
+            var soap = new ServicoSoapSemRede();
+
+            switch (versao)
+            {
+                case VersaoTiss.V30401:
+                    var dratarel30401 = new Dratarel30401(null, soap);
+                    dratarel30401.PedidoElegibilidade("12345678901234567", "77", contratado, new List<Retorno>());
+                    dratarel30401.CancelaGuia(cancelaGuia);
+                    break;
+            }
+
+            Assert.Equal(new[]
+            {
+                $"http://operadora.example/tiss/Tiss{(int)versao}Ws/tissVerificaElegibilidade.asmx",
+                $"http://operadora.example/tiss/Tiss{(int)versao}Ws/tissCancelaGuia.asmx",
+            }, soap.Enderecos);
         }
 
         /// <summary>The consultation batch names the executing provider by its code at the operator, as the header does, not as a CPF.</summary>

@@ -52,7 +52,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // declaration left out.
             result.XmlEnvio = tiss.ToXmlString();
 
-            string urlTiss = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30303);
+            string urlTiss = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30401);
             // If the SOAP call fails, the error is added to mensagens with the insurer's name and
             // the transport messages, and the result returns holding only XmlEnvio.
             if (!_servicoSoap.SoapRequest(urlTiss, null, tiss.ToXmlOmitXmlDeclaration(), ContentType.TextXml, null, string.Empty, _xmlnSoap, null, 100000))

@@ -90,7 +90,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     CNES = solicitacaoProcedimento.ContratadoExecutante.Cnes
                 };
             }
-            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
+            var url = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30401);
 
             ret.XmlEnvio = solicitacaoProcedimentoWS.ToXmlString();
 
@@ -226,7 +226,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
             
-            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
+            var url = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30401);
             ret.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
 
             // As in SolicitacaoProcedimento, any message left by the SOAP call is reported as the
@@ -347,7 +347,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
+            var url = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30401);
             ret.XmlEnvio = cancelaGuiaWs.ToXmlString();
 
             // As with the status query, service messages are checked before the response body
