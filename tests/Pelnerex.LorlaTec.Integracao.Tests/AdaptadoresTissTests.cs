@@ -169,6 +169,7 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
         /// <summary>The eligibility request and the cancellation of the 3.04.01 and 3.05.00 adapters go to their own version's address.</summary>
         [Theory]
         [InlineData(VersaoTiss.V30401)]
+        [InlineData(VersaoTiss.V30500)]
         public void PedidoElegibilidadeECancelaGuia_VaoAoEnderecoDaVersao(VersaoTiss versao)
         {
             var contratado = Contratado(versao, "http://operadora.example/tiss");
@@ -186,6 +187,11 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
                     var dratarel30401 = new Dratarel30401(null, soap);
                     dratarel30401.PedidoElegibilidade("12345678901234567", "77", contratado, new List<Retorno>());
                     dratarel30401.CancelaGuia(cancelaGuia);
+                    break;
+                case VersaoTiss.V30500:
+                    var dratarel30500 = new Dratarel30500(null, soap);
+                    dratarel30500.PedidoElegibilidade("12345678901234567", "77", contratado, new List<Retorno>());
+                    dratarel30500.CancelaGuia(cancelaGuia);
                     break;
             }
 

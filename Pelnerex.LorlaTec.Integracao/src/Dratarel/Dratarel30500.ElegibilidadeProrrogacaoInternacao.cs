@@ -49,7 +49,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
             // separately and omits it.
             result.XmlEnvio = elegibilidade.ToXmlString();
 
-            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30303);
+            var url = contratadoConvenio.Convenio.RetornaUrlTissVerificaElegibilidade(VersaoTiss.V30500);
             if (!_servicoSoap.SoapRequest(url, null, elegibilidade.ToXmlOmitXmlDeclaration(true, true, true), ContentType.TextXml,
                     null, String.Empty, _xmlnSoap, null, 100000))
             {

@@ -84,7 +84,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             }
 
-            string urlServico = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30303);
+            string urlServico = solicitacaoProcedimento.Convenio.RetornaUrlTissSolicitacaoProcedimento(VersaoTiss.V30500);
 
             // The outgoing XML is captured before sending, so it is available to the caller even
             // when the call fails.
@@ -219,7 +219,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     },
                 }
             };
-            var urlServico = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30303);
+            var urlServico = solicitacaoStatusAutorizazacao.Convenio.RetornaUrlTissSolicitacaoStatusAutorizacao(VersaoTiss.V30500);
             retorno.XmlEnvio = solicitacaoStatusAutorizacaoWS.ToXmlString();
 
             // As in SolicitacaoProcedimento, transport or SOAP messages end the call before the
@@ -336,7 +336,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                 }
             };
 
-            string urlServico = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30303);
+            string urlServico = cancelaGuia.Convenio.RetornaUrlTissCancelaGuia(VersaoTiss.V30500);
 
             // The outgoing XML is stored before the call, so it is kept even if parsing the reply
             // fails.
