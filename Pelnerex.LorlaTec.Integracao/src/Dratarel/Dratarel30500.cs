@@ -47,8 +47,8 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
 
             var _verificaElegibilidadeVm = new VerificaElegibilidadeVm();
 
-            // The provider code is sent in the CNPJ choice of dadosPrestador, and the header
-            // identifies the provider by the same code.
+            // The provider code is sent in the codigoPrestadorNaOperadora choice of dadosPrestador,
+            // and the header identifies the provider by the same code.
             pedidoElegibilidadeWS obj = new pedidoElegibilidadeWS
             {
                 cabecalho = Util.RetornaCabecalhoTransacao(
