@@ -1052,14 +1052,14 @@ namespace Pelnerex.LorlaTec.Integracao
                         var guiaSpSadt = guiasSpSadt.FirstOrDefault(x =>
                             x.NumeroGuiaPrestador == servicoExecutadoVm.NumeroGuiaPrestador);
                         // Only executed procedures with Id 0 are matched, which limits the update
-                        // to procedures not yet persisted. The match also needs the same table
-                        // code and procedure code as the reply item. FirstOrDefault takes one
-                        // procedure per reply item, so a second reply line for the same code
-                        // reaches the next unsaved procedure only if the first one no longer
-                        // matches. The null-conditional handles a guide number the reply gives
-                        // that is not in the batch.
+                        // to procedures not yet persisted, the ones the batch sent. The match also
+                        // needs the same table code and procedure code as the reply item and no
+                        // lot or protocol yet. FirstOrDefault takes one procedure per reply item,
+                        // so a second reply line for the same code reaches the next unsaved
+                        // procedure, the first one being stamped. The null-conditional handles a
+                        // guide number the reply gives that is not in the batch.
                         var procedimentoExecutado = guiaSpSadt?.ProcedimentosExecutados.FirstOrDefault(x =>
-                            x.Id == 0 &&
+                            x.Id == 0 && x.NumeroLote == null && x.NumeroProtocolo == null &&
                             x.ProcedimentoSolicitado.Procedimento.TabelaProcedimento.Codigo ==
                             servicoExecutadoVm.CodigoTabela &&
                             x.ProcedimentoSolicitado.Procedimento.Codigo ==

@@ -6,6 +6,7 @@ using System.Text;
 using Fenbetec.Dominio.ViewModels;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
+using Pelnerex.LorlaTec.Dominio.Servicos;
 using Pelnerex.LorlaTec.Dominio.ViewModels.Tiss.WS;
 using Pelnerex.LorlaTec.Integracao.Dratarel;
 using Pelnerex.LorlaTec.Integracao.ViewModels;
@@ -152,18 +153,34 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
             Assert.False(string.IsNullOrWhiteSpace(recibo.StatusGlosa?.GlosaDescricaoWs));
         }
 
-        /// <summary>Records the address of each request and fails it, as a server that cannot be reached would.</summary>
-        class ServicoSoapSemRede : ServicoSoap
+        /// <summary>Records the address of each request and answers with Resposta, or fails it without one, as a server that cannot be reached would.</summary>
+        class ServicoSoapFalso : ServicoSoap
         {
             public readonly List<string> Enderecos = new List<string>();
+            public string Resposta;
 
             public override bool SoapRequest(string host, string header, string body, ContentType contentType, X509Certificate2 certificado = null,
                 string soapAction = null, string xmlnSoap = "http://www.w3.org/2003/05/soap-envelope", Encoding encoding = null, int timeOut = 100000)
             {
                 Enderecos.Add(host);
-                Mensagens.Add("sem rede");
-                return false;
+                if (Resposta == null)
+                {
+                    Mensagens.Add("sem rede");
+                    return false;
+                }
+                ResponseEnvelope = $"<soap:Envelope xmlns:soap=\"{xmlnSoap}\"><soap:Body>{Resposta}</soap:Body></soap:Envelope>";
+                return true;
             }
+        }
+
+        /// <summary>Keeps the guide's XML pair nowhere (no database on this path).</summary>
+        class ServicoXmlGuiaSpSadtSemBanco : ServicoXmlGuiaSpSadt
+        {
+            public ServicoXmlGuiaSpSadtSemBanco() : base(null)
+            {
+            }
+
+            public override bool Inclui(XmlGuiaSpSadt entidade, string loginUsuario) => true;
         }
 
         /// <summary>The eligibility request and the cancellation of the 3.04.01 and 3.05.00 adapters go to their own version's address.</summary>
@@ -179,7 +196,7 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
                 ProfissionalSolicitante = new Profissional("Ana Souza", "P1", contratado.Convenio), NumeroGuiaPrestador = "123", NumeroGuiaOperadora = "9123",
             };
             var cancelaGuia = new CancelaGuiaVm(atendimento, "77", "teste");
-            var soap = new ServicoSoapSemRede();
+            var soap = new ServicoSoapFalso();
 
             switch (versao)
             {
@@ -200,6 +217,46 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
                 $"http://operadora.example/tiss/Tiss{(int)versao}Ws/tissVerificaElegibilidade.asmx",
                 $"http://operadora.example/tiss/Tiss{(int)versao}Ws/tissCancelaGuia.asmx",
             }, soap.Enderecos);
+        }
+
+        /// <summary>A batch reply that lists one procedure twice for a guide gives both new executions of it the protocol and the lot.</summary>
+        [Fact]
+        public void LoteGuiaSpSadt_MesmoProcedimentoDuasVezes_AsDuasExecucoesRecebemProtocoloELote()
+        {
+            var contratado = Contratado(VersaoTiss.V30303, "http://operadora.example/tiss");
+            var beneficiario = new Beneficiario { Nome = "Maria da Silva" };
+            var guia = new GuiaSpSadt
+            {
+                NumeroGuiaPrestador = "123", NumeroGuiaOperadora = "9123", ContratadoConvenioSolicitante = contratado, Beneficiario = beneficiario,
+                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Beneficiario = beneficiario, Convenio = contratado.Convenio },
+                ProfissionalSolicitante = new Profissional
+                {
+                    Nome = "Ana Souza", ConselhoProfissional = new ConselhoProfissional { Codigo = 6 }, NumeroConselhoProfissional = "12345",
+                    UfConselho = new Uf { Codigo = 35 },
+                },
+                CboProfissionalSolicitante = new Cbo { Codigo = 225125 }, CaraterAtendimento = CaraterAtendimento.Eletiva,
+                TipoAtendimento = TipoAtendimento.Terapias, IndicacaoAcidente = IndicacaoAcidente.NaoAcidente,
+            };
+            var procedimento = new Procedimento { TabelaProcedimento = new TabelaProcedimento { Codigo = 22 }, Codigo = "40301010" };
+            foreach (var quantidade in new[] { 1m, 2m })
+                guia.AddProcedimentoExecutado(guia.AddProcedimentoSolicitado(procedimento, quantidade), contratado, quantidade, DateTime.Now, DateTime.Now);
+            string Realizado(int quantidade) => "<procedimentoRealizado><dataExecucao>2024-01-02</dataExecucao><procedimento><codigoTabela>22</codigoTabela>" +
+                $"<codigoProcedimento>40301010</codigoProcedimento></procedimento><quantidadeExecutada>{quantidade}</quantidadeExecutada></procedimentoRealizado>";
+            var soap = new ServicoSoapFalso
+            {
+                Resposta = "<protocoloRecebimentoWS xmlns=\"http://www.ans.gov.br/padroes/tiss/schemas\"><recebimentoLote><protocoloRecebimento>" +
+                           "<numeroLote>7</numeroLote><detalheProtocolo><numeroProtocolo>900000000007</numeroProtocolo><valorTotalProtocolo>0</valorTotalProtocolo>" +
+                           "<dadosGuiasProtocolo><dadosGuias><numeroGuiaPrestador>123</numeroGuiaPrestador><procedimentosRealizados>" + Realizado(1) + Realizado(2) +
+                           "</procedimentosRealizados></dadosGuias></dadosGuiasProtocolo></detalheProtocolo></protocoloRecebimento></recebimentoLote></protocoloRecebimentoWS>",
+            };
+            var servico = new ServicoIntegracaoTiss(null, null, null, new Dratarel30303(null, soap), null, null, null, null, null,
+                new ServicoXmlGuiaSpSadtSemBanco(), soap, null);
+
+            servico.LoteGuiaSpSadt(contratado, "77", "7", new List<GuiaSpSadt> { guia }, "teste");
+
+            Assert.Empty(servico.Mensagens.Select(m => m.Mensagem));
+            Assert.Equal(new[] { ("7", "900000000007", 1m), ("7", "900000000007", 2m) },
+                guia.ProcedimentosExecutados.Select(p => (p.NumeroLote, p.NumeroProtocolo, p.QuantidadeExecutada)));
         }
 
         /// <summary>The consultation batch names the executing provider by its code at the operator, as the header does, not as a CPF.</summary>
