@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Web;
 using System.Web.Http;
 using System.Web.Http.Controllers;
 using System.Web.Http.OData.Query;
@@ -60,6 +61,38 @@ namespace Fenbetec.Api.Tests
             var contexto = new HttpActionContext { ControllerContext = new HttpControllerContext { Request = new HttpRequestMessage() } };
 
             Assert.Null(ServicoAuth.RecuperarToken(contexto));
+        }
+
+        private class Conexao : HttpContextBase
+        {
+            private readonly HttpRequestBase _request;
+            public Conexao(string endereco) { _request = new Pedido(endereco); }
+            public override HttpRequestBase Request => _request;
+        }
+
+        private class Pedido : HttpRequestBase
+        {
+            private readonly string _endereco;
+            public Pedido(string endereco) { _endereco = endereco; }
+            public override string UserHostAddress => _endereco;
+        }
+
+        [Theory]
+        [InlineData("127.0.0.1", true)]
+        [InlineData("192.0.2.7", false)]
+        public void HostsLiberados_vale_pelo_endereco_da_conexao_e_nao_pelo_header_Host(string endereco, bool liberado)
+        {
+            ServicoParametro.ParametrosAtuais.AtualizaChaveValor("HostsLiberados", "127.0.0.1, servidor-interno");
+            var request = new HttpRequestMessage(HttpMethod.Get, "http://servidor-interno/api/x");
+            request.SetConfiguration(new HttpConfiguration());
+            request.Properties["MS_HttpContext"] = new Conexao(endereco);
+            var contexto = new HttpActionContext { ControllerContext = new HttpControllerContext { Request = request } };
+
+            var token = ServicoAuth.RecuperarToken(request);
+            new AutorizacaoHost().OnActionExecuting(contexto);
+
+            Assert.Equal(liberado ? endereco : null, token?.Login);
+            Assert.Equal(liberado, contexto.Response == null);
         }
     }
 

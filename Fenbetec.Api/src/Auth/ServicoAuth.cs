@@ -76,16 +76,16 @@ namespace Fenbetec.Api.Auth {
 
         private static Token RetornaTokenHostLiberado(HttpRequestMessage request){
             return new Token() {
-                Login = request.RequestUri.Host,
+                Login = request.GetEnderecoRemoto(),
                 UsuarioId = 0,
-                UsuarioNome = request.RequestUri.Host,
+                UsuarioNome = request.GetEnderecoRemoto(),
                 Contratos = new List<long>()
             };
         }
 
         private static bool HostLiberado(HttpRequestMessage request) {
             var hostsLiberados = ServicoParametro.ParametrosAtuais.RetornaValor<string>("HostsLiberados") ?? "";
-            var host = request.RequestUri.Host;
+            var host = request.GetEnderecoRemoto();
             if (string.IsNullOrWhiteSpace(host)) {
                 return false;
             }
@@ -148,6 +148,14 @@ namespace Fenbetec.Api.Auth {
             catch (Exception) {
                 return 0;
             }
+        }
+
+        public static string GetEnderecoRemoto(this HttpRequestMessage request) {
+            // The address of the connection as the web host gives it, which the client cannot
+            // choose as it chooses the Host header.
+            object contexto;
+            request.Properties.TryGetValue("MS_HttpContext", out contexto);
+            return (contexto as System.Web.HttpContextBase)?.Request.UserHostAddress;
         }
 
         public static string GetAppToken(this HttpRequestMessage request) {

@@ -79,7 +79,7 @@ namespace Fenbetec.Api.Filters
         {
             var parametro = ServicoParametro.ParametrosAtuais.RetornaValor<string>("HostsLiberados");
 
-            var host = filterActionContext.Request.RequestUri.Host;
+            var host = filterActionContext.Request.GetEnderecoRemoto();
             if (string.IsNullOrEmpty(host))
                 return false;
 
