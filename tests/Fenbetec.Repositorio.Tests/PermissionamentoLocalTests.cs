@@ -24,6 +24,7 @@ namespace Fenbetec.Repositorio.Tests
                 ServicoParametro.Erros.Clear();
                 Kernel.Get<ServicoParametro>();
                 Assert.Empty(ServicoParametro.Erros);
+                Assert.Equal(0L, Ambiente.Sql("select count(*) from pg_matviews where matviewname like '%materialized' and definition ilike '%password%'"));
 
                 var marca = Ambiente.Marca();
                 var app = NaIas("insert into appdeploy (version, nome) values (1, @p0)", marca);
