@@ -8,6 +8,7 @@ using Fenbetec.Auth.Dominio.ViewModels;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.ObjetosValor;
 using Fenbetec.Dominio.Servicos;
+using Fenbetec.Ioc;
 using Xunit;
 
 namespace Fenbetec.Repositorio.Tests
@@ -57,6 +58,23 @@ namespace Fenbetec.Repositorio.Tests
             Assert.NotNull(servico.Exclui(contrato.Id, "teste"));
             Assert.Null(servico.Retorna(contrato.Id));
             Assert.Equal(0, new ServicoConsulta<Perfil>(Helper).Count(p => p.Contrato.Id == contrato.Id));
+        }
+
+        [Fact]
+        public void PermissaoWithPerfilGivenByIdIsSavedAndQueuesAppRefresh()
+        {
+            var contrato = NovoContrato();
+            var recurso = new ServicoConsulta<Recurso>(Helper).Retorna((long)Ambiente.Sql("insert into recurso (version, appdeployid, nome, acao) values (1, @p0, @p1, 'Get') returning id", null, contrato.AppDeploy.Id, "Recurso" + Ambiente.Marca()));
+            var servico = Kernel.Get<ServicoPermissao>();
+            var permissao = new Permissao { Perfil = new Perfil { Id = contrato.Perfis[0].Id }, Recurso = recurso };
+
+            Assert.True(servico.Inclui(permissao, "teste"));
+            permissao.Acesso = true;
+            Assert.True(servico.Altera(permissao, "teste"));
+
+            Assert.Empty(servico.Mensagens);
+            Assert.True(new ServicoConsulta<Permissao>(Helper).Retorna(permissao.Id).Acesso);
+            Assert.Equal(1, new ServicoConsulta<Refresh>(Helper).Count(r => r.AppDeploy.Id == contrato.AppDeploy.Id && r.AtualizadoEm == null));
         }
 
         [Fact]

@@ -89,9 +89,9 @@ namespace Fenbetec.Auth.Dominio.Servicos
                         repositorioLog.Inclui(logEntidade);
 
                     sessao.CommitaTransacao();
-                    // The app refresh runs only after commit. If it throws, the catch calls
-                    // rollback on a transaction already committed.
-                    _servicoRefresh.AtualizarApp(entidade.Perfil.Contrato.AppDeploy);
+                    // The app refresh runs only after commit, for the profile as stored: the caller may
+                    // give it by its Id alone, with no contract loaded.
+                    _servicoRefresh.AtualizarApp(sessao.GetRepositorioConsulta<Perfil>().Retorna(entidade.Perfil.Id).Contrato.AppDeploy);
                 }
                 catch (Exception ex)
                 {
@@ -126,7 +126,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
                     repositorio.Altera(entidade);
                     sessao.CommitaTransacao();
-                    _servicoRefresh.AtualizarApp(entidade.Perfil.Contrato.AppDeploy);
+                    _servicoRefresh.AtualizarApp(sessao.GetRepositorioConsulta<Perfil>().Retorna(entidade.Perfil.Id).Contrato.AppDeploy);
                 }
                 catch (Exception ex)
                 {
@@ -200,7 +200,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                         repositorioLog.Inclui(logEntidade);
 
                     sessao.CommitaTransacao();
-                    _servicoRefresh.AtualizarApp(entidade.Perfil.Contrato.AppDeploy);
+                    _servicoRefresh.AtualizarApp(sessao.GetRepositorioConsulta<Perfil>().Retorna(entidade.Perfil.Id).Contrato.AppDeploy);
                 }
                 catch (Exception ex)
                 {
