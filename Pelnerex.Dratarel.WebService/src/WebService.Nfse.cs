@@ -26,7 +26,7 @@ namespace Pelnerex.Dratarel.WebService
 
                     var servicoV202_Recepcionar = new ServicoNFSe4rIssV202();
 
-                    if (servicoV202_Recepcionar.RecepcionarLoteRpsSincrono(uri, xmlDados))
+                    if (servicoV202_Recepcionar.RecepcionarLoteRpsSincrono(uri, xmlDados, ConfigurationManager.AppSettings["certificadoNfSeSerialNumber"]))
                         return servicoV202_Recepcionar.ResponseContentBody;
 
                     return servicoV202_Recepcionar.Mensagens.ToStringList();
@@ -43,7 +43,7 @@ namespace Pelnerex.Dratarel.WebService
                 case Pelnerex.NFSe.Dominio.ObjetosValor.Versao4rIss.V202:
 
                     ServicoNFSe4rIssV202 servicoV202_Cancelar = new ServicoNFSe4rIssV202();
-                    if (servicoV202_Cancelar.CancelarNFSe(uri, xmlDados))
+                    if (servicoV202_Cancelar.CancelarNFSe(uri, xmlDados, ConfigurationManager.AppSettings["certificadoNfSeSerialNumber"]))
                         return servicoV202_Cancelar.ResponseContentBody;
 
                     return servicoV202_Cancelar.Mensagens.ToStringList();

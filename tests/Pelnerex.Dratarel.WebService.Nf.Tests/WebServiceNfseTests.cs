@@ -7,7 +7,7 @@ using Xunit;
 namespace Pelnerex.Dratarel.WebService.Nf.Tests
 {
     /// <summary>003's WebServiceNfse through the host, with uri = the municipal NFS-e stand-in (stubs/NfseMunicipal);
-    /// Siap and Fiorilli sign with the certificate of .ci/cert and the stand-in checks the signatures.</summary>
+    /// 4rIss, Siap and Fiorilli sign with the certificate of .ci/cert and the stand-in checks the signatures.</summary>
     [Collection("host")]
     public class WebServiceNfseTests
     {

@@ -26,12 +26,12 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             _servicoAssinaturaDigital = new ServicoAssinaturaDigital();
         }
 
-        public bool RecepcionarLoteRpsSincrono(string uri, string xmlDados)
+        public bool RecepcionarLoteRpsSincrono(string uri, string xmlDados, string identificadorCertificado)
         {
             // The input is put in the ABRASF nfse namespace before deserializing. If the input
             // does not deserialize, the call returns false with the serializer's message and
             // nothing is sent.
-            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
             EnviarLoteRpsSincronoEnvio envio;
             try
             {
@@ -43,8 +43,29 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                 return false;
             }
 
-            // This holds the re-serialized XML with no signature added.
             var xmlEnvio = envio.ToXmlString();
+
+            if (!_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine, X509FindType.FindBySerialNumber))
+            {
+                Mensagens = _servicoCertificado.Mensagens;
+                return false;
+            }
+            var certificado = _servicoCertificado.GetCertificado();
+
+            // The declaration is signed before the lot, so the LoteRps signature covers the inner one.
+            if (!_servicoAssinaturaDigital.Assinar(xmlEnvio, "InfDeclaracaoPrestacaoServico", certificado, false))
+            {
+                Mensagens = _servicoAssinaturaDigital.Mensagens;
+                return false;
+            }
+            xmlEnvio = _servicoAssinaturaDigital.XmlStringAssinado;
+
+            if (!_servicoAssinaturaDigital.Assinar(xmlEnvio, "LoteRps", certificado, false))
+            {
+                Mensagens = _servicoAssinaturaDigital.Mensagens;
+                return false;
+            }
+            xmlEnvio = _servicoAssinaturaDigital.XmlStringAssinado;
 
             var xml = GerarEnvelope("RecepcionarLoteRpsSincrono.Execute", xmlEnvio);
 
@@ -54,9 +75,9 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             return SoapRequest(uri, xml, soapAction: "Abrasf2action/ARECEPCIONARLOTERPSSINCRONO.Execute");
         }
 
-        public bool CancelarNFSe(string uri, string xmlDados)
+        public bool CancelarNFSe(string uri, string xmlDados, string identificadorCertificado)
         {
-            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd");
+            xmlDados = xmlDados.SetNamespaces("http://www.abrasf.org.br/nfse.xsd", false);
             CancelarNfseEnvio envio;
             try
             {
@@ -69,6 +90,20 @@ namespace Pelnerex.NFSe.Dominio.Servicos
             }
 
             var xmlEnvio = envio.ToXmlString();
+
+            if (!_servicoCertificado.ValidaCertificado(identificadorCertificado, StoreLocation.LocalMachine, X509FindType.FindBySerialNumber))
+            {
+                Mensagens = _servicoCertificado.Mensagens;
+                return false;
+            }
+            var certificado = _servicoCertificado.GetCertificado();
+
+            if (!_servicoAssinaturaDigital.Assinar(xmlEnvio, "InfPedidoCancelamento", certificado, false))
+            {
+                Mensagens = _servicoAssinaturaDigital.Mensagens;
+                return false;
+            }
+            xmlEnvio = _servicoAssinaturaDigital.XmlStringAssinado;
 
             var xml = GerarEnvelope("CancelarNfse.Execute", xmlEnvio);
 

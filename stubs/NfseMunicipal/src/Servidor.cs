@@ -50,7 +50,7 @@ namespace NfseMunicipal
                 {
                     var entrada = operacao.ChildNodes.OfType<XmlElement>().First(e => e.LocalName == "Entrada").InnerText;
                     retorno = new XElement(Abrasf2 + (operacao.LocalName + "Response"),
-                        new XElement(Abrasf2 + "Saida", Abrasf.Responder(operacao.LocalName.Replace(".Execute", ""), Abrasf.Carregar(entrada), false).ToString(SaveOptions.DisableFormatting)));
+                        new XElement(Abrasf2 + "Saida", Abrasf.Responder(operacao.LocalName.Replace(".Execute", ""), Abrasf.Carregar(entrada), true).ToString(SaveOptions.DisableFormatting)));
                 }
                 else if (ns == Siap)
                 {
