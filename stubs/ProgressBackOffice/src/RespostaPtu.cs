@@ -87,18 +87,13 @@ namespace ProgressBackOffice
         {
             var identificacao = corpo.Element(ns + "identificacaoBeneficiario");
             var beneficiario = Beneficiario(V(identificacao, "codigoIdentificacao"), null);
-            var blocos = new List<XElement>();
-            var servicos = Itens("blocoServicoPedido", "pedidoServico").Select(pedido =>
-            {
-                var motivo = beneficiario == null ? "2001" : MotivoServico(pedido);
-                blocos.Add(new XElement(ns + "blocoServicos", new XElement(ns + "servico", Servico(pedido)), E("quantidadeServico", V(pedido, "quantidadeServico")),
-                    E("idRespostaWsd", motivo == null ? "1" : "2"), E("codigoMensagemEspecifica", motivo)));
-                return new XElement(ns + "respostaPedidoServico",
-                    E("indicaAutorizacao", motivo == null ? "1" : "2"),
-                    new XElement(ns + "servico", E("descricaoServico", V(pedido, "descricaoServico")), Servico(pedido)),
-                    motivo == null ? E("quantidadeAutorizada", V(pedido, "quantidadeServico")) : null,
-                    motivo == null ? null : new XElement(ns + "mensagensEspecificas", E("mensagem", motivo), E("descricaoMensagemEspec", Descricao(motivo))));
-            }).ToList();
+            var pedidos = Itens("blocoServicoPedido", "pedidoServico")
+                .Select(pedido => (pedido, motivo: beneficiario == null ? "2001" : MotivoServico(pedido))).ToList();
+            var servicos = pedidos.Select(p => new XElement(ns + "respostaPedidoServico",
+                E("indicaAutorizacao", p.motivo == null ? "1" : "2"),
+                new XElement(ns + "servico", E("descricaoServico", V(p.pedido, "descricaoServico")), Servico(p.pedido)),
+                p.motivo == null ? E("quantidadeAutorizada", V(p.pedido, "quantidadeServico")) : null,
+                p.motivo == null ? null : new XElement(ns + "mensagensEspecificas", E("mensagem", p.motivo), E("descricaoMensagemEspec", Descricao(p.motivo)))));
             lock (Respondidas)
                 Respondidas.Add((DateTime.Today, new XElement(ns + "respostaA1100",
                     E("codigoDaldarenExecutora", V(cabecalho, "codigoDaldarenPrestadora")),
@@ -108,7 +103,8 @@ namespace ProgressBackOffice
                     E("dataRespWSD", DateTime.Now.ToString("s")),
                     E("IdStBenef", beneficiario == null ? "2" : "1"),
                     Versao(),
-                    blocos)));
+                    pedidos.Select(p => new XElement(ns + "blocoServicos", new XElement(ns + "servico", Servico(p.pedido)), E("quantidadeServico", V(p.pedido, "quantidadeServico")),
+                        E("idRespostaWsd", p.motivo == null ? "1" : "2"), E("codigoMensagemEspecifica", p.motivo))))));
             return new object[]
             {
                 Transacao(),
