@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 
 namespace Pelnerex.Clinic.Domain.Services
 {
-    public class ServiceDashboard
+    public partial class ServiceDashboard
     {
         private readonly ServiceAgenda _serviceAgenda;
         private readonly ServiceConvenio _serviceConvenio;
