@@ -152,12 +152,12 @@ namespace Pelnerex.Clinic.Domain.Services
             if (string.IsNullOrEmpty(this._fileStorageSettings.Id) || string.IsNullOrEmpty(this._fileStorageSettings.KeyAccess) || string.IsNullOrEmpty(this._fileStorageSettings.Repository))
                 throw new ValidatorException("Erro na configuração do serviço de armazenamento");
 
-            // The stored file is removed first and the record second. If the record deletion
-            // fails, the file is already gone.
+            // The record is deleted first and the stored file second. If the record deletion
+            // fails, the file stays, so the attachment can still be downloaded.
+            await this.Delete(atendimentoSecaoPergunta.Id);
+
             await this._iFileStorage.DeleteFile(this._fileStorageSettings.Id, this._fileStorageSettings.KeyAccess, this._fileStorageSettings.Repository,
                this.Token.ContratoAuthId.ToString(), null, atendimentoSecaoPergunta.Descricao);
-
-            await this.Delete(atendimentoSecaoPergunta.Id);
         }
 
         public override async Task Delete(long id)
