@@ -43,6 +43,21 @@ namespace Pelnerex.Clinic.Domain.Tests
             await AssertDeleted(delete, recordDeleteFails, storage, "2024_03_05_14_07_09_exame.pdf");
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public async Task BeneficiarioAnexoDelete_KeepsTheFileWhenTheRecordIsNotDeleted(bool recordDeleteFails)
+        {
+            var anexo = new BeneficiarioAnexo { Id = 3, Beneficiario = new Beneficiario { Id = 4 }, Arquivo = "2024_03_05_14_07_09_rg.pdf" };
+            var storage = new FileStorage();
+            var service = new ServiceBeneficiarioAnexo(new HelperRepository(anexo, recordDeleteFails), new ValidatorBeneficiarioAnexo(),
+                new AppSettings(), new TokenProvider(), storage, Storage);
+
+            var delete = service.Delete(anexo.Id);
+
+            await AssertDeleted(delete, recordDeleteFails, storage, "2024_03_05_14_07_09_rg.pdf");
+        }
+
         private static async Task AssertDeleted(Task delete, bool recordDeleteFails, FileStorage storage, string arquivo)
         {
             if (recordDeleteFails)

@@ -54,10 +54,10 @@ namespace Pelnerex.Clinic.Domain.Services
         public override async Task Delete(long id)
         {
             var entity = await Get(id);
-            // The storage file is removed before the row. If the row delete fails, the record
-            // points to a missing file.
-            await _iFileStorage.DeleteFile(_fileStorageSettings.Id, _fileStorageSettings.KeyAccess, _fileStorageSettings.Repository, Token.ContratoAuthId.ToString(), null, entity.Arquivo);
+            // The row is deleted before the storage file. If the row delete fails, the record
+            // still points to its file.
             await base.Delete(entity.Id);
+            await _iFileStorage.DeleteFile(_fileStorageSettings.Id, _fileStorageSettings.KeyAccess, _fileStorageSettings.Repository, Token.ContratoAuthId.ToString(), null, entity.Arquivo);
         }
 
     }
