@@ -526,6 +526,10 @@ namespace Pelnerex.LorlaTec.Integracao
                             guiaSpSadtVm =
                                 _dratarel30301.SolicitacaoGuiaSpSadt(guiaSpSadt, contratadoConvenioExecutante);
                             break;
+                        case VersaoTiss.V30302:
+                            guiaSpSadtVm =
+                                _dratarel30302.SolicitacaoGuiaSpSadt(guiaSpSadt, contratadoConvenioExecutante);
+                            break;
                         case VersaoTiss.V30303:
                             guiaSpSadtVm =
                                 _dratarel30303.SolicitacaoGuiaSpSadt(guiaSpSadt, contratadoConvenioExecutante);

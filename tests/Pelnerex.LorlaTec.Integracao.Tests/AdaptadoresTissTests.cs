@@ -259,6 +259,40 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
                 guia.ProcedimentosExecutados.Select(p => (p.NumeroLote, p.NumeroProtocolo, p.QuantidadeExecutada)));
         }
 
+        static GuiaSpSadt GuiaSpSadt(ContratadoConvenio contratado)
+        {
+            var beneficiario = new Beneficiario { Nome = "Maria da Silva" };
+            var guia = new GuiaSpSadt
+            {
+                NumeroGuiaPrestador = DateTime.Now.ToString("yyyyMMddHHmmssfff"), SequencialTransacao = "77", ContratadoConvenioSolicitante = contratado,
+                Beneficiario = beneficiario,
+                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Beneficiario = beneficiario, Convenio = contratado.Convenio },
+                ProfissionalSolicitante = new Profissional
+                {
+                    Nome = "Ana Souza", ConselhoProfissional = new ConselhoProfissional { Codigo = 6 }, NumeroConselhoProfissional = "12345",
+                    UfConselho = new Uf { Codigo = 35 },
+                },
+                CboProfissionalSolicitante = new Cbo { Codigo = 225125 }, CaraterAtendimento = CaraterAtendimento.Eletiva,
+            };
+            guia.AddProcedimentoSolicitado(new Procedimento { TabelaProcedimento = new TabelaProcedimento { Codigo = 22 }, Codigo = "40301010", Descricao = "HEMOGRAMA" }, 2m);
+            return guia;
+        }
+
+        /// <summary>An SP/SADT request for an insurer on 3.03.02 goes through that version's adapter and comes back authorized.</summary>
+        [Fact]
+        public void SolicitacaoGuiaSpSadt30302_ProcedimentoVoltaAutorizado()
+        {
+            var guia = GuiaSpSadt(Contratado(VersaoTiss.V30302, $"{Host.Base}/WsTiss30302"));
+            var servico = new ServicoIntegracaoTiss(null, null, new Dratarel30302(null, new ServicoSoap()), null, null, null, null, null, null,
+                new ServicoXmlGuiaSpSadtSemBanco(), null, null);
+
+            servico.SolicitacaoGuiaSpSadt(guia, null, "teste");
+
+            Assert.Empty(servico.Mensagens.Select(m => m.Mensagem));
+            Assert.Equal(StatusSolicitacao.Autorizado, guia.StatusGuia.StatusSolicitacao);
+            Assert.Equal(2m, Assert.Single(guia.ProcedimentosSolicitados).QuantidadeAutorizada);
+        }
+
         /// <summary>The consultation batch names the executing provider by its code at the operator, as the header does, not as a CPF.</summary>
         [Fact]
         public void LoteGuiaConsulta30500_ContratadoExecutanteVaiPeloCodigoNaOperadora()
