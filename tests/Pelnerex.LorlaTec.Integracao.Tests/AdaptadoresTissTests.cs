@@ -293,6 +293,47 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
             Assert.Equal(2m, Assert.Single(guia.ProcedimentosSolicitados).QuantidadeAutorizada);
         }
 
+        /// <summary>The status query of an adult's consultation says it is no newborn attendance, as the request did.</summary>
+        [Theory]
+        [InlineData(VersaoTiss.V30201)]
+        [InlineData(VersaoTiss.V30500)]
+        public void StatusAutorizacaoGuiaConsulta_Adulto_AtendimentoRnComoNaSolicitacao(VersaoTiss versao)
+        {
+            var contratado = Contratado(versao, $"{Host.Base}/{Apps[versao]}");
+            var beneficiario = new Beneficiario { Nome = "Maria da Silva" };
+            var guia = new GuiaConsulta
+            {
+                NumeroGuiaPrestador = DateTime.Now.ToString("yyyyMMddHHmmssfff"), SequencialTransacao = "77", ContratadoConvenio = contratado, Beneficiario = beneficiario,
+                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Beneficiario = beneficiario, Convenio = contratado.Convenio },
+                ProfissionalExecutante = new Profissional
+                {
+                    Nome = "Ana Souza", ConselhoProfissional = new ConselhoProfissional { Codigo = 6 }, NumeroConselhoProfissional = "12345",
+                    UfConselho = new Uf { Codigo = 35 },
+                },
+                CboProfissionalExecutante = new Cbo { Codigo = 225125 },
+                Procedimento = new Procedimento { TabelaProcedimento = new TabelaProcedimento { Codigo = 22 }, Codigo = "10101012", Descricao = "CONSULTA EM CONSULTORIO" },
+            };
+            guia.AddAtendimento(CaraterAtendimento.Eletiva);
+            GuiaConsultaVm solicitacao, status;
+            if (versao == VersaoTiss.V30201)
+            {
+                var dratarel = new Dratarel30201(null, null);
+                solicitacao = dratarel.SolicitacaoConsulta(guia);
+                status = dratarel.StatusAutorizacaoGuiaConsulta(guia);
+            }
+            else
+            {
+                var dratarel = new Dratarel30500(null, new ServicoSoap());
+                solicitacao = dratarel.SolicitacaoConsulta(guia);
+                status = dratarel.StatusAutorizacaoGuiaConsulta(guia);
+            }
+
+            string AtendimentoRn(string xml) => System.Xml.Linq.XElement.Parse(xml).Descendants().Single(e => e.Name.LocalName == "atendimentoRN").Value;
+            Assert.Equal("N", AtendimentoRn(solicitacao.XmlEnvio));
+            Assert.Equal("N", AtendimentoRn(status.XmlEnvio));
+            Assert.Equal(StatusSolicitacao.Autorizado, status.StatusSolicitacao);
+        }
+
         /// <summary>The consultation batch names the executing provider by its code at the operator, as the header does, not as a CPF.</summary>
         [Fact]
         public void LoteGuiaConsulta30500_ContratadoExecutanteVaiPeloCodigoNaOperadora()

@@ -204,7 +204,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados()
                     {
                         numeroCarteira = guiaConsulta.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.S,
+                        atendimentoRN = guiaConsulta.AtendimentoRn.BoolToSimNao(),
                         nomeBeneficiario = guiaConsulta.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaConsulta.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },
@@ -554,7 +554,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados()
                     {
                         numeroCarteira = guiaSpSadt.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.S,
+                        atendimentoRN = guiaSpSadt.AtendimentoRn.BoolToSimNao(),
                         nomeBeneficiario = guiaSpSadt.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaSpSadt.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },

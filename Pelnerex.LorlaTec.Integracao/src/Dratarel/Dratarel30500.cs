@@ -279,7 +279,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados()
                     {
                         numeroCarteira = guiaConsulta.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.S,
+                        atendimentoRN = guiaConsulta.AtendimentoRn.BoolToSimNao(),
                         nomeBeneficiario = guiaConsulta.BeneficiarioConvenio.Beneficiario.Nome,
                         numeroCNS = guiaConsulta.BeneficiarioConvenio.Beneficiario.NumeroCns
                     },

@@ -207,7 +207,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados
                     {
                         numeroCarteira = guiaConsulta.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.S
+                        atendimentoRN = guiaConsulta.AtendimentoRn.BoolToSimNao()
                     },
                     dadosContratado = new ct_contratadoDados
                     {
@@ -669,7 +669,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados
                     {
                         numeroCarteira = guiaSpSadt.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.S
+                        atendimentoRN = guiaSpSadt.AtendimentoRn.BoolToSimNao()
                     },
                     dadosContratado = new ct_contratadoDados
                     {
@@ -1437,7 +1437,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     dadosBeneficiario = new ct_beneficiarioDados
                     {
                         numeroCarteira = guiaInternacao.BeneficiarioConvenio.NumeroCartao,
-                        atendimentoRN = dm_simNao.S
+                        atendimentoRN = guiaInternacao.AtendimentoRn.BoolToSimNao()
                     },
                     dadosContratado = new ct_contratadoDados
                     {
