@@ -334,6 +334,22 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
             Assert.Equal(StatusSolicitacao.Autorizado, status.StatusSolicitacao);
         }
 
+        /// <summary>The 3.03.03 SP/SADT status query and cancellation name the provider in their header by its code at the operator, not as a CPF.</summary>
+        [Fact]
+        public void StatusECancelamentoSpSadt30303_CabecalhoIdentificaOPrestadorPeloCodigoNaOperadora()
+        {
+            var guia = GuiaSpSadt(Contratado(VersaoTiss.V30303, $"{Host.Base}/WsTiss30303"));
+            var dratarel = new Dratarel30303(null, new ServicoSoap());
+            dratarel.SolicitacaoGuiaSpSadt(guia, null);
+
+            foreach (var vm in new[] { dratarel.StatusAutorizacaoGuiaSpSadt(guia), dratarel.CancelaGuiaSpSadt(guia, 0) })
+            {
+                var prestador = System.Xml.Linq.XElement.Parse(vm.XmlEnvio).Descendants().Single(e => e.Name.LocalName == "identificacaoPrestador");
+                Assert.Equal("codigoPrestadorNaOperadora", prestador.Elements().Single().Name.LocalName);
+                Assert.Equal("P1", prestador.Value);
+            }
+        }
+
         /// <summary>The consultation batch names the executing provider by its code at the operator, as the header does, not as a CPF.</summary>
         [Fact]
         public void LoteGuiaConsulta30500_ContratadoExecutanteVaiPeloCodigoNaOperadora()

@@ -30,7 +30,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     sequencialTransacao: guiaSpSadt.SequencialTransacao,
                     identificacaoPrestador: guiaSpSadt.ContratadoConvenioSolicitante.CodigoNaOperadora,
                     convenioRegistroAns: guiaSpSadt.ContratadoConvenioSolicitante.Convenio.RegistroAns,
-                    ItemChoiceType.CPF,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
                 solicitacaoStatusAutorizacao = new ct_autorizacaoSolicitaStatus
                 {
@@ -156,7 +156,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     sequencialTransacao: guiaSpSadt.SequencialTransacao,
                     identificacaoPrestador: contratadoConvenio.CodigoNaOperadora,
                     convenioRegistroAns: contratadoConvenio.Convenio.RegistroAns,
-                    ItemChoiceType.CPF,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
                 cancelaGuia = new ct_guiaCancelamento
                 {
@@ -245,7 +245,7 @@ namespace Pelnerex.LorlaTec.Integracao.Dratarel
                     sequencialTransacao: sequencialTransacao,
                     identificacaoPrestador: contratadoConvenioExecutante.CodigoNaOperadora,
                     convenioRegistroAns: contratadoConvenioExecutante.Convenio.RegistroAns,
-                    ItemChoiceType.CPF,
+                    ItemChoiceType.codigoPrestadorNaOperadora,
                     true),
                 loteGuias = new ctm_guiaLote
                 {
