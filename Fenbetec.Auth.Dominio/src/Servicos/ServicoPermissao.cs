@@ -89,9 +89,6 @@ namespace Fenbetec.Auth.Dominio.Servicos
                         repositorioLog.Inclui(logEntidade);
 
                     sessao.CommitaTransacao();
-                    // The app refresh runs only after commit, for the profile as stored: the caller may
-                    // give it by its Id alone, with no contract loaded.
-                    _servicoRefresh.AtualizarApp(sessao.GetRepositorioConsulta<Perfil>().Retorna(entidade.Perfil.Id).Contrato.AppDeploy);
                 }
                 catch (Exception ex)
                 {
@@ -99,6 +96,10 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     Mensagens.Add(ex, HttpStatusCode.InternalServerError);
                     return false;
                 }
+                // The app refresh runs only once the save has committed, outside the try, so a failing
+                // refresh neither rolls back nor reports as failed a save already made. It is for the
+                // profile as stored: the caller may give it by its Id alone, with no contract loaded.
+                _servicoRefresh.AtualizarApp(sessao.GetRepositorioConsulta<Perfil>().Retorna(entidade.Perfil.Id).Contrato.AppDeploy);
             }
             return true;
         }
@@ -126,7 +127,6 @@ namespace Fenbetec.Auth.Dominio.Servicos
 
                     repositorio.Altera(entidade);
                     sessao.CommitaTransacao();
-                    _servicoRefresh.AtualizarApp(sessao.GetRepositorioConsulta<Perfil>().Retorna(entidade.Perfil.Id).Contrato.AppDeploy);
                 }
                 catch (Exception ex)
                 {
@@ -134,6 +134,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     Mensagens.Add(ex, HttpStatusCode.InternalServerError);
                     return false;
                 }
+                _servicoRefresh.AtualizarApp(sessao.GetRepositorioConsulta<Perfil>().Retorna(entidade.Perfil.Id).Contrato.AppDeploy);
             }
             return true;
         }
@@ -162,7 +163,6 @@ namespace Fenbetec.Auth.Dominio.Servicos
                         repositorioLog.Inclui(logEntidade);
 
                     sessao.CommitaTransacao();
-                    _servicoRefresh.AtualizarApp(entidade.Perfil.Contrato.AppDeploy);
                 }
                 catch (Exception ex)
                 {
@@ -170,6 +170,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     Mensagens.Add(ex, HttpStatusCode.InternalServerError);
                     return null;
                 }
+                _servicoRefresh.AtualizarApp(entidade.Perfil.Contrato.AppDeploy);
             }
             return entidade;
         }
@@ -200,7 +201,6 @@ namespace Fenbetec.Auth.Dominio.Servicos
                         repositorioLog.Inclui(logEntidade);
 
                     sessao.CommitaTransacao();
-                    _servicoRefresh.AtualizarApp(sessao.GetRepositorioConsulta<Perfil>().Retorna(entidade.Perfil.Id).Contrato.AppDeploy);
                 }
                 catch (Exception ex)
                 {
@@ -208,6 +208,7 @@ namespace Fenbetec.Auth.Dominio.Servicos
                     Mensagens.Add(ex, HttpStatusCode.InternalServerError);
                     return false;
                 }
+                _servicoRefresh.AtualizarApp(sessao.GetRepositorioConsulta<Perfil>().Retorna(entidade.Perfil.Id).Contrato.AppDeploy);
             }
             return true;
         }
