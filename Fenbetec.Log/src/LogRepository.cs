@@ -2,6 +2,7 @@ using Elasticsearch.Net;
 using Fenbetec.Dominio.Entidades;
 using Fenbetec.Dominio.Log;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 
 namespace Fenbetec.Log
@@ -70,9 +71,11 @@ namespace Fenbetec.Log
                     ReferenceLoopHandling = ReferenceLoopHandling.Ignore
                 };
 
-                // Every single quote becomes a double quote, including any inside string values. A
-                // query such as {'query':{'match_all':{}}} is sent as {"query":{"match_all":{}}}.
-                var body = PostData.String(queryString.Replace("'", "\""));
+                // Names and values may be quoted with single or double quotes; only those quotes
+                // become double quotes. A query such as {'query':{'match_all':{}}} is sent as
+                // {"query":{"match_all":{}}}, and an apostrophe inside a value ('O\'Brien' or
+                // "O'Brien") is kept. Dates are sent as written.
+                var body = PostData.String(JsonConvert.DeserializeObject<JToken>(queryString, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None }).ToString(Formatting.None));
                 // The raw search response body is deserialized straight into LogResult<T>.
                 return JsonConvert.DeserializeObject<LogResult<T>>(
                     lowlevelclient.Search<StringResponse>(indexName, body).Body,
