@@ -90,7 +90,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
         }
 
         /// <summary>
-        /// A face biometric is first removed from the plan's large person group; if the service
+        /// A face biometric is first removed from its plan's large person group; if the service
         /// refuses, the local record is kept and null is returned with the service messages.
         /// </summary>
         public override BeneficiarioBiometria Exclui(long id, string loginUsuario)
@@ -100,9 +100,9 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             //Se for reconhecimento facial excluir do web demo
             if (biometria.TipoBiometria == TipoBiometria.ReconhecimentoFacial)
             {
-                // The group is always taken from this specific plan, not from the plan of the
-                // beneficiary.
-                var convenio = _servicoConvenio.RetornaConvenioDaldaren();
+                // The group is taken from the beneficiary's plan whose face group is registered,
+                // the group the face was enrolled in.
+                var convenio = biometria.Beneficiario.Convenios.Select(x => x.Convenio).First(x => x.BiometriaGrupoFacialCadastrado);
 
                 var cognitiveKey1 = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceSubscriptionKey1");
                 var cognitiveKey2 = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceSubscriptionKey2");
