@@ -30,93 +30,95 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
             if (loteGuiasWS.loteGuias.guiasTISS.Items[0] is ctm_consultaGuia)
             {
                 var guias = loteGuiasWS.loteGuias.guiasTISS.Items.Cast<ctm_consultaGuia>().ToList();
-                var ctm_ConsultaGuia = guias.FirstOrDefault();
-                RequisicaoConsulta requisicaoConsulta = new RequisicaoConsulta(ctm_ConsultaGuia);
-                var separator = ConfigurationManager.AppSettings["CsvSeparator"];
-                var txt = CsvHelper.ToCsv(requisicaoConsulta, separator: separator);
                 var prestador = loteGuiasWS.cabecalho.origem.Item as cabecalhoTransacaoOrigemIdentificacaoPrestador;
-                var filename = $"{loteGuiasWS.cabecalho.identificacaoTransacao.tipoTransacao}-{prestador?.Item}-{loteGuiasWS.cabecalho.identificacaoTransacao.sequencialTransacao}.txt";
-                if (filename.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
-                {
-                    throw new ArgumentException("Transaction header contains characters not allowed in a file name.");
-                }
-
-                var pathRequest = ConfigurationManager.AppSettings["ReqTxt"];
-
-                using (var sw = new StreamWriter(Path.Combine(pathRequest, filename)))
-                {
-                    sw.Write(txt);
-                }
-
-                var pathReturn = ConfigurationManager.AppSettings["RetTxt"];
-
-                var exists = false;
-                int sleepCount = 0;
-                while (!exists)
-                {
-                    sleepCount++;
-                    if (sleepCount > 60)
-                    {
-                        throw new TimeoutException();
-                    }
-
-                    Thread.Sleep(TimeSpan.FromSeconds(1));
-                    exists = File.Exists(Path.Combine(pathReturn, filename));
-                }
-
-                string txtRetorno;
-                using (var sr = new StreamReader(Path.Combine(pathReturn, filename)))
-                {
-                    txtRetorno = sr.ReadToEnd();
-                }
-                File.Delete(Path.Combine(pathReturn, filename));
-                var retorno = new RetornoSpSadt(txtRetorno, separator);
-
                 ct_motivoGlosa glosa = null;
                 ct_protocoloRecebimento protocolo = null;
-
-                if (retorno.Status == "1" || !string.IsNullOrWhiteSpace(retorno.CodigoGlosa))
+                foreach (var ctm_ConsultaGuia in guias)
                 {
-                    if (!Enum.TryParse("Item" + retorno.CodigoGlosa, out dm_tipoGlosa codigoGlosa))
+                    RequisicaoConsulta requisicaoConsulta = new RequisicaoConsulta(ctm_ConsultaGuia);
+                    var separator = ConfigurationManager.AppSettings["CsvSeparator"];
+                    var txt = CsvHelper.ToCsv(requisicaoConsulta, separator: separator);
+                    var filename = $"{loteGuiasWS.cabecalho.identificacaoTransacao.tipoTransacao}-{prestador?.Item}-{loteGuiasWS.cabecalho.identificacaoTransacao.sequencialTransacao}.txt";
+                    if (filename.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
                     {
-                        codigoGlosa = dm_tipoGlosa.Item;
+                        throw new ArgumentException("Transaction header contains characters not allowed in a file name.");
                     }
-                    glosa = new ct_motivoGlosa()
+
+                    var pathRequest = ConfigurationManager.AppSettings["ReqTxt"];
+
+                    using (var sw = new StreamWriter(Path.Combine(pathRequest, filename)))
                     {
-                        codigoGlosa = codigoGlosa,
-                        descricaoGlosa = retorno.CodigoGlosa + " " + retorno.DescricaoGlosa?.RemoverAcentos()
-                    };
-                }
-                else
-                {
-                    protocolo = new ct_protocoloRecebimento()
+                        sw.Write(txt);
+                    }
+
+                    var pathReturn = ConfigurationManager.AppSettings["RetTxt"];
+
+                    var exists = false;
+                    int sleepCount = 0;
+                    while (!exists)
                     {
-                        dadosPrestador = new ct_contratadoDados()
+                        sleepCount++;
+                        if (sleepCount > 60)
                         {
-                            ItemElementName = ctm_ConsultaGuia.contratadoExecutante.ItemElementName,
-                            Item = ctm_ConsultaGuia?.contratadoExecutante.Item,
-                            nomeContratado = ctm_ConsultaGuia.contratadoExecutante.nomeContratado
-                        },
-                        dataEnvioLote = ctm_ConsultaGuia.dadosAtendimento.dataAtendimento,
-                        detalheProtocolo = new ct_protocoloDetalhe()
+                            throw new TimeoutException();
+                        }
+
+                        Thread.Sleep(TimeSpan.FromSeconds(1));
+                        exists = File.Exists(Path.Combine(pathReturn, filename));
+                    }
+
+                    string txtRetorno;
+                    using (var sr = new StreamReader(Path.Combine(pathReturn, filename)))
+                    {
+                        txtRetorno = sr.ReadToEnd();
+                    }
+                    File.Delete(Path.Combine(pathReturn, filename));
+                    var retorno = new RetornoSpSadt(txtRetorno, separator);
+
+                    if (retorno.Status == "1" || !string.IsNullOrWhiteSpace(retorno.CodigoGlosa))
+                    {
+                        if (!Enum.TryParse("Item" + retorno.CodigoGlosa, out dm_tipoGlosa codigoGlosa))
                         {
-                            numeroProtocolo = retorno.NumeroGuiaOperadora,
-                            dadosGuiasProtocolo = new ct_protocoloDetalheDadosGuiasProtocolo()
+                            codigoGlosa = dm_tipoGlosa.Item;
+                        }
+                        glosa = new ct_motivoGlosa()
+                        {
+                            codigoGlosa = codigoGlosa,
+                            descricaoGlosa = retorno.CodigoGlosa + " " + retorno.DescricaoGlosa?.RemoverAcentos()
+                        };
+                        break;
+                    }
+                    else
+                    {
+                        protocolo = new ct_protocoloRecebimento()
+                        {
+                            dadosPrestador = new ct_contratadoDados()
                             {
-                                Items = new ct_guiaDados[]
+                                ItemElementName = ctm_ConsultaGuia.contratadoExecutante.ItemElementName,
+                                Item = ctm_ConsultaGuia?.contratadoExecutante.Item,
+                                nomeContratado = ctm_ConsultaGuia.contratadoExecutante.nomeContratado
+                            },
+                            dataEnvioLote = ctm_ConsultaGuia.dadosAtendimento.dataAtendimento,
+                            detalheProtocolo = new ct_protocoloDetalhe()
                             {
-                                new ct_guiaDados()
+                                numeroProtocolo = retorno.NumeroGuiaOperadora,
+                                dadosGuiasProtocolo = new ct_protocoloDetalheDadosGuiasProtocolo()
                                 {
-                                    dadosBeneficiario = ctm_ConsultaGuia.dadosBeneficiario,
-                                    dataRealizacao = ctm_ConsultaGuia.dadosAtendimento.dataAtendimento,
-                                    dataRealizacaoSpecified = true,
-                                    numeroGuiaOperadora = retorno.NumeroGuiaOperadora,
-                                    numeroGuiaPrestador = ctm_ConsultaGuia.cabecalhoConsulta.numeroGuiaPrestador
+                                    Items = (protocolo?.detalheProtocolo.dadosGuiasProtocolo.Items ?? new object[0]).Concat(new ct_guiaDados[]
+                                {
+                                    new ct_guiaDados()
+                                    {
+                                        dadosBeneficiario = ctm_ConsultaGuia.dadosBeneficiario,
+                                        dataRealizacao = ctm_ConsultaGuia.dadosAtendimento.dataAtendimento,
+                                        dataRealizacaoSpecified = true,
+                                        numeroGuiaOperadora = retorno.NumeroGuiaOperadora,
+                                        numeroGuiaPrestador = ctm_ConsultaGuia.cabecalhoConsulta.numeroGuiaPrestador
+                                    }
+                                }).ToArray()
                                 }
                             }
-                            }
-                        }
-                    };
+                        };
+                    }
                 }
                 var protocoloRecebimento = new protocoloRecebimentoWS()
                 {

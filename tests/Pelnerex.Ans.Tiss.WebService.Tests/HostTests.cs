@@ -40,6 +40,18 @@ namespace Pelnerex.Ans.Tiss.WebService.Tests
         }
 
         [Fact]
+        public void Lote_de_duas_consultas_devolve_o_protocolo_com_as_duas_guias()
+        {
+            var pedido = Pedidos.Lote("107");
+            var segunda = (ctm_consultaGuia)Pedidos.Lote("107").loteGuias.guiasTISS.Items.Single();
+            segunda.cabecalhoConsulta.numeroGuiaPrestador = "556";
+            pedido.loteGuias.guiasTISS.Items = pedido.loteGuias.guiasTISS.Items.Append(segunda).ToArray();
+
+            var detalhe = Assert.IsType<ct_protocoloRecebimento>(new ClienteTiss("tissLoteGuias").Lote(pedido).recebimentoLote.Item).detalheProtocolo;
+            Assert.Equal(new[] { "OP555", "OP556" }, detalhe.dadosGuiasProtocolo.Items.Cast<ct_guiaDados>().Select(x => x.numeroGuiaOperadora));
+        }
+
+        [Fact]
         public void Solicitacao_SpSadt_devolve_a_autorizacao_com_senha_e_quantidade()
         {
             var autorizacao = (ctm_autorizacaoServico)new ClienteTiss("tissSolicitacaoProcedimento")
