@@ -1,6 +1,6 @@
 // Stand-in for the outside program that answers the TISS 3.05.00 web services (019, Pelnerex.Ans.Tiss.WebService.30500)
-// through text files: it watches the request folder, reads each request record and writes the reply line under the
-// same file name into the reply folder, then deletes the request. Layout of both records: README, "TISS 3.05.00 file
+// through text files: it watches the request folder, reads each request record, deletes it and writes the reply line
+// under the same file name into the reply folder (019 may send the next guide of a batch under that name). Layout of both records: README, "TISS 3.05.00 file
 // exchange". Usage: TissFileExchange <ReqTxt folder> <RetTxt folder> [separator, default ;]
 using System;
 using System.IO;
@@ -24,8 +24,8 @@ while (true)
         }
         var retorno = Path.Combine(pastaRetorno, Path.GetFileName(arquivo));
         File.WriteAllText(retorno + ".part", Responder(linha.Split(separador)));
-        File.Move(retorno + ".part", retorno, true);
         File.Delete(arquivo);
+        File.Move(retorno + ".part", retorno, true);
         Console.WriteLine($"{Path.GetFileName(arquivo)}: {linha}");
     }
     Thread.Sleep(200);

@@ -102,7 +102,7 @@ namespace Pelnerex.LorlaTec.Dominio.Servicos
             {
                 // The group is taken from the beneficiary's plan whose face group is registered,
                 // the group the face was enrolled in.
-                var convenio = biometria.Beneficiario.Convenios.Select(x => x.Convenio).First(x => x.BiometriaGrupoFacialCadastrado);
+                var convenio = biometria.Beneficiario.Convenios.Select(x => x.Convenio).FirstOrDefault(x => x.BiometriaGrupoFacialCadastrado) ?? _servicoConvenio.RetornaConvenioDaldaren();
 
                 var cognitiveKey1 = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceSubscriptionKey1");
                 var cognitiveKey2 = ServicoParametro.ParametrosAtuais.RetornaValor<string>("CognitiveFaceSubscriptionKey2");
