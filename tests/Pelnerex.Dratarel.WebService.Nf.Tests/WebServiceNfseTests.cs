@@ -40,13 +40,13 @@ namespace Pelnerex.Dratarel.WebService.Nf.Tests
 
         static int NovoRps() => Interlocked.Increment(ref sequencia);
 
-        static string Lote(int rps, string raiz = "EnviarLoteRpsSincronoEnvio") =>
+        static string Lote(int rps, string raiz = "EnviarLoteRpsSincronoEnvio", string discriminacao = "Consulta médica") =>
             $"<{raiz} xmlns=\"{Abrasf}\"><LoteRps Id=\"L{rps}\" versao=\"2.02\"><NumeroLote>{rps}</NumeroLote><CpfCnpj><Cnpj>12345678000195</Cnpj></CpfCnpj>"
             + "<InscricaoMunicipal>123</InscricaoMunicipal><QuantidadeRps>1</QuantidadeRps><ListaRps><Rps>"
             + $"<InfDeclaracaoPrestacaoServico Id=\"R{rps}\"><Rps><IdentificacaoRps><Numero>{rps}</Numero><Serie>A</Serie><Tipo>1</Tipo></IdentificacaoRps>"
             + "<DataEmissao>2026-12-01</DataEmissao><Status>1</Status></Rps><Competencia>2026-12-01</Competencia><Servico><Valores>"
             + "<ValorServicos>100.00</ValorServicos></Valores><IssRetido>2</IssRetido><ItemListaServico>4.01</ItemListaServico>"
-            + "<Discriminacao>Consulta médica</Discriminacao><CodigoMunicipio>3550308</CodigoMunicipio><ExigibilidadeISS>1</ExigibilidadeISS></Servico>"
+            + $"<Discriminacao>{discriminacao}</Discriminacao><CodigoMunicipio>3550308</CodigoMunicipio><ExigibilidadeISS>1</ExigibilidadeISS></Servico>"
             + Prestador + $"<OptanteSimplesNacional>2</OptanteSimplesNacional><IncentivoFiscal>2</IncentivoFiscal></InfDeclaracaoPrestacaoServico></Rps></ListaRps></LoteRps></{raiz}>";
 
         static string Enviar(string provedor, int rps)
@@ -69,6 +69,15 @@ namespace Pelnerex.Dratarel.WebService.Nf.Tests
             Assert.False(string.IsNullOrEmpty(Valor(resposta, "Protocolo")));
             var nfse = resposta.Descendants(XName.Get("InfNfse", Abrasf)).Single();
             Assert.Equal(rps.ToString(), Valor(nfse.Descendants(XName.Get("IdentificacaoRps", Abrasf)).Single(), "Numero"));
+        }
+
+        [Theory]
+        [InlineData("Sistema4rIss", "RecepcionarLoteRps")]
+        public void An_ampersand_or_angle_brackets_in_the_RPS_come_back_in_its_NFSe(string provedor, string metodo)
+        {
+            var resposta = Resposta(Chamar(provedor, metodo, Lote(NovoRps(), discriminacao: "Consulta &amp; retorno &lt;30 dias&gt;")), "EnviarLoteRpsSincronoResposta");
+
+            Assert.Equal("Consulta & retorno <30 dias>", Valor(resposta, "Discriminacao"));
         }
 
         [Theory]

@@ -1,6 +1,5 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
-using System.Web;
 using System.Xml.Linq;
 using Pelnerex.NFSe.Dominio.Entidades._4rIss.NFSe4rIssV2;
 using Pelnerex.WebService.Dominio.ObjetosValor;
@@ -132,15 +131,12 @@ namespace Pelnerex.NFSe.Dominio.Servicos
         }
 
         /// <summary>
-        /// Builds soapenv:Envelope/Body/abr:{metodo}/abr:Entrada. Entities in xmlDados are decoded
-        /// first, and the result is then added as text. LINQ to XML escapes that text, so Entrada
-        /// carries the message as an escaped string, with &lt;Rps&gt; written as
-        /// &amp;lt;Rps&amp;gt;.
+        /// Builds soapenv:Envelope/Body/abr:{metodo}/abr:Entrada with xmlDados added as text.
+        /// LINQ to XML escapes that text, so Entrada carries the message as an escaped string,
+        /// with &lt;Rps&gt; written as &amp;lt;Rps&amp;gt;.
         /// </summary>
         public static XDocument GerarEnvelope(string metodo, string xmlDados)
         {
-            var xml = HttpUtility.HtmlDecode(xmlDados);
-
             XNamespace abr = "Abrasf2";
             return new XDocument(
                 new XElement(Soapenv + "Envelope",
@@ -149,7 +145,7 @@ namespace Pelnerex.NFSe.Dominio.Servicos
                     new XElement(Soapenv + "Header"),
                     new XElement(Soapenv + "Body",
                         new XElement(abr + metodo,
-                            new XElement(abr + "Entrada", xml)))));
+                            new XElement(abr + "Entrada", xmlDados)))));
         }
     }
 }
