@@ -90,7 +90,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV202.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV202.ResponseContentBody, resposta);
+                    resposta.Write(servicoV202.ResponseContentBody);
 
                     return resposta.ToString();
             }
@@ -114,7 +114,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV202.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV202.ResponseContentBody, resposta);
+                    resposta.Write(servicoV202.ResponseContentBody);
 
                     return resposta.ToString();
             }
@@ -138,7 +138,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV202.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV202.ResponseContentBody, resposta);
+                    resposta.Write(servicoV202.ResponseContentBody);
 
                     return resposta.ToString();
             }
@@ -162,7 +162,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV202.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV202.ResponseContentBody, resposta);
+                    resposta.Write(servicoV202.ResponseContentBody);
 
                     return resposta.ToString();
 
@@ -243,7 +243,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV201.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV201.ResponseContentBody, resposta);
+                    resposta.Write(servicoV201.ResponseContentBody);
 
                     return resposta.ToString();
             }
@@ -267,7 +267,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV201.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV201.ResponseContentBody, resposta);
+                    resposta.Write(servicoV201.ResponseContentBody);
 
                     return resposta.ToString();
             }
@@ -291,7 +291,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV201.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV201.ResponseContentBody, resposta);
+                    resposta.Write(servicoV201.ResponseContentBody);
 
                     return resposta.ToString();
             }
@@ -315,7 +315,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV201.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV201.ResponseContentBody, resposta);
+                    resposta.Write(servicoV201.ResponseContentBody);
 
                     return resposta.ToString();
             }
@@ -339,7 +339,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV201.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV201.ResponseContentBody, resposta);
+                    resposta.Write(servicoV201.ResponseContentBody);
 
                     return resposta.ToString();
 
@@ -364,7 +364,7 @@ namespace Pelnerex.Dratarel.WebService
                         return servicoV201.Mensagens.ToStringList();
 
                     StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    HttpUtility.HtmlDecode(servicoV201.ResponseContentBody, resposta);
+                    resposta.Write(servicoV201.ResponseContentBody);
 
                     return resposta.ToString();
 

@@ -73,6 +73,8 @@ namespace Pelnerex.Dratarel.WebService.Nf.Tests
 
         [Theory]
         [InlineData("Sistema4rIss", "RecepcionarLoteRps")]
+        [InlineData("Siap", "RecepcionarLoteRpsSincrono")]
+        [InlineData("Fiorilli", "RecepcionarLoteRpsSincrono")]
         public void An_ampersand_or_angle_brackets_in_the_RPS_come_back_in_its_NFSe(string provedor, string metodo)
         {
             var resposta = Resposta(Chamar(provedor, metodo, Lote(NovoRps(), discriminacao: "Consulta &amp; retorno &lt;30 dias&gt;")), "EnviarLoteRpsSincronoResposta");

@@ -9,6 +9,7 @@ using System.Security.Cryptography.Xml;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
+using System.Xml.Linq;
 using Pelnerex.SharedKernel.WebService.Services;
 using Pelnerex.SharedKernel.WebService.ValueObjects;
 using Xunit;
@@ -116,6 +117,23 @@ namespace Pelnerex.SharedKernel.Domain.Tests
             Assert.Equal("urn:teste/consulta", action);
             Assert.Contains("<soap:Body><consulta xmlns=\"urn:teste\"><numero>7</numero></consulta></soap:Body>", body);
             Assert.Equal("<codigo>100</codigo>", service.ResponseContent("retorno").Replace(" xmlns=\"urn:teste\"", ""));
+        }
+
+        [Fact]
+        public async Task SoapRequest_EntitiesInReplyText_StayText_AndEscapedMessageBecomesXml()
+        {
+            var (url, request) = Listen(200,
+                "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\"><soap:Body><consultaResponse xmlns=\"urn:teste\">" +
+                "<nome>Clinica A &amp; B &lt;Centro&gt;</nome><retorno>&lt;codigo&gt;100&lt;/codigo&gt;</retorno></consultaResponse></soap:Body></soap:Envelope>");
+            var service = new ServiceSoap();
+
+            Assert.True(service.SoapRequest(url, null, "<consulta xmlns=\"urn:teste\"/>", ContentType.TextXml), string.Join(";", service.Messages.Select(m => m.Message)));
+
+            await request;
+            XNamespace ns = "urn:teste";
+            var body = XElement.Parse(service.ResponseContentBody);
+            Assert.Equal("Clinica A & B <Centro>", body.Element(ns + "nome").Value);
+            Assert.Equal("100", body.Element(ns + "retorno").Element(ns + "codigo").Value);
         }
 
         [Fact]

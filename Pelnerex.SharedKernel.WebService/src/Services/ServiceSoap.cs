@@ -143,8 +143,8 @@ namespace Pelnerex.SharedKernel.WebService.Services
 				using var response = webRequest.GetResponse();
 				using var rd = new StreamReader(response.GetResponseStream(), encoding);
 
-				// The response is HTML-decoded, turning entity-escaped XML inside it into markup.
-				ResponseEnvelope = HttpUtility.HtmlDecode(rd.ReadToEnd());
+				// Entity-escaped XML messages inside the response turn into markup.
+				ResponseEnvelope = DecodeEscapedXml(rd.ReadToEnd());
 
 				return true;
 			}
@@ -259,8 +259,31 @@ namespace Pelnerex.SharedKernel.WebService.Services
 			using var response = webRequest.GetResponse();
 			using var rd = new StreamReader(response.GetResponseStream(), encoding);
 
-			ResponseEnvelope = HttpUtility.HtmlDecode(rd.ReadToEnd());
+			ResponseEnvelope = DecodeEscapedXml(rd.ReadToEnd());
 			return true;
+		}
+
+		/// <summary>
+		/// Turns each XML message that the response carries as escaped text into markup in its place, read within
+		/// the namespaces of its element. Any other text keeps its escaping; a response that is not XML is only
+		/// HTML-decoded.
+		/// </summary>
+		internal static string DecodeEscapedXml(string response)
+		{
+			var xml = new XmlDocument { PreserveWhitespace = true };
+			try
+			{
+				xml.LoadXml(response);
+			}
+			catch (XmlException)
+			{
+				return HttpUtility.HtmlDecode(response);
+			}
+
+			foreach (var text in xml.SelectNodes("//text()[starts-with(normalize-space(), '<')]").OfType<XmlText>().ToList())
+				text.ParentNode.InnerXml = text.Value;
+
+			return xml.OuterXml;
 		}
 
 		/// <summary>

@@ -7,7 +7,6 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
-using System.Web;
 using System.Xml;
 using System.Xml.Linq;
 using Pelnerex.SharedKernel.WebService.Extensions;
@@ -85,7 +84,7 @@ namespace Pelnerex.SharedKernel.WebService.Services
 				using (response)
 				{
 					using var rd = new StreamReader(response.GetResponseStream(), encoding);
-					ResponseEnvelope = HttpUtility.HtmlDecode(await rd.ReadToEndAsync());
+					ResponseEnvelope = ServiceSoap.DecodeEscapedXml(await rd.ReadToEndAsync());
 
 					return true;
 				}

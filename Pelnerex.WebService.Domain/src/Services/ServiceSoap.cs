@@ -143,9 +143,9 @@ namespace Pelnerex.WebService.Domain.Services
                     {
                         var soapResult = rd.ReadToEnd();
 
-                        // The response is HTML-decoded, so entity-escaped XML in it turns into
-                        // markup before ResponseContentBody parses it.
-                        ResponseEnvelope = System.Web.HttpUtility.HtmlDecode(soapResult);
+                        // Entity-escaped XML messages in the response turn into markup before
+                        // ResponseContentBody parses it.
+                        ResponseEnvelope = DecodeEscapedXml(soapResult);
 
                         return true;
                     }
@@ -274,11 +274,34 @@ namespace Pelnerex.WebService.Domain.Services
                 {
                     var soapResult = rd.ReadToEnd();
 
-                    ResponseEnvelope = System.Web.HttpUtility.HtmlDecode(soapResult);
+                    ResponseEnvelope = DecodeEscapedXml(soapResult);
 
                     return true;
                 }
             }
+        }
+
+        /// <summary>
+        /// Turns each XML message that the response carries as escaped text into markup in its place, read within
+        /// the namespaces of its element. Any other text keeps its escaping; a response that is not XML is only
+        /// HTML-decoded.
+        /// </summary>
+        private static string DecodeEscapedXml(string response)
+        {
+            var xml = new XmlDocument { PreserveWhitespace = true };
+            try
+            {
+                xml.LoadXml(response);
+            }
+            catch (XmlException)
+            {
+                return System.Web.HttpUtility.HtmlDecode(response);
+            }
+
+            foreach (var text in xml.SelectNodes("//text()[starts-with(normalize-space(), '<')]").OfType<XmlText>().ToList())
+                text.ParentNode.InnerXml = text.Value;
+
+            return xml.OuterXml;
         }
         /// <summary>
         /// Returns the text between the first two separators, by default the content of the first

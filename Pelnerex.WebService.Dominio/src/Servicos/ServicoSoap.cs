@@ -122,7 +122,7 @@ namespace Pelnerex.WebService.Dominio.Servicos
                     {
                         // Obter o conteúdo completo em uma string
                         string encodedString = sr.ReadToEnd();
-                        ResponseEnvelope = HttpUtility.HtmlDecode(encodedString);
+                        ResponseEnvelope = DecodificaXmlEscapado(encodedString);
                         return true;
                     }
                 }
@@ -258,10 +258,33 @@ namespace Pelnerex.WebService.Dominio.Servicos
             {
                 using (var sr = new StreamReader(response.GetResponseStream(), encoding))
                 {
-                    ResponseEnvelope = HttpUtility.HtmlDecode(sr.ReadToEnd());
+                    ResponseEnvelope = DecodificaXmlEscapado(sr.ReadToEnd());
                     return true;
                 }
             }
+        }
+
+        /// <summary>
+        /// Turns each XML message that the response carries as escaped text (e.g. the 4rIss reply in Saida, the
+        /// Siap reply in outputXML) into markup in its place, read within the namespaces of its element. Any other
+        /// text keeps its escaping; a response that is not XML is only HTML-decoded.
+        /// </summary>
+        private static string DecodificaXmlEscapado(string resposta)
+        {
+            var xml = new XmlDocument { PreserveWhitespace = true };
+            try
+            {
+                xml.LoadXml(resposta);
+            }
+            catch (XmlException)
+            {
+                return HttpUtility.HtmlDecode(resposta);
+            }
+
+            foreach (var texto in xml.SelectNodes("//text()[starts-with(normalize-space(), '<')]").OfType<XmlText>().ToList())
+                texto.ParentNode.InnerXml = texto.Value;
+
+            return xml.OuterXml;
         }
 
         public static string GetEnvelopeReturn(string envelope, List<string> separators = null)
