@@ -147,5 +147,16 @@ namespace Pelnerex.SharedKernel.Domain.Tests
             await request;
             Assert.Contains(service.Messages, m => m.Message == "falha no servidor");
         }
+
+        [Fact]
+        public async Task ServiceProgress_Http500_ThrowsWithTheServerMessage()
+        {
+            var (url, request) = Listen(500, "falha no servidor");
+
+            var erro = Assert.ThrowsAny<Exception>(() => ServiceProgress.SoapRequest(url, "VERIFICA_ELEGIBILIDADE", "<pedido/>"));
+
+            await request;
+            Assert.Equal("falha no servidor", erro.Message);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
@@ -9,7 +10,7 @@ namespace Dratarel.Domain.Services
 {
     /// <summary>
     /// Sends an exchange XML document to the configured SOAP endpoint and returns the output
-    /// document adjusted for further reading.
+    /// document adjusted for further reading; a failed request throws with the SOAP client's messages.
     /// </summary>
     public class ProgressService
     {
@@ -25,7 +26,7 @@ namespace Dratarel.Domain.Services
             var service = new ServiceSoap();
             var envelope = GetEnvelope(xml);
 
-            service.SoapRequest(
+            if (!service.SoapRequest(
                 _progressSettings.Url,
                 envelope,
                 Encoding.UTF8,
@@ -33,7 +34,8 @@ namespace Dratarel.Domain.Services
                 "urn:webServiceTiss/webServiceTissObj/webServiceTissRequest",
                 (X509Certificate2)null,
                 null
-            );
+            ))
+                throw new Exception(string.Join(Environment.NewLine, service.Messages.Select(m => m.Message)));
 
             var response = service.ResponseEnvelope;
 

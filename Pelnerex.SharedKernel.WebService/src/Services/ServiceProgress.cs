@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text;
 using Pelnerex.SharedKernel.WebService.ValueObjects;
@@ -9,17 +10,17 @@ namespace Pelnerex.SharedKernel.WebService.Services
 	{
 		/// <summary>
 		/// Wraps the payload in the TISS envelope, posts it, and returns the first child node of
-		/// pXmlSaida, or null if absent.
+		/// pXmlSaida, or null if absent. A failed request throws with the messages of the SOAP client.
 		/// </summary>
 		public static string SoapRequest(string url, string tipo, string xml)
 		{
 			var xDocument = GetEnvelope(tipo, xml);
 
 			var serviceSoap = new ServiceSoap();
-			serviceSoap.SoapRequest(url, xDocument, Encoding.UTF8, ContentType.TextXml, "urn:webServiceTiss/webServiceTissObj/webServiceTissRequest");
+			if (!serviceSoap.SoapRequest(url, xDocument, Encoding.UTF8, ContentType.TextXml, "urn:webServiceTiss/webServiceTissObj/webServiceTissRequest"))
+				throw new Exception(string.Join(Environment.NewLine, serviceSoap.Messages.Select(m => m.Message)));
 
-			// The XML declaration is stripped before parsing the response envelope; a missing
-			// response (null) throws here.
+			// The XML declaration is stripped before parsing the response envelope.
 			string envelope = XElement.Parse(serviceSoap.ResponseEnvelope.Replace("<?xml version=\"1.0\"?>", string.Empty))
 			.Descendants()
 			.Where(p => p.Name.LocalName == "pXmlSaida")
