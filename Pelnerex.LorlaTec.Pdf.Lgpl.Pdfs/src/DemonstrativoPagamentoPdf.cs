@@ -55,8 +55,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             {
                 do
                 {
-                    // Only the first statement is rendered; every page repeats the full header and
-                    // totals and only the summary slice changes.
+                    // Only the first statement is rendered; every pass repeats the full header and
+                    // totals (on a second page when the debit/credit entries do not fit) and only
+                    // the summary slice changes.
                     Report(contratadoConvenio, demonstrativoPagamento?[0]);
                     // Pagination depends on DadosResumo advancing _skip by 8 per page; with 20
                     // grouped summary rows, pages start at 0, 8 and 16, and the loop stops once _skip
@@ -164,6 +165,15 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
             NovoCampo(201, "33 - Valor Total Processado (R$) (somatório do campo 22)", dadosPagamento.totaisBrutosPorData.totalProcessadoPorData.ToString("N"));
             NovoCampo(201, "34 - Valor Total Liberado (R$) (somatório do campo 23)", dadosPagamento.totaisBrutosPorData.totaLiberadoPorData.ToString("N"));
             NovoCampo(202, "35 - Valor Total Glosa (R$) (somatório do campo 24)", dadosPagamento.totaisBrutosPorData.totalGlosaPorData.ToString("N"));
+
+            // The entries box grows 10 points per entry; when it, its header and the two sections
+            // after it (88 points besides the box) would run below the page bottom, they go on a
+            // new page.
+            if (_posYInicioAtual - 88 - (11 + MarginPagina * (dadosPagamento.debitosCreditosPorData?.Length ?? 0)) < 0)
+            {
+                _posYInicioAtual = PosYMax;
+                _doc.NewPage();
+            }
 
             NovoHeader("Demais Débitos / Créditos do Demonstrativo");
             DebitosCreditosDemonstrativo(dadosPagamento.debitosCreditosPorData);

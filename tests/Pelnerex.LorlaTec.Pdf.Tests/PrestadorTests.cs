@@ -142,6 +142,49 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
         }
 
         [Fact]
+        public void GerarDemonstrativoPagamentoPdf_com_muitos_debitos_mantem_tudo_dentro_da_pagina()
+        {
+            var debitos = new List<ct_descontos>();
+            for (var i = 1; i <= 15; i++)
+                debitos.Add(new ct_descontos { indicador = dm_debitoCreditoIndicador.Item1, tipoDebitoCredito = dm_debitoCreditoTipo.Item01, descricaoDbCr = "DEBITOTESTE" + i, valorDbCr = i });
+            var demonstrativo = new ctm_demonstrativoPagamento
+            {
+                cabecalhoDemonstrativo = new ct_demonstrativoCabecalho { registroANS = "123456", numeroDemonstrativo = "DEMO77", nomeOperadora = "OPERADORATESTE", numeroCNPJ = "11222333000181", dataEmissao = new DateTime(2024, 4, 21) },
+                dadosContratado = new ctm_demonstrativoPagamentoDadosContratado { CNES = "1234567", dadosPrestador = new ct_contratadoDados { Item = "PREST001", ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = Amostras.NomeProfissional } },
+                pagamentos = new[]
+                {
+                    new ctm_demonstrativoPagamentoPagamentosPorData
+                    {
+                        dadosPagamento = new ct_pagamentoDados { dataPagamento = new DateTime(2024, 4, 20), formaPagamento = dm_formaPagamento.Item1, banco = "001", agencia = "1234", nrContaCheque = "55667" },
+                        dadosResumo = new[] { new ct_dadosResumoDemonstrativo { dataProtocolo = new DateTime(2024, 3, 20), numeroProtocolo = "PROTO99", numeroLote = "LOTE88", valorInformado = 60, valorProcessado = 60, valorLiberado = 50, valorGlosa = 10, valorGlosaSpecified = true } },
+                        totaisBrutosPorData = new ctm_demonstrativoPagamentoPagamentosPorDataTotaisBrutosPorData { totalInformadoPorData = 60, totalProcessadoPorData = 60, totaLiberadoPorData = 50, totalGlosaPorData = 10 },
+                        debitosCreditosPorData = debitos.ToArray(),
+                        totaisLiquidosPorData = new ctm_demonstrativoPagamentoPagamentosPorDataTotaisLiquidosPorData { totalDebitosPorData = 120, totalCreditosPorData = 0, liquidoPorData = -70 }
+                    }
+                }
+            };
+
+            Assert.True(_servico.GerarDemonstrativoPagamentoPdf(Amostras.ContratadoConvenio(), new[] { demonstrativo }, out var pdf));
+            Pdf.Mostra(pdf, "DEMO77");
+
+            // Every text is placed (Tm) at or above the page bottom, on whichever page it falls.
+            var textos = new System.Text.StringBuilder();
+            for (var pagina = 1; pagina <= Pdf.Paginas(pdf); pagina++)
+            {
+                var parser = new PdfContentParser(new PrTokeniser(new PdfReader(pdf).GetPageContent(pagina)));
+                var operandos = new List<PdfObject>();
+                while (parser.Parse(operandos).Count > 0)
+                {
+                    if (operandos[operandos.Count - 1].ToString() == "Tm")
+                        Assert.True(((PdfNumber)operandos[5]).FloatValue >= 0, "texto abaixo da página " + pagina);
+                }
+                textos.Append(Pdf.Conteudo(pdf, pagina));
+            }
+            Assert.Contains("DEBITOTESTE15", textos.ToString());
+            Assert.Contains("43 - Observa", textos.ToString());
+        }
+
+        [Fact]
         public void GerarDemonstrativoCobrancaPdf_mostra_contratante_faturas_e_beneficiarios()
         {
             var cobranca = new DadosCobranca
