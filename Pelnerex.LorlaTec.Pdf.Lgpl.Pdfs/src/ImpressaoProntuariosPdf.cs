@@ -208,10 +208,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
                             _cb.EndText();
 
                             _cb.Circle(_posicaoInicial, _altura - 12, 4);
-                            // An option counts as checked when its text appears anywhere in the
-                            // answer, so an option whose text sits inside another option's text
-                            // also shows as checked.
-                            if (prontuarioPergunta.Resposta != null && prontuarioPergunta.Resposta.Contains(opcoes[i]))
+                            // The answer holds the chosen option's text, so only the option equal
+                            // to it shows as checked, not one whose text sits inside it.
+                            if (prontuarioPergunta.Resposta == opcoes[i])
                                 _cb.Fill();
                             _cb.Stroke();
                         }
@@ -302,9 +301,9 @@ namespace Pelnerex.LorlaTec.Pdf.Lgpl.Pdfs
 
                             _cb.Circle(_posicaoInicial, _altura - 12, 4);
 
-                            // The answer is matched against the option's index as text, so index 1
-                            // also matches an answer that contains "10" or "12".
-                            if (prontuarioPergunta.Resposta != null && prontuarioPergunta.Resposta.Contains(i.ToString()))
+                            // The answer holds the chosen option's index as text, so an answer of
+                            // "10" checks index 10 alone, not 0 and 1 too.
+                            if (prontuarioPergunta.Resposta == i.ToString())
                                 _cb.Fill();
 
                             _cb.Stroke();

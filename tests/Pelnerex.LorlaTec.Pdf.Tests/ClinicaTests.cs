@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using iTextSharp.text.pdf;
 using Pelnerex.LorlaTec.Dominio.Entidades;
 using Pelnerex.LorlaTec.Dominio.ObjetosValor;
 using Pelnerex.LorlaTec.Pdf.Lgpl;
@@ -116,6 +117,33 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
             var pdf = _servico.GerarImpressaoProntuariosPdf(new List<AtendimentoSecaoProntuario> { secao }, atendimento);
 
             Pdf.Mostra(pdf, "ANAMNESE", "CURTOTESTE", "LONGOTESTE", "12/03/2024", "SIMOPCAO", "MULTIB", "4242", "DROPA");
+        }
+
+        [Fact]
+        public void GerarImpressaoProntuariosPdf_radio_e_lista_marcam_so_a_opcao_escolhida()
+        {
+            var atendimento = Amostras.AtendimentoClinica();
+            var secao = new AtendimentoSecaoProntuario { AtendimentoClinica = atendimento, Descricao = "ANAMNESE", Perguntas = new List<AtendimentoSecaoPergunta>() };
+            secao.Perguntas.Add(new AtendimentoSecaoPergunta { AtendimentoSecaoProntuario = secao, Descricao = "PRADIO", TipoRespostaProntuario = TipoRespostaProntuario.Radio, Resposta = "AB+", TipoRespostaProntuarioConfiguracao = "A+;B+;AB+;O+" });
+            secao.Perguntas.Add(new AtendimentoSecaoPergunta { AtendimentoSecaoProntuario = secao, Descricao = "PDOR", TipoRespostaProntuario = TipoRespostaProntuario.DropList, Resposta = "10", TipoRespostaProntuarioConfiguracao = "0;1;2;3;4;5;6;7;8;9;10" });
+
+            var pdf = _servico.GerarImpressaoProntuariosPdf(new List<AtendimentoSecaoProntuario> { secao }, atendimento);
+
+            // A circle starts (m) at its centre plus the radius; only the radio's third option (x 257)
+            // and the list's eleventh (first of its third row, x 17) are filled (f).
+            var parser = new PdfContentParser(new PrTokeniser(new PdfReader(pdf).GetPageContent(1)));
+            var operandos = new List<PdfObject>();
+            var inicio = 0f;
+            var preenchidos = new List<float>();
+            while (parser.Parse(operandos).Count > 0)
+            {
+                var operador = operandos[operandos.Count - 1].ToString();
+                if (operador == "m")
+                    inicio = ((PdfNumber)operandos[0]).FloatValue;
+                else if (operador == "f")
+                    preenchidos.Add(inicio);
+            }
+            Assert.Equal(new[] { 261f, 21f }, preenchidos);
         }
 
         [Fact]
