@@ -156,6 +156,24 @@ namespace Pelnerex.Clinic.Pdf.Tests
         }
 
         [Fact]
+        public void ImpressaoProntuarios_radio_e_select_preenchem_so_a_opcao_escolhida()
+        {
+            var secao = new AtendimentoSecaoProntuario { Atendimento = _amostra.Atendimento, Descricao = "Anamnese" };
+            secao.Perguntas.Add(new AtendimentoSecaoPergunta { AtendimentoSecaoProntuario = secao, TipoRespostaProntuario = TipoRespostaProntuario.RadioButton, Descricao = "Tipo sanguíneo", Resposta = "AB+", TipoRespostaProntuarioConfiguracao = "A+;B+;AB+;O+" });
+            secao.Perguntas.Add(new AtendimentoSecaoPergunta { AtendimentoSecaoProntuario = secao, TipoRespostaProntuario = TipoRespostaProntuario.Select, Descricao = "Intensidade da dor", Resposta = "10", TipoRespostaProntuarioConfiguracao = "0;1;2;3;4;5;6;7;8;9;10" });
+
+            var bytes = _service.GerarImpressaoProntuariosPdf(new List<AtendimentoSecaoProntuario> { secao }, _amostra.Atendimento);
+
+            // Only the radio's third circle (centre x 257) and the select's eleventh (x 497) are filled.
+            using (var documento = UglyToad.PdfPig.PdfDocument.Open(bytes))
+            {
+                var preenchidos = documento.GetPage(1).ExperimentalAccess.Paths.Where(p => p.IsFilled)
+                    .Select(p => Math.Round(p.GetBoundingRectangle().Value.Centroid.X)).ToArray();
+                Assert.Equal(new[] { 257d, 497d }, preenchidos);
+            }
+        }
+
+        [Fact]
         public void Orcamento_traz_profissional_paciente_exames_e_total()
         {
             var orcamento = Orcamento(_amostra, 2);

@@ -209,10 +209,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                             _cb.EndText();
                             
                             _cb.Circle(_posicaoInicial, _altura - 12, 4);
-                            // An option is filled when the answer contains its text as a
-                            // substring. An option whose text appears inside another option's text
-                            // will also be marked.
-                            if (per.Resposta != null && per.Resposta.Contains(arr[i])) _cb.Fill();
+                            // The answer holds the chosen option's text, so only the option equal
+                            // to it is filled, not one whose text appears inside it.
+                            if (per.Resposta == arr[i]) _cb.Fill();
                             _cb.Stroke();
                         }
 
@@ -287,10 +286,9 @@ namespace Pelnerex.Clinic.Pdf.Pdfs
                             _cb.EndText();
 
                             _cb.Circle(_posicaoInicial, _altura - 12, 4);
-                            // Select answers are matched by option index, not by text. A stored
-                            // "12" also contains "1" and "2", so options 1 and 2 would be filled
-                            // as well.
-                            if (per.Resposta != null && per.Resposta.Contains(i.ToString())) _cb.Fill();
+                            // Select answers hold the chosen option's index, not its text, so a
+                            // stored "12" fills option 12 alone, not 1 and 2 as well.
+                            if (per.Resposta == i.ToString()) _cb.Fill();
                             _cb.Stroke();
                         }
 
