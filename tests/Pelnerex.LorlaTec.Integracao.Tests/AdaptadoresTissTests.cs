@@ -37,6 +37,24 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
             },
         };
 
+        /// <summary>An adult's consultation guide (one procedure) for the contractor.</summary>
+        static GuiaConsulta GuiaConsulta(ContratadoConvenio contratado, string numeroGuia)
+        {
+            var beneficiario = new Beneficiario { Nome = "Maria da Silva" };
+            return new GuiaConsulta
+            {
+                NumeroGuiaPrestador = numeroGuia, SequencialTransacao = "77", ContratadoConvenio = contratado, Beneficiario = beneficiario,
+                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Beneficiario = beneficiario, Convenio = contratado.Convenio },
+                ProfissionalExecutante = new Profissional
+                {
+                    Nome = "Ana Souza", ConselhoProfissional = new ConselhoProfissional { Codigo = 6 }, NumeroConselhoProfissional = "12345",
+                    UfConselho = new Uf { Codigo = 35 },
+                },
+                CboProfissionalExecutante = new Cbo { Codigo = 225125 },
+                Procedimento = new Procedimento { TabelaProcedimento = new TabelaProcedimento { Codigo = 22 }, Codigo = "10101012", Descricao = "CONSULTA EM CONSULTORIO" },
+            };
+        }
+
         /// <summary>The adapter of the version, as ServicoIntegracaoTiss picks it (no glosa or database service on this path).</summary>
         static VerificaElegibilidadeVm VerificaElegibilidade(VersaoTiss versao, string numeroCarteira, string url, List<Retorno> mensagens)
         {
@@ -93,20 +111,8 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
         public void SolicitacaoConsulta30303_Autorizada_StatusDaGuiaDevolveOMesmoNumeroDaOperadora()
         {
             var contratado = Contratado(VersaoTiss.V30303, $"{Host.Base}/WsTiss30303");
-            var beneficiario = new Beneficiario { Nome = "Maria da Silva" };
             var numeroGuia = DateTime.Now.ToString("yyyyMMddHHmmssfff");
-            var guia = new GuiaConsulta
-            {
-                NumeroGuiaPrestador = numeroGuia, SequencialTransacao = "77", ContratadoConvenio = contratado, Beneficiario = beneficiario,
-                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Beneficiario = beneficiario, Convenio = contratado.Convenio },
-                ProfissionalExecutante = new Profissional
-                {
-                    Nome = "Ana Souza", ConselhoProfissional = new ConselhoProfissional { Codigo = 6 }, NumeroConselhoProfissional = "12345",
-                    UfConselho = new Uf { Codigo = 35 },
-                },
-                CboProfissionalExecutante = new Cbo { Codigo = 225125 },
-                Procedimento = new Procedimento { TabelaProcedimento = new TabelaProcedimento { Codigo = 22 }, Codigo = "10101012", Descricao = "CONSULTA EM CONSULTORIO" },
-            };
+            var guia = GuiaConsulta(contratado, numeroGuia);
             guia.AddAtendimento(CaraterAtendimento.Eletiva);
             var dratarel = new Dratarel30303(null, new ServicoSoap());
 
@@ -300,19 +306,7 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
         public void StatusAutorizacaoGuiaConsulta_Adulto_AtendimentoRnComoNaSolicitacao(VersaoTiss versao)
         {
             var contratado = Contratado(versao, $"{Host.Base}/{Apps[versao]}");
-            var beneficiario = new Beneficiario { Nome = "Maria da Silva" };
-            var guia = new GuiaConsulta
-            {
-                NumeroGuiaPrestador = DateTime.Now.ToString("yyyyMMddHHmmssfff"), SequencialTransacao = "77", ContratadoConvenio = contratado, Beneficiario = beneficiario,
-                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Beneficiario = beneficiario, Convenio = contratado.Convenio },
-                ProfissionalExecutante = new Profissional
-                {
-                    Nome = "Ana Souza", ConselhoProfissional = new ConselhoProfissional { Codigo = 6 }, NumeroConselhoProfissional = "12345",
-                    UfConselho = new Uf { Codigo = 35 },
-                },
-                CboProfissionalExecutante = new Cbo { Codigo = 225125 },
-                Procedimento = new Procedimento { TabelaProcedimento = new TabelaProcedimento { Codigo = 22 }, Codigo = "10101012", Descricao = "CONSULTA EM CONSULTORIO" },
-            };
+            var guia = GuiaConsulta(contratado, DateTime.Now.ToString("yyyyMMddHHmmssfff"));
             guia.AddAtendimento(CaraterAtendimento.Eletiva);
             GuiaConsultaVm solicitacao, status;
             if (versao == VersaoTiss.V30201)
@@ -355,20 +349,8 @@ namespace Pelnerex.LorlaTec.Integracao.Tests
         public void LoteGuiaConsulta30500_ContratadoExecutanteVaiPeloCodigoNaOperadora()
         {
             var contratado = Contratado(VersaoTiss.V30500, $"{Host.Base}/WsTiss30500");
-            var beneficiario = new Beneficiario { Nome = "Maria da Silva" };
-            var guia = new GuiaConsulta
-            {
-                NumeroGuiaPrestador = DateTime.Now.ToString("yyyyMMddHHmmssfff"), NumeroLote = "1", SequencialTransacao = "77",
-                ContratadoConvenio = contratado, Beneficiario = beneficiario,
-                BeneficiarioConvenio = new BeneficiarioConvenio { NumeroCartao = "0032000067890", Beneficiario = beneficiario, Convenio = contratado.Convenio },
-                ProfissionalExecutante = new Profissional
-                {
-                    Nome = "Ana Souza", ConselhoProfissional = new ConselhoProfissional { Codigo = 6 }, NumeroConselhoProfissional = "12345",
-                    UfConselho = new Uf { Codigo = 35 },
-                },
-                CboProfissionalExecutante = new Cbo { Codigo = 225125 },
-                Procedimento = new Procedimento { TabelaProcedimento = new TabelaProcedimento { Codigo = 22 }, Codigo = "10101012" },
-            };
+            var guia = GuiaConsulta(contratado, DateTime.Now.ToString("yyyyMMddHHmmssfff"));
+            guia.NumeroLote = "1";
 
             var lote = new Dratarel30500(null, new ServicoSoap()).LoteGuiaConsulta(guia);
 

@@ -116,25 +116,28 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
             Pdf.Mostra(pdf, Amostras.NomeProfissional, "INSS123", "OPERADORATESTE");
         }
 
+        /// <summary>Statement DEMO77 with one payment (protocol PROTO99, 50 released) and the given debits.</summary>
+        static ctm_demonstrativoPagamento Demonstrativo(ct_descontos[] debitos, decimal totalDebitos) => new ctm_demonstrativoPagamento
+        {
+            cabecalhoDemonstrativo = new ct_demonstrativoCabecalho { registroANS = "123456", numeroDemonstrativo = "DEMO77", nomeOperadora = "OPERADORATESTE", numeroCNPJ = "11222333000181", dataEmissao = new DateTime(2024, 4, 21) },
+            dadosContratado = new ctm_demonstrativoPagamentoDadosContratado { CNES = "1234567", dadosPrestador = new ct_contratadoDados { Item = "PREST001", ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = Amostras.NomeProfissional } },
+            pagamentos = new[]
+            {
+                new ctm_demonstrativoPagamentoPagamentosPorData
+                {
+                    dadosPagamento = new ct_pagamentoDados { dataPagamento = new DateTime(2024, 4, 20), formaPagamento = dm_formaPagamento.Item1, banco = "001", agencia = "1234", nrContaCheque = "55667" },
+                    dadosResumo = new[] { new ct_dadosResumoDemonstrativo { dataProtocolo = new DateTime(2024, 3, 20), numeroProtocolo = "PROTO99", numeroLote = "LOTE88", valorInformado = 60, valorProcessado = 60, valorLiberado = 50, valorGlosa = 10, valorGlosaSpecified = true } },
+                    totaisBrutosPorData = new ctm_demonstrativoPagamentoPagamentosPorDataTotaisBrutosPorData { totalInformadoPorData = 60, totalProcessadoPorData = 60, totaLiberadoPorData = 50, totalGlosaPorData = 10 },
+                    debitosCreditosPorData = debitos,
+                    totaisLiquidosPorData = new ctm_demonstrativoPagamentoPagamentosPorDataTotaisLiquidosPorData { totalDebitosPorData = totalDebitos, totalCreditosPorData = 0, liquidoPorData = 50 - totalDebitos }
+                }
+            }
+        };
+
         [Fact]
         public void GerarDemonstrativoPagamentoPdf_mostra_contratado_protocolos_e_debitos()
         {
-            var demonstrativo = new ctm_demonstrativoPagamento
-            {
-                cabecalhoDemonstrativo = new ct_demonstrativoCabecalho { registroANS = "123456", numeroDemonstrativo = "DEMO77", nomeOperadora = "OPERADORATESTE", numeroCNPJ = "11222333000181", dataEmissao = new DateTime(2024, 4, 21) },
-                dadosContratado = new ctm_demonstrativoPagamentoDadosContratado { CNES = "1234567", dadosPrestador = new ct_contratadoDados { Item = "PREST001", ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = Amostras.NomeProfissional } },
-                pagamentos = new[]
-                {
-                    new ctm_demonstrativoPagamentoPagamentosPorData
-                    {
-                        dadosPagamento = new ct_pagamentoDados { dataPagamento = new DateTime(2024, 4, 20), formaPagamento = dm_formaPagamento.Item1, banco = "001", agencia = "1234", nrContaCheque = "55667" },
-                        dadosResumo = new[] { new ct_dadosResumoDemonstrativo { dataProtocolo = new DateTime(2024, 3, 20), numeroProtocolo = "PROTO99", numeroLote = "LOTE88", valorInformado = 60, valorProcessado = 60, valorLiberado = 50, valorGlosa = 10, valorGlosaSpecified = true } },
-                        totaisBrutosPorData = new ctm_demonstrativoPagamentoPagamentosPorDataTotaisBrutosPorData { totalInformadoPorData = 60, totalProcessadoPorData = 60, totaLiberadoPorData = 50, totalGlosaPorData = 10 },
-                        debitosCreditosPorData = new[] { new ct_descontos { indicador = dm_debitoCreditoIndicador.Item1, tipoDebitoCredito = dm_debitoCreditoTipo.Item01, descricaoDbCr = "DEBITOTESTE", valorDbCr = 1.5m } },
-                        totaisLiquidosPorData = new ctm_demonstrativoPagamentoPagamentosPorDataTotaisLiquidosPorData { totalDebitosPorData = 1.5m, totalCreditosPorData = 0, liquidoPorData = 48.5m }
-                    }
-                }
-            };
+            var demonstrativo = Demonstrativo(new[] { new ct_descontos { indicador = dm_debitoCreditoIndicador.Item1, tipoDebitoCredito = dm_debitoCreditoTipo.Item01, descricaoDbCr = "DEBITOTESTE", valorDbCr = 1.5m } }, 1.5m);
 
             Assert.True(_servico.GerarDemonstrativoPagamentoPdf(Amostras.ContratadoConvenio(), new[] { demonstrativo }, out var pdf));
 
@@ -147,22 +150,7 @@ namespace Pelnerex.LorlaTec.Pdf.Tests
             var debitos = new List<ct_descontos>();
             for (var i = 1; i <= 15; i++)
                 debitos.Add(new ct_descontos { indicador = dm_debitoCreditoIndicador.Item1, tipoDebitoCredito = dm_debitoCreditoTipo.Item01, descricaoDbCr = "DEBITOTESTE" + i, valorDbCr = i });
-            var demonstrativo = new ctm_demonstrativoPagamento
-            {
-                cabecalhoDemonstrativo = new ct_demonstrativoCabecalho { registroANS = "123456", numeroDemonstrativo = "DEMO77", nomeOperadora = "OPERADORATESTE", numeroCNPJ = "11222333000181", dataEmissao = new DateTime(2024, 4, 21) },
-                dadosContratado = new ctm_demonstrativoPagamentoDadosContratado { CNES = "1234567", dadosPrestador = new ct_contratadoDados { Item = "PREST001", ItemElementName = ItemChoiceType1.codigoPrestadorNaOperadora, nomeContratado = Amostras.NomeProfissional } },
-                pagamentos = new[]
-                {
-                    new ctm_demonstrativoPagamentoPagamentosPorData
-                    {
-                        dadosPagamento = new ct_pagamentoDados { dataPagamento = new DateTime(2024, 4, 20), formaPagamento = dm_formaPagamento.Item1, banco = "001", agencia = "1234", nrContaCheque = "55667" },
-                        dadosResumo = new[] { new ct_dadosResumoDemonstrativo { dataProtocolo = new DateTime(2024, 3, 20), numeroProtocolo = "PROTO99", numeroLote = "LOTE88", valorInformado = 60, valorProcessado = 60, valorLiberado = 50, valorGlosa = 10, valorGlosaSpecified = true } },
-                        totaisBrutosPorData = new ctm_demonstrativoPagamentoPagamentosPorDataTotaisBrutosPorData { totalInformadoPorData = 60, totalProcessadoPorData = 60, totaLiberadoPorData = 50, totalGlosaPorData = 10 },
-                        debitosCreditosPorData = debitos.ToArray(),
-                        totaisLiquidosPorData = new ctm_demonstrativoPagamentoPagamentosPorDataTotaisLiquidosPorData { totalDebitosPorData = 120, totalCreditosPorData = 0, liquidoPorData = -70 }
-                    }
-                }
-            };
+            var demonstrativo = Demonstrativo(debitos.ToArray(), 120);
 
             Assert.True(_servico.GerarDemonstrativoPagamentoPdf(Amostras.ContratadoConvenio(), new[] { demonstrativo }, out var pdf));
             Pdf.Mostra(pdf, "DEMO77");
