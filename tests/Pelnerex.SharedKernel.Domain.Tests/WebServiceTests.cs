@@ -96,6 +96,7 @@ namespace Pelnerex.SharedKernel.Domain.Tests
                 context.Response.StatusCode = status;
                 context.Response.ContentType = "text/xml; charset=utf-8";
                 context.Response.ContentLength64 = bytes.Length;
+                context.Response.KeepAlive = false;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
                 listener.Stop();
