@@ -30,28 +30,28 @@ namespace Pelnerex.Ans.Tiss.WebService._30500
             if (loteGuiasWS.loteGuias.guiasTISS.Items[0] is ctm_consultaGuia)
             {
                 var guias = loteGuiasWS.loteGuias.guiasTISS.Items.Cast<ctm_consultaGuia>().ToList();
+                var separator = ConfigurationManager.AppSettings["CsvSeparator"];
                 var prestador = loteGuiasWS.cabecalho.origem.Item as cabecalhoTransacaoOrigemIdentificacaoPrestador;
+                var filename = $"{loteGuiasWS.cabecalho.identificacaoTransacao.tipoTransacao}-{prestador?.Item}-{loteGuiasWS.cabecalho.identificacaoTransacao.sequencialTransacao}.txt";
+                if (filename.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+                {
+                    throw new ArgumentException("Transaction header contains characters not allowed in a file name.");
+                }
+
+                var pathRequest = ConfigurationManager.AppSettings["ReqTxt"];
+                var pathReturn = ConfigurationManager.AppSettings["RetTxt"];
+
                 ct_motivoGlosa glosa = null;
                 ct_protocoloRecebimento protocolo = null;
                 foreach (var ctm_ConsultaGuia in guias)
                 {
                     RequisicaoConsulta requisicaoConsulta = new RequisicaoConsulta(ctm_ConsultaGuia);
-                    var separator = ConfigurationManager.AppSettings["CsvSeparator"];
                     var txt = CsvHelper.ToCsv(requisicaoConsulta, separator: separator);
-                    var filename = $"{loteGuiasWS.cabecalho.identificacaoTransacao.tipoTransacao}-{prestador?.Item}-{loteGuiasWS.cabecalho.identificacaoTransacao.sequencialTransacao}.txt";
-                    if (filename.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
-                    {
-                        throw new ArgumentException("Transaction header contains characters not allowed in a file name.");
-                    }
-
-                    var pathRequest = ConfigurationManager.AppSettings["ReqTxt"];
 
                     using (var sw = new StreamWriter(Path.Combine(pathRequest, filename)))
                     {
                         sw.Write(txt);
                     }
-
-                    var pathReturn = ConfigurationManager.AppSettings["RetTxt"];
 
                     var exists = false;
                     int sleepCount = 0;
