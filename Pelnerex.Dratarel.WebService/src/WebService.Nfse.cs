@@ -89,10 +89,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV202.RecepcionarLoteRpsSincrono(uri, xmlDados, certificadoNfSeSerialNumber))
                         return servicoV202.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV202.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV202.ResponseContentBody;
             }
 
             return "Versão não implementada!";
@@ -113,10 +110,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV202.CancelarNFSe(uri, xmlDados, certificadoNfSeSerialNumber))
                         return servicoV202.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV202.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV202.ResponseContentBody;
             }
 
             return "Versão não implementada!";
@@ -137,10 +131,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV202.ConsultarNfsePorRps(uri, xmlDados, certificadoNfSeSerialNumber))
                         return servicoV202.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV202.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV202.ResponseContentBody;
             }
 
             return "Versão não implementada!";
@@ -161,10 +152,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV202.ConsultarNfsePorFaixa(uri, xmlDados, certificadoNfSeSerialNumber))
                         return servicoV202.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV202.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV202.ResponseContentBody;
 
             }
 
@@ -242,10 +230,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV201.RecepcionarLoteRpsSincrono(uri, xmlDados, certificadoNfSeSerialNumber, username, password))
                         return servicoV201.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV201.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV201.ResponseContentBody;
             }
 
             return "Versão não implementada!";
@@ -266,10 +251,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV201.RecepcionarLoteRps(uri, xmlDados, certificadoNfSeSerialNumber, username, password))
                         return servicoV201.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV201.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV201.ResponseContentBody;
             }
 
             return "Versão não implementada!";
@@ -290,10 +272,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV201.CancelarNFSe(uri, xmlDados, certificadoNfSeSerialNumber, username, password))
                         return servicoV201.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV201.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV201.ResponseContentBody;
             }
 
             return "Versão não implementada!";
@@ -314,10 +293,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV201.ConsultarNfsePorRps(uri, xmlDados, certificadoNfSeSerialNumber, username, password))
                         return servicoV201.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV201.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV201.ResponseContentBody;
             }
 
             return "Versão não implementada!";
@@ -338,10 +314,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV201.ConsultarNfsePorFaixa(uri, xmlDados, certificadoNfSeSerialNumber, username, password))
                         return servicoV201.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV201.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV201.ResponseContentBody;
 
             }
 
@@ -363,10 +336,7 @@ namespace Pelnerex.Dratarel.WebService
                     if (!servicoV201.ConsultarLoteRps(uri, xmlDados, certificadoNfSeSerialNumber, username, password))
                         return servicoV201.Mensagens.ToStringList();
 
-                    StringWriter resposta = new StringWriter(System.Text.Encoding.UTF8);
-                    resposta.Write(servicoV201.ResponseContentBody);
-
-                    return resposta.ToString();
+                    return servicoV201.ResponseContentBody;
 
             }
 
